@@ -1,0 +1,7 @@
+namespace priraLio.Web.RS.CRM.AppCode.Lib
+{
+    public class SQLHelper : priraLio.Web.RS.AppCode.Lib.SQLHelper
+    {
+
+    }
+}

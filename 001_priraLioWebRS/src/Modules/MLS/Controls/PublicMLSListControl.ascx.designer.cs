@@ -1,0 +1,15 @@
+namespace priraLio.Web.RS.Modules.MLS.Controls
+{
+
+    public partial class PublicMLSListControl
+    {
+
+        protected global::System.Web.UI.WebControls.Button btnAddNew;
+
+        protected global::System.Web.UI.WebControls.DropDownList ddlMLSType;
+
+        protected global::System.Web.UI.WebControls.GridView gvMLSList;
+
+        protected global::priraLio.Web.RS.Controls.ModalViewMapControl ucModalViewMapControl;
+    }
+}

@@ -1,0 +1,7 @@
+namespace priraLio.Web.RS.PRM
+{
+    public partial class RSViewPropertyList
+    {
+        protected global::priraLio.Web.RS.PRM.Controls.PropertyListControl ucPropertyListControl;
+    }
+}

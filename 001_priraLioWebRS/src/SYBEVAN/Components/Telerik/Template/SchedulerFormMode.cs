@@ -1,0 +1,18 @@
+namespace priraLio.Web.RS.SYBEVAN.Components.Telerik.Template
+{
+    #region
+
+    using System.Web.UI;
+    using System.Web.UI.HtmlControls;
+    using System.Web.UI.WebControls;
+
+    using Telerik.Web.UI;
+
+    #endregion
+
+    public enum SchedulerFormMode
+    {
+        Insert,
+        Edit
+    }
+}

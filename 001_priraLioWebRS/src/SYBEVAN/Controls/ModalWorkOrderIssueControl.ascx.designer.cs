@@ -1,0 +1,42 @@
+namespace priraLio.Web.RS.SYBEVAN.Controls
+{
+    public partial class ModalWorkOrderIssueControl
+    {
+        protected global::System.Web.UI.WebControls.Panel pnlModalWorkOrderIssue;
+        protected global::System.Web.UI.UpdatePanel UpdatePanelWorkOrderIssue;
+        protected global::System.Web.UI.WebControls.Button btnEditIssue;
+        protected global::System.Web.UI.WebControls.Button btnSaveIssue;
+        protected global::System.Web.UI.WebControls.Button btnDeleteIssue;
+        protected global::System.Web.UI.WebControls.Button btnReturn;
+        protected global::System.Web.UI.WebControls.Label lblMessage;
+        protected global::System.Web.UI.WebControls.HiddenField hfLocationId;
+        protected global::System.Web.UI.WebControls.TextBox txtWorkOrderId;
+        protected global::System.Web.UI.WebControls.TextBox txtIssueId;
+        protected global::System.Web.UI.WebControls.TextBox txtIssueDate;
+        protected global::System.Web.UI.WebControls.TextBox txtIssueTime;
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator RequiredField_IssueDate;
+        protected global::AjaxControlToolkit.CalendarExtender CalendarExtender_IssueDate;
+        protected global::AjaxControlToolkit.MaskedEditExtender MaskedEditExtender_IssueTime;
+        protected global::AjaxControlToolkit.MaskedEditValidator MaskedEditValidator_IssueTime;
+        protected global::System.Web.UI.WebControls.DropDownList ddlIssueStatus;
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator6;
+        protected global::System.Web.UI.WebControls.TextBox txtCloseDate;
+        protected global::System.Web.UI.WebControls.TextBox txtCloseTime;
+        protected global::AjaxControlToolkit.CalendarExtender CalendarExtender_CloseDate;
+        protected global::AjaxControlToolkit.MaskedEditExtender MaskedEditExtender_CloseTime;
+        protected global::AjaxControlToolkit.MaskedEditValidator MaskedEditValidator_CloseTime;
+        protected global::System.Web.UI.WebControls.CheckBoxList chkAssignTo;
+        protected global::System.Web.UI.WebControls.TextBox txtIssueName;
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator1;
+        protected global::System.Web.UI.WebControls.TextBox txtDescription;
+        protected global::System.Web.UI.WebControls.TextBox txtResponse;
+        protected global::AjaxControlToolkit.CalendarExtender CalendarExtender_txtIssueDate;
+        protected global::AjaxControlToolkit.CalendarExtender CalendarExtender_txtCloseDate;
+        protected global::AjaxControlToolkit.ConfirmButtonExtender cbeSaveConfirm;
+        protected global::AjaxControlToolkit.ConfirmButtonExtender cbeRemoveConfirm;
+        protected global::System.Web.UI.WebControls.HiddenField hfRedirectURL;
+        protected global::System.Web.UI.WebControls.Button btnModalHidden;
+        protected global::System.Web.UI.WebControls.LinkButton lnkButtonFake;
+        protected global::AjaxControlToolkit.ModalPopupExtender mpeModalWorkOrderIssue;
+    }
+}
