@@ -131,11 +131,11 @@ namespace priraLio.Web.RS
             }
 
             if (!ValidateNordaVioUserPIN())
-                Response.Redirect("~/RS/Secure/RSAccessDenied.aspx?code=unknownpin");
+                Response.Redirect("~/RS/RSAccessDenied.aspx?code=unknownpin");
 
             RSUserIdentity usid = GetRSUserIdentity();
             if (!usid.RSIsUserAuthenticated)
-                Response.Redirect("~/RS/Secure/RSAccessDenied.aspx?code=denied");
+                Response.Redirect("~/RS/RSAccessDenied.aspx?code=denied");
         }
         
         

@@ -89,7 +89,7 @@ namespace priraLio.Web.RS.AppCode.Lib
         public static string GetRSCompanyConnectionString()
         {
             string retVal = string.Empty;
-            Business.SiteUser m_currentUser = SiteUtils.GetCurrentSiteUser();
+            SiteUser m_currentUser = SiteUtils.GetCurrentSiteUser();
             // With no user or an empty PIN no query runs, retVal stays empty and the throw below
             // fires. With no user, building the message then fails on the null user instead.
             if ((m_currentUser != null) && (m_currentUser.MobilePin != null) && (m_currentUser.MobilePin.Length > 0))
@@ -133,7 +133,7 @@ namespace priraLio.Web.RS.AppCode.Lib
         public static bool ValidateNordaVioUserPIN() 
         {
             bool retVal = false;
-            Business.SiteUser m_currentUser = SiteUtils.GetCurrentSiteUser();
+            SiteUser m_currentUser = SiteUtils.GetCurrentSiteUser();
             if ((m_currentUser != null) && (m_currentUser.MobilePin.Length>0))
             {
                 string strSQL = "select e.companyid, e.pin from rs_tblEmployee e inner join rs_tblcompany c on e.companyid=c.companyid where e.PIN=@pin and e.EnableLogin=1 and e.IsActive=1";
@@ -165,7 +165,7 @@ namespace priraLio.Web.RS.AppCode.Lib
         public static bool ValidateNordaVioUserPIN2(ref string rsModule, ref string rsLandingPageURL)
         {
             bool retVal = false;
-            Business.SiteUser m_currentUser = SiteUtils.GetCurrentSiteUser();
+            SiteUser m_currentUser = SiteUtils.GetCurrentSiteUser();
             if ((m_currentUser != null) && (m_currentUser.MobilePin.Length > 0))
             {
                 string strSQL = "select e.companyid, c.module, c.landingpageurl, e.pin from rs_tblEmployee e inner join rs_tblcompany c on e.companyid=c.companyid where e.PIN=@pin and e.EnableLogin=1 and e.IsActive=1";

@@ -1,0 +1,16 @@
+// The portal's base page (priraLio.Web.mojoBasePage) that the RS pages derive from.
+using System.Web.UI;
+
+namespace priraLio.Web
+{
+    public class mojoBasePage : Page
+    {
+        /// <summary>Hides the portal's own page menu of the master page (the control "PageMenu").</summary>
+        public void SuppressPageMenu()
+        {
+            Control pageMenu = Master == null ? null : Master.FindControl("PageMenu");
+            if (pageMenu != null)
+                pageMenu.Visible = false;
+        }
+    }
+}

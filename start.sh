@@ -1,0 +1,14 @@
+#!/usr/bin/env bash
+# Starts the program: builds it, starts the SQL Server stand-in (schema and seed of 001_priraLioWebRS/db on first
+# start, data kept in .data/sql) and then the web host that serves the portal, and prints the address to open.
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build priraLio.slnx -v q -nologo >/dev/null
+mkdir -p /tmp/priraLio/mail .data
+dotnet stubs/SqlServer/bin/SqlServer.dll 14330 .data/sql 001_priraLioWebRS/db &
+sql=$!
+trap 'kill $sql 2>/dev/null' EXIT
+until (exec 3<>/dev/tcp/127.0.0.1/14330) 2>/dev/null; do sleep 0.5; done
+echo "Open http://127.0.0.1:8080/ (sign in as admin / admin); Ctrl+C stops."
+mono stubs/WebHost/bin/WebHost.exe 004_priraLioPortal/site 8080

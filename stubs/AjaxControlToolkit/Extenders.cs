@@ -1,0 +1,166 @@
+// Stand-in for AjaxControlToolkit, written for this project: the extenders, with server-side behaviour only.
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace AjaxControlToolkit
+{
+    /// <summary>Base of the extenders. A plain Control rather than System.Web.UI.ExtenderControl: Mono's
+    /// ExtenderControl demands a ScriptManager and registers client script at PreRender, and its Visible
+    /// setter throws. Attributes markup sets that have no property here are accepted and ignored.</summary>
+    public abstract class ToolkitExtenderBase : Control, IAttributeAccessor
+    {
+        readonly Dictionary<string, string> extra = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+
+        [IDReferenceProperty] public string TargetControlID { get; set; }
+        public string BehaviorID { get; set; }
+        public bool Enabled { get; set; } = true;
+
+        string IAttributeAccessor.GetAttribute(string key) { string v; return extra.TryGetValue(key, out v) ? v : null; }
+        void IAttributeAccessor.SetAttribute(string key, string value) { extra[key] = value; }
+
+        /// <summary>An extender renders nothing of its own and leaves its target unchanged.</summary>
+        protected override void Render(HtmlTextWriter writer) { }
+    }
+
+    /// <summary>Shows and hides the panel named by PopupControlID on the server. The shown state is kept in
+    /// control state; at PreRender the panel's Visible follows it, so a hidden popup is not rendered at all.
+    /// Posting the OkControlID or CancelControlID button hides it, as clicking them does in a browser.</summary>
+    public class ModalPopupExtender : ToolkitExtenderBase
+    {
+        bool shown;
+
+        [IDReferenceProperty] public string PopupControlID { get; set; }
+        [IDReferenceProperty] public string OkControlID { get; set; }
+        [IDReferenceProperty] public string CancelControlID { get; set; }
+        [IDReferenceProperty] public string PopupDragHandleControlID { get; set; }
+        public string BackgroundCssClass { get; set; }
+        public string OnOkScript { get; set; }
+        public string OnCancelScript { get; set; }
+        public string RepositionMode { get; set; }
+        public bool DropShadow { get; set; }
+        public bool Drag { get; set; }
+        public int X { get; set; } = -1;
+        public int Y { get; set; } = -1;
+
+        public void Show() { shown = true; Apply(); }
+        public void Hide() { shown = false; Apply(); }
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            Page.RegisterRequiresControlState(this);
+            // The page's PreRender comes before any child's, so the panel's Visible is settled before it is pre-rendered.
+            Page.PreRender += (s, a) => Apply();
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            if (Page.IsPostBack && (Posted(OkControlID) || Posted(CancelControlID))) Hide();
+        }
+
+        bool Posted(string id)
+        {
+            var c = string.IsNullOrEmpty(id) ? null : NamingContainer.FindControl(id);
+            var form = Page.Request.Form;
+            return c != null && (form[c.UniqueID] != null || form["__EVENTTARGET"] == c.UniqueID);
+        }
+
+        void Apply()
+        {
+            if (string.IsNullOrEmpty(PopupControlID)) return;
+            var popup = NamingContainer.FindControl(PopupControlID);
+            if (popup == null)
+                throw new HttpException("ModalPopupExtender '" + ID + "': no control '" + PopupControlID + "' for PopupControlID.");
+            popup.Visible = shown;
+        }
+
+        protected override object SaveControlState() { return shown ? (object)true : null; }
+        protected override void LoadControlState(object state) { shown = state is bool && (bool)state; }
+    }
+
+    /// <summary>Declared only: the date picker is client script in the real toolkit.</summary>
+    public class CalendarExtender : ToolkitExtenderBase
+    {
+        public string Format { get; set; }
+        [IDReferenceProperty] public string PopupButtonID { get; set; }
+        public string CssClass { get; set; }
+        public string PopupPosition { get; set; }
+        public string FirstDayOfWeek { get; set; }
+        public string TodaysDateFormat { get; set; }
+        public string DaysModeTitleFormat { get; set; }
+        public bool Animated { get; set; }
+        public DateTime? SelectedDate { get; set; }
+    }
+
+    /// <summary>Declared only: no confirm() dialog without script, so the button posts back unconfirmed.</summary>
+    public class ConfirmButtonExtender : ToolkitExtenderBase
+    {
+        public string ConfirmText { get; set; }
+        public bool ConfirmOnFormSubmit { get; set; }
+        [IDReferenceProperty] public string DisplayModalPopupID { get; set; }
+        public string OnClientCancel { get; set; }
+    }
+
+    /// <summary>Declared only: the input mask is client script in the real toolkit.</summary>
+    public class MaskedEditExtender : ToolkitExtenderBase
+    {
+        public string Mask { get; set; }
+        public string MaskType { get; set; }
+        public string AcceptAMPM { get; set; }
+        public string AcceptNegative { get; set; }
+        public string DisplayMoney { get; set; }
+        public string MessageValidatorTip { get; set; }
+        public string ErrorTooltipEnabled { get; set; }
+        public string UserTimeFormat { get; set; }
+        public string UserDateFormat { get; set; }
+        public string CultureName { get; set; }
+        public string OnFocusCssClass { get; set; }
+        public string OnInvalidCssClass { get; set; }
+        public string ClearMaskOnLostFocus { get; set; }
+    }
+
+    /// <summary>Declared only (cosmetic).</summary>
+    public class RoundedCornersExtender : ToolkitExtenderBase
+    {
+        public int Radius { get; set; }
+        public string Corners { get; set; }
+        public string Color { get; set; }
+        public string BorderColor { get; set; }
+    }
+
+    /// <summary>Declared only (cosmetic).</summary>
+    public class AlwaysVisibleControlExtender : ToolkitExtenderBase
+    {
+        public string HorizontalSide { get; set; }
+        public string VerticalSide { get; set; }
+        public int HorizontalOffset { get; set; }
+        public int VerticalOffset { get; set; }
+        public float ScrollEffectDuration { get; set; }
+        public bool UseAnimation { get; set; }
+    }
+
+    /// <summary>Declared only: never fails validation and renders nothing.</summary>
+    public class MaskedEditValidator : BaseValidator
+    {
+        public MaskedEditValidator() { EnableClientScript = false; }
+
+        [IDReferenceProperty] public string ControlExtender { get; set; }
+        public bool IsValidEmpty { get; set; } = true;
+        public string EmptyValueMessage { get; set; }
+        public string InvalidValueMessage { get; set; }
+        public string EmptyValueBlurredText { get; set; }
+        public string InvalidValueBlurredMessage { get; set; }
+        public string TooltipMessage { get; set; }
+        public string MaximumValue { get; set; }
+        public string MinimumValue { get; set; }
+        public string ValidationExpression { get; set; }
+
+        protected override bool ControlPropertiesValid() { return true; }
+        protected override bool EvaluateIsValid() { return true; }
+        protected override void Render(HtmlTextWriter writer) { }
+    }
+}

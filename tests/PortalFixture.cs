@@ -1,0 +1,95 @@
+// Test fixture: starts the SQL Server stand-in on a fresh database and the web host on a copy of the site, on free loopback ports.
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+namespace priraLio.Tests;
+
+[CollectionDefinition("Portal")]
+public class PortalCollection : ICollectionFixture<PortalFixture> { }
+
+public sealed class PortalFixture : IDisposable
+{
+    public string Root { get; }
+    public string Work { get; }
+    public string BaseUrl { get; }
+    public int SqlPort { get; }
+    private readonly List<Process> processes = new();
+
+    public PortalFixture()
+    {
+        Root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(Root, "priraLio.slnx"))) Root = Path.GetDirectoryName(Root);
+        Work = Directory.CreateTempSubdirectory("priraLio-tests-").FullName;
+
+        SqlPort = FreePort();
+        Start("dotnet", $"\"{Root}/stubs/SqlServer/bin/SqlServer.dll\" {SqlPort} \"{Work}/data\" \"{Root}/001_priraLioWebRS/db\"", "SqlServer listening");
+
+        // A copy of the web root with its own portal store, pointed at this run's SQL port and mail folder.
+        string site = Path.Combine(Work, "site");
+        CopyFolder(Path.Combine(Root, "004_priraLioPortal/site"), site);
+        File.CreateSymbolicLink(Path.Combine(site, "RS"), Path.Combine(Root, "001_priraLioWebRS/src"));
+        string config = File.ReadAllText(Path.Combine(site, "web.config"))
+            .Replace("127.0.0.1,14330", "127.0.0.1," + SqlPort)
+            .Replace("/tmp/priraLio/mail", Path.Combine(Work, "mail"));
+        File.WriteAllText(Path.Combine(site, "web.config"), config);
+        Directory.CreateDirectory(Path.Combine(Work, "mail"));
+
+        int webPort = FreePort();
+        BaseUrl = $"http://127.0.0.1:{webPort}";
+        Start("mono", $"\"{Root}/stubs/WebHost/bin/WebHost.exe\" \"{site}\" {webPort}", "WebHost listening");
+        new Browser(BaseUrl).Get("/Default.aspx");
+    }
+
+    /// <summary>A browser of its own, signed in with the login name and password given.</summary>
+    public Browser SignIn(string loginName, string password)
+    {
+        var browser = new Browser(BaseUrl);
+        browser.Get("/Secure/Login.aspx").Submit("btnLogin", ("txtLoginName", loginName), ("txtPassword", password));
+        return browser;
+    }
+
+    private void Start(string file, string arguments, string readyLine)
+    {
+        var process = Process.Start(new ProcessStartInfo(file, arguments)
+        {
+            RedirectStandardOutput = true, RedirectStandardError = true, UseShellExecute = false
+        });
+        processes.Add(process);
+        var ready = new TaskCompletionSource();
+        process.OutputDataReceived += (_, e) => { if (e.Data != null && e.Data.Contains(readyLine)) ready.TrySetResult(); };
+        process.ErrorDataReceived += (_, e) => { if (e.Data != null) Console.Error.WriteLine(e.Data); };
+        process.BeginOutputReadLine();
+        process.BeginErrorReadLine();
+        if (!ready.Task.Wait(TimeSpan.FromSeconds(120)) || process.HasExited)
+            throw new InvalidOperationException($"{file} {arguments} did not start");
+    }
+
+    private static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    private static void CopyFolder(string from, string to)
+    {
+        Directory.CreateDirectory(to);
+        foreach (var file in Directory.GetFiles(from)) File.Copy(file, Path.Combine(to, Path.GetFileName(file)));
+        foreach (var dir in Directory.GetDirectories(from))
+        {
+            string name = Path.GetFileName(dir);
+            if (name != "RS" && name != "App_Data") CopyFolder(dir, Path.Combine(to, name));
+        }
+    }
+
+    public void Dispose()
+    {
+        foreach (var process in processes)
+            if (!process.HasExited) { process.Kill(true); process.WaitForExit(); }
+        try { Directory.Delete(Work, true); } catch (IOException) { }
+    }
+}
