@@ -50,6 +50,28 @@ public sealed class PortalFixture : IDisposable
         return browser;
     }
 
+    /// <summary>A browser of its own, with a new portal user registered (and signed in) through the registration page.</summary>
+    public (Browser Browser, Page Page) Register(string loginName, string pin, string employeeId)
+    {
+        var browser = new Browser(BaseUrl);
+        var page = browser.Get("/Secure/Register.aspx").Submit("btnRegister", ("txtLoginName", loginName), ("txtPassword", "secret"),
+            ("txtFirstName", "New"), ("txtLastName", "User"), ("txtEmail", loginName + "@example.com"), ("txtPIN", pin), ("txtEmployeeID", employeeId));
+        return (browser, page);
+    }
+
+    /// <summary>The rows of a query on the SQL Server stand-in's database, each as column name to value.</summary>
+    public List<Dictionary<string, object>> Query(string sql)
+    {
+        using var connection = new Microsoft.Data.SqlClient.SqlConnection(
+            $"Data Source=127.0.0.1,{SqlPort};Initial Catalog=NordaVioMain;User ID=sa;Password=sa;Encrypt=false;TrustServerCertificate=true");
+        connection.Open();
+        using var reader = new Microsoft.Data.SqlClient.SqlCommand(sql, connection).ExecuteReader();
+        var rows = new List<Dictionary<string, object>>();
+        while (reader.Read())
+            rows.Add(Enumerable.Range(0, reader.FieldCount).ToDictionary(reader.GetName, reader.GetValue));
+        return rows;
+    }
+
     private void Start(string file, string arguments, string readyLine)
     {
         var process = Process.Start(new ProcessStartInfo(file, arguments)

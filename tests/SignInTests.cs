@@ -1,0 +1,53 @@
+// Tests of J1.1 (route a signed-in user), J1.2 (registration) and the RSBasePage gate, against the SQL Server stand-in.
+using Xunit;
+
+namespace priraLio.Tests;
+
+[Collection("Portal")]
+public class SignInTests
+{
+    private readonly PortalFixture portal;
+    public SignInTests(PortalFixture portal) => this.portal = portal;
+
+    [Fact]
+    public void AdministratorIsRoutedToTheCompanyLandingPage()
+    {
+        var page = portal.SignIn("admin", "admin").Get("/RS/Secure/RSAfterSignInHandler.aspx");
+        Assert.Equal("/RS/SYBEVAN/RSSBMHome.aspx", page.Redirects[0]);
+    }
+
+    [Fact]
+    public void RegistrationLinksThePortalUserToTheEmployeeAndALoginDisabledEmployeeIsRoutedToTheRoot()
+    {
+        var (browser, page) = portal.Register("bob", "1002", "2");
+        Assert.Equal("Registration Completed Successfully.  Thank You!", page.Text("lblRegistrationResultMessage"));
+        var employee = portal.Query("select UserName, mpUserId, Email from rs_tblEmployee where EmployeeID = 2").Single();
+        Assert.Equal("bob", employee["UserName"]);
+        Assert.True((int)employee["mpUserId"] > 1);
+        Assert.Equal("bob@example.com", employee["Email"]);
+
+        // Employee 2 has EnableLogin = 0, so the after-sign-in handler sends the user to the portal's root.
+        Assert.Equal("/", browser.Get("/RS/Secure/RSAfterSignInHandler.aspx").Redirects.Last());
+    }
+
+    [Fact]
+    public void RegistrationWithAPinThatIsNotTheEmployeesIsUnderReview()
+    {
+        var (_, page) = portal.Register("eve", "4321", "1");
+        Assert.Equal("Your Registrastion Is Under Review For Approval.  Thank You!", page.Text("lblRegistrationResultMessage"));
+        Assert.Equal("admin", portal.Query("select UserName from rs_tblEmployee where EmployeeID = 1").Single()["UserName"]);
+    }
+
+    [Fact]
+    public void GateLetsTheAdministratorInAndSendsAnUnknownPinToAccessDenied()
+    {
+        var page = portal.SignIn("admin", "admin").Get("/RS/CRM/RSZaltanexHome.aspx");
+        Assert.Empty(page.Redirects);
+        Assert.Equal("ZALTANEX Home", page.Text("lblNordaVioPageHeader"));
+
+        var (stranger, _) = portal.Register("stranger", "5555", "1");
+        page = stranger.Get("/RS/CRM/RSZaltanexHome.aspx");
+        Assert.Equal("/RS/RSAccessDenied.aspx?code=unknownpin", page.Redirects.Single());
+        Assert.Equal("Your PIN is not recognized in the system.  Please Contact your Manager.", page.Text("lblCodeMessage"));
+    }
+}
