@@ -57,10 +57,10 @@ public sealed class Page
         this.browser = browser; Url = url; Status = status; Html = html; Redirects = redirects;
     }
 
-    /// <summary>The text of the element whose id ends with the given control ID.</summary>
+    /// <summary>The text of the element whose id ends with the given control ID, or whose class is the given name.</summary>
     public string Text(string id)
     {
-        var m = Regex.Match(Html, $"<(\\w+)[^>]*\\bid=\"(?:[\\w]+_)?{Regex.Escape(id)}\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline);
+        var m = Regex.Match(Html, $"<(\\w+)[^>]*\\b(?:id=\"(?:[\\w]+_)?|class=\"){Regex.Escape(id)}\"[^>]*>(.*?)</\\1>", RegexOptions.Singleline);
         return m.Success ? WebUtility.HtmlDecode(Regex.Replace(m.Groups[2].Value, "<[^>]+>", "")).Trim() : null;
     }
 

@@ -12,8 +12,10 @@ namespace com.Bliss.ServiceFacade.Estimate.Request { }
 namespace com.Bliss.ServiceFacade.Invoice.Request { }
 namespace com.Bliss.ServiceFacade.Issue.Request { }
 namespace com.Bliss.ServiceFacade.Location.Request { }
+namespace com.Bliss.ServiceFacade.Post.Request { }
 namespace com.Bliss.ServiceFacade.Post.Response { }
 namespace com.Bliss.ServiceFacade.UpdatePanel.Callback.Request { }
+namespace com.Bliss.ServiceFacade.User.Request { }
 namespace com.Bliss.ServiceFacade.User.Response { }
 namespace com.Bliss.ServiceFacade.WorkOrder.Request { }
 namespace com.Bliss.Services.Mobile.Response { }

@@ -82,10 +82,8 @@ namespace priraLio.Web.RS.Modules
                     {
                         DataRow dw = dt.Rows[0];
 
-                        RSUserIdentity userIdentity = GetRSUserIdentity();
-
-                        //check the company id to see if it's visible
-                        if (dw["CompanyID"] == DBNull.Value || int.Parse(dw["CompanyID"].ToString()) == userIdentity.RSCompanyId)
+                        //check the company id to see if it's visible; the identity is read only for a company's own announcement
+                        if (dw["CompanyID"] == DBNull.Value || int.Parse(dw["CompanyID"].ToString()) == GetRSUserIdentity().RSCompanyId)
                         {
                             pnlCallout.Visible = true;
                             // A Width value that is not numeric throws here, after the panel has

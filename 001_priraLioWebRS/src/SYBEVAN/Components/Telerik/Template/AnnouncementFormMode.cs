@@ -4,7 +4,7 @@ namespace priraLio.Web.RS.SYBEVAN.Components.Telerik.Template
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
-    using Telerik.Web.UI;
+    using global::Telerik.Web.UI;
 
     public enum AnnouncementFormMode
     {
