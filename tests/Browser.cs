@@ -18,8 +18,19 @@ public sealed class Browser
 
     public Page Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, Absolute(url, baseUrl + "/")));
 
-    public Page Post(string url, IEnumerable<KeyValuePair<string, string>> fields) =>
-        Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(fields) });
+    /// <summary>Posts the fields, as multipart/form-data when a file goes with them.</summary>
+    public Page Post(string url, IEnumerable<KeyValuePair<string, string>> fields, (string Field, string FileName, byte[] Content)? file = null)
+    {
+        HttpContent content = new FormUrlEncodedContent(fields);
+        if (file is var (field, fileName, bytes))
+        {
+            var multipart = new MultipartFormDataContent();
+            foreach (var f in fields) multipart.Add(new StringContent(f.Value), f.Key);
+            multipart.Add(new ByteArrayContent(bytes), field, fileName);
+            content = multipart;
+        }
+        return Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = content });
+    }
 
     /// <summary>Sends the request and follows redirects, recording every address passed on the way.</summary>
     private Page Send(HttpRequestMessage request)
@@ -68,7 +79,13 @@ public sealed class Page
     /// Posts the page's form back: every field as the page holds it, the given fields changed (by control ID or
     /// full name), and the pressed button's name and value.
     /// </summary>
-    public Page Submit(string button, params (string Field, string Value)[] changes)
+    public Page Submit(string button, params (string Field, string Value)[] changes) => Submit(button, null, changes);
+
+    /// <summary>Posts the form back as Submit does, with a file in the given file-upload field.</summary>
+    public Page Upload(string button, string fileField, string fileName, byte[] content, params (string Field, string Value)[] changes) =>
+        Submit(button, (fileField, fileName, content), changes);
+
+    private Page Submit(string button, (string Field, string FileName, byte[] Content)? file, (string Field, string Value)[] changes)
     {
         var fields = new List<KeyValuePair<string, string>>();
         foreach (Match input in Regex.Matches(Html, "<input[^>]*>", RegexOptions.IgnoreCase))
@@ -96,7 +113,8 @@ public sealed class Page
         var buttonTag = Regex.Match(Html, $"<input[^>]*name=\"{Regex.Escape(buttonName)}\"[^>]*>");
         fields.Add(new(buttonName, buttonTag.Success ? Attr(buttonTag.Value, "value") ?? "" : ""));
         string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
-        return browser.Post(new Uri(new Uri(Url), action).ToString(), fields);
+        if (file is var (fileField, fileName, bytes)) file = (FullName(fileField), fileName, bytes);
+        return browser.Post(new Uri(new Uri(Url), action).ToString(), fields, file);
     }
 
     /// <summary>The full form name of a control given by its ID (for example ctl00$MainContent$txtLoginName).</summary>
