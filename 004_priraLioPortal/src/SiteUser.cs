@@ -1,9 +1,6 @@
 // The portal's user (priraLio.Business.SiteUser), kept in the portal's SQLite store through priraLio.Data.SqliteHelper.
 using System;
-using System.Configuration;
 using System.Data;
-using System.IO;
-using System.Web.Hosting;
 using Mono.Data.Sqlite;
 using priraLio.Data;
 
@@ -20,29 +17,9 @@ namespace priraLio.Business
         public string MobilePin { get; set; } = "";
         public string SSOToken { get; set; } = "";
 
-        private static string connectionString;
-
-        /// <summary>
-        /// The store's file is named by the appSetting PortalStore (an app-relative path); a missing file is created
-        /// from the schema and seed that priraLio.Data ships.
-        /// </summary>
-        private static string ConnectionString
-        {
-            get
-            {
-                if (connectionString != null) return connectionString;
-                string path = HostingEnvironment.MapPath(ConfigurationManager.AppSettings["PortalStore"]);
-                Directory.CreateDirectory(Path.GetDirectoryName(path));
-                string cs = "version=3,URI=file:" + path;
-                using (StreamReader schema = new StreamReader(typeof(SqliteHelper).Assembly.GetManifestResourceStream("portal.sql")))
-                    SqliteHelper.ExecuteNonQuery(cs, schema.ReadToEnd());
-                return connectionString = cs;
-            }
-        }
-
         public static SiteUser GetByLoginName(string loginName)
         {
-            using (IDataReader reader = SqliteHelper.ExecuteReader(ConnectionString,
+            using (IDataReader reader = SqliteHelper.ExecuteReader(PortalStore.ConnectionString,
                 "SELECT UserID, LoginName, Password, Email, FirstName, LastName, MobilePin, SSOToken FROM mp_Users WHERE LoginName = :LoginName",
                 new SqliteParameter(":LoginName", loginName)))
             {
@@ -64,7 +41,7 @@ namespace priraLio.Business
         /// <summary>Adds the user to the store and takes its new id.</summary>
         public void Create()
         {
-            UserId = Convert.ToInt32(SqliteHelper.ExecuteScalar(ConnectionString,
+            UserId = Convert.ToInt32(SqliteHelper.ExecuteScalar(PortalStore.ConnectionString,
                 "INSERT INTO mp_Users (LoginName, Password, Email, FirstName, LastName, MobilePin, SSOToken) " +
                 "VALUES (:LoginName, :Password, :Email, :FirstName, :LastName, :MobilePin, :SSOToken); SELECT last_insert_rowid();",
                 new SqliteParameter(":LoginName", LoginName), new SqliteParameter(":Password", Password),
@@ -75,7 +52,7 @@ namespace priraLio.Business
 
         public void SetCustomProperty(string propertyName, string value)
         {
-            SqliteHelper.ExecuteNonQuery(ConnectionString,
+            SqliteHelper.ExecuteNonQuery(PortalStore.ConnectionString,
                 "INSERT OR REPLACE INTO mp_UserProperties (UserID, PropertyName, PropertyValue) VALUES (:UserID, :PropertyName, :PropertyValue)",
                 new SqliteParameter(":UserID", UserId), new SqliteParameter(":PropertyName", propertyName),
                 new SqliteParameter(":PropertyValue", value));
@@ -84,7 +61,7 @@ namespace priraLio.Business
         /// <summary>The stored value of a custom property, or an empty string when the user has none.</summary>
         public string GetCustomPropertyAsString(string propertyName)
         {
-            object value = SqliteHelper.ExecuteScalar(ConnectionString,
+            object value = SqliteHelper.ExecuteScalar(PortalStore.ConnectionString,
                 "SELECT PropertyValue FROM mp_UserProperties WHERE UserID = :UserID AND PropertyName = :PropertyName",
                 new SqliteParameter(":UserID", UserId), new SqliteParameter(":PropertyName", propertyName));
             return value == null || value == DBNull.Value ? string.Empty : value.ToString();
