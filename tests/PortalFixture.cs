@@ -32,7 +32,8 @@ public sealed class PortalFixture : IDisposable
         File.CreateSymbolicLink(Path.Combine(site, "RS"), Path.Combine(Root, "001_priraLioWebRS/src"));
         string config = File.ReadAllText(Path.Combine(site, "web.config"))
             .Replace("127.0.0.1,14330", "127.0.0.1," + SqlPort)
-            .Replace("/tmp/priraLio/mail", Path.Combine(Work, "mail"));
+            .Replace("/tmp/priraLio/mail", Path.Combine(Work, "mail"))
+            .Replace("/tmp/priraLio/bliss", Path.Combine(Work, "bliss"));
         File.WriteAllText(Path.Combine(site, "web.config"), config);
         Directory.CreateDirectory(Path.Combine(Work, "mail"));
 

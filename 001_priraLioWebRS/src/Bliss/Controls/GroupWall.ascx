@@ -1,0 +1,62 @@
+<%@ Control Language="C#" Inherits="priraLio.Web.RS.Bliss.Controls.GroupWall" %>
+<%-- Group wall: a group chooser (all groups or one), a new post, and the groups' posts with replies and delete buttons. --%>
+<asp:HiddenField ID="hdnOP_SSoToken" runat="server" />
+<asp:HiddenField ID="hdnOP_LoggedInUserId" runat="server" />
+<asp:HiddenField ID="hdnOP_CompanyID" runat="server" />
+<asp:HiddenField ID="hdnOP_UserName" runat="server" />
+<asp:HiddenField ID="hdnOP_ImageName" runat="server" />
+<asp:HiddenField ID="hdnOP_GroupID" runat="server" />
+<asp:HiddenField ID="hdnOP_IsConsolidated" runat="server" />
+<div id="divsuccess" runat="server" class="success" visible="false"></div>
+<div id="diverror" runat="server" class="error" visible="false"></div>
+<table id="tblConsolidatedGroupsView" runat="server">
+    <tr>
+        <td>Group:</td>
+        <td><asp:DropDownList ID="ddlConsolidatedGroupsView" runat="server" DataTextField="GroupName" DataValueField="Id" AutoPostBack="true"
+            OnSelectedIndexChanged="ddlConsolidatedGroupsView_SelectedIndexChanged" /></td>
+    </tr>
+</table>
+<asp:Panel ID="pnlPostSection" runat="server">
+    <asp:TextBox ID="TextBoxScrap" runat="server" TextMode="MultiLine" Rows="3" Columns="60" />
+    <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="TextBoxScrap"
+        ErrorMessage="Please enter a message." Display="Dynamic" ValidationGroup="PostScrap" />
+    <asp:Button ID="ButtonPostScrap" runat="server" Text="Post" OnClick="ButtonPostScrap_Click" ValidationGroup="PostScrap" />
+</asp:Panel>
+<asp:GridView ID="GridViewWallPosts" runat="server" AutoGenerateColumns="false" ShowHeader="false" AllowPaging="true" PageSize="5"
+    EmptyDataText="No posts." OnRowCommand="GridViewWallPosts_RowCommand" OnRowDataBound="GridViewWallPosts_RowDataBound"
+    OnPageIndexChanging="GridViewWallPosts_PageIndexChanging">
+    <Columns>
+        <asp:TemplateField>
+            <ItemTemplate>
+                <asp:HiddenField ID="hdnID" runat="server" Value='<%# Eval("ID") %>' />
+                <div class="post">
+                    <img id="imgForGroup" runat="server" src="~/RS/Bliss/Images/group.png" alt="Group" visible="false" />
+                    <span id="spnLnkGroup" runat="server"></span>
+                    <b><%# HttpUtility.HtmlEncode(Eval("PostedBy.Name")) %></b>:
+                    <span class="message"><%# Eval("Message") %></span>
+                    <span class="date"><%# Eval("SendDate", "{0:g}") %></span>
+                    <asp:ImageButton ID="imgDeleteMainPost" runat="server" CommandName="DeleteMainPost" AlternateText="Delete"
+                        ImageUrl="~/RS/Bliss/Images/delete.png" />
+                </div>
+                <asp:GridView ID="rptUserDetails" runat="server" AutoGenerateColumns="false" ShowHeader="false" AllowPaging="true" PageSize="10"
+                    OnRowCommand="rptUserDetails_ItemCommand" OnRowDataBound="rptUserDetails_ItemDataBound"
+                    OnPageIndexChanging="rptUserDetails_PageIndexChanging">
+                    <Columns>
+                        <asp:TemplateField>
+                            <ItemTemplate>
+                                <table class="reply"><tr id="itemRow" runat="server">
+                                    <td><b><%# HttpUtility.HtmlEncode(Eval("PostedBy.Name")) %></b>: <span class="reply"><%# Eval("Message") %></span></td>
+                                    <td><asp:ImageButton ID="imgDeletePost" runat="server" CommandName="DeletePost" CommandArgument='<%# Eval("ID") %>'
+                                        AlternateText="Delete" ImageUrl="~/RS/Bliss/Images/delete.png" /></td>
+                                </tr></table>
+                            </ItemTemplate>
+                        </asp:TemplateField>
+                    </Columns>
+                </asp:GridView>
+                <asp:TextBox ID="txtReply" runat="server" TextMode="MultiLine" Rows="2" Columns="50" />
+                <asp:RequiredFieldValidator ID="reqReply" runat="server" ControlToValidate="txtReply" ErrorMessage="Please enter a reply." Display="Dynamic" />
+                <asp:Button ID="btnReply" runat="server" Text="Reply" CommandName="Reply" />
+            </ItemTemplate>
+        </asp:TemplateField>
+    </Columns>
+</asp:GridView>
