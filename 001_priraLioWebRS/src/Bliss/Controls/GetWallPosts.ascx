@@ -34,7 +34,7 @@
                     <Columns>
                         <asp:TemplateField>
                             <ItemTemplate>
-                                <table class="reply"><tr id="itemRow" runat="server">
+                                <table><tr id="itemRow" runat="server">
                                     <td><b><%# HttpUtility.HtmlEncode(Eval("PostedBy.Name")) %></b>: <span class="reply"><%# Eval("Message") %></span></td>
                                     <td><asp:ImageButton ID="imgDeletePost" runat="server" CommandName="DeletePost" CommandArgument='<%# Eval("ID") %>'
                                         AlternateText="Delete" ImageUrl="~/RS/Bliss/Images/delete.png" /></td>
