@@ -90,6 +90,7 @@ public class BlissTests
         var bobPage = portal.SignIn(login, "secret").Get("/RS/Bliss/GroupWall.aspx");
         Assert.Contains("Crew meeting at nine", bobPage.Html);
         Assert.DoesNotContain("imgDeleteMainPost", bobPage.Html);
+        Assert.Contains("I bring the coffee", portal.SignIn(login, "secret").Get($"/GroupDetail.aspx?Id={groupId}").Html);
 
         page = page.Submit("none", ("__EVENTTARGET", "GroupWall2$ddlConsolidatedGroupsView"), ("ddlConsolidatedGroupsView", groupId.ToString()));
         page = Press(page, "imgDeleteMainPost");
@@ -98,21 +99,22 @@ public class BlissTests
     }
 
     [Fact]
-    public void ANonMemberCannotPostToAGroup()
+    public void ANonMemberCannotPostToAGroupAndAPendingMemberSeesItReadOnly()
     {
-        var (login, bobId) = NewUser("Bob Blocked");
-        int groupId = NewGroup("Night Shift " + bobId, (AdminId, "Member"), (bobId, "Member"));
+        var (login, bobId) = NewUser("Bob Outside");
+        int otherGroupId = NewGroup("Night Shift " + bobId, (AdminId, "Member"));
         int pendingGroupId = NewGroup("Day Shift " + bobId, (AdminId, "Member"), (bobId, "Pending"));
+        var bob = portal.SignIn(login, "secret");
 
-        var page = portal.SignIn(login, "secret").Get("/RS/Bliss/GroupWall.aspx");
-        Assert.Contains($"<option value=\"{groupId}\">", page.Html);
-        Assert.DoesNotContain($"<option value=\"{pendingGroupId}\">", page.Html);
-        page = page.Submit("none", ("__EVENTTARGET", "GroupWall2$ddlConsolidatedGroupsView"), ("ddlConsolidatedGroupsView", groupId.ToString()));
+        Assert.DoesNotContain($"<option value=\"{pendingGroupId}\">", bob.Get("/RS/Bliss/GroupWall.aspx").Html);
+        var page = bob.Get($"/GroupDetail.aspx?Id={pendingGroupId}");
+        Assert.Matches("<textarea[^>]*TextBoxScrap[^>]*disabled", page.Html);
 
-        Store("UPDATE GroupMembers SET Status = 'Blocked' WHERE GroupID = @g AND UserID = @u", ("@g", groupId), ("@u", bobId));
+        page = bob.Get($"/GroupDetail.aspx?Id={otherGroupId}");
+        Assert.Equal("User doesn't belong to this group", page.Text("diverror"));
         page = page.Submit("ButtonPostScrap", ("TextBoxScrap", "Let me in"));
         Assert.Equal("User doesn't belong to this group", page.Text("diverror"));
-        Assert.Equal(0L, Store("SELECT COUNT(*) FROM Posts WHERE GroupID = @g", ("@g", groupId)));
+        Assert.Equal(0L, Store("SELECT COUNT(*) FROM Posts WHERE GroupID = @g", ("@g", otherGroupId)));
     }
 
     [Fact]

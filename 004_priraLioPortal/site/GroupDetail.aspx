@@ -1,0 +1,13 @@
+<%@ Page Language="C#" Inherits="priraLio.Web.RS.Bliss.GroupDetail" Title="Group" %>
+<%-- Group page (?Id=), linked from the Bliss group list: the wall of one group. Its class is in 001_priraLioWebRS/src/Bliss. --%>
+<%@ Register Src="~/RS/Bliss/Controls/GroupWall.ascx" TagName="GroupWall" TagPrefix="uc" %>
+<!DOCTYPE html>
+<html>
+<head runat="server"><title>Group</title></head>
+<body>
+<form id="form1" runat="server">
+    <h1>Group Wall</h1>
+    <uc:GroupWall ID="GroupWall1" runat="server" />
+</form>
+</body>
+</html>
