@@ -112,9 +112,15 @@ public class BlissTests
 
         page = bob.Get($"/GroupDetail.aspx?Id={otherGroupId}");
         Assert.Equal("User doesn't belong to this group", page.Text("diverror"));
+        Assert.DoesNotContain("ButtonPostScrap", page.Html);
+
+        // Blocked after the page was shown: the service refuses the post.
+        int groupId = NewGroup("Weekend Shift " + bobId, (bobId, "Member"));
+        page = bob.Get($"/GroupDetail.aspx?Id={groupId}");
+        Store("UPDATE GroupMembers SET Status = 'Blocked' WHERE GroupID = @g", ("@g", groupId));
         page = page.Submit("ButtonPostScrap", ("TextBoxScrap", "Let me in"));
         Assert.Equal("User doesn't belong to this group", page.Text("diverror"));
-        Assert.Equal(0L, Store("SELECT COUNT(*) FROM Posts WHERE GroupID = @g", ("@g", otherGroupId)));
+        Assert.Equal(0L, Store("SELECT COUNT(*) FROM Posts WHERE GroupID = @g", ("@g", groupId)));
     }
 
     [Fact]

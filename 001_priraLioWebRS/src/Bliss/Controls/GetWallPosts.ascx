@@ -8,7 +8,7 @@
 <asp:HiddenField ID="hdnOP_ImageName" runat="server" />
 <div id="divsuccess" runat="server" class="success" visible="false"></div>
 <div id="diverror" runat="server" class="error" visible="false"></div>
-<asp:Panel ID="pnlPostSection" runat="server">
+<asp:Panel ID="pnlPostSection" runat="server" Visible="false">
     <asp:TextBox ID="TextBoxScrap" runat="server" TextMode="MultiLine" Rows="3" Columns="60" />
     <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="TextBoxScrap"
         ErrorMessage="Please enter a message." Display="Dynamic" ValidationGroup="PostScrap" />

@@ -9,14 +9,14 @@
 <asp:HiddenField ID="hdnOP_IsConsolidated" runat="server" />
 <div id="divsuccess" runat="server" class="success" visible="false"></div>
 <div id="diverror" runat="server" class="error" visible="false"></div>
-<table id="tblConsolidatedGroupsView" runat="server">
+<table id="tblConsolidatedGroupsView" runat="server" visible="false">
     <tr>
         <td>Group:</td>
         <td><asp:DropDownList ID="ddlConsolidatedGroupsView" runat="server" DataTextField="GroupName" DataValueField="Id" AutoPostBack="true"
             OnSelectedIndexChanged="ddlConsolidatedGroupsView_SelectedIndexChanged" /></td>
     </tr>
 </table>
-<asp:Panel ID="pnlPostSection" runat="server">
+<asp:Panel ID="pnlPostSection" runat="server" Visible="false">
     <asp:TextBox ID="TextBoxScrap" runat="server" TextMode="MultiLine" Rows="3" Columns="60" />
     <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="TextBoxScrap"
         ErrorMessage="Please enter a message." Display="Dynamic" ValidationGroup="PostScrap" />
