@@ -145,14 +145,10 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
 
         }
 
-        /// <summary>
-        /// Rebinding here uses the DataSource set in the same request; on a plain postback that
-        /// source is not set again, so the grid may bind with no data.
-        /// </summary>
         protected void gvMLSList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvMLSList.PageIndex = e.NewPageIndex;
-            gvMLSList.DataBind();
+            LoadMLSList(GetRSUserIdentity().RSCompanyId, int.Parse(ddlMLSType.SelectedValue));
         }
 
 

@@ -269,6 +269,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                         SQLHelper.ExecuteScalarCmd_NordaVioMain(myCmd);
 
                     }
+                    SendConfirmationEmail(txtEmail.Text, txtEmail.Text, recordid.ToString(), mlsTokenLbl);
                     lblMessage.Text = "Thank you.  Confirmation has been sent to the email specified.<br/>Please follow the instruction in the email to confirm the RFQ.";
                     string referrerURL = string.Empty;
                     if (Session["PreviousURL"] != null) referrerURL = Session["PreviousURL"].ToString();

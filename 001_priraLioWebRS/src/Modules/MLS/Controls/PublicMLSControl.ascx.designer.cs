@@ -34,6 +34,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
         protected global::System.Web.UI.WebControls.TextBox txtMiddleSchool;
         protected global::System.Web.UI.WebControls.TextBox txtHighSchool;
         protected global::System.Web.UI.WebControls.TextBox txtDescription;
+        protected global::System.Web.UI.WebControls.TextBox txtEmail;
         protected global::System.Web.UI.WebControls.Panel pnlToken;
         protected global::System.Web.UI.WebControls.Label lblMLSToken;
         protected global::System.Web.UI.WebControls.TextBox txtMLSToken;

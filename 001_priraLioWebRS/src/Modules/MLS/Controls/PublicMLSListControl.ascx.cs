@@ -117,8 +117,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
         protected void gvMLSList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvMLSList.PageIndex = e.NewPageIndex;
-            // Rebinds without a fresh DataSource, the same pattern as the invoice grid paging.
-            gvMLSList.DataBind();
+            LoadMLSList(GetRSUserIdentity().RSCompanyId, int.Parse(ddlMLSType.SelectedValue));
         }
 
     }

@@ -158,6 +158,7 @@ namespace priraLio.Web.RS.Modules.RFQ.Controls
 
                 SQLHelper.ExecuteScalarCmd_NordaVioMain(sqMyCmd);
                 int ReturnValue = Convert.ToInt32(sqMyCmd.Parameters["@ReturnValue"].Value);
+                SendConfirmationEmail(ContactEmail, ContactEmail, ReturnValue.ToString(), RFQToken);
                 this.lblMessage.Text = "Thank you.  Confirmation has been sent to the email specified.<br/>Please follow the instruction in the email to confirm the RFQ.";
                 this.btnSave.Visible = false;
             }

@@ -1,0 +1,41 @@
+<%@ Control Language="C#" Inherits="priraLio.Web.RS.Modules.MLS.Controls.PublicMLSControl" %>
+<%@ Register Src="~/RS/Controls/ModalActionMessageControl.ascx" TagName="ModalActionMessageControl" TagPrefix="uc" %>
+<p><asp:Label ID="lblMessage" runat="server" /></p>
+    <table>
+        <tr><td>MLS ID</td><td><asp:TextBox ID="txtMLSID" runat="server" /></td>
+            <td>Status</td><td><asp:DropDownList ID="ddlMLSStatus" runat="server" /></td></tr>
+        <tr><td>Type</td><td><asp:DropDownList ID="ddlMLSType" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddlMLSType_OnSelectedIndexChanged" /></td>
+            <td>Occupied</td><td><asp:CheckBox ID="chkIsOccupied" runat="server" /></td></tr>
+        <tr><td><asp:Label ID="lblListPrice" runat="server" Text="List Price" /></td><td><asp:TextBox ID="txtListPrice" runat="server" /></td>
+            <td colspan="2"><asp:Panel ID="pnlSaleLeasePrice" runat="server" Visible="false">Sale Price <asp:TextBox ID="txtSalePrice" runat="server" />
+                Rent Price <asp:TextBox ID="txtRentPrice" runat="server" /></asp:Panel></td></tr>
+        <tr><td>Tax</td><td><asp:TextBox ID="txtTax" runat="server" /></td>
+            <td>HOA Fee</td><td><asp:TextBox ID="txtHOAFee" runat="server" /> <asp:DropDownList ID="ddlHOATerm" runat="server" /></td></tr>
+        <tr><td>Property Type</td><td><asp:DropDownList ID="ddlPropertyType" runat="server" /></td>
+            <td>Subdivision</td><td><asp:TextBox ID="txtSubdivisionName" runat="server" /></td></tr>
+        <tr><td>Year Built</td><td><asp:TextBox ID="txtYearBuilt" runat="server" />
+                <asp:RequiredFieldValidator ID="RequiredField_YearBuilt" runat="server" ControlToValidate="txtYearBuilt" ErrorMessage="Year Built is required." Display="Dynamic" /></td>
+            <td>Sq Ft</td><td><asp:TextBox ID="txtSqFt" runat="server" /></td></tr>
+        <tr><td>Bedrooms</td><td><asp:DropDownList ID="ddlBedNum" runat="server" /></td>
+            <td>Bathrooms</td><td><asp:DropDownList ID="ddlBathNum" runat="server" /></td></tr>
+        <tr><td>Street</td><td><asp:TextBox ID="txtStreet" runat="server" /></td>
+            <td>City</td><td><asp:TextBox ID="txtCity" runat="server" /></td></tr>
+        <tr><td>County</td><td><asp:TextBox ID="txtCounty" runat="server" /></td>
+            <td>State</td><td><asp:TextBox ID="txtState" runat="server" /></td></tr>
+        <tr><td>Zip</td><td><asp:TextBox ID="txtZip" runat="server" /></td>
+            <td>Country</td><td><asp:TextBox ID="txtCountry" runat="server" /></td></tr>
+        <tr><td>Elementary School</td><td><asp:TextBox ID="txtElementarySchool" runat="server" /></td>
+            <td>Middle School</td><td><asp:TextBox ID="txtMiddleSchool" runat="server" /></td></tr>
+        <tr><td>High School</td><td><asp:TextBox ID="txtHighSchool" runat="server" /></td>
+            <td>Description</td><td><asp:TextBox ID="txtDescription" runat="server" TextMode="MultiLine" /></td></tr>
+        <tr><td>Photo</td><td colspan="3"><asp:Image ID="imgPropertyPhoto" runat="server" /> <asp:FileUpload ID="FileUpload1" runat="server" /></td></tr>
+    </table>
+<p>Your e-mail <asp:TextBox ID="txtEmail" runat="server" /></p>
+<asp:Panel ID="pnlToken" runat="server">
+    <p>Type the MLS Token <b><asp:Label ID="lblMLSToken" runat="server" /></b> here: <asp:TextBox ID="txtMLSToken" runat="server" /></p>
+</asp:Panel>
+<p><asp:Button ID="btnEdit" runat="server" Text="Edit" CausesValidation="false" OnClick="btnEdit_Click" />
+    <asp:Button ID="btnSave" runat="server" Text="Save" Visible="false" OnClick="btnSave_Click" />
+    <asp:Button ID="btnDelete" runat="server" Text="Delete" CausesValidation="false" OnClick="btnDelete_Click" />
+    <asp:Button ID="btnReturn" runat="server" Text="Return" CausesValidation="false" OnClick="btnReturn_Click" /></p>
+<uc:ModalActionMessageControl ID="ucModalActionMessageControl" runat="server" />
