@@ -358,7 +358,7 @@ namespace priraLio.Web.RS.AppCode.Lib
             // The object was just constructed here, so this test depends on what the
             // NordaVioUser constructor fills in. When it fails, the RS fields below are never
             // reset.
-            if ((objRegisteredUser != null) && (objRegisteredUser.LastName != null) && (objRegisteredUser.MobilePin != null))
+            if ((objRegisteredUser.siteUser != null) && (objRegisteredUser.LastName != null) && (objRegisteredUser.MobilePin != null))
             { // login successfully
                 string strSQL = "select e.*, g.groupname, g.rsrolename, c.CompanyName, c.CompanyEmail, c.CompanyPhone, c.PhotoPath, c.AttachmentPath from rs_tblEmployee e left join rs_tblGroup g on e.GroupId=g.GroupId inner join rs_tblCompany c on e.companyid=c.companyid where e.username=@username and e.pin=@pin and e.isactive=1 and e.enablelogin=1";
                 SqlCommand myCommand;

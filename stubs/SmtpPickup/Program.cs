@@ -1,0 +1,78 @@
+// SMTP server stand-in: accepts mail on 127.0.0.1 and writes each message as a .eml file into a pickup folder
+// (Mono's SmtpClient ignores deliveryMethod="SpecifiedPickupDirectory" and always sends over the network).
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+
+if (args.Length != 2)
+{
+    Console.Error.WriteLine("usage: SmtpPickup <port> <pickupFolder>");
+    return 2;
+}
+int port = int.Parse(args[0]);
+string folder = Path.GetFullPath(args[1]);
+Directory.CreateDirectory(folder);
+var listener = new TcpListener(IPAddress.Loopback, port);
+listener.Start();
+Console.WriteLine($"SmtpPickup listening on 127.0.0.1:{port}, writing to {folder}");
+while (true)
+{
+    var client = await listener.AcceptTcpClientAsync();
+    _ = Task.Run(() => Serve(client));
+}
+
+void Serve(TcpClient client)
+{
+    using (client)
+    using (var stream = client.GetStream())
+    using (var reader = new StreamReader(stream, Encoding.ASCII))
+    using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
+    {
+        writer.WriteLine("220 localhost SMTP stand-in");
+        string line;
+        while ((line = reader.ReadLine()) != null)
+        {
+            string verb = line.Split(' ')[0].ToUpperInvariant();
+            switch (verb)
+            {
+                case "EHLO":
+                    writer.WriteLine("250-localhost");
+                    writer.WriteLine("250-AUTH PLAIN LOGIN");
+                    writer.WriteLine("250 OK");
+                    break;
+                case "AUTH":
+                    // Any credentials are accepted: PLAIN with or without its initial response, or LOGIN's two prompts.
+                    string[] parts = line.Split(' ');
+                    if (parts.Length > 1 && parts[1].ToUpperInvariant() == "LOGIN")
+                    {
+                        writer.WriteLine("334 VXNlcm5hbWU6");
+                        reader.ReadLine();
+                        writer.WriteLine("334 UGFzc3dvcmQ6");
+                        reader.ReadLine();
+                    }
+                    else if (parts.Length < 3)
+                    {
+                        writer.WriteLine("334 ");
+                        reader.ReadLine();
+                    }
+                    writer.WriteLine("235 Authenticated");
+                    break;
+                case "DATA":
+                    writer.WriteLine("354 End data with <CR><LF>.<CR><LF>");
+                    var message = new StringBuilder();
+                    while ((line = reader.ReadLine()) != null && line != ".")
+                        message.Append(line.StartsWith("..") ? line.Substring(1) : line).Append("\r\n");
+                    File.WriteAllText(Path.Combine(folder, Guid.NewGuid() + ".eml"), message.ToString());
+                    writer.WriteLine("250 OK");
+                    break;
+                case "QUIT":
+                    writer.WriteLine("221 Bye");
+                    return;
+                default:
+                    // HELO, MAIL FROM, RCPT TO, RSET, NOOP.
+                    writer.WriteLine("250 OK");
+                    break;
+            }
+        }
+    }
+}
