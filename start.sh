@@ -8,7 +8,9 @@ dotnet build priraLio.slnx -v q -nologo >/dev/null
 mkdir -p /tmp/priraLio/mail .data
 dotnet stubs/SqlServer/bin/SqlServer.dll 14330 .data/sql 001_priraLioWebRS/db &
 sql=$!
-trap 'kill $sql 2>/dev/null' EXIT
+dotnet stubs/SmtpPickup/bin/SmtpPickup.dll 2525 /tmp/priraLio/mail &
+smtp=$!
+trap 'kill $sql $smtp 2>/dev/null' EXIT
 until (exec 3<>/dev/tcp/127.0.0.1/14330) 2>/dev/null; do sleep 0.5; done
 echo "Open http://127.0.0.1:8080/ (sign in as admin / admin); Ctrl+C stops."
 mono stubs/WebHost/bin/WebHost.exe 004_priraLioPortal/site 8080

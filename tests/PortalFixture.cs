@@ -28,14 +28,17 @@ public sealed class PortalFixture : IDisposable
 
         // A copy of the web root with its own portal store, pointed at this run's SQL port and mail folder.
         string site = Path.Combine(Work, "site");
+        int smtpPort = FreePort();
         CopyFolder(Path.Combine(Root, "004_priraLioPortal/site"), site);
         File.CreateSymbolicLink(Path.Combine(site, "RS"), Path.Combine(Root, "001_priraLioWebRS/src"));
         string config = File.ReadAllText(Path.Combine(site, "web.config"))
             .Replace("127.0.0.1,14330", "127.0.0.1," + SqlPort)
-            .Replace("/tmp/priraLio/mail", Path.Combine(Work, "mail"));
+            .Replace("/tmp/priraLio/mail", Path.Combine(Work, "mail"))
+            .Replace("port=\"2525\"", $"port=\"{smtpPort}\"");
         File.WriteAllText(Path.Combine(site, "web.config"), config);
         Directory.CreateDirectory(Path.Combine(Work, "mail"));
 
+        Start("dotnet", $"\"{Root}/stubs/SmtpPickup/bin/SmtpPickup.dll\" {smtpPort} \"{Work}/mail\"", "SmtpPickup listening");
         int webPort = FreePort();
         BaseUrl = $"http://127.0.0.1:{webPort}";
         Start("mono", $"\"{Root}/stubs/WebHost/bin/WebHost.exe\" \"{site}\" {webPort}", "WebHost listening");
