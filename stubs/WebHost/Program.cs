@@ -216,7 +216,7 @@ namespace WebHost
             this.q = q;
             for (int i = 0; i < q.Names.Length; i++) headers[q.Names[i]] = q.Values[i];
             // IIS ignores case in URLs: take the casing on disk.
-            file = "/" + MapPath(q.Path).Substring(appPath.Length) + (q.Path.EndsWith("/") && q.Path.Length > 1 ? "/" : "");
+            file = "/" + MapPath(q.Path).Substring(appPath.Length);
             // path info: /a/b.aspx/more -> file /a/b.aspx, path info /more
             for (int i = 0; (i = file.IndexOf('/', i + 1)) > 0;)
             {
@@ -241,7 +241,9 @@ namespace WebHost
         {
             string p = virtualPath ?? "";
             if (p.StartsWith("~")) p = p.Substring(1);
-            return Canonical(appPath, p.Trim('/'));
+            // As IIS does, a folder's virtual path that ends with '/' maps to a physical path that ends with a separator.
+            string mapped = Canonical(appPath, p.Trim('/'));
+            return p.Trim('/').Length > 0 && p.EndsWith("/") ? mapped + "/" : mapped;
         }
 
         // The path under dir whose names match rel's, ignoring case where the exact name is missing.
