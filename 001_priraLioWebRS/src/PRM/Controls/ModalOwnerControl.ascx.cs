@@ -9,7 +9,6 @@ namespace priraLio.Web.RS.PRM.Controls {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using priraLio.Web.RS.AppCode.Lib;
-    using priraLio.Web.RS.PRM.AppCode.Lib;
 
 
 

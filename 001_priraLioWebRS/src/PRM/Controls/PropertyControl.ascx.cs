@@ -13,6 +13,7 @@ using Artem.Google.UI;
 using priraLio.Web.RS.AppCode;
 using priraLio.Web.RS.AppCode.Lib;
 using priraLio.Web.RS.PRM.AppCode.Lib;
+using SQLHelper = priraLio.Web.RS.AppCode.Lib.SQLHelper;
 using priraLio.Business.WebHelpers;
 
 using System.Data.SqlClient;
