@@ -29,7 +29,8 @@ public sealed class Browser
             multipart.Add(new ByteArrayContent(bytes), field, fileName);
             content = multipart;
         }
-        return Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = content });
+        // A browser posts a form back with the page as referrer (the pages' Return buttons fall back on it).
+        return Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = content, Headers = { Referrer = new Uri(url) } });
     }
 
     /// <summary>Sends the request and follows redirects, recording every address passed on the way.</summary>

@@ -133,7 +133,7 @@ namespace priraLio.Web.RS.PRM.AppCode.Lib
 			if (sqlDataReader.HasRows)
 			{
 				sqlDataReader.Read();
-				result = int.Parse(sqlDataReader["OwnerID"].ToString());
+				if (sqlDataReader["OwnerID"] != System.DBNull.Value) result = int.Parse(sqlDataReader["OwnerID"].ToString());
 			}
 			con.Close();
 			return result;
