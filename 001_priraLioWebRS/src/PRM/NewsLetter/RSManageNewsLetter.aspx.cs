@@ -57,7 +57,7 @@ namespace priraLio.Web.RS.PRM.NewsLetter
             RadEditor1.Content = LoadNewsLetterData(RSIdentity.RSCompanyId, newsletterid);
 
 
-            btnPreview.Attributes.Add("OnClick", "javascript:return fnLaunchWin('/RS/CRM/NewsLetter/PreviewNewsLetter.aspx?newsletterid=" + newsletterid.ToString() + "','NewsLetter',600,600);");
+            btnPreview.Attributes.Add("OnClick", "javascript:return fnLaunchWin('/RS/PRM/NewsLetter/PreviewNewsLetter.aspx?newsletterid=" + newsletterid.ToString() + "','NewsLetter',600,600);");
 
             btnSave.Text = "Save As";
             if (newsletterid > 0)
@@ -80,7 +80,7 @@ namespace priraLio.Web.RS.PRM.NewsLetter
             RSUserIdentity RSIdentity = GetRSUserIdentity();
             RadEditor1.Content = LoadNewsLetterData(RSIdentity.RSCompanyId, newsletterid);
 
-            btnPreview.Attributes.Add("OnClick", "javascript:return fnLaunchWin('/RS/CRM/NewsLetter/PreviewNewsLetter.aspx?newsletterid=" + newsletterid.ToString() + "','NewsLetter',600,600);");
+            btnPreview.Attributes.Add("OnClick", "javascript:return fnLaunchWin('/RS/PRM/NewsLetter/PreviewNewsLetter.aspx?newsletterid=" + newsletterid.ToString() + "','NewsLetter',600,600);");
 
             btnSave.Text = "Save";
             if (newsletterid > 0)
