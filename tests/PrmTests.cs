@@ -48,6 +48,27 @@ public class PrmTests
     }
 
     [Fact]
+    public void DirectorSeesEveryPropertyOfTheCompanyAndAManagerOnlyHisOwn()
+    {
+        NewProperty("10 Director Drive");
+        var reader = Reader();
+        Assert.DoesNotContain("10 Director Drive", reader.Get("/RS/PRM/RSViewPropertyList.aspx").Html);
+        portal.Query("insert into rs_tblGroup (GroupName, RSRoleName, CompanyId) values ('DIRECTOR', 'DIRECTOR', 1)");
+        try
+        {
+            string pin = "9" + Random.Shared.Next(100000, 999999);
+            var employee = portal.Query("insert into rs_tblEmployee (CompanyID, PIN, EnableLogin, IsActive, CanRead, CanWrite, CanDelete, GroupId, ReportsTo, FirstName, LastName) "
+                + $"select 1, '{pin}', 1, 1, 1, 1, 0, GroupId, 1, 'Dina', 'Director' from rs_tblGroup where GroupName = 'DIRECTOR'; select EmployeeID from rs_tblEmployee where PIN = '{pin}'").Single();
+            var director = portal.Register("prmdir" + pin, pin, employee["EmployeeID"].ToString()).Browser;
+            Assert.Contains("10 Director Drive", director.Get("/RS/PRM/RSViewPropertyList.aspx").Html);
+        }
+        finally
+        {
+            portal.Query("delete from rs_tblGroup where GroupName = 'DIRECTOR'");
+        }
+    }
+
+    [Fact]
     public void PropertyDetailSavesAddressAndInfoFeaturesAndShowsTheOwner()
     {
         int prop = NewProperty("5 Detail Drive");
@@ -125,6 +146,12 @@ public class PrmTests
         Assert.Equal("1200", Value(page, "txtLeaseAmount"));
         page.Submit("btnSave", ("txtLeaseAmount", "1300"));
         Assert.Equal(1300.0, portal.Query($"select LeaseAmount from rs_tblLease where PropertyID = {prop}").Single()["LeaseAmount"]);
+
+        var lease = portal.Query($"select LeaseID from rs_tblLease where PropertyID = {prop}").Single()["LeaseID"];
+        portal.Query("insert into rs_tblActivityHistory (ActivityCodeID, PropertyID, LeaseID, History, CompanyID) "
+            + $"select CodeId, {prop}, {lease}, 'Keys handed over', 1 from rs_tblCode where CodeName = 'Inspection'");
+        Assert.Contains("Keys handed over", SelectLease(browser, url).Html);
+        Assert.DoesNotContain("Keys handed over", browser.Get("/RS/PRM/RSActivityHistory.aspx?propid=" + prop).Html);
 
         page = SelectLease(browser, url).Submit("btnAddTenant");
         page = page.Submit("btnSave", ("txtFirstName", "Tom"), ("txtLastName", "Junior"), ("txtRelationship", "Son"), ("txtBirthDay", "5/5/2005"));
