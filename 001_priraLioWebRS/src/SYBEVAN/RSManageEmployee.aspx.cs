@@ -28,7 +28,7 @@ namespace priraLio.Web.RS.SYBEVAN
             if (!Page.IsPostBack)
             {
                 InitializeNordaVioPage("");
-                priraLio.Web.RS.AppCode.Lib.RSUserIdentity regIdentity = GetRSUserIdentity();
+                RSUserIdentity regIdentity = GetRSUserIdentity();
 
                 // The permission check comes first; failing it hides the employee panel and shows
                 // the message instead.

@@ -35,7 +35,7 @@ namespace priraLio.Web.RS.SYBEVAN
                 // Header and record are loaded only on the first request; on postback the controls
                 // keep their state.
                 InitializeNordaVioPage("");
-                priraLio.Web.RS.AppCode.Lib.RSUserIdentity regIdentity = GetRSUserIdentity();
+                RSUserIdentity regIdentity = GetRSUserIdentity();
 
                 _companyid = regIdentity.RSCompanyId;
 

@@ -93,7 +93,7 @@ namespace priraLio.Web.RS.SYBEVAN
 
         protected void btnSchedule_Click(object sender, EventArgs e)
         {
-            Response.Redirect("~/RS/SYBEVAN/Components/Telerik/RSScheduler.aspx");
+            Response.Redirect("~/RS/SYBEVAN/Telerik/RSScheduler.aspx");
         }
 
         protected void btnCommunicationBoard_Click(object sender, EventArgs e)

@@ -13,7 +13,7 @@ using priraLio.Web.RS.AppCode.Lib;
 
 namespace priraLio.Web.RS.SYBEVAN.Controls
 {
-public partial class ModalViewCheckoutReturnEquipControl : RS.AppCode.Lib.RSBaseUserControl
+public partial class ModalViewCheckoutReturnEquipControl : RSBaseUserControl
 {
       
     protected void Page_Load(object sender, EventArgs e)
