@@ -266,6 +266,12 @@ namespace priraLio.Web.RS.SYBEVAN
             DataConn.Close();
         }
 
+        protected void btnSearchCalls_Click(object sender, EventArgs e)
+        {
+            _companyid = this.GetRSUserIdentity().RSCompanyId;
+            this.LoadCallGridView();
+        }
+
         protected void btnResetSearch_Click(object sender, EventArgs e)
         {
             // Redirecting to the same URL drops the postback state, so every filter goes back to
