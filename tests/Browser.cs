@@ -19,7 +19,8 @@ public sealed class Browser
     public Page Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, Absolute(url, baseUrl + "/")));
 
     /// <summary>Posts the fields, as multipart/form-data when a file goes with them.</summary>
-    public Page Post(string url, IEnumerable<KeyValuePair<string, string>> fields, (string Field, string FileName, byte[] Content)? file = null)
+    public Page Post(string url, IEnumerable<KeyValuePair<string, string>> fields, (string Field, string FileName, byte[] Content)? file = null,
+        string referrer = null)
     {
         HttpContent content = new FormUrlEncodedContent(fields);
         if (file is var (field, fileName, bytes))
@@ -29,10 +30,12 @@ public sealed class Browser
             multipart.Add(new ByteArrayContent(bytes), field, fileName);
             content = multipart;
         }
-        return Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = content });
+        var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };
+        if (referrer != null) request.Headers.Referrer = new Uri(referrer);
+        return Send(request);
     }
 
-    /// <summary>Sends the request and follows redirects, recording every address passed on the way.</summary>
+    /// <summary>Sends the request and follows redirects (keeping its Referer, as a browser does), recording every address passed on the way.</summary>
     private Page Send(HttpRequestMessage request)
     {
         var redirects = new List<string>();
@@ -44,7 +47,9 @@ public sealed class Browser
             {
                 string next = Absolute(response.Headers.Location.OriginalString, request.RequestUri.ToString());
                 redirects.Add(new Uri(next).PathAndQuery);
+                var referrer = request.Headers.Referrer;
                 request = new HttpRequestMessage(HttpMethod.Get, next);
+                request.Headers.Referrer = referrer;
                 continue;
             }
             return new Page(this, request.RequestUri.ToString(), (int)response.StatusCode, body, redirects);
@@ -114,7 +119,7 @@ public sealed class Page
         fields.Add(new(buttonName, buttonTag.Success ? Attr(buttonTag.Value, "value") ?? "" : ""));
         string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
         if (file is var (fileField, fileName, bytes)) file = (FullName(fileField), fileName, bytes);
-        return browser.Post(new Uri(new Uri(Url), action).ToString(), fields, file);
+        return browser.Post(new Uri(new Uri(Url), action).ToString(), fields, file, Url);
     }
 
     /// <summary>The full form name of a control given by its ID (for example ctl00$MainContent$txtLoginName).</summary>
