@@ -169,6 +169,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             myConnection.Close();
         }
 
+        protected void btnSearchLocations_Click(object sender, EventArgs e)
+        {
+            LoadLocationListData(GetRSUserIdentity().RSCompanyId);
+        }
+
         protected void btnResetSearch_Click(object sender, EventArgs e)
         {
             // Redirecting to the same URL starts a fresh request, which clears every search box
