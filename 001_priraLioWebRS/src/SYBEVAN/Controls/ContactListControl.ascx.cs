@@ -18,6 +18,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         {
         }
 
+        protected void btnSearchContacts_Click(object sender, EventArgs e)
+        {
+            LoadContactListData2(GetRSUserIdentity().RSCompanyId);
+        }
+
         protected void btnResetSearch_Click(object sender, EventArgs e)
         {
             Response.Redirect(Request.RawUrl);
