@@ -1,4 +1,4 @@
--- SYBEVAN schema, part 1: calls, contacts, visits and the tables its dashboard and location history read (estimates, work orders, issues, invoices).
+-- SYBEVAN schema, part 1: calls, contacts, visits (AppointmentColor: the scheduler colour, a signed ARGB number) and the tables its dashboard and location history read (estimates, work orders, issues, invoices).
 CREATE TABLE rs_tblCall (
     CallId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CallDT datetime NULL,
@@ -60,6 +60,7 @@ CREATE TABLE rs_tblAppointment (
     AssignTo nvarchar(100) NULL,
     AppointmentTypeID int NULL,
     Status int NULL,
+    AppointmentColor nvarchar(12) NULL,
     CompanyId int NOT NULL,
     Audit_CreateBy nvarchar(25) NULL,
     Audit_CreateDt datetime NULL,
