@@ -36,7 +36,7 @@ public sealed class Browser
         return Send(request);
     }
 
-    /// <summary>Sends the request and follows redirects, recording every address passed on the way.</summary>
+    /// <summary>Sends the request and follows redirects (keeping its Referer, as a browser does), recording every address passed on the way.</summary>
     private Page Send(HttpRequestMessage request)
     {
         var redirects = new List<string>();
@@ -48,7 +48,9 @@ public sealed class Browser
             {
                 string next = Absolute(response.Headers.Location.OriginalString, request.RequestUri.ToString());
                 redirects.Add(new Uri(next).PathAndQuery);
+                var referrer = request.Headers.Referrer;
                 request = new HttpRequestMessage(HttpMethod.Get, next);
+                request.Headers.Referrer = referrer;
                 continue;
             }
             return new Page(this, request.RequestUri.ToString(), (int)response.StatusCode, body, redirects);
@@ -100,7 +102,7 @@ public sealed class Page
             fields.Add(new(name, Attr(tag, "value") ?? ""));
         }
         foreach (Match area in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
-            fields.Add(new(WebUtility.HtmlDecode(area.Groups[1].Value), WebUtility.HtmlDecode(area.Groups[2].Value)));
+            fields.Add(new(WebUtility.HtmlDecode(area.Groups[1].Value), WebUtility.HtmlDecode(Regex.Replace(area.Groups[2].Value, "^\r?\n", ""))));
         foreach (Match select in Regex.Matches(Html, "<select[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</select>", RegexOptions.Singleline))
         {
             var option = Regex.Match(select.Groups[2].Value, "<option[^>]*selected[^>]*value=\"([^\"]*)\"|<option[^>]*value=\"([^\"]*)\"[^>]*selected");
