@@ -37,6 +37,7 @@ namespace priraLio.Web.RS.CRM
                 InitializeNordaVioPage("Clients");
 
                 // GET INITIAL DATA
+                ucAgentHeaderControl.LoadAgentData(GetRSUserIdentity().RSCompanyId, GetRSUserIdentity().RSEmployeeId);
                 ucMyAgentClientListControl.LoadAllClientWhoseAgentReportToMe(ucAgentHeaderControl.CompanyID,ucAgentHeaderControl.AgentID);
 
 

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Inherits="priraLio.Web.RS.CRM.RSAccounts" %>
