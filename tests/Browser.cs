@@ -19,7 +19,7 @@ public sealed class Browser
     public Page Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, Absolute(url, baseUrl + "/")));
 
     /// <summary>Posts the fields, as multipart/form-data when a file goes with them.</summary>
-    public Page Post(string url, IEnumerable<KeyValuePair<string, string>> fields, (string Field, string FileName, byte[] Content)? file = null)
+    public Page Post(string url, IEnumerable<KeyValuePair<string, string>> fields, (string Field, string FileName, byte[] Content)? file = null, string referer = null)
     {
         HttpContent content = new FormUrlEncodedContent(fields);
         if (file is var (field, fileName, bytes))
@@ -29,7 +29,9 @@ public sealed class Browser
             multipart.Add(new ByteArrayContent(bytes), field, fileName);
             content = multipart;
         }
-        return Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = content });
+        var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };
+        if (referer != null) request.Headers.Referrer = new Uri(referer);   // a browser's form post names the page it came from
+        return Send(request);
     }
 
     /// <summary>Sends the request and follows redirects, recording every address passed on the way.</summary>
@@ -114,7 +116,7 @@ public sealed class Page
         fields.Add(new(buttonName, buttonTag.Success ? Attr(buttonTag.Value, "value") ?? "" : ""));
         string action = WebUtility.HtmlDecode(Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"").Groups[1].Value);
         if (file is var (fileField, fileName, bytes)) file = (FullName(fileField), fileName, bytes);
-        return browser.Post(new Uri(new Uri(Url), action).ToString(), fields, file);
+        return browser.Post(new Uri(new Uri(Url), action).ToString(), fields, file, Url);
     }
 
     /// <summary>The full form name of a control given by its ID (for example ctl00$MainContent$txtLoginName).</summary>

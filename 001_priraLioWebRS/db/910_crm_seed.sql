@@ -10,3 +10,10 @@ INSERT INTO rs_tblProduct (ProductName, ProviderID, CompanyID) VALUES ('Term Lif
 INSERT INTO rs_tblProduct (ProductName, ProviderID, CompanyID) VALUES ('Whole Life', 1, 1)
 INSERT INTO rs_tblProduct (ProductName, ProviderID, CompanyID) VALUES ('Fixed Annuity', 2, 1)
 GO
+INSERT INTO rs_tblActivityCode (ActivityCode, CompanyId) VALUES ('Phone Call', 1)
+INSERT INTO rs_tblActivityCode (ActivityCode, CompanyId) VALUES ('Meeting', 1)
+INSERT INTO rs_tblActivityCode (ActivityCode, CompanyId) VALUES ('Annual Review', 1)
+GO
+INSERT INTO rs_tblNewsLetter (CompanyId, Title, Description, IsTemplate, Audit_CreateBy, Audit_CreateDt)
+VALUES (1, 'Monthly Template', '<h1>Monthly News</h1><p>Write the news here.</p>', 1, 'admin', GETDATE())
+GO

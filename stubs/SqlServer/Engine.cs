@@ -79,8 +79,9 @@ static class Db
         foreach (var r in Query("SELECT name, sql FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%'", null))
         {
             var t = new Table { Name = (string)r[0] };
-            foreach (var col in Query($"PRAGMA table_info({Translator.Q(t.Name)})", null))
+            foreach (var col in Query($"PRAGMA table_xinfo({Translator.Q(t.Name)})", null))   // xinfo: with computed columns
             {
+                if ((long)col[6] == 1) continue;
                 string name = (string)col[1], decl = vcols[t.Name].FirstOrDefault(v => v.Item1.Equals(name, StringComparison.OrdinalIgnoreCase)).Item2 ?? (string)col[2];
                 t.Cols.Add((name, SqlType.Parse(decl)));
                 if ((long)col[5] == 1 && ((string)r[1] ?? "").Contains("AUTOINCREMENT")) t.Identity = name;
@@ -510,7 +511,7 @@ class Engine(TdsOut o, Session s, bool rpc)
                     {
                         var cn = Translator.Q(col.ColumnIdentifier.Value);
                         if (col == ident) { defs.Add(cn + " INTEGER PRIMARY KEY AUTOINCREMENT"); continue; }
-                        if (col.ComputedColumnExpression != null) { defs.Add(cn + " AS (" + tr.E(col.ComputedColumnExpression) + ")"); continue; }
+                        if (col.ComputedColumnExpression != null) { defs.Add(cn + " " + tr.T(col.ComputedColumnExpression) + " AS (" + tr.E(col.ComputedColumnExpression) + ")"); continue; }
                         var t = Translator.TypeOf(col.DataType);
                         var sql = cn + " " + t + (t.IsStr ? " COLLATE CI" : "");
                         if (col.Constraints.OfType<NullableConstraintDefinition>().Any(n => !n.Nullable)) sql += " NOT NULL";
