@@ -35,6 +35,9 @@ public sealed class PortalFixture : IDisposable
             .Replace("/tmp/priraLio/mail", Path.Combine(Work, "mail"));
         File.WriteAllText(Path.Combine(site, "web.config"), config);
         Directory.CreateDirectory(Path.Combine(Work, "mail"));
+        // The seed company's upload folders (rs_tblCompany.PhotoPath, AttachmentPath).
+        Directory.CreateDirectory(Path.Combine(site, "App_Data/Photos"));
+        Directory.CreateDirectory(Path.Combine(site, "App_Data/Attachments"));
 
         int webPort = FreePort();
         BaseUrl = $"http://127.0.0.1:{webPort}";

@@ -10,6 +10,7 @@ namespace priraLio.Web.RS.CRM.Controls
     using priraLio.Web.RS.AppCode.Lib;
     using priraLio.Web.RS.Controls;
     using priraLio.Web.RS.CRM.AppCode.Lib;
+    using SQLHelper = priraLio.Web.RS.AppCode.Lib.SQLHelper;
     using AjaxControlToolkit;
 
     public partial class ModalAccountOrderControl : RSBaseUserControl
