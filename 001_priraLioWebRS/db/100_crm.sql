@@ -38,7 +38,9 @@ CREATE TABLE rs_tblClient (
     Audit_CreateBy nvarchar(25) NULL,
     Audit_CreateDt datetime NULL,
     Audit_UpdateBy nvarchar(25) NULL,
-    Audit_UpdateDt datetime NULL
+    Audit_UpdateDt datetime NULL,
+    -- A client has a first and a last name (the create-client form requires both).
+    CONSTRAINT CK_rs_tblClient_Name CHECK (LEN(FirstName) > 0 AND LEN(LastName) > 0)
 )
 GO
 CREATE TABLE rs_tblProvider (

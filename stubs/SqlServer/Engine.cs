@@ -106,6 +106,8 @@ static class Db
             return new SqlErr($"Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key ({m[26..]}).", 2627, 14);
         if (m.StartsWith("NOT NULL constraint failed: "))
             return new SqlErr($"Cannot insert the value NULL into column '{m[28..]}'; column does not allow nulls.", 515);
+        if (m.StartsWith("CHECK constraint failed: "))
+            return new SqlErr($"The statement conflicted with the CHECK constraint \"{m[25..]}\".", 547, 16);
         if (m.StartsWith("no such table: ")) return new SqlErr($"Invalid object name '{m[15..]}'.", 208);
         if (m.StartsWith("no such column: ")) return new SqlErr($"Invalid column name '{m[16..]}'.", 207);
         return new SqlErr(m, m.Contains("syntax error") ? 102 : 50000);
@@ -523,6 +525,7 @@ class Engine(TdsOut o, Session s, bool rpc)
                     if (pk.Count > 0 && !identIsPk) defs.Add((ident != null ? "UNIQUE (" : "PRIMARY KEY (") + string.Join(", ", pk.Select(Translator.Q)) + ")");
                     foreach (var u in d.TableConstraints.OfType<UniqueConstraintDefinition>().Where(u => !u.IsPrimaryKey))
                         defs.Add("UNIQUE (" + string.Join(", ", u.Columns.Select(x => Translator.Q(x.Column.MultiPartIdentifier.Identifiers.Last().Value))) + ")");
+                    foreach (var ck in d.TableConstraints.OfType<CheckConstraintDefinition>()) defs.Add((ck.ConstraintIdentifier != null ? "CONSTRAINT " + Translator.Q(ck.ConstraintIdentifier.Value) + " " : "") + "CHECK (" + tr.B(ck.CheckCondition) + ")");
                     Db.Exec($"CREATE TABLE {Translator.Q(name)} ({string.Join(", ", defs)})");
                     foreach (var dc in d.TableConstraints.OfType<DefaultConstraintDefinition>()) AddDefault(name, dc, tr);
                     if (ident?.IdentityOptions.IdentitySeed != null && ToInt(Eval(ident.IdentityOptions.IdentitySeed, f)) is int seed && seed != 1)
