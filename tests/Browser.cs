@@ -26,7 +26,9 @@ public sealed class Browser
         {
             var multipart = new MultipartFormDataContent();
             foreach (var f in fields) multipart.Add(new StringContent(f.Value), f.Key);
-            multipart.Add(new ByteArrayContent(bytes), field, fileName);
+            var part = new ByteArrayContent(bytes);
+            part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");   // as a browser sends it
+            multipart.Add(part, field, fileName);
             content = multipart;
         }
         var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = content };

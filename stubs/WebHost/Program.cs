@@ -216,7 +216,7 @@ namespace WebHost
             this.q = q;
             for (int i = 0; i < q.Names.Length; i++) headers[q.Names[i]] = q.Values[i];
             // IIS ignores case in URLs: take the casing on disk.
-            file = "/" + MapPath(q.Path).Substring(appPath.Length) + (q.Path.EndsWith("/") && q.Path.Length > 1 ? "/" : "");
+            file = "/" + MapPath(q.Path).Substring(appPath.Length).TrimEnd('/') + (q.Path.EndsWith("/") && q.Path.Length > 1 ? "/" : "");
             // path info: /a/b.aspx/more -> file /a/b.aspx, path info /more
             for (int i = 0; (i = file.IndexOf('/', i + 1)) > 0;)
             {
@@ -241,7 +241,8 @@ namespace WebHost
         {
             string p = virtualPath ?? "";
             if (p.StartsWith("~")) p = p.Substring(1);
-            return Canonical(appPath, p.Trim('/'));
+            // A folder's path keeps its trailing separator, as IIS gives it (code appends file names to it).
+            return Canonical(appPath, p.Trim('/')) + (p.Length > 1 && p.EndsWith("/") ? "/" : "");
         }
 
         // The path under dir whose names match rel's, ignoring case where the exact name is missing.

@@ -360,7 +360,7 @@ namespace priraLio.Web.RS.AppCode.Lib
             // reset.
             if ((objRegisteredUser != null) && (objRegisteredUser.LastName != null) && (objRegisteredUser.MobilePin != null))
             { // login successfully
-                string strSQL = "select e.*, g.groupname, g.rsrolename, c.CompanyName, c.CompanyEmail, c.CompanyPhone, c.PhotoPath, c.AttachmentPath from rs_tblEmployee e left join rs_tblGroup g on e.GroupId=g.GroupId inner join rs_tblCompany c on e.companyid=c.companyid where e.username=@username and e.pin=@pin and e.isactive=1 and e.enablelogin=1";
+                string strSQL = "select e.*, g.groupname, g.rsrolename, c.CompanyName, c.CompanyEmail, c.CompanyPhone, c.PhotoPath as CompanyPhotoPath, c.AttachmentPath from rs_tblEmployee e left join rs_tblGroup g on e.GroupId=g.GroupId inner join rs_tblCompany c on e.companyid=c.companyid where e.username=@username and e.pin=@pin and e.isactive=1 and e.enablelogin=1";
                 SqlCommand myCommand;
                 SqlParameter param;
                 SqlConnection myConnection = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings[GetRSCompanyConnectionString()].ToString());
@@ -411,7 +411,7 @@ namespace priraLio.Web.RS.AppCode.Lib
                     // like CompanyId.
                     objRegisteredUser.RSReportsTo = int.Parse(dr["ReportsTo"].ToString());
                     objRegisteredUser.RSCurrentUser = objRegisteredUser.FirstName + " " + objRegisteredUser.LastName;
-                    objRegisteredUser.RSPhotoPath = dr["PhotoPath"].ToString();
+                    objRegisteredUser.RSPhotoPath = dr["CompanyPhotoPath"].ToString();
                     objRegisteredUser.RSAttachmentPath = dr["AttachmentPath"].ToString();
                     if (dr["CompanyId"] != System.DBNull.Value) 
                         objRegisteredUser.RSCompanyId = int.Parse(dr["CompanyId"].ToString());
