@@ -38,6 +38,10 @@ public class CrmTests
     private int ClientId(string lastName) =>
         (int)portal.Query($"select ClientID from rs_tblClient where LastName = '{lastName}'").Single()["ClientID"];
 
+    /// <summary>The mails in the pickup folder (quoted-printable soft breaks and "=3D" undone) that contain the text.</summary>
+    private List<string> Mails(string text) => Directory.GetFiles(Path.Combine(portal.Work, "mail"))
+        .Select(f => File.ReadAllText(f).Replace("=\r\n", "").Replace("=3D", "=")).Where(m => m.Contains(text)).ToList();
+
     /// <summary>Adds an agent reporting to the signed-in user through the agent form; returns the new EmployeeID.</summary>
     private int AddAgent(Browser browser, string firstName, string lastName = "Agent")
     {
@@ -311,6 +315,13 @@ public class CrmTests
         Assert.Equal(pin, row["PIN"]);
         Assert.Equal(2, row["GroupId"]);
         Assert.True((bool)row["EnableLogin"] && (bool)row["CanRead"] && (bool)row["CanWrite"] && (bool)row["CanDelete"]);
+
+        // The registration notice goes to the agent with the registration address, the employee id and the PIN.
+        OpenPermission(admin, name).Submit("btnSendRegistrationNotification");
+        string mail = Mails($"Employee ID: {id}<br/>").Single();
+        Assert.Contains(name + "@example.com", mail);
+        Assert.Contains("URL: http://localhost:8080/Secure/Register.aspx", mail);
+        Assert.Contains($"Registration PIN: {pin}", mail);
     }
 
     [Fact]
@@ -363,5 +374,13 @@ public class CrmTests
         Assert.Single(portal.Query($"select NewsLetterId from rs_tblNewsLetter where Title = '{title}'"));
 
         Assert.Contains("<p>Second draft " + title + "</p>", admin.Get($"/RS/CRM/NewsLetter/PreviewNewsLetter.aspx?newsletterid={id}").Html);
+
+        // Sending mails the newsletter to the company's employees that have an e-mail address.
+        page = page.Submit("btnSendNewLetter");
+        Assert.Equal("Thank you.  Your email message has been sent.", page.Text("lblActionMessage"));
+        string mail = Mails("Second draft " + title).Single();
+        Assert.Contains("Sybevan Services - News Letter", mail);
+        foreach (var email in portal.Query("select Email from rs_tblEmployee where CompanyID = 1 and Email is not null").Select(r => (string)r["Email"]))
+            Assert.Contains(email, mail);
     }
 }
