@@ -5,7 +5,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build priraLio.slnx -v q -nologo >/dev/null
-mkdir -p /tmp/priraLio/mail .data
+mkdir -p /tmp/priraLio/mail .data 004_priraLioPortal/site/App_Data/Photos 004_priraLioPortal/site/App_Data/Attachments
 dotnet stubs/SqlServer/bin/SqlServer.dll 14330 .data/sql 001_priraLioWebRS/db &
 sql=$!
 dotnet stubs/SmtpPickup/bin/SmtpPickup.dll 2525 /tmp/priraLio/mail &
