@@ -27,7 +27,7 @@ public sealed class Browser
             var multipart = new MultipartFormDataContent();
             foreach (var f in fields) multipart.Add(new StringContent(f.Value), f.Key);
             var part = new ByteArrayContent(bytes);
-            part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");   // as a browser sends it
+            part.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");   // a browser types every file part
             multipart.Add(part, field, fileName);
             content = multipart;
         }

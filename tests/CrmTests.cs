@@ -244,7 +244,7 @@ public class CrmTests
         page = admin.Get(url);
         page = page.Upload("btnSubmit", "FileUpload1", "notes.txt", Encoding.UTF8.GetBytes("hello"), (F(page, "ucAttachmentControl$txtDescription"), "Signed form " + tag));
         Assert.Contains("Signed form " + tag, page.Text("gvAttachments"));
-        Assert.True(File.Exists(Path.Combine(portal.Work, "site/App_Data/Attachments", clientId + "_notes.txt")));
+        Assert.True(File.Exists(Path.Combine(portal.Work, "site/Attachments", clientId + "_notes.txt")));
         page = Click(page, "Signed form " + tag, "lnkDeleteAttachment");
         Assert.DoesNotContain("Signed form " + tag, page.Text("gvAttachments"));
 
@@ -265,8 +265,8 @@ public class CrmTests
         Assert.Equal("Agent Successfully Saved!", page.Text("lblActionMessage"));
         var row = portal.Query($"select EmployeeID, ReportsTo, PhotoPath from rs_tblEmployee where FirstName = '{name}'").Single();
         Assert.Equal(1, row["ReportsTo"]);
-        Assert.Equal($"~/App_Data/Photos/{row["EmployeeID"]}_me.png", row["PhotoPath"]);
-        Assert.True(File.Exists(Path.Combine(portal.Work, "site/App_Data/Photos", row["EmployeeID"] + "_me.png")));
+        Assert.Equal($"~/Photos/{row["EmployeeID"]}_me.png", row["PhotoPath"]);
+        Assert.True(File.Exists(Path.Combine(portal.Work, "site/Photos", row["EmployeeID"] + "_me.png")));
 
         page = admin.Get($"/RS/CRM/RSAgentDetail.aspx?EmployeeID={row["EmployeeID"]}");
         Assert.Equal("Edit Agent", page.Text("lblNordaVioPageHeader"));

@@ -38,9 +38,6 @@ public sealed class PortalFixture : IDisposable
             .Replace("port=\"2525\"", $"port=\"{smtpPort}\"");
         File.WriteAllText(Path.Combine(site, "web.config"), config);
         Directory.CreateDirectory(Path.Combine(Work, "mail"));
-        // The seed company's upload folders (rs_tblCompany.PhotoPath, AttachmentPath).
-        Directory.CreateDirectory(Path.Combine(site, "App_Data/Photos"));
-        Directory.CreateDirectory(Path.Combine(site, "App_Data/Attachments"));
 
         Start("dotnet", $"\"{Root}/stubs/SmtpPickup/bin/SmtpPickup.dll\" {smtpPort} \"{Work}/mail\"", "SmtpPickup listening");
         int webPort = FreePort();

@@ -1,6 +1,6 @@
 -- Seed rows: the plainest data the jobs need to start (one company, its groups, an administrator and a login-disabled employee).
 INSERT INTO rs_tblCompany (CompanyName, ConnectionString, Module, LandingPageURL, SiteMapProvider, CompanyEmail, CompanyPhone, PhotoPath, AttachmentPath, Street, City, State, Country, Zip)
-VALUES ('Sybevan Services', 'NordaVioConnectionString_RS', 'SYBEVAN', '~/RS/SYBEVAN/RSSBMHome.aspx', 'SybevanSiteMap', 'office@example.com', '555-0100', '~/App_Data/Photos/', '~/App_Data/Attachments/', '1 Main Street', 'Springfield', 'IL', 'USA', '62701')
+VALUES ('Sybevan Services', 'NordaVioConnectionString_RS', 'SYBEVAN', '~/RS/SYBEVAN/RSSBMHome.aspx', 'SybevanSiteMap', 'office@example.com', '555-0100', '~/Photos/', '~/Attachments/', '1 Main Street', 'Springfield', 'IL', 'USA', '62701')
 GO
 INSERT INTO rs_tblGroup (GroupName, RSRoleName, CompanyId) VALUES ('ADMINISTRATOR', 'ADMINISTRATOR', 1)
 INSERT INTO rs_tblGroup (GroupName, RSRoleName, CompanyId) VALUES ('MANAGER', 'MANAGER', 1)
