@@ -79,8 +79,9 @@ static class Db
         foreach (var r in Query("SELECT name, sql FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%'", null))
         {
             var t = new Table { Name = (string)r[0] };
-            foreach (var col in Query($"PRAGMA table_info({Translator.Q(t.Name)})", null))
+            foreach (var col in Query($"PRAGMA table_xinfo({Translator.Q(t.Name)})", null))   // xinfo: with computed columns
             {
+                if ((long)col[6] == 1) continue;
                 string name = (string)col[1], decl = vcols[t.Name].FirstOrDefault(v => v.Item1.Equals(name, StringComparison.OrdinalIgnoreCase)).Item2 ?? (string)col[2];
                 t.Cols.Add((name, SqlType.Parse(decl)));
                 if ((long)col[5] == 1 && ((string)r[1] ?? "").Contains("AUTOINCREMENT")) t.Identity = name;
@@ -105,6 +106,8 @@ static class Db
             return new SqlErr($"Violation of PRIMARY KEY or UNIQUE KEY constraint. Cannot insert duplicate key ({m[26..]}).", 2627, 14);
         if (m.StartsWith("NOT NULL constraint failed: "))
             return new SqlErr($"Cannot insert the value NULL into column '{m[28..]}'; column does not allow nulls.", 515);
+        if (m.StartsWith("CHECK constraint failed: "))
+            return new SqlErr($"The statement conflicted with the CHECK constraint \"{m[25..]}\".", 547, 16);
         if (m.StartsWith("no such table: ")) return new SqlErr($"Invalid object name '{m[15..]}'.", 208);
         if (m.StartsWith("no such column: ")) return new SqlErr($"Invalid column name '{m[16..]}'.", 207);
         return new SqlErr(m, m.Contains("syntax error") ? 102 : 50000);
@@ -510,7 +513,7 @@ class Engine(TdsOut o, Session s, bool rpc)
                     {
                         var cn = Translator.Q(col.ColumnIdentifier.Value);
                         if (col == ident) { defs.Add(cn + " INTEGER PRIMARY KEY AUTOINCREMENT"); continue; }
-                        if (col.ComputedColumnExpression != null) { defs.Add(cn + " AS (" + tr.E(col.ComputedColumnExpression) + ")"); continue; }
+                        if (col.ComputedColumnExpression != null) { defs.Add(cn + " " + tr.T(col.ComputedColumnExpression) + " AS (" + tr.E(col.ComputedColumnExpression) + ")"); continue; }
                         var t = Translator.TypeOf(col.DataType);
                         var sql = cn + " " + t + (t.IsStr ? " COLLATE CI" : "");
                         if (col.Constraints.OfType<NullableConstraintDefinition>().Any(n => !n.Nullable)) sql += " NOT NULL";
@@ -522,6 +525,7 @@ class Engine(TdsOut o, Session s, bool rpc)
                     if (pk.Count > 0 && !identIsPk) defs.Add((ident != null ? "UNIQUE (" : "PRIMARY KEY (") + string.Join(", ", pk.Select(Translator.Q)) + ")");
                     foreach (var u in d.TableConstraints.OfType<UniqueConstraintDefinition>().Where(u => !u.IsPrimaryKey))
                         defs.Add("UNIQUE (" + string.Join(", ", u.Columns.Select(x => Translator.Q(x.Column.MultiPartIdentifier.Identifiers.Last().Value))) + ")");
+                    foreach (var ck in d.TableConstraints.OfType<CheckConstraintDefinition>()) defs.Add((ck.ConstraintIdentifier != null ? "CONSTRAINT " + Translator.Q(ck.ConstraintIdentifier.Value) + " " : "") + "CHECK (" + tr.B(ck.CheckCondition) + ")");
                     Db.Exec($"CREATE TABLE {Translator.Q(name)} ({string.Join(", ", defs)})");
                     foreach (var dc in d.TableConstraints.OfType<DefaultConstraintDefinition>()) AddDefault(name, dc, tr);
                     if (ident?.IdentityOptions.IdentitySeed != null && ToInt(Eval(ident.IdentityOptions.IdentitySeed, f)) is int seed && seed != 1)

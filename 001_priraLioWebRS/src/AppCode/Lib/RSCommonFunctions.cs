@@ -411,7 +411,7 @@ namespace priraLio.Web.RS.AppCode.Lib
                     // like CompanyId.
                     objRegisteredUser.RSReportsTo = int.Parse(dr["ReportsTo"].ToString());
                     objRegisteredUser.RSCurrentUser = objRegisteredUser.FirstName + " " + objRegisteredUser.LastName;
-                    objRegisteredUser.RSPhotoPath = dr["PhotoPath"].ToString();
+                    objRegisteredUser.RSPhotoPath = dr[dr.FieldCount - 2].ToString(); // c.PhotoPath: the name alone finds the employee's PhotoPath of e.*
                     objRegisteredUser.RSAttachmentPath = dr["AttachmentPath"].ToString();
                     if (dr["CompanyId"] != System.DBNull.Value) 
                         objRegisteredUser.RSCompanyId = int.Parse(dr["CompanyId"].ToString());
