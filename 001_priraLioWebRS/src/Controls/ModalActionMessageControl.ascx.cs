@@ -17,7 +17,7 @@ namespace priraLio.Web.RS.Controls
         {
         }
 
-        public void ShowModal(string message, string returnurl, bool issucess = true)
+        public void ShowModal(string message, string returnurl = "", bool issucess = true)
         {
             if (issucess)
                 lblActionMessage.ForeColor = Color.DarkBlue;
