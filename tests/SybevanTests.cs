@@ -380,25 +380,25 @@ public class SybevanTests
     }
 
     /// <summary>Posts the page back as its __doPostBack links do, for the control and argument given.</summary>
-    private static Page PostBack(Page page, string target, string argument = "") =>
+    internal static Page PostBack(Page page, string target, string argument = "") =>
         page.Submit("__dummy", ("__EVENTTARGET", target), ("__EVENTARGUMENT", argument));
 
     /// <summary>The __doPostBack target of the index-th link whose control ID ends with the given ID.</summary>
-    private static string Target(Page page, string id, int index = 0) =>
+    internal static string Target(Page page, string id, int index = 0) =>
         Regex.Matches(page.Html, $"id=\"[\\w]*{id}(?:_\\d+)?\" href=\"javascript:__doPostBack\\(&#39;([^&]+)&#39;")[index].Groups[1].Value;
 
     /// <summary>The full form name of the field whose name ends with the given path (for controls that repeat an ID).</summary>
-    private static string Name(Page page, string path) =>
+    internal static string Name(Page page, string path) =>
         Regex.Match(page.Html, $"name=\"([^\"]*\\${Regex.Escape(path)})\"").Groups[1].Value;
 
-    private static string Value(Page page, string id)
+    internal static string Value(Page page, string id)
     {
         var input = Regex.Match(page.Html, $"<input[^>]*name=\"[^\"]*\\${id}\"[^>]*>").Value;
         var value = Regex.Match(input, "value=\"([^\"]*)\"");
         return value.Success ? WebUtility.HtmlDecode(value.Groups[1].Value) : null;
     }
 
-    private static string Option(Page page, string select, string text) =>
+    internal static string Option(Page page, string select, string text) =>
         Regex.Match(Regex.Match(page.Html, $"<select[^>]*name=\"[^\"]*\\${select}\"[^>]*>(.*?)</select>", RegexOptions.Singleline).Groups[1].Value,
             $"<option[^>]*value=\"([^\"]*)\"[^>]*>{Regex.Escape(text)}</option>").Groups[1].Value;
 }
