@@ -29,6 +29,38 @@ public class Sybevan2Tests
         Assert.Empty(portal.Query($"select EstimateId from rs_tblEstimate where EstimateId = {estimate}"));
     }
 
+    [Fact]
+    public void EstimateTasksAreAddedEditedAndDeletedInTheModalAndOnTheirOwnPage()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int estimate = AddEstimate(browser, AddLocation(browser, "Task Site"), "Roof repair");
+
+        var tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
+        var modal = tasks.Submit(Name(tasks, "ucEstimateTaskListControl$btnAddTask"));
+        var saved = modal.Submit("btnSaveTask", ("txtTaskName", "Remove shingles"), ("txtStartDate", "12/15/2026"), ("txtStartTime", "7:00"),
+            ("txtLaborCost", "80"), ("ddlTaskStatus", Option(modal, "ddlTaskStatus", "Open")));
+        Assert.Equal("Task successfully saved!", saved.Text("lblMessage"));
+        tasks = saved.Submit("btnReturn");
+        Assert.Contains("Remove shingles", tasks.Text("gvEstimateTasks"));
+
+        var edit = PostBack(tasks, Target(tasks, "lnkEdit")).Submit("btnEditTask");
+        saved = edit.Submit("btnSaveTask", ("txtTaskName", "Strip shingles"));
+        Assert.Equal("Task successfully saved!", saved.Text("lblMessage"));
+        Assert.Equal("Strip shingles", portal.Query($"select TaskName from rs_tblEstimateTask where EstimateId = {estimate}").Single()["TaskName"]);
+
+        var page = tasks.Submit("btnAddTask");
+        Assert.Equal($"/RS/SYBEVAN/RSManageEstimateTask.aspx?action=add&Estimateid={estimate}", page.Redirects[0]);
+        var added = page.Submit("btnSaveTask", ("txtTaskName", "Fit flashing"), ("txtStartDate", "12/16/2026"), ("txtStartTime", "7:00"),
+            ("ddlTaskStatus", Option(page, "ddlTaskStatus", "Open")));
+        Assert.Equal("Task successfully saved!", added.Text("lblActionMessage"));
+        Assert.Equal(2, portal.Query($"select TaskId from rs_tblEstimateTask where EstimateId = {estimate}").Count);
+
+        tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
+        var deleted = PostBack(tasks, Target(tasks, "lnkDelete"));
+        Assert.Equal("Task deleted successfully!", deleted.Text("lblActionMessage"));
+        Assert.Single(portal.Query($"select TaskId from rs_tblEstimateTask where EstimateId = {estimate}"));
+    }
+
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
     private static int AddLocation(Browser browser, string name)
     {
