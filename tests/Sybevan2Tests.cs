@@ -1,4 +1,5 @@
 // Tests of SYBEVAN part 2 (J5.7-J5.10): estimates, work orders with tasks, parts, equipment and issues, the inventory.
+using System.Text.RegularExpressions;
 using Xunit;
 using static priraLio.Tests.SybevanTests;
 
@@ -61,6 +62,45 @@ public class Sybevan2Tests
         Assert.Single(portal.Query($"select TaskId from rs_tblEstimateTask where EstimateId = {estimate}"));
     }
 
+    [Fact]
+    public void PartsArePickedIntoAnEstimateWithAQuantityPricedFromTheInventoryAndRemoved()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int category = AddProduct(browser, "part", "Valves", 0, "0");
+        int valve = AddProduct(browser, "part", "Ball valve", category, "12.50");
+        int estimate = AddEstimate(browser, AddLocation(browser, "Parts Site"), "Valve change");
+
+        var parts = browser.Get($"/RS/SYBEVAN/RSEstimateParts.aspx?estimateid={estimate}");
+        var shop = parts.Submit("btnAddParts");
+        Assert.Equal($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}", shop.Redirects[0]);
+        shop = PickPart(shop, "Ball valve", "3");
+        Assert.Contains("Ball valve", shop.Text("gvShoppingPartList"));
+        var added = shop.Submit("btnSubmit");
+        Assert.Equal("Parts Added Successfully!", added.Text("lblActionMessage"));
+        var row = portal.Query($"select ProductId, Quantity, UnitPrice from rs_tblEstimatePart where EstimateId = {estimate}").Single();
+        Assert.Equal((valve, 3, 12.50m), ((int)row["ProductId"], (int)row["Quantity"], (decimal)row["UnitPrice"]));
+
+        Assert.DoesNotContain("Ball valve", browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}").Text("gvInventoryList"));
+
+        parts = added.Submit("btnModalOK");
+        Assert.Contains("Ball valve", parts.Text("gvEstimatePartList"));
+        PostBack(parts, Target(parts, "lnkRemove"));
+        Assert.Empty(portal.Query($"select ProductId from rs_tblEstimatePart where EstimateId = {estimate}"));
+    }
+
+    [Fact]
+    public void AnEmptyOrNonNumericPartQuantityAddsNothing()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int category = AddProduct(browser, "part", "Fittings", 0, "0");
+        AddProduct(browser, "part", "Brass elbow", category, "2");
+        int estimate = AddEstimate(browser, AddLocation(browser, "Quantity Site"), "Elbows");
+        var shop = browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}");
+        foreach (var quantity in new[] { "", "two" })
+            Assert.DoesNotContain("Brass elbow", PickPart(shop, "Brass elbow", quantity).Text("gvShoppingPartList") ?? "");
+        Assert.Empty(portal.Query($"select ProductId from rs_tblEstimatePart where EstimateId = {estimate}"));
+    }
+
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
     private static int AddLocation(Browser browser, string name)
     {
@@ -79,5 +119,24 @@ public class Sybevan2Tests
             ("ddlScheduleType", Option(page, "ddlScheduleType", "Service Visit")));
         Assert.Equal("Estimate Successfully Saved!", saved.Text("lblActionMessage"));
         return (int)portal.Query($"select max(EstimateId) as Id from rs_tblEstimate where LocationId = {location}").Single()["Id"];
+    }
+
+    /// <summary>Adds an inventory item through RSManageProduct (cat part or equip) and returns its id.</summary>
+    private int AddProduct(Browser browser, string cat, string name, int parent, string price)
+    {
+        var saved = browser.Get($"/RS/SYBEVAN/RSManageProduct.aspx?action=add&cat={cat}").Submit("btnSaveProduct", ("txtProductName", name),
+            ("txtParentId", parent.ToString()), ("txtUnitPrice", price), ("txtUnitsInStock", "10"), ("txtModelNo", "M-" + name.Length));
+        Assert.Equal("Item Successfully Saved!", saved.Text("lblActionMessage"));
+        return (int)portal.Query($"select max(ProductId) as Id from rs_tblInventory where ProductName = '{name}'").Single()["Id"];
+    }
+
+    /// <summary>Selects the inventory row of the named item on RSShoppingPart and adds it with the quantity given.</summary>
+    private static Page PickPart(Page shop, string name, string quantity)
+    {
+        var grid = Regex.Match(shop.Html, "<table[^>]*id=\"[^\"]*gvInventoryList\".*?</table>", RegexOptions.Singleline).Value;
+        int row = Regex.Matches(grid, "<tr.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).ToList().FindIndex(r => r.Contains(">" + name + "<")) - 1;
+        var selected = PostBack(shop, "ctl00$MainContent$gvInventoryList", $"Select${row}");
+        string prefix = $"ctl{row + 2:00}$";
+        return selected.Submit(Name(selected, prefix + "btnAddPart"), (Name(selected, prefix + "txtQuantity"), quantity));
     }
 }
