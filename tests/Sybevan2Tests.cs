@@ -101,6 +101,69 @@ public class Sybevan2Tests
         Assert.Empty(portal.Query($"select ProductId from rs_tblEstimatePart where EstimateId = {estimate}"));
     }
 
+    [Fact]
+    public void AnEstimateWithATaskAndAPartIsReportedAndRolledIntoAWorkOrder()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int part = AddProduct(browser, "part", "Heat pump", AddProduct(browser, "part", "Pumps", 0, "0"), "900");
+        int location = AddLocation(browser, "Roll Site");
+        int estimate = AddEstimate(browser, location, "Pump install");
+        var tasks = browser.Get($"/RS/SYBEVAN/RSManageEstimateTask.aspx?action=add&Estimateid={estimate}");
+        tasks.Submit("btnSaveTask", ("txtTaskName", "Mount pump"), ("txtStartDate", "12/15/2026"), ("txtStartTime", "7:00"), ("txtLaborCost", "200"),
+            ("ddlTaskStatus", Option(tasks, "ddlTaskStatus", "Open")));
+        PickPart(browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}"), "Heat pump", "1").Submit("btnSubmit");
+
+        var report = browser.Get($"/RS/SYBEVAN/RSEstimateReport.aspx?estimateid={estimate}");
+        Assert.Contains("Pump install", Report(report, "vwEstimate"));
+        Assert.Contains("Mount pump", Report(report, "vwEstimateItem"));
+        Assert.Contains("Heat pump", Report(report, "vwEstimateItem"));
+        Assert.Contains("Sybevan Services", Report(report, "tblCompany"));
+
+        var rolled = browser.Get($"/RS/SYBEVAN/RSEstimateDetail.aspx?estimateid={estimate}").Submit("btnRollEstimateIntoWorkOrder");
+        Assert.Equal("Estimate Converted Into WorkOrder Successfully!", rolled.Text("lblActionMessage"));
+        int workOrder = (int)portal.Query($"select WorkOrderId from rs_tblWorkOrder where EstimateId = {estimate}").Single()["WorkOrderId"];
+        Assert.Equal("Mount pump", portal.Query($"select TaskName from rs_tblWorkOrderTask where WorkOrderId = {workOrder}").Single()["TaskName"]);
+        Assert.Equal(900m, portal.Query($"select UnitPrice from rs_tblWorkOrderPart where WorkOrderId = {workOrder} and ProductId = {part}").Single()["UnitPrice"]);
+        Assert.Single(portal.Query($"select AppointmentID from rs_tblAppointment where Subject = 'Pump install' and LocationID = {location}"));
+        Assert.Equal(true, portal.Query($"select IsRolledIntoWorkOrder from rs_tblEstimate where EstimateId = {estimate}").Single()["IsRolledIntoWorkOrder"]);
+    }
+
+    [Fact]
+    public void TheEstimateListFiltersByStatusAndOpensAnEstimate()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int estimate = AddEstimate(browser, AddLocation(browser, "List Site"), "Listed estimate");
+        var list = browser.Get("/RS/SYBEVAN/RSViewEstimates.aspx");
+        Assert.Contains("Listed estimate", list.Text("gvEstimateList"));
+        Assert.DoesNotContain("Listed estimate", list.Submit("__dummy", ("__EVENTTARGET", Name(list, "ddlEstimateStatus")),
+            ("ddlEstimateStatus", Option(list, "ddlEstimateStatus", "Draft"))).Text("gvEstimateList") ?? "");
+        list = list.Submit("__dummy", ("__EVENTTARGET", Name(list, "ddlEstimateStatus")), ("ddlEstimateStatus", Option(list, "ddlEstimateStatus", "Accepted")));
+        Assert.Contains("Listed estimate", list.Text("gvEstimateList"));
+        var detail = PostBack(list, Target(list, "lnkSelect", Regex.Matches(list.Html, "id=\"[\\w]*lnkSelect_\\d+\"[^>]*>(\\d+)<").Select(m => m.Groups[1].Value).ToList().IndexOf(estimate.ToString())));
+        Assert.Contains($"RSEstimateDetail.aspx?locationid=", detail.Redirects[0]);
+        Assert.Equal("Listed estimate", Value(detail, "txtWorkOrderName"));
+    }
+
+    [Fact]
+    public void AUserWithoutWriteRightsCannotEditAnEstimateNorAddItsTasksOrParts()
+    {
+        var admin = portal.SignIn("admin", "admin");
+        int estimate = AddEstimate(admin, AddLocation(admin, "Guarded Estimate Site"), "Guarded estimate");
+        try
+        {
+            portal.Query("update rs_tblEmployee set CanWrite = 0 where EmployeeID = 1");
+            var browser = portal.SignIn("admin", "admin");
+            Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSEstimateDetail.aspx?estimateid={estimate}").Submit("btnEditEstimate").Text("lblActionMessage"));
+            var tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
+            Assert.Equal(Denied, tasks.Submit(Name(tasks, "ucEstimateTaskListControl$btnAddTask")).Text("lblActionMessage"));
+            Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSEstimateParts.aspx?estimateid={estimate}").Submit("btnAddParts").Text("lblActionMessage"));
+        }
+        finally
+        {
+            portal.Query("update rs_tblEmployee set CanWrite = 1, CanDelete = 1 where EmployeeID = 1");
+        }
+    }
+
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
     private static int AddLocation(Browser browser, string name)
     {
@@ -129,6 +192,10 @@ public class Sybevan2Tests
         Assert.Equal("Item Successfully Saved!", saved.Text("lblActionMessage"));
         return (int)portal.Query($"select max(ProductId) as Id from rs_tblInventory where ProductName = '{name}'").Single()["Id"];
     }
+
+    /// <summary>The text of the report viewer's table for the data set named.</summary>
+    private static string Report(Page page, string dataSet) =>
+        Regex.Match(page.Html, $"<caption>{dataSet}</caption>(.*?)</table>", RegexOptions.Singleline).Groups[1].Value;
 
     /// <summary>Selects the inventory row of the named item on RSShoppingPart and adds it with the quantity given.</summary>
     private static Page PickPart(Page shop, string name, string quantity)
