@@ -164,6 +164,71 @@ public class Sybevan2Tests
         }
     }
 
+    [Fact]
+    public void AWorkOrderIsCreatedEditedInvoicedAndRemoved()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int location = AddLocation(browser, "Work Site");
+        int workOrder = AddWorkOrder(browser, location, "Furnace service");
+        Assert.Single(portal.Query($"select AppointmentID from rs_tblAppointment where Subject = 'Furnace service' and LocationID = {location}"));
+
+        var detail = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}");
+        Assert.Equal("Furnace service", Value(detail, "txtWorkOrderName"));
+        var edit = detail.Submit("btnEditWorkOrder");
+        var saved = edit.Submit("btnSaveWorkOrder", ("txtWorkOrderName", "Furnace overhaul"), ("ddlWorkOrderStatus", Option(edit, "ddlWorkOrderStatus", "Completed")));
+        Assert.Equal("WorkOrder Successfully Saved!", saved.Text("lblActionMessage"));
+        Assert.Equal("Furnace overhaul", portal.Query($"select WorkOrderName from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["WorkOrderName"]);
+
+        var invoiced = saved.Submit("btnModalOK").Submit("btnGenerateInvoice");
+        Assert.Equal("Invoice Generated Successfully!", invoiced.Text("lblActionMessage"));
+        var invoice = portal.Query($"select WorkOrderTotalLaborCost_CF, BalanceDue_CF from rs_tblInvoice where WorkOrderId = {workOrder}").Single();
+        Assert.Equal(120m, invoice["WorkOrderTotalLaborCost_CF"]);
+        Assert.Equal(true, portal.Query($"select IsInvoiced from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["IsInvoiced"]);
+
+        var removed = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}").Submit("btnEditWorkOrder").Submit("btnRemoveWorkOrder");
+        Assert.Equal("WorkOrder and Associated Tasks Deleted Successfully!", removed.Text("lblActionMessage"));
+        Assert.Empty(portal.Query($"select WorkOrderId from rs_tblWorkOrder where WorkOrderId = {workOrder}"));
+    }
+
+    [Fact]
+    public void AWorkOrdersTabsAddTasksIssuesAndPartsThatTheCompanyListsShow()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int category = AddProduct(browser, "part", "Filters", 0, "0");
+        AddProduct(browser, "part", "Air filter", category, "15");
+        int workOrder = AddWorkOrder(browser, AddLocation(browser, "Tab Site"), "Tab work order");
+
+        var tasks = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
+        var modal = tasks.Submit("btnAddTask");
+        var saved = modal.Submit("btnSaveTask", ("txtTaskName", "Check burner"), ("txtStartDate", "12/18/2026"), ("txtStartTime", "9:00"),
+            ("ddlTaskStatus", Option(modal, "ddlTaskStatus", "Open")));
+        Assert.Equal("Task successfully saved!", saved.Text("lblMessage"));
+        Assert.Contains("Check burner", saved.Submit("btnReturn").Text("gvWorkOrderTasks"));
+
+        var issues = browser.Get($"/RS/SYBEVAN/RSWorkOrderIssues.aspx?workorderid={workOrder}");
+        modal = issues.Submit(Name(issues, "ucWorkOrderIssueListControl$btnAddIssues"));
+        saved = modal.Submit("btnSaveIssue", ("txtIssueName", "Cracked flue"), ("txtIssueDate", "12/18/2026"), ("txtIssueTime", "9:30"),
+            ("ddlIssueStatus", Option(modal, "ddlIssueStatus", "Open")));
+        Assert.Equal("Issue Successfully Saved!", saved.Text("lblMessage"));
+        Assert.Contains("Cracked flue", saved.Submit("btnReturn").Text("gvWorkOrderIssueList"));
+
+        var shop = browser.Get($"/RS/SYBEVAN/RSWorkOrderParts.aspx?workorderid={workOrder}").Submit("btnAddParts");
+        Assert.Equal($"/RS/SYBEVAN/RSShoppingPart.aspx?action=add&workorderid={workOrder}", shop.Redirects[0]);
+        var parts = PickPart(shop, "Air filter", "2").Submit("btnSubmit").Submit("btnModalOK");
+        Assert.Contains("Air filter", parts.Text("gvWorkOrderPartList"));
+        Assert.Equal(15m, portal.Query($"select UnitPrice from rs_tblWorkOrderPart where WorkOrderId = {workOrder}").Single()["UnitPrice"]);
+
+        Assert.Contains("Check burner", browser.Get("/RS/SYBEVAN/ViewTasks.RS.aspx").Text("gvWorkOrderTasks"));
+        var issueList = browser.Get("/RS/SYBEVAN/RSViewIssues.aspx");
+        Assert.Contains("Cracked flue", issueList.Text("gvWorkOrderIssueList"));
+        Assert.DoesNotContain("Cracked flue", issueList.Submit("__dummy", ("__EVENTTARGET", Name(issueList, "ddlIssueStatus")),
+            ("ddlIssueStatus", Option(issueList, "ddlIssueStatus", "Closed"))).Text("gvWorkOrderIssueList") ?? "");
+        var workOrders = browser.Get("/RS/SYBEVAN/RSViewWorkOrders.aspx");
+        Assert.Contains("Tab work order", workOrders.Text("gvWorkOrderListGrid"));
+        Assert.DoesNotContain("Tab work order", workOrders.Submit("__dummy", ("__EVENTTARGET", Name(workOrders, "ddlWorkOrderStatus")),
+            ("ddlWorkOrderStatus", Option(workOrders, "ddlWorkOrderStatus", "Completed"))).Text("gvWorkOrderListGrid") ?? "");
+    }
+
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
     private static int AddLocation(Browser browser, string name)
     {
@@ -191,6 +256,18 @@ public class Sybevan2Tests
             ("txtParentId", parent.ToString()), ("txtUnitPrice", price), ("txtUnitsInStock", "10"), ("txtModelNo", "M-" + name.Length));
         Assert.Equal("Item Successfully Saved!", saved.Text("lblActionMessage"));
         return (int)portal.Query($"select max(ProductId) as Id from rs_tblInventory where ProductName = '{name}'").Single()["Id"];
+    }
+
+    /// <summary>Creates an open work order at the location through RSManageWorkOrder and returns its id.</summary>
+    private int AddWorkOrder(Browser browser, int location, string name)
+    {
+        var page = browser.Get($"/RS/SYBEVAN/RSManageWorkOrder.aspx?action=add&locationid={location}");
+        var saved = page.Submit("btnSaveWorkOrder", ("txtWorkOrderName", name), ("txtStartDate", "12/17/2026"), ("txtStartTime", "08:00"),
+            ("txtEndDate", "12/17/2026"), ("txtEndTime", "11:00"), ("txtLaborCost", "120"),
+            ("ddlWorkOrderStatus", Option(page, "ddlWorkOrderStatus", "Open")), ("ddlWorkOrderType", Option(page, "ddlWorkOrderType", "Repair")),
+            ("ddlScheduleType", Option(page, "ddlScheduleType", "Service Visit")));
+        Assert.Equal("WorkOrder Successfully Saved!", saved.Text("lblActionMessage"));
+        return (int)portal.Query($"select max(WorkOrderId) as Id from rs_tblWorkOrder where LocationId = {location}").Single()["Id"];
     }
 
     /// <summary>The text of the report viewer's table for the data set named.</summary>

@@ -474,3 +474,57 @@ BEGIN
     RETURN @ProductId
 END
 GO
+-- Saves an invoice of a work order (@InvoiceId 0 adds one) and works out its material, labour and total costs and the balance due; returns the InvoiceId.
+CREATE PROCEDURE rs_uspSaveInvoice
+    @Comment nvarchar(max) = NULL,
+    @AdditionalDiscountAmount money = 0,
+    @AdditionalFeeAmount money = 0,
+    @TaxPercent smallint = 0,
+    @CreateDT datetime = NULL,
+    @DueDT datetime = NULL,
+    @SentDT datetime = NULL,
+    @StatusId int = NULL,
+    @InvoiceId int = 0,
+    @WorkOrderId int,
+    @LocationId int,
+    @CompanyId int,
+    @InvoiceNo nvarchar(10) = NULL,
+    @TicketNo nvarchar(10) = NULL,
+    @CurrentUser nvarchar(25),
+    @IsAdHoc bit = 0
+AS
+BEGIN
+    SET NOCOUNT ON
+    DECLARE @Material money
+    DECLARE @Labor money
+    DECLARE @Deposit money
+    DECLARE @Total money
+    SELECT @Material = ISNULL(SUM(Quantity * UnitPrice), 0) FROM rs_tblWorkOrderPart WHERE WorkOrderId = @WorkOrderId AND CompanyId = @CompanyId
+    SELECT @Labor = ISNULL(SUM(ISNULL(LaborCost, 0) - ISNULL(DiscountAmount, 0)), 0) FROM rs_tblWorkOrderTask WHERE WorkOrderId = @WorkOrderId AND CompanyId = @CompanyId
+    SELECT @Labor = @Labor + ISNULL(LaborCost, 0) - ISNULL(DiscountAmount, 0), @Deposit = ISNULL(DepositAmount, 0)
+      FROM rs_tblWorkOrder WHERE WorkOrderId = @WorkOrderId AND CompanyId = @CompanyId
+    SET @Total = @Material + @Labor
+    IF ISNULL(@InvoiceId, 0) = 0
+    BEGIN
+        INSERT INTO rs_tblInvoice (WorkOrderId, LocationId, BillingContactId, StatusId, CreateDT, DueDT, SentDT, Comment, InvoiceNo, TicketNo, TaxPercent,
+               AdditionalFeeAmount, AdditionalDiscountAmount, WorkOrderTotalMaterialCost_CF, WorkOrderTotalLaborCost_CF, WorkOrderTotalCost_CF,
+               BalanceDue_CF, IsAdHoc, CompanyId, Audit_CreateBy, Audit_CreateDt)
+        SELECT @WorkOrderId, @LocationId, w.BillingContactId, @StatusId, ISNULL(@CreateDT, GETDATE()), @DueDT, @SentDT, @Comment,
+               ISNULL(@InvoiceNo, w.InvoiceNo), ISNULL(@TicketNo, w.TicketNo), ISNULL(@TaxPercent, 0), ISNULL(@AdditionalFeeAmount, 0),
+               ISNULL(@AdditionalDiscountAmount, 0), @Material, @Labor, @Total,
+               @Total * (100 + ISNULL(@TaxPercent, 0)) / 100 + ISNULL(@AdditionalFeeAmount, 0) - ISNULL(@AdditionalDiscountAmount, 0) - ISNULL(@Deposit, 0),
+               ISNULL(@IsAdHoc, 0), @CompanyId, @CurrentUser, GETDATE()
+          FROM rs_tblWorkOrder w WHERE w.WorkOrderId = @WorkOrderId AND w.CompanyId = @CompanyId
+        RETURN SCOPE_IDENTITY()
+    END
+    UPDATE rs_tblInvoice
+       SET StatusId = @StatusId, CreateDT = ISNULL(@CreateDT, CreateDT), DueDT = @DueDT, SentDT = @SentDT, Comment = @Comment,
+           InvoiceNo = ISNULL(@InvoiceNo, InvoiceNo), TicketNo = ISNULL(@TicketNo, TicketNo), TaxPercent = ISNULL(@TaxPercent, 0),
+           AdditionalFeeAmount = ISNULL(@AdditionalFeeAmount, 0), AdditionalDiscountAmount = ISNULL(@AdditionalDiscountAmount, 0),
+           WorkOrderTotalMaterialCost_CF = @Material, WorkOrderTotalLaborCost_CF = @Labor, WorkOrderTotalCost_CF = @Total,
+           BalanceDue_CF = @Total * (100 + ISNULL(@TaxPercent, 0)) / 100 + ISNULL(@AdditionalFeeAmount, 0) - ISNULL(@AdditionalDiscountAmount, 0) - ISNULL(@Deposit, 0),
+           Audit_UpdateBy = @CurrentUser, Audit_UpdateDt = GETDATE()
+     WHERE InvoiceId = @InvoiceId AND CompanyId = @CompanyId
+    RETURN @InvoiceId
+END
+GO

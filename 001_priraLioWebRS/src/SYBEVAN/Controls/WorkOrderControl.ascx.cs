@@ -156,7 +156,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             SQLHelper.ExecuteScalarCmd(cmd);
             int returnvalue = Convert.ToInt32(cmd.Parameters["@ReturnValue"].Value);
 
-            PushWorkOrderToScheduler(companyid,  workorderid);
+            PushWorkOrderToScheduler(companyid,  returnvalue);
 
             ucModalActionMessageControl.ShowModal("WorkOrder Successfully Saved!", "RSWorkOrderDetail.aspx?locationid=" + locationid + "&workorderid=" + returnvalue, true );
 
