@@ -99,7 +99,7 @@ public sealed class Page
             string tag = input.Value, name = Attr(tag, "name"), type = (Attr(tag, "type") ?? "text").ToLowerInvariant();
             if (name == null || type is "submit" or "button" or "image" or "file") continue;
             if (type is "checkbox" or "radio" && !tag.Contains("checked")) continue;
-            fields.Add(new(name, Attr(tag, "value") ?? ""));
+            fields.Add(new(name, Attr(tag, "value") ?? (type is "checkbox" or "radio" ? "on" : "")));
         }
         foreach (Match area in Regex.Matches(Html, "<textarea[^>]*name=\"([^\"]+)\"[^>]*>(.*?)</textarea>", RegexOptions.Singleline))
             fields.Add(new(WebUtility.HtmlDecode(area.Groups[1].Value), WebUtility.HtmlDecode(Regex.Replace(area.Groups[2].Value, "^\r?\n", ""))));

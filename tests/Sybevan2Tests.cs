@@ -229,6 +229,28 @@ public class Sybevan2Tests
             ("ddlWorkOrderStatus", Option(workOrders, "ddlWorkOrderStatus", "Completed"))).Text("gvWorkOrderListGrid") ?? "");
     }
 
+    [Fact]
+    public void EquipmentIsCheckedOutToAWorkOrderAndReturned()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int drill = AddProduct(browser, "equip", "Core drill", AddProduct(browser, "equip", "Drills", 0, "0"), "40");
+        int workOrder = AddWorkOrder(browser, AddLocation(browser, "Equip Site"), "Drilling");
+
+        var checkout = browser.Get($"/RS/SYBEVAN/RSWorkOrderEquips.aspx?workorderid={workOrder}").Submit("btnCheckoutEquip");
+        Assert.Equal($"/RS/SYBEVAN/RSCheckoutEquip.aspx?action=add&workorderid={workOrder}", checkout.Redirects[0]);
+        Assert.DoesNotContain("Core drill", PickRow(checkout, "gvInventoryList", "Core drill", "btnCheckoutEquip", "txtQuantity", "x").Text("gvEquipmentList") ?? "");
+        var basket = PickRow(checkout, "gvInventoryList", "Core drill", "btnCheckoutEquip", "txtQuantity", "2");
+        Assert.Contains("Core drill", basket.Text("gvEquipmentList"));
+        var added = basket.Submit("btnSubmit");
+        Assert.Equal("Equipment Added Successfully!", added.Text("lblActionMessage"));
+        Assert.Equal(2, portal.Query($"select Quantity from rs_tblWorkOrderEquip where WorkOrderId = {workOrder} and ProductId = {drill}").Single()["Quantity"]);
+
+        var equips = browser.Get($"/RS/SYBEVAN/RSWorkOrderEquips.aspx?workorderid={workOrder}");
+        var returned = PickRow(equips, "gvWorkOrderEquipList", "Core drill", "btnReturnEquip", "txtReturnQty", "1");
+        Assert.Equal(1, portal.Query($"select ReturnQty from rs_tblWorkOrderEquip where WorkOrderId = {workOrder}").Single()["ReturnQty"]);
+        Assert.Contains("Core drill", returned.Text("gvWorkOrderEquipList"));
+    }
+
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
     private static int AddLocation(Browser browser, string name)
     {
@@ -275,12 +297,17 @@ public class Sybevan2Tests
         Regex.Match(page.Html, $"<caption>{dataSet}</caption>(.*?)</table>", RegexOptions.Singleline).Groups[1].Value;
 
     /// <summary>Selects the inventory row of the named item on RSShoppingPart and adds it with the quantity given.</summary>
-    private static Page PickPart(Page shop, string name, string quantity)
+    private static Page PickPart(Page shop, string name, string quantity) =>
+        PickRow(shop, "gvInventoryList", name, "btnAddPart", "txtQuantity", quantity);
+
+    /// <summary>Selects the row of a grid that shows the text given, fills the row's box and presses the row's button.</summary>
+    private static Page PickRow(Page page, string grid, string text, string button, string box, string value)
     {
-        var grid = Regex.Match(shop.Html, "<table[^>]*id=\"[^\"]*gvInventoryList\".*?</table>", RegexOptions.Singleline).Value;
-        int row = Regex.Matches(grid, "<tr.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).ToList().FindIndex(r => r.Contains(">" + name + "<")) - 1;
-        var selected = PostBack(shop, "ctl00$MainContent$gvInventoryList", $"Select${row}");
+        var table = Regex.Match(page.Html, $"<table[^>]*id=\"[^\"]*{grid}\".*?</table>", RegexOptions.Singleline);
+        int row = Regex.Matches(table.Value, "<tr.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).ToList().FindIndex(r => r.Contains(">" + text + "<")) - 1;
+        string name = Regex.Match(table.Value, "id=\"([^\"]*)\"").Groups[1].Value.Replace('_', '$');
+        var selected = PostBack(page, name, $"Select${row}");
         string prefix = $"ctl{row + 2:00}$";
-        return selected.Submit(Name(selected, prefix + "btnAddPart"), (Name(selected, prefix + "txtQuantity"), quantity));
+        return selected.Submit(Name(selected, prefix + button), (Name(selected, prefix + box), value));
     }
 }
