@@ -102,7 +102,7 @@ public class Sybevan2Tests
     }
 
     [Fact]
-    public void AnEstimateWithATaskAndAPartIsReportedAndRolledIntoAWorkOrder()
+    public void AnEstimateWithATaskAndAPartIsReportedRolledIntoAWorkOrderAndBack()
     {
         var browser = portal.SignIn("admin", "admin");
         int part = AddProduct(browser, "part", "Heat pump", AddProduct(browser, "part", "Pumps", 0, "0"), "900");
@@ -126,6 +126,11 @@ public class Sybevan2Tests
         Assert.Equal(900m, portal.Query($"select UnitPrice from rs_tblWorkOrderPart where WorkOrderId = {workOrder} and ProductId = {part}").Single()["UnitPrice"]);
         Assert.Single(portal.Query($"select AppointmentID from rs_tblAppointment where Subject = 'Pump install' and LocationID = {location}"));
         Assert.Equal(true, portal.Query($"select IsRolledIntoWorkOrder from rs_tblEstimate where EstimateId = {estimate}").Single()["IsRolledIntoWorkOrder"]);
+
+        var rolledBack = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}").Submit("btnRollbackWorkOrderIntoEstimate");
+        Assert.Equal("WorkOrder Successfully Rollback Into Estimate!", rolledBack.Text("lblActionMessage"));
+        Assert.Empty(portal.Query($"select WorkOrderId from rs_tblWorkOrder where WorkOrderId = {workOrder}"));
+        Assert.Equal(false, portal.Query($"select IsRolledIntoWorkOrder from rs_tblEstimate where EstimateId = {estimate}").Single()["IsRolledIntoWorkOrder"]);
     }
 
     [Fact]
@@ -249,6 +254,60 @@ public class Sybevan2Tests
         var returned = PickRow(equips, "gvWorkOrderEquipList", "Core drill", "btnReturnEquip", "txtReturnQty", "1");
         Assert.Equal(1, portal.Query($"select ReturnQty from rs_tblWorkOrderEquip where WorkOrderId = {workOrder}").Single()["ReturnQty"]);
         Assert.Contains("Core drill", returned.Text("gvWorkOrderEquipList"));
+
+        var inventory = browser.Get("/RS/SYBEVAN/RSViewInventoryEquip.aspx");
+        Assert.Contains(">Core drill<", inventory.Html);
+        Assert.Contains("Core drill", inventory.Submit("btnViewCheckoutReturnEquip", ("ddlCheckoutReturnEquip", "False")).Text("gvCheckoutReturnEquip"));
+    }
+
+    [Fact]
+    public void PartsInventoryListsCategoriesWithTheirItemsFiltersEditsAndDeletes()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int gauge = AddProduct(browser, "part", "Pressure gauge", AddProduct(browser, "part", "Gauges", 0, "0"), "30");
+        AddProduct(browser, "part", "Garden hose", AddProduct(browser, "part", "Hoses", 0, "0"), "25");
+
+        var list = browser.Get("/RS/SYBEVAN/RSViewInventoryPart.aspx");
+        Assert.Contains(">Pressure gauge<", list.Html);
+        Assert.Contains(">Garden hose<", list.Html);
+        var gauges = list.Submit("__dummy", ("__EVENTTARGET", Name(list, "ddlInventoryCategory")), ("ddlInventoryCategory", Option(list, "ddlInventoryCategory", "Gauges")));
+        Assert.Contains(">Pressure gauge<", gauges.Html);
+        Assert.DoesNotContain(">Garden hose<", gauges.Html);
+
+        var modal = PostBack(gauges, Regex.Match(gauges.Html, $"id=\"[\\w]*lnkEdit(?:_\\d+)?\" href=\"javascript:__doPostBack\\(&#39;([^&]+)&#39;[^>]*>{gauge}<").Groups[1].Value);
+        Assert.Equal("Pressure gauge", Value(modal, "txtProductName"));
+        var saved = modal.Submit("btnEditProduct").Submit("btnSaveProduct", ("txtUnitPrice", "32"));
+        Assert.Equal("Item Successfully Saved!", saved.Text("lblMessage"));
+        Assert.Equal(32m, portal.Query($"select UnitPrice from rs_tblInventory where ProductId = {gauge}").Single()["UnitPrice"]);
+
+        var deleted = browser.Get($"/RS/SYBEVAN/RSManageProduct.aspx?action=inventory&productid={gauge}").Submit("btnDeleteProduct");
+        Assert.Equal("Item deleted successfully!", deleted.Text("lblActionMessage"));
+        Assert.Empty(portal.Query($"select ProductId from rs_tblInventory where ProductId = {gauge}"));
+    }
+
+    [Fact]
+    public void TheInventoryTreeOpensItsTopLevelAndPartsArePickedFromItIntoAWorkOrder()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int ladder = AddProduct(browser, "part", "Step ladder", AddProduct(browser, "part", "Ladders", 0, "0"), "60");
+        int workOrder = AddWorkOrder(browser, AddLocation(browser, "Tree Site"), "Ladder job");
+
+        var tree = browser.Get("/RS/SYBEVAN/Telerik/View/RSViewInventory.aspx");
+        Assert.Contains("Step ladder", tree.Text("RadTreeList1"));
+        Assert.Contains($"RSManageProduct.aspx?action=inventory&amp;productid={ladder}", tree.Html);
+
+        var add = browser.Get($"/RS/SYBEVAN/Telerik/Product/Add/RSAddProduct.aspx?workorderid={workOrder}");
+        Assert.Contains($"href=\"../../../RSManageProduct.aspx?productid={ladder}\"", add.Html);
+        var selected = add.Submit(TreeButton(add, "Step ladder", "sel"));
+        var deselected = selected.Submit(TreeButton(selected, "Step ladder", "sel"));
+        Assert.DoesNotContain("btnAddItem", TreeRow(deselected, "Step ladder"));
+        selected = deselected.Submit(TreeButton(deselected, "Step ladder", "sel"));
+        var picked = selected.Submit(TreeButton(selected, "Step ladder", "btnAddItem"), (TreeButton(selected, "Step ladder", "txtItemQuantity"), "2"));
+        Assert.Contains("Step ladder", picked.Text("gvSelectedPartList"));
+        var saved = picked.Submit("btnSaveSelectedParts");
+        Assert.Equal("Parts Added Successfully!", saved.Text("lblActionMessage"));
+        var row = portal.Query($"select Quantity, UnitPrice from rs_tblWorkOrderPart where WorkOrderId = {workOrder} and ProductId = {ladder}").Single();
+        Assert.Equal((2, 60m), ((int)row["Quantity"], (decimal)row["UnitPrice"]));
     }
 
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
@@ -291,6 +350,14 @@ public class Sybevan2Tests
         Assert.Equal("WorkOrder Successfully Saved!", saved.Text("lblActionMessage"));
         return (int)portal.Query($"select max(WorkOrderId) as Id from rs_tblWorkOrder where LocationId = {location}").Single()["Id"];
     }
+
+    /// <summary>The row of the tree list that shows the text given.</summary>
+    private static string TreeRow(Page page, string text) =>
+        Regex.Matches(page.Html, "<tr.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).First(r => r.Contains(">" + text + "<") && r.Contains("RadTreeList1"));
+
+    /// <summary>The form name of a control (by its ID's end) in the tree list row that shows the text given.</summary>
+    private static string TreeButton(Page page, string text, string id) =>
+        Regex.Match(TreeRow(page, text), $"name=\"([^\"]*\\${id})\"").Groups[1].Value;
 
     /// <summary>The text of the report viewer's table for the data set named.</summary>
     private static string Report(Page page, string dataSet) =>

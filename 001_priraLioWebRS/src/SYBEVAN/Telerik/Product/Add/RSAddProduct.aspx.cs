@@ -346,7 +346,7 @@ namespace priraLio.Web.RS.SYBEVAN.Telerik.Product.Add
             {
                 TreeListDataItem item = e.Item as TreeListDataItem;
                 HyperLink hlProductLink = (HyperLink)e.Item.FindControl("hlProductLink");
-                hlProductLink.Attributes["href"] = "../../RSManageProduct.aspx?productid=" + item["ProductID"].Text.Trim();
+                hlProductLink.Attributes["href"] = "../../../RSManageProduct.aspx?productid=" + item["ProductID"].Text.Trim();
             }
         }
     }
