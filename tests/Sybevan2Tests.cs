@@ -150,10 +150,16 @@ public class Sybevan2Tests
     }
 
     [Fact]
-    public void AUserWithoutWriteRightsCannotEditAnEstimateNorAddItsTasksOrParts()
+    public void AUserWithoutWriteOrDeleteRightsIsRefusedOnEstimatesWorkOrdersAndParts()
     {
         var admin = portal.SignIn("admin", "admin");
-        int estimate = AddEstimate(admin, AddLocation(admin, "Guarded Estimate Site"), "Guarded estimate");
+        int location = AddLocation(admin, "Guarded Estimate Site");
+        int estimate = AddEstimate(admin, location, "Guarded estimate");
+        int workOrder = AddWorkOrder(admin, location, "Guarded work order");
+        AddProduct(admin, "part", "Guard rail", AddProduct(admin, "part", "Rails", 0, "0"), "5");
+        var modal = admin.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}").Submit("btnAddTask");
+        modal.Submit("btnSaveTask", ("txtTaskName", "Guarded task"), ("txtStartDate", "12/18/2026"), ("txtStartTime", "9:00"),
+            ("ddlTaskStatus", Option(modal, "ddlTaskStatus", "Open")));
         try
         {
             portal.Query("update rs_tblEmployee set CanWrite = 0 where EmployeeID = 1");
@@ -162,6 +168,15 @@ public class Sybevan2Tests
             var tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
             Assert.Equal(Denied, tasks.Submit(Name(tasks, "ucEstimateTaskListControl$btnAddTask")).Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSEstimateParts.aspx?estimateid={estimate}").Submit("btnAddParts").Text("lblActionMessage"));
+            Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?workorderid={workOrder}").Submit("btnEditWorkOrder").Text("lblActionMessage"));
+            var shop = browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}");
+            Assert.Equal(Denied, PickPart(shop, "Guard rail", "1").Text("lblActionMessage"));
+
+            portal.Query("update rs_tblEmployee set CanWrite = 1, CanDelete = 0 where EmployeeID = 1");
+            browser = portal.SignIn("admin", "admin");
+            var tasks2 = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
+            Assert.Equal(Denied, PostBack(tasks2, Target(tasks2, "lnkDelete")).Text("lblActionMessage"));
+            Assert.Single(portal.Query($"select TaskId from rs_tblWorkOrderTask where WorkOrderId = {workOrder}"));
         }
         finally
         {
@@ -189,6 +204,7 @@ public class Sybevan2Tests
         var invoice = portal.Query($"select WorkOrderTotalLaborCost_CF, BalanceDue_CF from rs_tblInvoice where WorkOrderId = {workOrder}").Single();
         Assert.Equal(120m, invoice["WorkOrderTotalLaborCost_CF"]);
         Assert.Equal(true, portal.Query($"select IsInvoiced from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["IsInvoiced"]);
+        Assert.Contains(workOrder.ToString(), browser.Get($"/RS/SYBEVAN/RSWorkOrderInvoices.aspx?workorderid={workOrder}").Text("gvInvoiceList"));
 
         var removed = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}").Submit("btnEditWorkOrder").Submit("btnRemoveWorkOrder");
         Assert.Equal("WorkOrder and Associated Tasks Deleted Successfully!", removed.Text("lblActionMessage"));
@@ -216,6 +232,12 @@ public class Sybevan2Tests
             ("ddlIssueStatus", Option(modal, "ddlIssueStatus", "Open")));
         Assert.Equal("Issue Successfully Saved!", saved.Text("lblMessage"));
         Assert.Contains("Cracked flue", saved.Submit("btnReturn").Text("gvWorkOrderIssueList"));
+
+        var issuePage = issues.Submit("btnAddIssues");
+        Assert.Equal($"/RS/SYBEVAN/RSManageIssue.aspx?action=add&workorderid={workOrder}", issuePage.Redirects[0]);
+        Assert.Equal("Issue Successfully Saved!", issuePage.Submit("btnSaveIssue", ("txtIssueName", "Loose panel"), ("txtIssueDate", "12/19/2026"),
+            ("txtIssueTime", "8:00"), ("ddlIssueStatus", Option(issuePage, "ddlIssueStatus", "Open"))).Text("lblActionMessage"));
+        Assert.Equal(2, portal.Query($"select IssueId from rs_tblIssue where WorkOrderId = {workOrder}").Count);
 
         var shop = browser.Get($"/RS/SYBEVAN/RSWorkOrderParts.aspx?workorderid={workOrder}").Submit("btnAddParts");
         Assert.Equal($"/RS/SYBEVAN/RSShoppingPart.aspx?action=add&workorderid={workOrder}", shop.Redirects[0]);
