@@ -225,6 +225,10 @@ public class Sybevan2Tests
             ("ddlTaskStatus", Option(modal, "ddlTaskStatus", "Open")));
         Assert.Equal("Task successfully saved!", saved.Text("lblMessage"));
         Assert.Contains("Check burner", saved.Submit("btnReturn").Text("gvWorkOrderTasks"));
+        var taskPage = browser.Get($"/RS/SYBEVAN/RSManageWorkOrderTask.aspx?action=add&workorderid={workOrder}");
+        Assert.Equal("Task successfully saved!", taskPage.Submit("btnSaveTask", ("txtTaskName", "Clean ducts"), ("txtStartDate", "12/18/2026"),
+            ("txtStartTime", "10:00"), ("ddlTaskStatus", Option(taskPage, "ddlTaskStatus", "Open"))).Text("lblActionMessage"));
+        Assert.Equal(2, portal.Query($"select TaskId from rs_tblWorkOrderTask where WorkOrderId = {workOrder}").Count);
 
         var issues = browser.Get($"/RS/SYBEVAN/RSWorkOrderIssues.aspx?workorderid={workOrder}");
         modal = issues.Submit(Name(issues, "ucWorkOrderIssueListControl$btnAddIssues"));
