@@ -9,7 +9,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using priraLio.Web.RS.AppCode.Lib;
 using priraLio.Web.RS.SYBEVAN.AppCode.Lib;
-using priraLioRSLocation = priraLio.Web.RS.SYBEVAN.AppCode.Lib.Location;
+using priraLioRSLocation = priraLio.Web.RS.SYBEVAN.AppCode.Lib.LocationAddress;
 using priraLio.Web.RS.AppCode.Emailer;
 using System.Web.UI.WebControls;
 using System.Collections.Generic;

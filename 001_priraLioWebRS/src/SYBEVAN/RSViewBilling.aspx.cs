@@ -18,7 +18,7 @@ namespace priraLio.Web.RS.SYBEVAN
             {
                 RSUserIdentity userIdentity = GetRSUserIdentity();
                 int companyid = userIdentity.RSCompanyId;
-                ucBillingListControl.LoadBillingList(companyid);
+                ucBillingListControl.LoadInvoiceDataByAll(companyid);
             }
         }
 

@@ -19,6 +19,6 @@ namespace priraLio.Web.RS.SYBEVAN {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::priraLio.Web.RS.SYBEVAN.Controls.BillingListControl ucBillingListControl;
+        protected global::priraLio.Web.RS.SYBEVAN.Controls.InvoiceListControl ucBillingListControl;
     }
 }
