@@ -81,6 +81,9 @@ public class Sybevan3Tests
         Assert.Equal("Payment Successfully Saved.", saved.Text("lblMessage"));
         Assert.Equal(0m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
         Assert.Contains("<li>isPaid: 1</li>", browser.Get($"/RS/SYBEVAN/RSInvoiceReport.aspx?invoiceid={invoice}").Html);
+        Assert.Equal("Invoice Successfully Saved!", browser.Get($"/RS/SYBEVAN/RSInvoiceDetail.aspx?invoiceid={invoice}").Submit("btnEditInvoice")
+            .Submit("btnSaveInvoice", ("txtAdditionalFeeAmount", "10")).Text("lblActionMessage"));
+        Assert.Equal(10m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
 
         var add = browser.Get($"/RS/SYBEVAN/RSManagePayment.aspx?action=add&locationid={location}&invoiceid={invoice}");
         saved = add.Submit("btnSavePayment", ("ddlPaymentType", Option(add, "ddlPaymentType", "Cash")), ("txtPaymentAmount", "5"), ("txtPaymentDT", "12/21/2026"));

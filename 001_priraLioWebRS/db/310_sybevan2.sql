@@ -522,7 +522,7 @@ BEGIN
            InvoiceNo = ISNULL(@InvoiceNo, InvoiceNo), TicketNo = ISNULL(@TicketNo, TicketNo), TaxPercent = ISNULL(@TaxPercent, 0),
            AdditionalFeeAmount = ISNULL(@AdditionalFeeAmount, 0), AdditionalDiscountAmount = ISNULL(@AdditionalDiscountAmount, 0),
            WorkOrderTotalMaterialCost_CF = @Material, WorkOrderTotalLaborCost_CF = @Labor, WorkOrderTotalCost_CF = @Total,
-           BalanceDue_CF = @Total * (100 + ISNULL(@TaxPercent, 0)) / 100 + ISNULL(@AdditionalFeeAmount, 0) - ISNULL(@AdditionalDiscountAmount, 0) - ISNULL(@Deposit, 0),
+           BalanceDue_CF = @Total * (100 + ISNULL(@TaxPercent, 0)) / 100 + ISNULL(@AdditionalFeeAmount, 0) - ISNULL(@AdditionalDiscountAmount, 0) - ISNULL(@Deposit, 0) - (SELECT ISNULL(SUM(PaymentAmount), 0) FROM rs_tblPayment WHERE InvoiceId = @InvoiceId AND CompanyId = @CompanyId),
            Audit_UpdateBy = @CurrentUser, Audit_UpdateDt = GETDATE()
      WHERE InvoiceId = @InvoiceId AND CompanyId = @CompanyId
     RETURN @InvoiceId
