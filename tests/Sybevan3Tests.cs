@@ -111,6 +111,7 @@ public class Sybevan3Tests
         var card = cash.Submit("__dummy", ("__EVENTTARGET", Name(cash, "ddlPaymentType")), ("ddlPaymentType", Option(cash, "ddlPaymentType", "Credit Card")));
         Assert.DoesNotMatch("<input[^>]*name=\"[^\"]*txtCCNumber\"[^>]*disabled", card.Html);
 
+        // The validator flags the empty expiry date (a browser's client-side check stops the post there; the save handler itself does not ask IsValid).
         var caught = card.Submit("btnSavePayment", ("txtPaymentAmount", "10"), ("txtPaymentDT", "12/22/2026"), ("txtCCNumber", "4111111111111111"));
         Assert.Equal("Expiry Date is required", caught.Text("RequiredFieldValidator_txtCCExpireDT"));
     }
