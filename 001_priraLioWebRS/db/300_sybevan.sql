@@ -1,4 +1,4 @@
--- SYBEVAN schema, part 1: calls, contacts, visits (AppointmentColor: the scheduler colour, a signed ARGB number) and the tables its dashboard and location history read (estimates, work orders, issues, invoices).
+-- SYBEVAN schema, part 1: calls, contacts, visits (AppointmentColor: the scheduler colour, a signed ARGB number) and the tables its dashboard and location history read (estimates, work orders, issues, invoices and their payments).
 CREATE TABLE rs_tblCall (
     CallId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CallDT datetime NULL,
@@ -170,6 +170,25 @@ CREATE TABLE rs_tblInvoice (
     BalanceDue_CF money NOT NULL DEFAULT 0,
     IsAdHoc bit NOT NULL DEFAULT 0,
     CompanyId int NOT NULL,
+    Audit_CreateBy nvarchar(25) NULL,
+    Audit_CreateDt datetime NULL,
+    Audit_UpdateBy nvarchar(25) NULL,
+    Audit_UpdateDt datetime NULL
+)
+GO
+CREATE TABLE rs_tblPayment (
+    PaymentId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
+    InvoiceId int NOT NULL,
+    LocationId int NULL,
+    CompanyId int NOT NULL,
+    PaymentAmount money NOT NULL DEFAULT 0,
+    PaymentDT datetime NULL,
+    PaymentTypeId int NULL,
+    PaymentNote nvarchar(max) NULL,
+    CCName nvarchar(50) NULL,
+    CCNumber nvarchar(50) NULL,
+    CCExpireDT datetime NULL,
+    CVV int NULL,
     Audit_CreateBy nvarchar(25) NULL,
     Audit_CreateDt datetime NULL,
     Audit_UpdateBy nvarchar(25) NULL,

@@ -1,23 +1,4 @@
--- SYBEVAN part 3 schema: payments, company announcements, the invoice views of the preview and the invoice report, invoice delete and payment save.
-CREATE TABLE rs_tblPayment (
-    PaymentId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
-    InvoiceId int NOT NULL,
-    LocationId int NULL,
-    CompanyId int NOT NULL,
-    PaymentAmount money NOT NULL DEFAULT 0,
-    PaymentDT datetime NULL,
-    PaymentTypeId int NULL,
-    PaymentNote nvarchar(max) NULL,
-    CCName nvarchar(50) NULL,
-    CCNumber nvarchar(50) NULL,
-    CCExpireDT datetime NULL,
-    CVV int NULL,
-    Audit_CreateBy nvarchar(25) NULL,
-    Audit_CreateDt datetime NULL,
-    Audit_UpdateBy nvarchar(25) NULL,
-    Audit_UpdateDt datetime NULL
-)
-GO
+-- SYBEVAN part 3 schema: company announcements, the invoice views of the preview and the invoice report, invoice delete and payment save (the payment table stands in 300_sybevan.sql, beside the invoice table).
 -- A company announcement on the announcement board (SYBEVAN/Telerik/Announcement.aspx), with its colour as a packed ARGB integer.
 CREATE TABLE rs_tblAnnouncement (
     AnnouncementID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
