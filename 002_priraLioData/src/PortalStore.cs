@@ -40,7 +40,7 @@ namespace priraLio.Data
         }
 
         /// <summary>Inserts a row of the given column names and values and returns its new id.</summary>
-        internal static int Insert(string table, string[] columns, object[] values)
+        public static int Insert(string table, string[] columns, object[] values)
         {
             var parameters = new Mono.Data.Sqlite.SqliteParameter[columns.Length];
             for (int i = 0; i < columns.Length; i++)

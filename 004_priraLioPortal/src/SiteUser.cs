@@ -41,13 +41,9 @@ namespace priraLio.Business
         /// <summary>Adds the user to the store and takes its new id.</summary>
         public void Create()
         {
-            UserId = Convert.ToInt32(SqliteHelper.ExecuteScalar(PortalStore.ConnectionString,
-                "INSERT INTO mp_Users (LoginName, Password, Email, FirstName, LastName, MobilePin, SSOToken) " +
-                "VALUES (:LoginName, :Password, :Email, :FirstName, :LastName, :MobilePin, :SSOToken); SELECT last_insert_rowid();",
-                new SqliteParameter(":LoginName", LoginName), new SqliteParameter(":Password", Password),
-                new SqliteParameter(":Email", Email), new SqliteParameter(":FirstName", FirstName),
-                new SqliteParameter(":LastName", LastName), new SqliteParameter(":MobilePin", MobilePin),
-                new SqliteParameter(":SSOToken", SSOToken)));
+            UserId = PortalStore.Insert("mp_Users",
+                new[] { "LoginName", "Password", "Email", "FirstName", "LastName", "MobilePin", "SSOToken" },
+                new object[] { LoginName, Password, Email, FirstName, LastName, MobilePin, SSOToken });
         }
 
         public void SetCustomProperty(string propertyName, string value)
