@@ -24,6 +24,8 @@ namespace priraLio.Web.Secure
                 lblMessage.Text = "Invalid login name or password.";
                 return;
             }
+            // Signing in starts the session afresh: what a visit cached there (such as a visitor's RS identity) is dropped.
+            Session.Clear();
             FormsAuthentication.SetAuthCookie(user.LoginName, false);
             Response.Redirect(ConfigurationManager.AppSettings["AfterSignInUrl"]);
         }
