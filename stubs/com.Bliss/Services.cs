@@ -36,10 +36,18 @@ namespace com.Bliss.Services
 
         private static TypedResponse<T> One<T>(List<T> rows) => new TypedResponse<T> { Data = rows.FirstOrDefault() };
 
-        /// <summary>The user that holds the token; Data is null for an empty or unknown token.</summary>
-        public TypedResponse<IUser> ValidateUserSsoToken(ValidateUserSsoTokenRequest request) =>
-            One(string.IsNullOrEmpty(request.SsoToken) ? new List<IUser>()
-                : Store.Query(UserColumns + "WHERE SsoToken = @token", MapUser, "@token", request.SsoToken));
+        /// <summary>
+        /// The user that holds the token; Data is null for an empty or unknown token. A portal user's token is known from
+        /// their first visit on (single sign-on, Store.SignOn).
+        /// </summary>
+        public TypedResponse<IUser> ValidateUserSsoToken(ValidateUserSsoTokenRequest request)
+        {
+            if (string.IsNullOrEmpty(request.SsoToken)) return new TypedResponse<IUser>();
+            var users = Store.Query(UserColumns + "WHERE SsoToken = @token", MapUser, "@token", request.SsoToken);
+            if (users.Count == 0 && Store.SignOn(request.SsoToken))
+                users = Store.Query(UserColumns + "WHERE SsoToken = @token", MapUser, "@token", request.SsoToken);
+            return One(users);
+        }
 
         public TypedResponse<IUser> GetUser(GetUserRequest request) =>
             One(Store.Query(UserColumns + "WHERE ID = @id", MapUser, "@id", request.UserID));
@@ -48,11 +56,10 @@ namespace com.Bliss.Services
         public TypedResponse<IUser> GetBotUser(GetUsersRequest request) =>
             One(Store.Query(UserColumns + "WHERE CompanyID = @company AND IsBot = 1 ORDER BY ID", MapUser, "@company", request.CompanyId));
 
-        /// <summary>The user's friends (a friendship is one row, either way round) in the company given.</summary>
+        /// <summary>The user's friends in the company given: the company's other members.</summary>
         public TypedCollectionResponse<IUser> GetFriends(GetFriendsRequest request) => new TypedCollectionResponse<IUser>
         {
-            DataCollection = Store.Query(UserColumns +
-                "WHERE CompanyID = @company AND ID IN (SELECT FriendID FROM Friends WHERE UserID = @user UNION SELECT UserID FROM Friends WHERE FriendID = @user) ORDER BY Name",
+            DataCollection = Store.Query(UserColumns + "WHERE CompanyID = @company AND ID <> @user ORDER BY Name",
                 MapUser, "@company", request.CompanyId, "@user", request.UserID)
         };
 

@@ -1,4 +1,5 @@
-// The community service's own store: a SQLite file (bliss.db) in the folder that the BlissStore setting names.
+// The community service's own store: a SQLite file (bliss.db) in the folder that the BlissStore setting names. Single
+// sign-on reads the portal's users from the portal's store (the PortalStore setting).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -18,7 +19,6 @@ namespace com.Bliss
         private const string Schema = @"
 CREATE TABLE IF NOT EXISTS Users (ID INTEGER PRIMARY KEY AUTOINCREMENT, CompanyID INTEGER NOT NULL, Name TEXT NOT NULL,
     Email TEXT NOT NULL DEFAULT '', ImageName TEXT NOT NULL DEFAULT 'NoImage', SsoToken TEXT NOT NULL DEFAULT '', IsBot INTEGER NOT NULL DEFAULT 0);
-CREATE TABLE IF NOT EXISTS Friends (UserID INTEGER NOT NULL, FriendID INTEGER NOT NULL, PRIMARY KEY (UserID, FriendID));
 CREATE TABLE IF NOT EXISTS GroupInfo (ID INTEGER PRIMARY KEY AUTOINCREMENT, CompanyID INTEGER NOT NULL, GroupName TEXT NOT NULL,
     ImageName TEXT NOT NULL DEFAULT 'NoImage');
 CREATE TABLE IF NOT EXISTS GroupMembers (GroupID INTEGER NOT NULL, UserID INTEGER NOT NULL, Status TEXT NOT NULL DEFAULT 'Member',
@@ -47,6 +47,28 @@ INSERT OR IGNORE INTO Users (ID, CompanyID, Name, Email, SsoToken) VALUES (1, 1,
             var result = new SqliteConnection(connectionString);
             result.Open();
             return result;
+        }
+
+        /// <summary>
+        /// Single sign-on: the portal user who holds a token that no user holds yet becomes a user of the portal's company
+        /// (company 1, the seed user's) with their name and e-mail. False when no portal user holds the token.
+        /// </summary>
+        public static bool SignOn(string token)
+        {
+            string file = ConfigurationManager.AppSettings["PortalStore"];
+            if (file.StartsWith("~")) file = HostingEnvironment.MapPath(file);
+            using (var portal = new SqliteConnection("Data Source=" + file + ";Version=3"))
+            {
+                portal.Open();
+                using (var reader = Command(portal, "SELECT COALESCE(NULLIF(TRIM(FirstName || ' ' || LastName), ''), LoginName), Email FROM mp_Users WHERE SSOToken = @token",
+                    new object[] { "@token", token }).ExecuteReader())
+                {
+                    if (!reader.Read()) return false;
+                    Execute("INSERT INTO Users (CompanyID, Name, Email, SsoToken) SELECT 1, @name, @email, @token WHERE NOT EXISTS (SELECT 1 FROM Users WHERE SsoToken = @token)",
+                        "@name", reader.GetString(0), "@email", reader.GetString(1), "@token", token);
+                    return true;
+                }
+            }
         }
 
         /// <summary>args are name/value pairs: "@id", 5, ...</summary>

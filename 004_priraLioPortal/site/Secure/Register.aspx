@@ -7,7 +7,9 @@
     <p>Last name <asp:TextBox ID="txtLastName" runat="server" /></p>
     <p>E-mail <asp:TextBox ID="txtEmail" runat="server" /></p>
     <p>Registration PIN <asp:TextBox ID="txtPIN" runat="server" /></p>
-    <p>Employee ID <asp:TextBox ID="txtEmployeeID" runat="server" /></p>
+    <p>Employee ID <asp:TextBox ID="txtEmployeeID" runat="server" />
+        <asp:RequiredFieldValidator ID="RequiredField_EmployeeID" runat="server" ControlToValidate="txtEmployeeID" ErrorMessage="Employee ID is required" Display="Dynamic" />
+        <asp:CompareValidator ID="Compare_EmployeeID" runat="server" ControlToValidate="txtEmployeeID" Operator="DataTypeCheck" Type="Integer" ErrorMessage="Employee ID must be a whole number" Display="Dynamic" /></p>
     <p><asp:Button ID="btnRegister" runat="server" Text="Register" OnClick="btnRegister_Click" /></p>
     <p><asp:Label ID="lblMessage" runat="server" CssClass="error" /></p>
 </asp:Content>

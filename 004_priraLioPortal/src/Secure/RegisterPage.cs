@@ -22,10 +22,12 @@ namespace priraLio.Web.Secure
 
         /// <summary>
         /// Creates the user with the registration PIN and employee id as custom properties (read by the
-        /// after-registration handler), signs the user in and goes on to the after-registration address.
+        /// after-registration handler) and a new single sign-on token, signs the user in and goes on to the
+        /// after-registration address. A missing or non-numeric employee id is refused by the page's validators.
         /// </summary>
         protected void btnRegister_Click(object sender, EventArgs e)
         {
+            if (!Page.IsValid) return;
             string loginName = txtLoginName.Text.Trim();
             if (loginName.Length == 0 || txtPassword.Text.Length == 0)
             {
@@ -44,11 +46,14 @@ namespace priraLio.Web.Secure
                 FirstName = txtFirstName.Text.Trim(),
                 LastName = txtLastName.Text.Trim(),
                 Email = txtEmail.Text.Trim(),
-                MobilePin = txtPIN.Text.Trim()
+                MobilePin = txtPIN.Text.Trim(),
+                SSOToken = Guid.NewGuid().ToString("N")
             };
             user.Create();
             user.SetCustomProperty("RegistrationPIN", user.MobilePin);
             user.SetCustomProperty("EmployeeID", txtEmployeeID.Text.Trim());
+            // Signing in starts the session afresh: what a visit cached there (such as a visitor's RS identity) is dropped.
+            Session.Clear();
             FormsAuthentication.SetAuthCookie(user.LoginName, false);
             Response.Redirect(ConfigurationManager.AppSettings["AfterRegistrationUrl"]);
         }
