@@ -16,7 +16,6 @@ public class BlissTests
     public void PrivateMessageIsSentToAFriendWhoRepliesAndDeletesTheReplyAndTheThread()
     {
         var (login, bobId) = NewUser("Bob Bliss");
-        Store("INSERT INTO Friends (UserID, FriendID) VALUES (@a, @b)", ("@a", AdminId), ("@b", bobId));
 
         var admin = portal.SignIn("admin", "admin");
         var page = admin.Get("/RS/Bliss/PrivateMessage.aspx");
@@ -60,12 +59,29 @@ public class BlissTests
     }
 
     [Fact]
-    public void UnknownSsoTokenGetsNoBlissData()
+    public void ANewlyRegisteredEmployeeAndTheAdministratorFindEachOtherAndExchangeMessages()
+    {
+        string login = "new-" + Guid.NewGuid().ToString("N")[..8];
+        var employee = portal.Register(login, "1002", "2").Browser;
+        Assert.Contains($"href=\"/RS/Bliss/SendMessage.aspx?ToId={AdminId}\"", employee.Get("/RS/Bliss/PrivateMessage.aspx").Html);
+        employee.Get($"/RS/Bliss/SendMessage.aspx?ToId={AdminId}").Submit("ButtonSend", ("TextBoxScrap", "Hello from " + login));
+
+        var admin = portal.SignIn("admin", "admin");
+        var page = admin.Get("/RS/Bliss/PrivateMessage.aspx");
+        Assert.Contains("Hello from " + login, page.Html);
+        int employeeId = (int)(long)Store("SELECT ID FROM Users WHERE Email = @email", ("@email", login + "@example.com"));
+        Assert.Contains($"href=\"/RS/Bliss/SendMessage.aspx?ToId={employeeId}\"", page.Html);
+        admin.Get($"/RS/Bliss/SendMessage.aspx?ToId={employeeId}").Submit("ButtonSend", ("TextBoxScrap", "Welcome " + login));
+        Assert.Contains("Welcome " + login, employee.Get("/RS/Bliss/PrivateMessage.aspx").Html);
+    }
+
+    [Fact]
+    public void AUserWithoutAnSsoTokenGetsNoBlissData()
     {
         string login = "bliss-" + Guid.NewGuid().ToString("N")[..8];
-        Portal("INSERT INTO mp_Users (LoginName, Password, Email, SSOToken) VALUES (@login, 'secret', '', 'no-such-token')", ("@login", login));
+        Portal("INSERT INTO mp_Users (LoginName, Password, Email, SSOToken) VALUES (@login, 'secret', '', '')", ("@login", login));
         var page = portal.SignIn(login, "secret").Get("/RS/Bliss/GroupWall.aspx");
-        Assert.Equal("Invalid User Token provided", page.Text("diverror"));
+        Assert.Equal("User Token propertiey not set.", page.Text("diverror"));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
-// Tests of the shell: the access-denied page and the portal's sign-in.
+// Tests of the shell: the access-denied page, the portal's sign-in, its home page and the sign-in before members' pages.
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace priraLio.Tests;
@@ -27,6 +28,44 @@ public class ShellTests
             .Submit("btnLogin", ("txtLoginName", "admin"), ("txtPassword", "admin"));
         Assert.Equal("/RS/Secure/RSAfterSignInHandler.aspx", page.Redirects[0]);
     }
+
+    [Fact]
+    public void AVisitorOfAMembersPageIsSentToSignInWhileThePublicPagesStayOpen()
+    {
+        var visitor = new Browser(portal.BaseUrl);
+        foreach (var url in new[] { "/RS/Bliss/PrivateMessage.aspx", "/GroupDetail.aspx", "/RS/CRM/RSClientReport.aspx",
+                     "/RS/SYBEVAN/Telerik/Announcement.aspx", "/RS/Modules/MLS/RSViewMLSList.aspx" })
+            Assert.Equal("/Secure/Login.aspx?ReturnUrl=" + Uri.EscapeDataString(url), visitor.Get(url).Redirects.Single(), ignoreCase: true);
+        foreach (var url in new[] { "/RS/Modules/MLS/RSPublicMLSList.aspx", "/RS/Modules/RFQ/RSPublicRFQ.aspx" })
+            Assert.Equal((200, url), (visitor.Get(url).Status, visitor.Get(url).Path));
+    }
+
+    [Fact]
+    public void AVisitorOfThePublicMlsListWhoSignsInReachesTheRsPages()
+    {
+        var browser = new Browser(portal.BaseUrl);
+        browser.Get("/RS/Modules/MLS/RSPublicMLSList.aspx");
+        browser.Get("/Secure/Login.aspx").Submit("btnLogin", ("txtLoginName", "admin"), ("txtPassword", "admin"));
+        var page = browser.Get("/RS/CRM/RSZaltanexHome.aspx");
+        Assert.Empty(page.Redirects);
+        Assert.Equal("ZALTANEX Home", page.Text("lblNordaVioPageHeader"));
+    }
+
+    [Fact]
+    public void TheHomePageLinksAVisitorToThePublicPagesAndASignedInUserToTheModules()
+    {
+        Assert.Equal(new[] { "RS/Modules/MLS/RSPublicMLSList.aspx", "RS/Modules/RFQ/RSPublicRFQ.aspx" }, Links(new Browser(portal.BaseUrl).Get("/")));
+        var admin = portal.SignIn("admin", "admin");
+        var links = Links(admin.Get("/"));
+        Assert.Contains("RS/Bliss/PrivateMessage.aspx", links);
+        foreach (var link in links)
+        {
+            var page = admin.Get("/" + link);
+            Assert.Equal((200, "/" + link), (page.Status, page.Path));
+        }
+    }
+
+    private static string[] Links(Page page) => Regex.Matches(page.Html, "<a href=\"(RS/[^\"]+)\"").Select(m => m.Groups[1].Value).ToArray();
 
     [Fact]
     public void WrongPasswordAndEmptyLoginNameStayOnTheLoginPage()

@@ -31,6 +31,20 @@ public class SignInTests
     }
 
     [Fact]
+    public void RegistrationWithoutAWholeNumberEmployeeIdIsRefusedAndCreatesNoUser()
+    {
+        foreach (var employeeId in new[] { "", "x" })
+        {
+            var (_, page) = portal.Register("noid" + employeeId, "1002", employeeId);
+            Assert.Equal("/Secure/Register.aspx", page.Path);
+            Assert.Contains(employeeId == "" ? "Employee ID is required" : "Employee ID must be a whole number", page.Html);
+            var login = new Browser(portal.BaseUrl).Get("/Secure/Login.aspx")
+                .Submit("btnLogin", ("txtLoginName", "noid" + employeeId), ("txtPassword", "secret"));
+            Assert.Equal("Invalid login name or password.", login.Text("lblMessage"));
+        }
+    }
+
+    [Fact]
     public void RegistrationWithAPinThatIsNotTheEmployeesIsUnderReview()
     {
         var (_, page) = portal.Register("eve", "4321", "1");
