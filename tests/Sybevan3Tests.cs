@@ -37,6 +37,7 @@ public class Sybevan3Tests
         Assert.Contains("<li>isPaid: </li>", report.Html);
 
         var list = browser.Get($"/RS/SYBEVAN/RSWorkOrderInvoices.aspx?workorderid={workOrder}");
+        Assert.Equal($"/RS/SYBEVAN/RSAdHocInvoice.aspx?locationid={location}", list.Submit("btnAddAdHocInvoice").Redirects[0]);
         Assert.Equal("Invoice deleted successfully!", PostBack(list, Target(list, "lnkDeleteInvoice")).Text("lblActionMessage"));
         Assert.Empty(portal.Query($"select InvoiceId from rs_tblInvoice where InvoiceId = {invoice}"));
         Assert.Equal(false, portal.Query($"select IsInvoiced from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["IsInvoiced"]);

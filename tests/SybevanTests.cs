@@ -24,7 +24,8 @@ public class SybevanTests
         Assert.Matches(@"Closed\s*[1-9]", home.Text("gvCallCount"));
         Assert.Contains("No estimates", home.Text("gvEstimateCount"));
         foreach (var (button, url) in new[] { ("btnServiceCall", "RSViewCalls.aspx"), ("btnLocation", "RSViewLocations.aspx"),
-            ("btnContact", "RSViewContacts.aspx"), ("btnServiceVisit", "RSViewVisits.aspx"), ("btnSchedules", "Telerik/RSScheduler.aspx") })
+            ("btnContact", "RSViewContacts.aspx"), ("btnServiceVisit", "RSViewVisits.aspx"), ("btnSchedules", "Telerik/RSScheduler.aspx"),
+            ("btnCommunicationBoards", "Telerik/RSAnnouncement.aspx") })
             Assert.Equal("/RS/SYBEVAN/" + url, PostBack(home, "ctl00$MainContent$" + button).Redirects[0]);
 
         foreach (var page in new[] { "RSCalendar", "RSTasks" })
@@ -149,7 +150,10 @@ public class SybevanTests
 
         var map = PostBack(list, Target(list, "lnkViewMap"));
         Assert.Contains("3 Fox Ln, Aurora, IL 60505", map.Text("map-markers"));
-        Assert.NotNull(PostBack(list, Target(list, "lnkViewAllOnMap")).Text("googlemap"));
+        var all = PostBack(list, Target(list, "lnkViewAllOnMap"));
+        var addresses = Regex.Matches(all.Html, "class=\"marker-address\">([^<]+)<").Select(m => m.Groups[1].Value.Trim()).ToList();
+        foreach (var address in new[] { "1 Test St, Aurora, IL 00000", "1 Test St, Elgin, IL 00000", "3 Fox Ln, Aurora, IL 60505" })
+            Assert.Single(addresses, address);
 
         AddCall(browser, kept, "Linked call", "Service Request", "Open");
         list = browser.Get("/RS/SYBEVAN/RSViewLocations.aspx").Submit("btnSearchLocations", ("txtLocationID", kept.ToString()));

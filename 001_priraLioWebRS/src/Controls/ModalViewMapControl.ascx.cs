@@ -42,8 +42,17 @@ namespace priraLio.Web.RS.Controls
             GoogleMap1.Markers.Add(address2);
         }
 
+        /// <summary>
+        /// Adds one marker at the given address as LoadMap does, but leaves the map centre alone,
+        /// so a caller can place many markers in one view.
+        /// </summary>
         private void LoadMultipleMarkers(string address, string title, string info)
         {
+            Marker marker = new Marker();
+            marker.Address = address;
+            marker.Title = title;
+            marker.Info = info;
+            GoogleMap1.Markers.Add(marker);
         }
 
         /// <summary>
@@ -109,9 +118,8 @@ namespace priraLio.Web.RS.Controls
                     }
                 }
             }
-            // Called with an empty address, this adds a blank marker and clears the map centre;
-            // the rows read above produce no markers because LoadMultipleMarkers has an empty
-            // body.
+            // Called with an empty address, this adds a blank marker and clears the map centre, so
+            // the view is not left on the address of an earlier single-marker map.
             LoadMap("", "", "");
             conMain.Close();
 

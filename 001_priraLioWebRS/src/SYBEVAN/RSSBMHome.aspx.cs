@@ -98,6 +98,7 @@ namespace priraLio.Web.RS.SYBEVAN
 
         protected void btnCommunicationBoard_Click(object sender, EventArgs e)
         {
+            Response.Redirect("~/RS/SYBEVAN/Telerik/RSAnnouncement.aspx");
         }
 
         protected void btnInventory_Click(object sender, EventArgs e)

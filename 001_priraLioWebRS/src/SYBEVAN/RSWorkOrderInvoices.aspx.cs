@@ -86,8 +86,18 @@ namespace priraLio.Web.RS.SYBEVAN
             }            
         }
 
+        /// <summary>
+        /// Opens the ad-hoc invoice of the work order's location, as the location's own invoices
+        /// tab does; the ids are read again because fields are not kept across postbacks.
+        /// </summary>
         protected void btnAddAdHocInvoice_Click(object sender, EventArgs e)
         {
+            if (!string.IsNullOrEmpty(Request.QueryString["workorderid"]))
+            {
+                _workorderid = Convert.ToInt32(Request.QueryString["workorderid"].ToString());
+                _locationid = RSSBMCommonFunctions.GetLocationIDByWorkOrderID(GetRSUserIdentity().RSCompanyId, _workorderid);
+                Response.Redirect("RSAdHocInvoice.aspx?locationid=" + _locationid);
+            }
         }
 
         /// <summary>
