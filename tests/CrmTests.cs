@@ -276,6 +276,23 @@ public class CrmTests
     }
 
     [Fact]
+    public void AnAgentIsDeletedOnlyByTheEmployeeItReportsTo()
+    {
+        var admin = portal.SignIn("admin", "admin");
+        string tag = Tag();
+        int id = AddAgent(admin, "Del" + tag);
+        var page = admin.Get($"/RS/CRM/RSAgentDetail.aspx?EmployeeID={id}").Submit("btnDeleteAgent");
+        Assert.Equal("Agent Deleted Successfully!", page.Text("lblActionMessage"));
+        Assert.Empty(portal.Query($"select EmployeeID from rs_tblEmployee where EmployeeID = {id}"));
+
+        // An agent who reports to another employee stays.
+        portal.Query($"insert into rs_tblEmployee (CompanyID, ReportsTo, FirstName, LastName) values (1, 2, 'Oth{tag}', 'Agent')");
+        page = admin.Get($"/RS/CRM/RSAgentDetail.aspx?EmployeeID={EmployeeId("Oth" + tag)}").Submit("btnDeleteAgent");
+        Assert.Equal("You Do Not Have Permission To Perform This Action!", page.Text("lblActionMessage"));
+        Assert.Single(portal.Query($"select EmployeeID from rs_tblEmployee where FirstName = 'Oth{tag}'"));
+    }
+
+    [Fact]
     public void AUserWithoutRightsIsRefused()
     {
         var admin = portal.SignIn("admin", "admin");

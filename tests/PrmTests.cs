@@ -260,6 +260,24 @@ public class PrmTests
     }
 
     [Fact]
+    public void AnEmployeeIsDeletedOnlyByTheEmployeeItReportsTo()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        browser.Get("/RS/PRM/RSEmployeeDetail.aspx?action=add").Submit("btnSaveEmployee", ("txtFirstName", "Del"), ("txtLastName", "Gone"), ("txtHireDate", "1/5/2020"));
+        var page = browser.Get("/RS/PRM/RSEmployeeManagePermission.aspx");
+        page = page.Submit(Button(page, "btnEditEmployee", "Gone")).Submit("btnDeleteEmployee");
+        Assert.Equal("Employee Deleted Successfully!", page.Text("lblActionMessage"));
+        Assert.Empty(portal.Query("select EmployeeID from rs_tblEmployee where LastName = 'Gone'"));
+
+        // An employee who reports to another employee stays.
+        var other = portal.Query("insert into rs_tblEmployee (CompanyID, ReportsTo, FirstName, LastName) values (1, 2, 'Oth', 'Kept'); "
+            + "select EmployeeID from rs_tblEmployee where LastName = 'Kept'").Single();
+        page = browser.Get($"/RS/PRM/RSEmployeeDetail.aspx?EmployeeID={other["EmployeeID"]}").Submit("btnDeleteEmployee");
+        Assert.Equal(NoPermission, page.Text("lblActionMessage"));
+        Assert.Single(portal.Query("select EmployeeID from rs_tblEmployee where LastName = 'Kept'"));
+    }
+
+    [Fact]
     public void NewsLetterIsSavedFromATemplatePreviewedAndSent()
     {
         portal.Query("insert into rs_tblNewsLetter (CompanyId, Title, Description, IsTemplate) values (1, 'PRM Tenants', '<p>Dear tenants</p>', 1)");

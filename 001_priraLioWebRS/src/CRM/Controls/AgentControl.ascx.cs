@@ -65,7 +65,24 @@ namespace priraLio.Web.RS.CRM.Controls
 
          if (repsto == ui.RSEmployeeId)
          {
+            int sEmplID = (txtEmployeeID.Text == "" ? 0 : System.Convert.ToInt32(txtEmployeeID.Text));
+            // A new agent that is not saved yet has no id: nothing is deleted and no message is shown.
+            if (sEmplID > 0)
+            {
+               SqlCommand cmd = new SqlCommand();
+               SQLHelper.AddParamToSQLCmd(cmd, "@ReturnValue", SqlDbType.Int, 0, ParameterDirection.ReturnValue, null);
+               SQLHelper.AddParamToSQLCmd(cmd, "@EmployeeID", SqlDbType.Int, 0, ParameterDirection.Input, sEmplID);
+               SQLHelper.AddParamToSQLCmd(cmd, "@CompanyId", SqlDbType.Int, 0, ParameterDirection.Input, ui.RSCompanyId);
+               SQLHelper.SetCommandType(cmd, CommandType.Text, "DELETE FROM rs_tblEmployee WHERE EmployeeID=@EmployeeID AND CompanyID=@CompanyId");
+               SQLHelper.ExecuteScalarCmd(cmd);
 
+               string st1 = String.Empty;
+               if (Session["PreviousURL"] != null)
+                  st1 = Session["PreviousURL"].ToString();
+               else
+                  st1 = Request.UrlReferrer.ToString();
+               ucModalActionMessageControl.ShowModal("Agent Deleted Successfully!", st1, true);
+            }
          }
          else
             ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);

@@ -98,6 +98,25 @@ namespace priraLio.Web.RS.PRM.Controls
 
             if (reportsToId == rs.RSEmployeeId)
             {
+                int employeeid = txtEmployeeID.Text == "" ? 0 : Convert.ToInt32(txtEmployeeID.Text);
+                // A new employee that is not saved yet has no id: nothing is deleted and no message is shown.
+                if (employeeid > 0)
+                {
+                    SqlCommand cmd = new SqlCommand();
+                    SQLHelper.AddParamToSQLCmd(cmd, "@ReturnValue", SqlDbType.Int, 0, ParameterDirection.ReturnValue, null);
+                    SQLHelper.AddParamToSQLCmd(cmd, "@EmployeeID", SqlDbType.Int, 0, ParameterDirection.Input, employeeid);
+                    SQLHelper.AddParamToSQLCmd(cmd, "@CompanyId", SqlDbType.Int, 0, ParameterDirection.Input, rs.RSCompanyId);
+                    SQLHelper.SetCommandType(cmd, CommandType.Text, "DELETE FROM rs_tblEmployee WHERE EmployeeID=@EmployeeID AND CompanyID=@CompanyId");
+                    SQLHelper.ExecuteScalarCmd(cmd);
+
+                    string returnURL = string.Empty;
+                    if (Session["PreviousURL"] != null)
+                        returnURL = Session["PreviousURL"].ToString();
+                    else
+                        returnURL = Request.UrlReferrer.ToString();
+
+                    ucModalActionMessageControl.ShowModal("Employee Deleted Successfully!", returnURL, true);
+                }
             }
             else
             {

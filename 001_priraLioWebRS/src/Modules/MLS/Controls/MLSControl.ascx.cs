@@ -107,7 +107,28 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
 
             if (MyRSUserIdentity.RSCanWrite && MyRSUserIdentity.RSCanDelete)
             {
+                int nMLSID = (txtMLSID.Text == "") ? 0 : int.Parse(txtMLSID.Text);
 
+                //A new listing that is not saved yet has no id: nothing is deleted
+                if (nMLSID > 0)
+                {
+                    SqlCommand myCommand = new SqlCommand();
+                    SQLHelper.AddParamToSQLCmd(myCommand, "@ReturnValue", SqlDbType.Int, 0, ParameterDirection.ReturnValue, null);
+                    SQLHelper.AddParamToSQLCmd(myCommand, "@MLSID", SqlDbType.Int, 0, ParameterDirection.Input, nMLSID);
+                    SQLHelper.AddParamToSQLCmd(myCommand, "@CompanyID", SqlDbType.Int, 0, ParameterDirection.Input, MyRSUserIdentity.RSCompanyId);
+                    SQLHelper.SetCommandType(myCommand, CommandType.Text, "DELETE FROM rs_tblMLS WHERE MLSID=@MLSID AND CompanyID=@CompanyID");
+                    SQLHelper.ExecuteScalarCmd(myCommand);
+
+                    //Redirect to a URL
+                    string strPreviousPage = string.Empty;
+
+                    if (Session["PreviousURL"] != null)
+                        strPreviousPage = Session["PreviousURL"].ToString();
+                    else
+                        strPreviousPage = Request.UrlReferrer.ToString();
+
+                    ucModalActionMessageControl.ShowModal("Property Successfully Deleted!", strPreviousPage, true);
+                }
             }
             else
                 ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);

@@ -70,9 +70,31 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
 
        }
 
+       /// <summary>
+       /// Deletes the listing being confirmed, by its id and the link's token; with another token
+       /// no listing matches, nothing is deleted and no message is shown.
+       /// </summary>
        protected void btnDelete_Click(object sender, EventArgs e)
        {
+           int mlsid = (txtMLSID.Text == "") ? 0 : int.Parse(txtMLSID.Text);
+           string mlstoken = hfMLSToken.Value;
 
+           SqlCommand cmd = new SqlCommand();
+           SQLHelper.AddParamToSQLCmd(cmd, "@MLSID", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, mlsid);
+           SQLHelper.AddParamToSQLCmd(cmd, "@MLSToken", System.Data.SqlDbType.NVarChar, 250, System.Data.ParameterDirection.Input, mlstoken);
+           SQLHelper.SetCommandType(cmd, CommandType.Text, "DELETE FROM rs_tblMLS WHERE MLSID=@MLSID AND MLSToken=@MLSToken AND CompanyID IS NULL; SELECT @@ROWCOUNT");
+           int iDeleted = Convert.ToInt32(SQLHelper.ExecuteScalarCmd_NordaVioMain(cmd));
+
+           if (iDeleted > 0)
+           {
+               string returnURL = string.Empty;
+               if (Session["PreviousURL"] != null)
+                   returnURL = Session["PreviousURL"].ToString();
+               else
+                   returnURL = Request.UrlReferrer.ToString();
+
+               ucModalActionMessageControl.ShowModal("Property Successfully Deleted!", returnURL, true);
+           }
        }
 
       

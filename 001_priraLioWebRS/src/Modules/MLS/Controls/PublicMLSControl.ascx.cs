@@ -61,6 +61,21 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
             RSUserIdentity rsUser = this.GetRSUserIdentity();
             if (rsUser.RSCanWrite && rsUser.RSCanDelete)
             {
+                int mlsid = txtMLSID.Text == "" ? 0 : int.Parse(txtMLSID.Text);
+                // Only a public listing is deleted here; a new one that is not saved yet has no id.
+                if (mlsid > 0)
+                {
+                    SqlCommand myCmd = new SqlCommand();
+                    SQLHelper.AddParamToSQLCmd(myCmd, "@ReturnValue", SqlDbType.Int, 0, ParameterDirection.ReturnValue, null);
+                    SQLHelper.AddParamToSQLCmd(myCmd, "@MLSID", SqlDbType.Int, 0, ParameterDirection.Input, mlsid);
+                    SQLHelper.SetCommandType(myCmd, CommandType.Text, "DELETE FROM rs_tblMLS WHERE MLSID=@MLSID AND CompanyID IS NULL");
+                    SQLHelper.ExecuteScalarCmd_NordaVioMain(myCmd);
+
+                    string referrerURL = string.Empty;
+                    if (Session["PreviousURL"] != null) referrerURL = Session["PreviousURL"].ToString();
+                    else referrerURL = Request.UrlReferrer.ToString();
+                    ucModalActionMessageControl.ShowModal("Property Successfully Deleted!", referrerURL, true);
+                }
             }
             else
                 ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);

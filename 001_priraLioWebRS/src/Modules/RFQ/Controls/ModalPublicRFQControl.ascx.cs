@@ -53,9 +53,26 @@ namespace priraLio.Web.RS.Modules.RFQ.Controls
             hfRFQID.Value = "";
         }
 
+        /// <summary>
+        /// Deletes the request the form shows through the Remove of the company's RFQ list behind
+        /// the modal (ModalRFQControl), then closes the modal as a save does; the public list has
+        /// no such list, so there the request is kept.
+        /// </summary>
         protected void btnDelete_Click(object sender, EventArgs e)
         {
+            RSUserIdentity rsuser = GetRSUserIdentity();
+            RFQListControl rfqlist = NamingContainer as RFQListControl;
 
+            if (rfqlist == null || !(rsuser.RSCanWrite && rsuser.RSCanDelete))
+            {
+                this.lblMessage.Text = "You Do Not Have Permission To Perform This Action!";
+            }
+            else if (hfRFQID.Value != "")
+            {
+                rfqlist.gvRequest_Remove(sender, new CommandEventArgs("Remove", hfRFQID.Value));
+                mpeModalRFQControl.Hide();
+                hfRFQID.Value = "";
+            }
         }
 
         /// <summary>

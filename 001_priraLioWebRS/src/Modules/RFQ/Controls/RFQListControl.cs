@@ -147,7 +147,7 @@ namespace priraLio.Web.RS.Modules.RFQ.Controls
 
         #region Delete RFQ
 
-        protected void gvRequest_Remove(object sender, CommandEventArgs e)
+        public void gvRequest_Remove(object sender, CommandEventArgs e)
         {
             RSUserIdentity UserIdentity = GetRSUserIdentity();
             // Without both rights the method returns silently, with no message shown.
