@@ -247,7 +247,8 @@ namespace priraLio.Web.RS.Controls
         }
 
         /// <summary>
-        /// Unlike the other lookups, this one filters only on MLSID and takes no company id.
+        /// Unlike the other lookups, this one filters only on MLSID and takes no company id: it
+        /// reads the main database, as the public MLS list does, so a visitor can map a listing.
         /// </summary>
         public void ShowMapDataByMLSID(int mlsid)
         {
@@ -263,7 +264,7 @@ namespace priraLio.Web.RS.Controls
             SqlCommand cmdMain;
             SqlParameter sqlParam;
 
-            conMain = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings[this.GetRSCompanyConnectionString()].ToString());
+            conMain = new SqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["NordaVioConnectionStringMain"].ToString());
 
             cmdMain = new SqlCommand(strSELECT, conMain);
 

@@ -335,7 +335,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
         private void SendConfirmationEmail(string toemail, string fromemail, string rfqid, string rfqtoken)
         {
             string msg = "NordaVio RFQ Confirmation:  <br/><br/>Please click on the URL to complete your Request For Quote (RFQ) in NordaVio.<br>URL: "
-                + ConfigurationManager.AppSettings["NordaVioRFQConfirmURL"].ToString() + "?p1=" + rfqid + "&p2=" + rfqtoken;
+                + ConfigurationManager.AppSettings["NordaVioMLSConfirmURL"].ToString() + "?p1=" + rfqid + "&p2=" + rfqtoken;
             string title = "NordaVio RFQ Confirmation";
             if (fromemail.Length > 0 && toemail.Length > 0)
                 RSCommonFunctions.SendEmail(msg, title, fromemail, toemail, "");
