@@ -61,6 +61,21 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
             RSUserIdentity rsUser = this.GetRSUserIdentity();
             if (rsUser.RSCanWrite && rsUser.RSCanDelete)
             {
+                int mlsid = txtMLSID.Text == "" ? 0 : int.Parse(txtMLSID.Text);
+                // Only a public listing is deleted here; a new one that is not saved yet has no id.
+                if (mlsid > 0)
+                {
+                    SqlCommand myCmd = new SqlCommand();
+                    SQLHelper.AddParamToSQLCmd(myCmd, "@ReturnValue", SqlDbType.Int, 0, ParameterDirection.ReturnValue, null);
+                    SQLHelper.AddParamToSQLCmd(myCmd, "@MLSID", SqlDbType.Int, 0, ParameterDirection.Input, mlsid);
+                    SQLHelper.SetCommandType(myCmd, CommandType.Text, "DELETE FROM rs_tblMLS WHERE MLSID=@MLSID AND CompanyID IS NULL");
+                    SQLHelper.ExecuteScalarCmd_NordaVioMain(myCmd);
+
+                    string referrerURL = string.Empty;
+                    if (Session["PreviousURL"] != null) referrerURL = Session["PreviousURL"].ToString();
+                    else referrerURL = Request.UrlReferrer.ToString();
+                    ucModalActionMessageControl.ShowModal("Property Successfully Deleted!", referrerURL, true);
+                }
             }
             else
                 ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
@@ -320,7 +335,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
         private void SendConfirmationEmail(string toemail, string fromemail, string rfqid, string rfqtoken)
         {
             string msg = "NordaVio RFQ Confirmation:  <br/><br/>Please click on the URL to complete your Request For Quote (RFQ) in NordaVio.<br>URL: "
-                + ConfigurationManager.AppSettings["NordaVioRFQConfirmURL"].ToString() + "?p1=" + rfqid + "&p2=" + rfqtoken;
+                + ConfigurationManager.AppSettings["NordaVioMLSConfirmURL"].ToString() + "?p1=" + rfqid + "&p2=" + rfqtoken;
             string title = "NordaVio RFQ Confirmation";
             if (fromemail.Length > 0 && toemail.Length > 0)
                 RSCommonFunctions.SendEmail(msg, title, fromemail, toemail, "");
