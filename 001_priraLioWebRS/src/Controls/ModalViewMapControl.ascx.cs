@@ -118,8 +118,7 @@ namespace priraLio.Web.RS.Controls
                     }
                 }
             }
-            // Called with an empty address, this adds a blank marker and clears the map centre, so
-            // the view is not left on the address of an earlier single-marker map.
+            // Called with an empty address, this adds a blank marker and clears the map centre.
             LoadMap("", "", "");
             conMain.Close();
 
