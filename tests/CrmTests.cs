@@ -212,6 +212,8 @@ public class CrmTests
         Assert.Contains("value=\"Shelbyville\"", page.Html);
         Assert.Contains("Long-time client</textarea>", page.Html);
         Assert.Contains("Call in spring</textarea>", page.Html);
+        page.Submit("btnSaveNotes");   // saved again as shown: the text area adds nothing to the note
+        Assert.Equal("Call in spring", portal.Query($"select Note from rs_tblClient where ClientID = {ClientId("Detail" + tag)}").Single()["Note"]);
     }
 
     [Fact]

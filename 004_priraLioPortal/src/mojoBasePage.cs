@@ -1,4 +1,5 @@
 // The portal's base page (priraLio.Web.mojoBasePage) that the RS pages derive from.
+using System.IO;
 using System.Web.UI;
 
 namespace priraLio.Web
@@ -11,6 +12,13 @@ namespace priraLio.Web
             Control pageMenu = Master == null ? null : Master.FindControl("PageMenu");
             if (pageMenu != null)
                 pageMenu.Visible = false;
+        }
+
+        /// <summary>Writes the page without indentation: Mono's indenting writer puts a tab inside each text area,
+        /// which the browser posts back as part of its text.</summary>
+        protected override HtmlTextWriter CreateHtmlTextWriter(TextWriter tw)
+        {
+            return new HtmlTextWriter(tw, "");
         }
     }
 }

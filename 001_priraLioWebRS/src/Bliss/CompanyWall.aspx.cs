@@ -5,7 +5,7 @@ using priraLio.Web;
 
 namespace priraLio.Web.RS.Bliss
 {
-    public partial class CompanyWall : System.Web.UI.Page
+    public partial class CompanyWall : mojoBasePage
     {
         protected global::priraLio.Web.RS.Bliss.Controls.HeaderLinks HeaderLinks1;
         protected global::priraLio.Web.RS.Bliss.Controls.GetWallPosts GetWallPosts1;

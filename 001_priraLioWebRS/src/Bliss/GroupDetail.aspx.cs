@@ -5,7 +5,7 @@ using priraLio.Web;
 
 namespace priraLio.Web.RS.Bliss
 {
-    public partial class GroupDetail : System.Web.UI.Page
+    public partial class GroupDetail : mojoBasePage
     {
         protected global::priraLio.Web.RS.Bliss.Controls.GroupWall GroupWall1;
 

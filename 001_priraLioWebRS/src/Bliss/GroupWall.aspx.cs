@@ -8,7 +8,7 @@ using priraLio.Web;
 
 namespace priraLio.Web.RS.Bliss
 {
-    public partial class GroupWall : System.Web.UI.Page
+    public partial class GroupWall : mojoBasePage
     {
         protected void Page_Load(object sender, EventArgs e)
         {

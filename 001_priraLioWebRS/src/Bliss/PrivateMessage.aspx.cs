@@ -11,7 +11,7 @@ using priraLio.Web.RS.Bliss.Controls;
 
 namespace priraLio.Web.RS.Bliss
 {
-    public partial class PrivateMessage : System.Web.UI.Page
+    public partial class PrivateMessage : mojoBasePage
     {
         
         protected void Page_Load(object sender, EventArgs e)

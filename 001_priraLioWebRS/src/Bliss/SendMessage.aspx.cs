@@ -5,7 +5,7 @@ using priraLio.Business;
 
 namespace priraLio.Web.RS.Bliss
 {
-    public partial class SendMessage : System.Web.UI.Page
+    public partial class SendMessage : mojoBasePage
     {
         protected void Page_Load(object sender, EventArgs e)
         {
