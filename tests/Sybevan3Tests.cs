@@ -74,6 +74,7 @@ public class Sybevan3Tests
 
         payments = saved.Submit("btnReturn");
         Assert.Contains("Credit Card", payments.Text("gvPayment"));
+        Assert.Contains("$50.00", payments.Text("gvPayment"));
         string grid = Regex.Match(payments.Html, "__doPostBack\\(&#39;([^&]*gvPayment)&#39;").Groups[1].Value;
         var opened = PostBack(payments, grid, "Select$0");
         Assert.Equal("Ann Payer", Value(opened, "txtCCName"));
