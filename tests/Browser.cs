@@ -9,11 +9,13 @@ public sealed class Browser
     private readonly HttpClient client;
     private readonly string baseUrl;
 
-    public Browser(string baseUrl)
+    /// <summary>A browser; with a user agent of one that runs script, pages come with their validators' script.</summary>
+    public Browser(string baseUrl, string userAgent = null)
     {
         this.baseUrl = baseUrl;
         client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false, CookieContainer = new CookieContainer() })
         { Timeout = TimeSpan.FromSeconds(120) };
+        if (userAgent != null) client.DefaultRequestHeaders.UserAgent.ParseAdd(userAgent);
     }
 
     public Page Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, Absolute(url, baseUrl + "/")));

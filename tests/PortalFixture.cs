@@ -46,10 +46,10 @@ public sealed class PortalFixture : IDisposable
         new Browser(BaseUrl).Get("/Default.aspx");
     }
 
-    /// <summary>A browser of its own, signed in with the login name and password given.</summary>
-    public Browser SignIn(string loginName, string password)
+    /// <summary>A browser of its own (with the user agent given, if any), signed in with the login name and password given.</summary>
+    public Browser SignIn(string loginName, string password, string userAgent = null)
     {
-        var browser = new Browser(BaseUrl);
+        var browser = new Browser(BaseUrl, userAgent);
         browser.Get("/Secure/Login.aspx").Submit("btnLogin", ("txtLoginName", loginName), ("txtPassword", password));
         return browser;
     }

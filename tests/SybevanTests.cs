@@ -79,6 +79,21 @@ public class SybevanTests
         Assert.Empty(portal.Query($"select CallId from rs_tblCallLocation where CallId = {call}"));
     }
 
+    /// <summary>The call time is checked where the date is, by the browser's script (the save handler itself checks
+    /// nothing): a browser that runs script gets the time's check as ASP.NET's regular-expression check, and its rule
+    /// refuses 99:99 and takes the "2:30 PM" that the page itself writes.</summary>
+    [Fact]
+    public void TheCallTimeIsCheckedInTheBrowserAndAnImpossibleTimeIsRefused()
+    {
+        var browser = portal.SignIn("admin", "admin", "Mozilla/5.0 (X11; Linux x86_64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/120.0 Safari/537.36");
+        int location = AddLocation(browser, "Clock Site", "Peoria", "IL", "Peoria");
+        var modal = browser.Get($"/RS/SYBEVAN/RSLocationHistoryCalls.aspx?locationid={location}").Submit("lnkAddCall");
+        var check = Regex.Match(modal.Html, "MaskedEditValidator_CallTime.evaluationfunction = \"RegularExpressionValidatorEvaluateIsValid\";\\s*\\w+.validationexpression = \"(.*)\";");
+        string rule = Regex.Unescape(check.Groups[1].Value);
+        Assert.DoesNotMatch(rule, "99:99");
+        Assert.Matches(rule, "2:30 PM");
+    }
+
     [Fact]
     public void CallListFiltersNarrowTheRowsAndResetShowsAllAgain()
     {

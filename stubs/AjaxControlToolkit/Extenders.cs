@@ -1,6 +1,7 @@
 // Stand-in for AjaxControlToolkit, written for this project: the extenders, with server-side behaviour only.
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -143,24 +144,50 @@ namespace AjaxControlToolkit
         public bool UseAnimation { get; set; }
     }
 
-    /// <summary>Declared only: never fails validation and renders nothing.</summary>
+    /// <summary>Checks the text of ControlToValidate by the MaskType of its ControlExtender: a time (h:mm, or h:mm AM/PM
+    /// where AcceptAMPM), a date (M/d/yyyy) or a number. In the browser it runs as ASP.NET's own regular-expression check
+    /// (RegularExpressionValidatorEvaluateIsValid), so a bad value stops the post as the other validators do; the server
+    /// checks the same and IsValidEmpty. It shows InvalidValueMessage.</summary>
     public class MaskedEditValidator : BaseValidator
     {
-        public MaskedEditValidator() { EnableClientScript = false; }
-
         [IDReferenceProperty] public string ControlExtender { get; set; }
         public bool IsValidEmpty { get; set; } = true;
-        public string EmptyValueMessage { get; set; }
         public string InvalidValueMessage { get; set; }
-        public string EmptyValueBlurredText { get; set; }
-        public string InvalidValueBlurredMessage { get; set; }
-        public string TooltipMessage { get; set; }
-        public string MaximumValue { get; set; }
-        public string MinimumValue { get; set; }
-        public string ValidationExpression { get; set; }
 
-        protected override bool ControlPropertiesValid() { return true; }
-        protected override bool EvaluateIsValid() { return true; }
-        protected override void Render(HtmlTextWriter writer) { }
+        string Pattern()
+        {
+            var extender = NamingContainer.FindControl(ControlExtender ?? "") as MaskedEditExtender;
+            switch (extender == null ? null : extender.MaskType)
+            {
+                case "Time": return "([01]?\\d|2[0-3]):[0-5]\\d" + (extender.AcceptAMPM == "true" ? "|(0?[1-9]|1[0-2]):[0-5]\\d ?[AaPp][Mm]" : "");
+                case "Date": return "(0?[1-9]|1[0-2])/(0?[1-9]|[12]\\d|3[01])/\\d{4}";
+                case "Number": return "-?\\d+(\\.\\d+)?";
+                default: return null;
+            }
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            base.OnInit(e);
+            if (string.IsNullOrEmpty(ErrorMessage)) ErrorMessage = InvalidValueMessage;
+        }
+
+        protected override bool DetermineRenderUplevel() { return Pattern() != null && base.DetermineRenderUplevel(); }
+
+        protected override void AddAttributesToRender(HtmlTextWriter writer)
+        {
+            base.AddAttributesToRender(writer);
+            if (!RenderUplevel) return;
+            Page.ClientScript.RegisterExpandoAttribute(ClientID, "evaluationfunction", "RegularExpressionValidatorEvaluateIsValid");
+            Page.ClientScript.RegisterExpandoAttribute(ClientID, "validationexpression", "^(" + Pattern() + ")$");
+        }
+
+        protected override bool EvaluateIsValid()
+        {
+            string text = (GetControlValidationValue(ControlToValidate) ?? "").Trim();
+            if (text.Length == 0) return IsValidEmpty;
+            string pattern = Pattern();
+            return pattern == null || Regex.IsMatch(text, "^(" + pattern + ")$");
+        }
     }
 }

@@ -9,7 +9,7 @@
         <ajaxToolkit:CalendarExtender ID="CalendarExtender_CallDate" runat="server" TargetControlID="txtDate" /></td></tr>
     <tr><td>Time</td><td><asp:TextBox ID="txtTime" runat="server" />
         <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_CallTime" runat="server" TargetControlID="txtTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-        <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_CallTime" runat="server" ControlToValidate="txtTime" ControlExtender="MaskedEditExtender_CallTime" Display="Dynamic" /></td></tr>
+        <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_CallTime" runat="server" InvalidValueMessage="Time is invalid" ControlToValidate="txtTime" ControlExtender="MaskedEditExtender_CallTime" Display="Dynamic" /></td></tr>
 </table>
 <asp:Panel ID="pnlSubject" runat="server">
     <asp:Label ID="lblSubject" runat="server" Text="Subject" />

@@ -18,14 +18,14 @@
             <tr><td>Start</td><td>
                 <asp:TextBox ID="txtStartDate" runat="server" /> <asp:TextBox ID="txtStartTime" runat="server" />
                 <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_StartTime" runat="server" TargetControlID="txtStartTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-                <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_StartTime" runat="server" ControlExtender="MaskedEditExtender_StartTime" ControlToValidate="txtStartTime" />
+                <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_StartTime" runat="server" InvalidValueMessage="Time is invalid" ControlExtender="MaskedEditExtender_StartTime" ControlToValidate="txtStartTime" />
                 <asp:RequiredFieldValidator ID="RequiredField_StartDate" runat="server" ControlToValidate="txtStartDate" ErrorMessage="Start date is required" />
                 <ajaxToolkit:CalendarExtender ID="CalendarExtender_StartDate" runat="server" TargetControlID="txtStartDate" />
             </td></tr>
             <tr><td>End</td><td>
                 <asp:TextBox ID="txtEndDate" runat="server" /> <asp:TextBox ID="txtEndTime" runat="server" />
                 <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_EndTime" runat="server" TargetControlID="txtEndTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-                <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_EndTime" runat="server" ControlExtender="MaskedEditExtender_EndTime" ControlToValidate="txtEndTime" />
+                <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_EndTime" runat="server" InvalidValueMessage="Time is invalid" ControlExtender="MaskedEditExtender_EndTime" ControlToValidate="txtEndTime" />
                 <asp:RequiredFieldValidator ID="RequiredField_EndDate" runat="server" ControlToValidate="txtEndDate" ErrorMessage="End date is required" />
                 <ajaxToolkit:CalendarExtender ID="CalendarExtender_EndDate" runat="server" TargetControlID="txtEndDate" />
             </td></tr>

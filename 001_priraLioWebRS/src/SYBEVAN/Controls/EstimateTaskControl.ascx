@@ -10,11 +10,11 @@
     <tr><td>Start</td><td><asp:TextBox ID="txtStartDate" runat="server" /> <asp:TextBox ID="txtStartTime" runat="server" />
         <ajaxToolkit:CalendarExtender ID="CalendarExtender_StartDate" runat="server" TargetControlID="txtStartDate" />
         <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_StartTime" runat="server" TargetControlID="txtStartTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-        <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_StartTime" runat="server" ControlToValidate="txtStartTime" ControlExtender="MaskedEditExtender_StartTime" Display="Dynamic" ValidationGroup="EstimateTask" /></td></tr>
+        <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_StartTime" runat="server" InvalidValueMessage="Time is invalid" ControlToValidate="txtStartTime" ControlExtender="MaskedEditExtender_StartTime" Display="Dynamic" ValidationGroup="EstimateTask" /></td></tr>
     <tr><td>End</td><td><asp:TextBox ID="txtEndDate" runat="server" /> <asp:TextBox ID="txtEndTime" runat="server" />
         <ajaxToolkit:CalendarExtender ID="CalendarExtender_EndDate" runat="server" TargetControlID="txtEndDate" />
         <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_EndTime" runat="server" TargetControlID="txtEndTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-        <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_EndTime" runat="server" ControlToValidate="txtEndTime" ControlExtender="MaskedEditExtender_EndTime" Display="Dynamic" ValidationGroup="EstimateTask" /></td></tr>
+        <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_EndTime" runat="server" InvalidValueMessage="Time is invalid" ControlToValidate="txtEndTime" ControlExtender="MaskedEditExtender_EndTime" Display="Dynamic" ValidationGroup="EstimateTask" /></td></tr>
     <tr><td>Assign To</td><td><asp:CheckBoxList ID="chkAssignTo" runat="server" /></td></tr>
     <tr><td>Labor Cost</td><td><asp:TextBox ID="txtLaborCost" runat="server" /></td></tr>
     <tr><td>Discount %</td><td><asp:TextBox ID="txtDiscountPercent" runat="server" /></td></tr>

@@ -13,12 +13,12 @@
                     <asp:RequiredFieldValidator ID="RequiredField_CallDate" runat="server" ControlToValidate="txtStartDate" ErrorMessage="Start date is required" Display="Dynamic" ValidationGroup="ModalAppointment" />
                     <ajaxToolkit:CalendarExtender ID="CalendarExtender_CallDate" runat="server" TargetControlID="txtStartDate" />
                     <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_CallTime" runat="server" TargetControlID="txtStartTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-                    <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_CallTime" runat="server" ControlToValidate="txtStartTime" ControlExtender="MaskedEditExtender_CallTime" Display="Dynamic" ValidationGroup="ModalAppointment" /></td></tr>
+                    <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_CallTime" runat="server" InvalidValueMessage="Time is invalid" ControlToValidate="txtStartTime" ControlExtender="MaskedEditExtender_CallTime" Display="Dynamic" ValidationGroup="ModalAppointment" /></td></tr>
                 <tr><td>End</td><td><asp:TextBox ID="txtEndDate" runat="server" /> <asp:TextBox ID="txtEndTime" runat="server" />
                     <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtEndDate" ErrorMessage="End date is required" Display="Dynamic" ValidationGroup="ModalAppointment" />
                     <ajaxToolkit:CalendarExtender ID="CalendarExtender1" runat="server" TargetControlID="txtEndDate" />
                     <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender1" runat="server" TargetControlID="txtEndTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-                    <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator1" runat="server" ControlToValidate="txtEndTime" ControlExtender="MaskedEditExtender1" Display="Dynamic" ValidationGroup="ModalAppointment" /></td></tr>
+                    <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator1" runat="server" InvalidValueMessage="Time is invalid" ControlToValidate="txtEndTime" ControlExtender="MaskedEditExtender1" Display="Dynamic" ValidationGroup="ModalAppointment" /></td></tr>
                 <tr><td>Assign To</td><td><asp:CheckBoxList ID="chkAssignTo" runat="server" RepeatDirection="Horizontal" /></td></tr>
                 <tr><td>Subject</td><td><asp:TextBox ID="txtSubject" runat="server" MaxLength="250" />
                     <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtSubject" ErrorMessage="Subject is required" Display="Dynamic" ValidationGroup="ModalAppointment" /></td></tr>

@@ -24,13 +24,13 @@
             <tr><td>Start Date</td><td><asp:TextBox ID="txtStartDate" runat="server" /></td></tr>
             <tr><td>Start Time</td><td><asp:TextBox ID="txtStartTime" runat="server" /></td></tr>
             <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_StartTime" runat="server" TargetControlID="txtStartTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-            <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_StartTime" runat="server" ControlToValidate="txtStartTime" ControlExtender="MaskedEditExtender_StartTime" Display="Dynamic" />
+            <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_StartTime" runat="server" InvalidValueMessage="Time is invalid" ControlToValidate="txtStartTime" ControlExtender="MaskedEditExtender_StartTime" Display="Dynamic" />
             <asp:RequiredFieldValidator ID="RequiredField_StartDate" runat="server" ControlToValidate="txtStartDate" ErrorMessage="Start Date is required" Display="Dynamic" />
             <ajaxToolkit:CalendarExtender ID="CalendarExtender_StartDate" runat="server" TargetControlID="txtStartDate" />
             <tr><td>End Date</td><td><asp:TextBox ID="txtEndDate" runat="server" /></td></tr>
             <tr><td>End Time</td><td><asp:TextBox ID="txtEndTime" runat="server" /></td></tr>
             <ajaxToolkit:MaskedEditExtender ID="MaskedEditExtender_EndTime" runat="server" TargetControlID="txtEndTime" Mask="99:99" MaskType="Time" AcceptAMPM="true" />
-            <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_EndTime" runat="server" ControlToValidate="txtEndTime" ControlExtender="MaskedEditExtender_EndTime" Display="Dynamic" />
+            <ajaxToolkit:MaskedEditValidator ID="MaskedEditValidator_EndTime" runat="server" InvalidValueMessage="Time is invalid" ControlToValidate="txtEndTime" ControlExtender="MaskedEditExtender_EndTime" Display="Dynamic" />
             <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtEndDate" ErrorMessage="End Date is required" Display="Dynamic" />
             <ajaxToolkit:CalendarExtender ID="CalendarExtender_EndDate" runat="server" TargetControlID="txtEndDate" />
             <tr><td>PONumber</td><td><asp:TextBox ID="txtPONumber" runat="server" /></td></tr>
