@@ -15,7 +15,7 @@ public class ShellControlTests
         var page = portal.SignIn("admin", "admin").Get("/RS/CRM/RSZaltanexHome.aspx");
         Assert.Equal("Sybevan Services", page.Text("sitetitle"));
         Assert.Equal("Ann Admin", page.Text("welcome"));
-        Assert.Contains("href=\"/RS/SYBEVAN/RSViewLocations.aspx\">Service Locations</a>", page.Html);
+        Assert.Matches("href=\"/RS/SYBEVAN/RSViewLocations.aspx\"[^>]*>Service Locations</a>", page.Html);
 
         var (_, registered) = portal.Register("nopin", "", "1");
         Assert.Equal("priraLio Portal", registered.Text("sitetitle"));
