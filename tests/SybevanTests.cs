@@ -80,6 +80,24 @@ public class SybevanTests
     }
 
     [Fact]
+    public void AnExistingLocationIsPickedFromTheLookupAndAddedToACall()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int picked = AddLocation(browser, "Lookup Site", "Juneau", "AK", "Juneau");
+        int location = AddLocation(browser, "Lookup Call Site", "Peoria", "IL", "Peoria");
+        AddCall(browser, location, "Lookup call", "Service Request", "Open");
+        int call = (int)portal.Query($"select CallId from rs_tblCallLocation where LocationId = {location}").Single()["CallId"];
+
+        var manage = browser.Get($"/RS/SYBEVAN/RSManageLocation.aspx?action=add&callid={call}");
+        var table = Regex.Match(manage.Html, "<table[^>]*id=\"[^\"]*gvLookupLocation\".*?</table>", RegexOptions.Singleline).Value;
+        int row = Regex.Matches(table, "<tr.*?</tr>", RegexOptions.Singleline).Select(m => m.Value).ToList().FindIndex(r => r.Contains(">Lookup Site<")) - 1;
+        var selected = PostBack(manage, "ctl00$MainContent$gvLookupLocation", $"Select${row}");
+        Assert.Equal("Juneau", Value(selected, "txtCity"));
+        Assert.Equal("Location Successfully Saved!", selected.Submit("btnSaveLocation").Text("lblActionMessage"));
+        Assert.Single(portal.Query($"select CallId from rs_tblCallLocation where CallId = {call} and LocationId = {picked}"));
+    }
+
+    [Fact]
     public void CallListFiltersNarrowTheRowsAndResetShowsAllAgain()
     {
         var browser = portal.SignIn("admin", "admin");
@@ -98,6 +116,7 @@ public class SybevanTests
         Assert.Equal("1", byStatus.Text("lblCallCount"));
         Assert.Contains("Filter request", byStatus.Text("gvCallList"));
         Assert.Equal(all.ToString(), byStatus.Submit("btnResetSearch").Text("lblCallCount"));
+        Assert.Equal("2", byLocation.Submit("btnSearchCalls", ("txtDate", "12/02/2026")).Text("lblCallCount"));
     }
 
     [Fact]

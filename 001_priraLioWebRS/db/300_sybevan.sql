@@ -195,9 +195,9 @@ CREATE TABLE rs_tblPayment (
     Audit_UpdateDt datetime NULL
 )
 GO
--- A call with each of its locations, named and typed for the call lists and their filters.
+-- A call (CallDt: its date, as the date search compares it) with each of its locations, named and typed for the call lists and their filters.
 CREATE VIEW rs_vwCall AS
-SELECT c.CallId, c.CallDT AS CallDt, c.Subject, c.Description, c.Response, c.CompanyId, c.CallTypeId,
+SELECT c.CallId, CONVERT(date, c.CallDT) AS CallDt, c.Subject, c.Description, c.Response, c.CompanyId, c.CallTypeId,
        t.TypeName AS CallType, l.City, l.State, l.LocationName AS Location, l.LocationId, l.Zip, c.StatusId,
        s.StatusName AS Status
   FROM rs_tblCall c

@@ -29,8 +29,8 @@ namespace priraLio.Web.RS.SYBEVAN
         protected void Page_Load(object sender, EventArgs e)
         {
             // The ids are read on every request, including postbacks, because the fields are not
-            // kept between requests. _companyid, however, is set only on the first load and in the
-            // handlers that need it.
+            // kept between requests. _companyid, however, is set only on the first load, for the add
+            // lookup and in the handlers that need it.
             if (Request.QueryString["callid"] != null)
                 _callid = Convert.ToInt32(Request.QueryString["callid"].ToString());
 
@@ -87,9 +87,10 @@ namespace priraLio.Web.RS.SYBEVAN
 
 
             // The add lookup is rebound on every request, postbacks included, so the grid has data
-            // for selection and paging. On a postback _companyid is still 0 at this point.
+            // for selection and paging.
             if (Request.QueryString["action"] == "add")
             {
+                _companyid = GetRSUserIdentity().RSCompanyId;
                 LoadLookupLocation();
             }
 

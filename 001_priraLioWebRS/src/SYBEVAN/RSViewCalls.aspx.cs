@@ -156,8 +156,8 @@ namespace priraLio.Web.RS.SYBEVAN
             {
                 if (this.txtDate.Text != string.Empty)
                 {
-                    // The date text is passed through convert style 101 (mm/dd/yyyy), so a call
-                    // only matches when calldt has no time part on that day.
+                    // The date text is passed through convert style 101 (mm/dd/yyyy) and matches
+                    // calldt, the call's date in rs_vwCall.
                     whereClause += " and calldt = convert (varchar(11), @calldt, 101)";
                     paramList.Add("@calldt");
                 }
