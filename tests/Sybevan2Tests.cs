@@ -38,7 +38,7 @@ public class Sybevan2Tests
 
         var tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
         var modal = tasks.Submit(Name(tasks, "ucEstimateTaskListControl$btnAddTask"));
-        var saved = modal.Submit("btnSaveTask", ("txtTaskName", "Remove shingles"), ("txtStartDate", "12/15/2026"), ("txtStartTime", "7:00"),
+        var saved = modal.Submit("btnSaveTask", ("txtTaskName", "Remove shingles"), ("txtStartDate", "12/15/2026"), ("txtStartTime", "07:30"),
             ("txtLaborCost", "80"), ("ddlTaskStatus", Option(modal, "ddlTaskStatus", "Open")));
         Assert.Equal("Task successfully saved!", saved.Text("lblMessage"));
         tasks = saved.Submit("btnReturn");
@@ -51,10 +51,11 @@ public class Sybevan2Tests
 
         var page = tasks.Submit("btnAddTask");
         Assert.Equal($"/RS/SYBEVAN/RSManageEstimateTask.aspx?action=add&Estimateid={estimate}", page.Redirects[0]);
-        var added = page.Submit("btnSaveTask", ("txtTaskName", "Fit flashing"), ("txtStartDate", "12/16/2026"), ("txtStartTime", "7:00"),
+        var added = page.Submit("btnSaveTask", ("txtTaskName", "Fit flashing"), ("txtStartDate", "12/16/2026"), ("txtStartTime", "07:45"),
             ("ddlTaskStatus", Option(page, "ddlTaskStatus", "Open")));
         Assert.Equal("Task successfully saved!", added.Text("lblActionMessage"));
-        Assert.Equal(2, portal.Query($"select TaskId from rs_tblEstimateTask where EstimateId = {estimate}").Count);
+        Assert.Equal(new[] { new DateTime(2026, 12, 15, 7, 30, 0), new DateTime(2026, 12, 16, 7, 45, 0) },
+            portal.Query($"select StartDT from rs_tblEstimateTask where EstimateId = {estimate} order by TaskId").Select(r => (DateTime)r["StartDT"]));
 
         tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
         var deleted = PostBack(tasks, Target(tasks, "lnkDelete"));
@@ -232,7 +233,7 @@ public class Sybevan2Tests
 
         var issues = browser.Get($"/RS/SYBEVAN/RSWorkOrderIssues.aspx?workorderid={workOrder}");
         modal = issues.Submit(Name(issues, "ucWorkOrderIssueListControl$btnAddIssues"));
-        saved = modal.Submit("btnSaveIssue", ("txtIssueName", "Cracked flue"), ("txtIssueDate", "12/18/2026"), ("txtIssueTime", "9:30"),
+        saved = modal.Submit("btnSaveIssue", ("txtIssueName", "Cracked flue"), ("txtIssueDate", "12/18/2026"), ("txtIssueTime", "09:30"),
             ("ddlIssueStatus", Option(modal, "ddlIssueStatus", "Open")));
         Assert.Equal("Issue Successfully Saved!", saved.Text("lblMessage"));
         Assert.Contains("Cracked flue", saved.Submit("btnReturn").Text("gvWorkOrderIssueList"));
@@ -240,8 +241,9 @@ public class Sybevan2Tests
         var issuePage = issues.Submit("btnAddIssues");
         Assert.Equal($"/RS/SYBEVAN/RSManageIssue.aspx?action=add&workorderid={workOrder}", issuePage.Redirects[0]);
         Assert.Equal("Issue Successfully Saved!", issuePage.Submit("btnSaveIssue", ("txtIssueName", "Loose panel"), ("txtIssueDate", "12/19/2026"),
-            ("txtIssueTime", "8:00"), ("ddlIssueStatus", Option(issuePage, "ddlIssueStatus", "Open"))).Text("lblActionMessage"));
-        Assert.Equal(2, portal.Query($"select IssueId from rs_tblIssue where WorkOrderId = {workOrder}").Count);
+            ("txtIssueTime", "08:15"), ("ddlIssueStatus", Option(issuePage, "ddlIssueStatus", "Open"))).Text("lblActionMessage"));
+        Assert.Equal(new[] { new DateTime(2026, 12, 18, 9, 30, 0), new DateTime(2026, 12, 19, 8, 15, 0) },
+            portal.Query($"select IssueDT from rs_tblIssue where WorkOrderId = {workOrder} order by IssueId").Select(r => (DateTime)r["IssueDT"]));
 
         var shop = browser.Get($"/RS/SYBEVAN/RSWorkOrderParts.aspx?workorderid={workOrder}").Submit("btnAddParts");
         Assert.Equal($"/RS/SYBEVAN/RSShoppingPart.aspx?action=add&workorderid={workOrder}", shop.Redirects[0]);
@@ -284,6 +286,23 @@ public class Sybevan2Tests
         var inventory = browser.Get("/RS/SYBEVAN/RSViewInventoryEquip.aspx");
         Assert.Contains(">Core drill<", inventory.Html);
         Assert.Contains("Core drill", inventory.Submit("btnViewCheckoutReturnEquip", ("ddlCheckoutReturnEquip", "False")).Text("gvCheckoutReturnEquip"));
+    }
+
+    [Fact]
+    public void TheTaskAndPartListsSortByAColumnAfterAnotherListWasShown()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        AddProduct(browser, "part", "A sorted washer", AddProduct(browser, "part", "Washers", 0, "0"), "1");
+        int workOrder = AddWorkOrder(browser, AddLocation(browser, "Sort Site"), "Sorted job");
+        var taskPage = browser.Get($"/RS/SYBEVAN/RSManageWorkOrderTask.aspx?action=add&workorderid={workOrder}");
+        taskPage.Submit("btnSaveTask", ("txtTaskName", "A sorted task"), ("txtStartDate", "12/18/2026"), ("txtStartTime", "10:00"),
+            ("ddlTaskStatus", Option(taskPage, "ddlTaskStatus", "Open")));
+
+        browser.Get("/RS/SYBEVAN/RSViewCalls.aspx");
+        var tasks = browser.Get("/RS/SYBEVAN/ViewTasks.RS.aspx");
+        Assert.Contains("A sorted task", PostBack(tasks, Grid(tasks, "gvWorkOrderTasks"), "Sort$TaskName").Text("gvWorkOrderTasks"));
+        var shop = browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?action=add&workorderid={workOrder}");
+        Assert.Contains("A sorted washer", PostBack(shop, Grid(shop, "gvInventoryList"), "Sort$ProductName").Text("gvInventoryList"));
     }
 
     [Fact]
@@ -384,6 +403,10 @@ public class Sybevan2Tests
     /// <summary>The form name of a control (by its ID's end) in the tree list row that shows the text given.</summary>
     private static string TreeButton(Page page, string text, string id) =>
         Regex.Match(TreeRow(page, text), $"name=\"([^\"]*\\${id})\"").Groups[1].Value;
+
+    /// <summary>The postback name of the grid whose ID ends with the given ID.</summary>
+    private static string Grid(Page page, string id) =>
+        Regex.Match(page.Html, $"__doPostBack\\(&#39;([^&]*{id})&#39;").Groups[1].Value;
 
     /// <summary>The text of the report viewer's table for the data set named.</summary>
     private static string Report(Page page, string dataSet) =>

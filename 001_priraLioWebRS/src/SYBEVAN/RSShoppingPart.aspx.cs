@@ -263,6 +263,7 @@ namespace priraLio.Web.RS.SYBEVAN
             conn.Open();
             DataSet ds = new DataSet();
             da.Fill(ds);
+            this.Session["DATATABLE"] = ds.Tables[0];
             gvInventoryList.DataSource = ds;
             gvInventoryList.DataBind();
 
@@ -308,6 +309,7 @@ namespace priraLio.Web.RS.SYBEVAN
             conn.Open();
             DataSet ds = new DataSet();
             da.Fill(ds);
+            this.Session["DATATABLE"] = ds.Tables[0];
             gvInventoryList.DataSource = ds;
             gvInventoryList.DataBind();
 
@@ -344,6 +346,7 @@ namespace priraLio.Web.RS.SYBEVAN
             conn.Open();
             DataSet ds = new DataSet();
             da.Fill(ds);
+            this.Session["DATATABLE"] = ds.Tables[0];
             gvInventoryList.DataSource = ds;
             gvInventoryList.DataBind();
 

@@ -200,13 +200,12 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 SQLHelper.AddParamToSQLCmd(spCmd, "@TaskName", SqlDbType.NVarChar, 100, ParameterDirection.Input, taskname);
                 SQLHelper.AddParamToSQLCmd(spCmd, "@Description", SqlDbType.NVarChar, -1, ParameterDirection.Input, desc);
                 SQLHelper.AddParamToSQLCmd(spCmd, "@Response", SqlDbType.NVarChar, -1, ParameterDirection.Input, resp);
-                // Start and end are sent as NVarChar(15), so a longer date-time string is cut to
-                // 15 characters before reaching the procedure.
-                SQLHelper.AddParamToSQLCmd(spCmd, "@StartDT", SqlDbType.NVarChar, 15, ParameterDirection.Input, startdatetime);
+                // Start and end are sent as NVarChar(20), room for "MM/dd/yyyy hh:mm AM".
+                SQLHelper.AddParamToSQLCmd(spCmd, "@StartDT", SqlDbType.NVarChar, 20, ParameterDirection.Input, startdatetime);
                 // When no end date or time was entered the @EndDT parameter is left out, so the
                 // stored procedure's default is used.
                 if(enddatetime.Length > 0)
-                    SQLHelper.AddParamToSQLCmd(spCmd, "@EndDT", SqlDbType.NVarChar, 15, ParameterDirection.Input, enddatetime);
+                    SQLHelper.AddParamToSQLCmd(spCmd, "@EndDT", SqlDbType.NVarChar, 20, ParameterDirection.Input, enddatetime);
                 SQLHelper.AddParamToSQLCmd(spCmd, "@LaborCost", SqlDbType.Money, 0, ParameterDirection.Input, laborcost);
                 SQLHelper.AddParamToSQLCmd(spCmd, "@DiscountPercent", SqlDbType.SmallInt, 0, ParameterDirection.Input, discountpercent);
                 SQLHelper.AddParamToSQLCmd(spCmd, "@DiscountAmount", SqlDbType.Money, 0, ParameterDirection.Input, discountamount);

@@ -254,10 +254,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 SQLHelper.AddParamToSQLCmd(sqlCommand, "@TaskName", SqlDbType.NVarChar, 100, ParameterDirection.Input, taskName);
                 SQLHelper.AddParamToSQLCmd(sqlCommand, "@Description", SqlDbType.NVarChar, -1, ParameterDirection.Input, taskDescription);
                 SQLHelper.AddParamToSQLCmd(sqlCommand, "@Response", SqlDbType.NVarChar, -1, ParameterDirection.Input, taskResponse);
-                SQLHelper.AddParamToSQLCmd(sqlCommand, "@StartDT", SqlDbType.NVarChar, 15, ParameterDirection.Input, dtstart);
+                SQLHelper.AddParamToSQLCmd(sqlCommand, "@StartDT", SqlDbType.NVarChar, 20, ParameterDirection.Input, dtstart);
                 // The end date is sent only when one was entered, so the procedure receives no
                 // @EndDT at all for an open-ended task.
-                if (dtend.Length > 0) SQLHelper.AddParamToSQLCmd(sqlCommand, "@EndDT", SqlDbType.NVarChar, 15, ParameterDirection.Input, dtend);
+                if (dtend.Length > 0) SQLHelper.AddParamToSQLCmd(sqlCommand, "@EndDT", SqlDbType.NVarChar, 20, ParameterDirection.Input, dtend);
                 SQLHelper.AddParamToSQLCmd(sqlCommand, "@LaborCost", SqlDbType.Money, 0, ParameterDirection.Input, laborCost);
                 SQLHelper.AddParamToSQLCmd(sqlCommand, "@DiscountPercent", SqlDbType.SmallInt, 0, ParameterDirection.Input, discountPercent);
                 SQLHelper.AddParamToSQLCmd(sqlCommand, "@DiscountAmount", SqlDbType.Money, 0, ParameterDirection.Input, discountAmount);

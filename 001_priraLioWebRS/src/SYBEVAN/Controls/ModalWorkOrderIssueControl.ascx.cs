@@ -207,16 +207,15 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 // nvarchar(max), so long descriptions and responses are not cut off at a fixed
                 // size.
                 SQLHelper.AddParamToSQLCmd(cmd, "@Response", SqlDbType.NVarChar, -1, ParameterDirection.Input, response);
-                // The issue date goes to the procedure as text of at most 15 characters, joined
+                // The issue date goes to the procedure as text of at most 20 characters, joined
                 // from the date box, a space and the time box. For example "3/14/2012" and "9:30
-                // AM" become "3/14/2012 9:30 AM", 17 characters, which the size limit can cut
-                // short.
-                SQLHelper.AddParamToSQLCmd(cmd, "@IssueDT", SqlDbType.NVarChar, 15, ParameterDirection.Input, issuedate);
+                // AM" become "3/14/2012 9:30 AM", 17 characters, which fits.
+                SQLHelper.AddParamToSQLCmd(cmd, "@IssueDT", SqlDbType.NVarChar, 20, ParameterDirection.Input, issuedate);
                 // Close date is optional. When both close boxes are empty the trimmed text is
                 // empty and @CloseDT is never added, so the procedure must supply its own default
                 // for it.
                 if (closedate.Length > 0)
-                    SQLHelper.AddParamToSQLCmd(cmd, "@CloseDT", SqlDbType.NVarChar, 15, ParameterDirection.Input, closedate);
+                    SQLHelper.AddParamToSQLCmd(cmd, "@CloseDT", SqlDbType.NVarChar, 20, ParameterDirection.Input, closedate);
                 SQLHelper.AddParamToSQLCmd(cmd, "@IssueID", SqlDbType.Int, 0, ParameterDirection.Input, issueid);
                 SQLHelper.AddParamToSQLCmd(cmd, "@AssignTo", SqlDbType.NVarChar, 100, ParameterDirection.Input, assignto);
                 SQLHelper.AddParamToSQLCmd(cmd, "@StatusId", SqlDbType.Int, 0, ParameterDirection.Input, statusid);

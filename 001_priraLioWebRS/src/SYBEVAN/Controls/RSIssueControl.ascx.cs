@@ -135,9 +135,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             SQLHelper.AddParamToSQLCmd(cmd, "@IssueName", System.Data.SqlDbType.NVarChar, 100, System.Data.ParameterDirection.Input, IssueName);
             SQLHelper.AddParamToSQLCmd(cmd, "@Description", System.Data.SqlDbType.NVarChar, -1, System.Data.ParameterDirection.Input, Description);
             SQLHelper.AddParamToSQLCmd(cmd, "@Response", System.Data.SqlDbType.NVarChar, -1, System.Data.ParameterDirection.Input, Response);
-            SQLHelper.AddParamToSQLCmd(cmd, "@IssueDT", System.Data.SqlDbType.NVarChar, 15, System.Data.ParameterDirection.Input, IssueDT);
+            SQLHelper.AddParamToSQLCmd(cmd, "@IssueDT", System.Data.SqlDbType.NVarChar, 20, System.Data.ParameterDirection.Input, IssueDT);
             //Only Assign this if not empty because the issue details can be saved without closed date
-            if (CloseDT.Length > 0) SQLHelper.AddParamToSQLCmd(cmd, "@CloseDT", System.Data.SqlDbType.NVarChar, 15, System.Data.ParameterDirection.Input, CloseDT);
+            if (CloseDT.Length > 0) SQLHelper.AddParamToSQLCmd(cmd, "@CloseDT", System.Data.SqlDbType.NVarChar, 20, System.Data.ParameterDirection.Input, CloseDT);
             SQLHelper.AddParamToSQLCmd(cmd, "@IssueID", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, Issueid);
             SQLHelper.AddParamToSQLCmd(cmd, "@AssignTo", System.Data.SqlDbType.NVarChar, 100, System.Data.ParameterDirection.Input, AssignTo);
             SQLHelper.AddParamToSQLCmd(cmd, "@StatusId", System.Data.SqlDbType.Int, 0, System.Data.ParameterDirection.Input, StatusId);

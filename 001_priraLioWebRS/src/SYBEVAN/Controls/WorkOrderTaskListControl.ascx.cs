@@ -88,8 +88,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         }
 
         /// <summary>
-        /// Shows every task for the company. It does not set the hidden work order id or the
-        /// session table, so sorting does nothing after this load.
+        /// Shows every task for the company. It does not set the hidden work order id.
         /// </summary>
         public void LoadWorkOrderTaskListByAll(int companyid)
         {
@@ -127,6 +126,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             da.Fill(ds);
 
 
+            Session["DATATABLE"] = ds.Tables[0];
             gvWorkOrderTasks.DataSource = ds;
             gvWorkOrderTasks.DataBind();
 
