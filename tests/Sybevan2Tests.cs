@@ -286,6 +286,11 @@ public class Sybevan2Tests
         var inventory = browser.Get("/RS/SYBEVAN/RSViewInventoryEquip.aspx");
         Assert.Contains(">Core drill<", inventory.Html);
         Assert.Contains("Core drill", inventory.Submit("btnViewCheckoutReturnEquip", ("ddlCheckoutReturnEquip", "False")).Text("gvCheckoutReturnEquip"));
+        Assert.DoesNotContain("Core drill", inventory.Submit("btnViewCheckoutReturnEquip", ("ddlCheckoutReturnEquip", "True")).Text("gvCheckoutReturnEquip") ?? "");
+
+        // The whole quantity back marks the equipment returned.
+        PickRow(browser.Get($"/RS/SYBEVAN/RSWorkOrderEquips.aspx?workorderid={workOrder}"), "gvWorkOrderEquipList", "Core drill", "btnReturnEquip", "txtReturnQty", "2");
+        Assert.Contains("Core drill", inventory.Submit("btnViewCheckoutReturnEquip", ("ddlCheckoutReturnEquip", "True")).Text("gvCheckoutReturnEquip"));
     }
 
     [Fact]

@@ -24,6 +24,7 @@ public class Sybevan3Tests
 
         var detail = browser.Get($"/RS/SYBEVAN/RSInvoiceDetail.aspx?invoiceid={invoice}");
         Assert.Equal(workOrder.ToString(), Value(detail, "txtWorkOrderId"));
+        Assert.Matches("<input[^>]*name=\"[^\"]*txtTaxPercent\"[^>]*disabled", detail.Html);
         var saved = detail.Submit("btnEditInvoice").Submit("btnSaveInvoice", ("txtTaxPercent", "10"), ("txtAdditionalFeeAmount", "30"),
             ("ddlInvoiceStatus", Option(detail, "ddlInvoiceStatus", "Open")));
         Assert.Equal("Invoice Successfully Saved!", saved.Text("lblActionMessage"));
@@ -63,7 +64,7 @@ public class Sybevan3Tests
     public void PaymentsAreAddedEditedAndDeletedAndTheInvoiceIsThenRemoved()
     {
         var browser = portal.SignIn("admin", "admin");
-        var (location, _, invoice) = AddInvoice(browser, "Payment Site", "Drain unblock");
+        var (location, workOrder, invoice) = AddInvoice(browser, "Payment Site", "Drain unblock");
 
         var payments = browser.Get($"/RS/SYBEVAN/RSInvoicePayments.aspx?invoiceid={invoice}");
         var modal = payments.Submit("btnAddPayment");
@@ -89,14 +90,18 @@ public class Sybevan3Tests
         saved = add.Submit("btnSavePayment", ("ddlPaymentType", Option(add, "ddlPaymentType", "Cash")), ("txtPaymentAmount", "5"), ("txtPaymentDT", "12/21/2026"));
         Assert.Equal("Payment Successfully Saved!", saved.Text("lblActionMessage"));
         int cash = (int)portal.Query($"select PaymentId from rs_tblPayment where InvoiceId = {invoice} and PaymentAmount = 5").Single()["PaymentId"];
+        var view = browser.Get($"/RS/SYBEVAN/RSManagePayment.aspx?locationid={location}&invoiceid={invoice}&paymentid={cash}");
+        Assert.Matches("<input[^>]*name=\"[^\"]*txtPaymentAmount\"[^>]*disabled", view.Html);
         var deleted = browser.Get($"/RS/SYBEVAN/RSManagePayment.aspx?action=edit&locationid={location}&invoiceid={invoice}&paymentid={cash}").Submit("btnDeletePayment");
         Assert.Equal("Payment deleted successfully!", deleted.Text("lblActionMessage"));
         Assert.Single(portal.Query($"select PaymentId from rs_tblPayment where InvoiceId = {invoice}"));
+        Assert.Equal(10m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
 
         var removed = browser.Get($"/RS/SYBEVAN/RSInvoiceDetail.aspx?invoiceid={invoice}").Submit("btnEditInvoice").Submit("btnRemoveInvoice");
         Assert.Equal("Invoice Successfully Deleted!", removed.Text("lblActionMessage"));
         Assert.Empty(portal.Query($"select InvoiceId from rs_tblInvoice where InvoiceId = {invoice}"));
         Assert.Empty(portal.Query($"select PaymentId from rs_tblPayment where InvoiceId = {invoice}"));
+        Assert.Equal(false, portal.Query($"select IsInvoiced from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["IsInvoiced"]);
     }
 
     [Fact]

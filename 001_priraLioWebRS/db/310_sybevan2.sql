@@ -95,6 +95,14 @@ CREATE TABLE rs_tblWorkOrderEquip (
     CompanyId int NOT NULL
 )
 GO
+-- Equipment is returned once its returned quantity reaches the checked-out quantity (the return stores ReturnQty only).
+CREATE TRIGGER rs_trgWorkOrderEquipReturn ON rs_tblWorkOrderEquip AFTER UPDATE AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE rs_tblWorkOrderEquip SET IsReturned = CASE WHEN ReturnQty >= Quantity THEN 1 ELSE 0 END
+     WHERE WorkOrderProductId IN (SELECT WorkOrderProductId FROM inserted)
+END
+GO
 CREATE TABLE rs_tblProject (
     ProjectId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CompanyID int NOT NULL,

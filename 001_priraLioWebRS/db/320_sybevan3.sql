@@ -1,4 +1,4 @@
--- SYBEVAN part 3 schema: company announcements, the invoice views of the preview and the invoice report, invoice delete and payment save (the payment table stands in 300_sybevan.sql, beside the invoice table).
+-- SYBEVAN part 3 schema: company announcements, the invoice views of the preview and the invoice report, invoice delete and payment save, the triggers that keep the balance and the invoiced flag when a payment or an invoice goes (the payment table stands in 300_sybevan.sql, beside the invoice table).
 -- A company announcement on the announcement board (SYBEVAN/Telerik/Announcement.aspx), with its colour as a packed ARGB integer.
 CREATE TABLE rs_tblAnnouncement (
     AnnouncementID int IDENTITY(1,1) NOT NULL PRIMARY KEY,
@@ -93,5 +93,23 @@ BEGIN
            - (SELECT ISNULL(SUM(p.PaymentAmount), 0) FROM rs_tblPayment p WHERE p.InvoiceId = @InvoiceId AND p.CompanyId = @CompanyId)
      WHERE InvoiceId = @InvoiceId AND CompanyId = @CompanyId
     RETURN @PaymentId
+END
+GO
+-- A payment deleted: its invoice's balance due is worked out again as rs_uspSavePayment does.
+CREATE TRIGGER rs_trgPaymentDelete ON rs_tblPayment AFTER DELETE AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE rs_tblInvoice
+       SET BalanceDue_CF = WorkOrderTotalCost_CF * (100 + TaxPercent) / 100 + AdditionalFeeAmount - AdditionalDiscountAmount
+           - ISNULL((SELECT w.DepositAmount FROM rs_tblWorkOrder w WHERE w.WorkOrderId = rs_tblInvoice.WorkOrderId), 0)
+           - (SELECT ISNULL(SUM(p.PaymentAmount), 0) FROM rs_tblPayment p WHERE p.InvoiceId = rs_tblInvoice.InvoiceId AND p.CompanyId = rs_tblInvoice.CompanyId)
+     WHERE InvoiceId IN (SELECT InvoiceId FROM deleted)
+END
+GO
+-- An invoice deleted: its work order is no longer invoiced, as rs_uspDeleteInvoiceByID leaves it.
+CREATE TRIGGER rs_trgInvoiceDelete ON rs_tblInvoice AFTER DELETE AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE rs_tblWorkOrder SET IsInvoiced = 0 WHERE WorkOrderId IN (SELECT WorkOrderId FROM deleted)
 END
 GO

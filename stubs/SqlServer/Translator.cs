@@ -23,6 +23,7 @@ class Translator(Func<string, SqlType> varType)
 {
     readonly List<List<Src>> scopes = [];
     readonly Dictionary<string, List<(string, SqlType)>> ctes = new(StringComparer.OrdinalIgnoreCase);
+    public Table Trigger;   // while a trigger's body is translated: its table, whose row (OLD, NEW) the deleted and inserted tables read
 
     public static string Q(string id) => "`" + id.Replace("`", "``") + "`";   // backticks: SQLite never reads them as a string
     public static string Lit(string s) => s == null ? "NULL" : "'" + s.Replace("'", "''") + "'";
@@ -263,6 +264,11 @@ class Translator(Func<string, SqlType> varType)
     {
         switch (t)
         {
+            case NamedTableReference n when Trigger != null && n.SchemaObject.BaseIdentifier.Value.ToLowerInvariant() is "deleted" or "inserted":
+                var row = n.SchemaObject.BaseIdentifier.Value.Equals("deleted", StringComparison.OrdinalIgnoreCase) ? "OLD." : "NEW.";
+                var pseudo = n.Alias?.Value ?? n.SchemaObject.BaseIdentifier.Value;
+                Scope.Add(new Src(pseudo, null, Trigger.Cols));
+                return "(SELECT " + string.Join(", ", Trigger.Cols.Select(c => row + Q(c.Name) + " AS " + Q(c.Name))) + ") AS " + Q(pseudo);
             case NamedTableReference n:
                 var name = n.SchemaObject.BaseIdentifier.Value;
                 var schema = n.SchemaObject.SchemaIdentifier?.Value?.ToLowerInvariant();

@@ -21,7 +21,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         /// </summary>
         public void SetControlEnabledState(Boolean bstate = false)
         {
-          RSCommonFunctions.SetControlsEnabledState(this, bstate);
+          RSCommonFunctions.SetControlsEnabledState(this.upnlInvoiceControl.ContentTemplateContainer, bstate);
         }
 
         #endregion

@@ -76,7 +76,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
 
         public void SetControlEnabledState(bool bstate = false)
         {
-            RSCommonFunctions.SetControlsEnabledState(this, bstate);
+            RSCommonFunctions.SetControlsEnabledState(this.upnlPayment.ContentTemplateContainer, bstate);
         }
 
 

@@ -36,8 +36,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 SQLHelper.AddParamToSQLCmd(cmd, "@ReturnQty", SqlDbType.Int, 0, ParameterDirection.Input, qty);
                 SQLHelper.AddParamToSQLCmd(cmd, "@WorkOrderProductId", SqlDbType.Int, 0, ParameterDirection.Input, WorkOrderproductid);
                 SQLHelper.AddParamToSQLCmd(cmd, "@CompanyId", SqlDbType.Int, 0, ParameterDirection.Input, companyid); 
-                // Records only the returned quantity. The isreturned flag and inventory stock are
-                // not changed here.
+                // Records only the returned quantity. The isreturned flag is set by the database
+                // once the whole quantity is back; inventory stock is not changed here.
                 SQLHelper.SetCommandType(cmd, CommandType.Text, "UPDATE rs_tblWorkOrderEquip SET ReturnQty=@ReturnQty WHERE WorkOrderProductId=@WorkOrderProductId AND CompanyId=@CompanyId");
                 SQLHelper.ExecuteScalarCmd(cmd);
 
