@@ -330,6 +330,7 @@ public class CrmTests
         var admin = portal.SignIn("admin", "admin");
         string tag = Tag();
         var (agent, agentId) = AgentUser(admin, "Rex" + tag, canWrite: true);
+        Assert.Equal("No activity.", agent.Get("/RS/CRM/RSActivityHistory.aspx").Text("gvActivityHistory"));
         AddClient(agent, "Mo", "Report" + tag);
         AddClient(admin, "No", "Other" + tag);
         int clientId = ClientId("Report" + tag);

@@ -74,7 +74,7 @@ public class PrmTests
         int prop = NewProperty("5 Detail Drive");
         var owner = portal.Query("insert into rs_tblOwner (FirstName, MiddleName, LastName, CompanyID) values ('Dora', '', 'Detail', 1); "
             + "select OwnerID from rs_tblOwner where LastName = 'Detail'").Single();
-        portal.Query($"update rs_tblProperty set OwnerID = {owner["OwnerID"]} where PropertyID = {prop}");
+        portal.Query($"update rs_tblProperty set OwnerID = {owner["OwnerID"]}, SqFt = 1500 where PropertyID = {prop}");
 
         var browser = portal.SignIn("admin", "admin");
         string url = "/RS/PRM/RSPropertyDetail.aspx?propid=" + prop;
@@ -88,7 +88,7 @@ public class PrmTests
         page = browser.Get(url).Submit("btnSavePropertyInfo", ("txtYearBuilt", "1977"), ("ddlPropertyType", Option(page, "Town House")));
         Assert.Contains("Property Information Successfully Saved!", page.Html);
         page = browser.Get(url);
-        Assert.Equal(("Shelbyville", "1977"), (Value(page, "txtCity"), Value(page, "txtYearBuilt")));
+        Assert.Equal(("Shelbyville", "1977", "1500"), (Value(page, "txtCity"), Value(page, "txtYearBuilt"), Value(page, "txtSqFt")));
 
         page = PostBack(page, "ddlFeatureType", Option(page, "Appliance")).Submit("btnAddFeature", ("txtFeature", "Dishwasher"));
         page = PostBack(page, "ddlFeatureType", Option(page, "Parking")).Submit("btnAddFeature", ("txtFeature", "Two-car garage"));
@@ -111,7 +111,7 @@ public class PrmTests
         var page = browser.Get(url);
         page = PostBack(PostBack(page, "ddlActivityCode", Option(page, "Repair")), "ddlHaveCost", "Yes");
         page = page.Submit("btnAddActivityHistory", ("txtActivityData", "Fixed the roof"), ("txtActivityCost", "250"), ("txtActivityDate", "3/1/2026"));
-        page = browser.Get(url);
+        Assert.Contains("Fixed the roof", page.Html);
         page = PostBack(page, "ddlActivityCode", Option(page, "Inspection"));
         page = page.Submit("btnAddActivityHistory", ("txtActivityData", "Yearly check"), ("txtActivityDate", "3/2/2026"));
 
@@ -139,7 +139,8 @@ public class PrmTests
             ("ddlLeaseStatus", Option(page, "Active")), ("ddlLeaseTerm", Option(page, "12 Months")), ("txtDepositAmount", "1000"),
             ("txtLeaseAmount", "1200"), ("txtMoveInDate", "1/1/2026"), ("txtMoveOutDate", "12/31/2026"), ("txtResidentQty", "2"), ("txtHouseholdIncome", "50000"));
         Assert.Contains("Lease Saved Successfully", page.Html);
-        page = browser.Get(url);
+        string close = Regex.Match(page.Html, "name=\"([^\"]*ucModalRentalAgreementControl\\$btnModalOK)\"").Groups[1].Value;
+        page = page.Submit("none", (close + ".x", "1"), (close + ".y", "1"));
         Assert.Contains("Tina Tenant", page.Html);
 
         page = page.Submit(Button(page, "lnkEditLease", "Tina Tenant"));

@@ -69,7 +69,8 @@ namespace priraLio.Web.RS.CRM
 
         /// <summary>
         /// Builds a comma-separated list of single-quoted account ids. Embedded quotes are doubled,
-        /// so an account O'B becomes 'O''B'. Two rows a and b give 'a','b'.
+        /// so an account O'B becomes 'O''B'. Two rows a and b give 'a','b'; no rows give NULL, which
+        /// matches no account.
         /// </summary>
         public string GetAllAccountIDFromMyDownline(int employeeid, int companyid)
         {
@@ -104,7 +105,7 @@ namespace priraLio.Web.RS.CRM
                 }
             }
             cn.Close();
-            return accids;
+            return accids.Length > 0 ? accids : "NULL";
         }
     }
 }

@@ -315,6 +315,7 @@ namespace priraLio.Web.RS.PRM.Controls
                 int retval = Convert.ToInt32(cmd.Parameters["@ReturnValue"].Value);
 
                 lblMessage.Text = "Lease Saved Successfully";
+                hfIsDirty.Value = "1";
                 btnSave.Visible = false;
                 btnReturn.Visible = false;
             }

@@ -234,6 +234,7 @@ namespace priraLio.Web.RS.PRM.Controls
                     txtBedNum.Text = reader["BedNum"].ToString();
                     txtBathNum.Text = reader["BathNum"].ToString();
                     txtYearBuilt.Text = reader["YearBuilt"].ToString();
+                    txtSqFt.Text = reader["SqFt"].ToString();
                     txtAppraisedValue.Text = reader["AppraisedValue"].ToString();
                     txtAssessedValue.Text = reader["AssessedValue"].ToString();
 

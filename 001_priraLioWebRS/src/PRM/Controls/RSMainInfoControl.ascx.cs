@@ -288,9 +288,10 @@ namespace priraLio.Web.RS.PRM.Controls
                     SQLHelper.ExecuteScalarCmd(sqlObj);
 
                     int iReturn = Convert.ToInt32(sqlObj.Parameters["@ReturnValue"].Value);
+                    LoadPropertyActivityHistory(companyid, propertyid, int.Parse(this.hfLeaseID.Value));
 
                     ddlHaveCost.SelectedValue = "No";
-                    txtActivityCost.Text = "";
+                    txtActivityCost.Text = "0";
                     txtActivityData.Text = "";
                     txtActivityDate.Text = "";
                     ddlActivityCode.SelectedValue = "0";
