@@ -587,11 +587,8 @@ class Engine(TdsOut o, Session s, bool rpc)
                     // An AFTER trigger becomes a SQLite row trigger per action: deleted and inserted are the row it fires for.
                     tr.Trigger = Db.Table(tg.TriggerObject.Name.BaseIdentifier.Value) ?? throw new SqlErr($"Invalid object name '{tg.TriggerObject.Name.BaseIdentifier.Value}'.", 208);
                     IEnumerable<TSqlStatement> Flat(TSqlStatement x) => x is BeginEndBlockStatement b ? b.StatementList.Statements.SelectMany(Flat) : x is SetOnOffStatement ? [] : [x];
-                    var body = string.Concat(tg.StatementList.Statements.SelectMany(Flat).Select(x => x switch
-                    {
-                        UpdateStatement u => tr.Update(u.UpdateSpecification, out _), InsertStatement i => tr.Insert(i.InsertSpecification, out _),
-                        DeleteStatement d => tr.Delete(d.DeleteSpecification, out _), _ => throw new SqlErr($"The SQL Server stand-in does not support {x.GetType().Name} in a trigger.", 50001),
-                    } + "; "));
+                    var body = string.Concat(tg.StatementList.Statements.SelectMany(Flat).Select(x => (x is UpdateStatement u ? tr.Update(u.UpdateSpecification, out _)
+                        : throw new SqlErr($"The SQL Server stand-in does not support {x.GetType().Name} in a trigger.", 50001)) + "; "));
                     foreach (var a in tg.TriggerActions)
                         Db.Exec($"CREATE TRIGGER {Translator.Q(tg.Name.BaseIdentifier.Value + "_" + a.TriggerActionType)} AFTER {a.TriggerActionType.ToString().ToUpperInvariant()} ON {Translator.Q(tr.Trigger.Name)} FOR EACH ROW BEGIN {body}END");
                     return;
