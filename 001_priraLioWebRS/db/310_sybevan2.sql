@@ -95,6 +95,14 @@ CREATE TABLE rs_tblWorkOrderEquip (
     CompanyId int NOT NULL
 )
 GO
+-- Equipment is returned once its returned quantity reaches the checked-out quantity (the return stores ReturnQty only).
+CREATE TRIGGER rs_trgWorkOrderEquipReturn ON rs_tblWorkOrderEquip AFTER UPDATE AS
+BEGIN
+    SET NOCOUNT ON
+    UPDATE rs_tblWorkOrderEquip SET IsReturned = CASE WHEN ReturnQty >= Quantity THEN 1 ELSE 0 END
+     WHERE WorkOrderProductId IN (SELECT WorkOrderProductId FROM inserted)
+END
+GO
 CREATE TABLE rs_tblProject (
     ProjectId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CompanyID int NOT NULL,
@@ -199,8 +207,8 @@ CREATE PROCEDURE rs_uspSaveEstimateTask
     @TaskName nvarchar(100),
     @Description nvarchar(max),
     @Response nvarchar(max),
-    @StartDT nvarchar(15),
-    @EndDT nvarchar(15) = NULL,
+    @StartDT nvarchar(20),
+    @EndDT nvarchar(20) = NULL,
     @LaborCost money,
     @DiscountPercent smallint,
     @DiscountAmount money,
@@ -406,8 +414,8 @@ CREATE PROCEDURE rs_uspSaveIssue
     @IssueName nvarchar(100),
     @Description nvarchar(max),
     @Response nvarchar(max),
-    @IssueDT nvarchar(15),
-    @CloseDT nvarchar(15) = NULL,
+    @IssueDT nvarchar(20),
+    @CloseDT nvarchar(20) = NULL,
     @IssueID int,
     @AssignTo nvarchar(100),
     @StatusId int,
