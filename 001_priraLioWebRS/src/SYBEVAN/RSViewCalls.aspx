@@ -22,7 +22,7 @@
             <asp:TemplateField HeaderText="Call #" SortExpression="CallId">
                 <ItemTemplate><asp:LinkButton ID="lnkSelect" runat="server" Text='<%# Eval("CallId") %>' CommandName="SelectCall" CommandArgument='<%# Eval("CallId") %>' OnCommand="gvCallList_Select" /></ItemTemplate>
             </asp:TemplateField>
-            <asp:BoundField DataField="CallDt" HeaderText="Date" SortExpression="CallDt" />
+            <asp:BoundField DataField="CallDt" HeaderText="Date" SortExpression="CallDt" DataFormatString="{0:MM/dd/yyyy}" />
             <asp:BoundField DataField="Subject" HeaderText="Subject" SortExpression="Subject" />
             <asp:BoundField DataField="Address" HeaderText="Location" SortExpression="Address" />
             <asp:BoundField DataField="CallType" HeaderText="Type" SortExpression="CallType" />

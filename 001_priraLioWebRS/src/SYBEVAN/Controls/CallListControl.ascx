@@ -11,7 +11,7 @@
                 <asp:TemplateField HeaderText="Call #">
                     <ItemTemplate><asp:LinkButton ID="lnkSelect" runat="server" Text='<%# Eval("CallId") %>' CommandName="SelectCall" CommandArgument='<%# Eval("CallId") %>' OnCommand="gvCall_Select" /></ItemTemplate>
                 </asp:TemplateField>
-                <asp:BoundField DataField="CallDt" HeaderText="Date" />
+                <asp:BoundField DataField="CallDt" HeaderText="Date" DataFormatString="{0:MM/dd/yyyy}" />
                 <asp:BoundField DataField="Subject" HeaderText="Subject" />
                 <asp:BoundField DataField="CallType" HeaderText="Type" />
                 <asp:BoundField DataField="Status" HeaderText="Status" />
