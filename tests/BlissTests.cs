@@ -170,7 +170,7 @@ public class BlissTests
         Assert.Contains("id=\"HeaderLinks1_companyLink\" href=\"/RS/Bliss/CompanyWall.aspx\"", page.Html);
         Assert.Contains("id=\"HeaderLinks1_groupLink\" href=\"/RS/Bliss/GroupWall.aspx\"", page.Html);
         Assert.Contains("id=\"HeaderLinks1_privateLink\" href=\"/RS/Bliss/PrivateMessage.aspx\"", page.Html);
-        Assert.Contains("id=\"HeaderLinks1_commPortal\" href=\"http://localhost:8080/Default.aspx?SsoToken=sso-admin-0001\"", page.Html);
+        Assert.Contains("id=\"HeaderLinks1_commPortal\" href=\"http://127.0.0.1:8080/Default.aspx?SsoToken=sso-admin-0001\"", page.Html);
     }
 
     /// <summary>A portal user (password "secret") and a Bliss user sharing a new SSO token; returns the login name and the Bliss user id.</summary>

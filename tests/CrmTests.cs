@@ -339,7 +339,7 @@ public class CrmTests
         OpenPermission(admin, name).Submit("btnSendRegistrationNotification");
         string mail = Mails($"Employee ID: {id}<br/>").Single();
         Assert.Contains(name + "@example.com", mail);
-        Assert.Contains("URL: http://localhost:8080/Secure/Register.aspx", mail);
+        Assert.Contains("URL: http://127.0.0.1:8080/Secure/Register.aspx", mail);
         Assert.Contains($"Registration PIN: {pin}", mail);
     }
 
