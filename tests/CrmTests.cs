@@ -33,10 +33,10 @@ public class CrmTests
         page.Submit("none", ("__EVENTTARGET", Target(page, rowText, id)), ("__EVENTARGUMENT", ""));
 
     private int EmployeeId(string firstName) =>
-        (int)portal.Query($"select EmployeeID from rs_tblEmployee where FirstName = '{firstName}'").Single()["EmployeeID"];
+        (int)portal.Query("select EmployeeID from rs_tblEmployee where FirstName = @firstName", ("@firstName", firstName)).Single()["EmployeeID"];
 
     private int ClientId(string lastName) =>
-        (int)portal.Query($"select ClientID from rs_tblClient where LastName = '{lastName}'").Single()["ClientID"];
+        (int)portal.Query("select ClientID from rs_tblClient where LastName = @lastName", ("@lastName", lastName)).Single()["ClientID"];
 
     /// <summary>The mails in the pickup folder (quoted-printable soft breaks and "=3D" undone) that contain the text.</summary>
     private List<string> Mails(string text) => Directory.GetFiles(Path.Combine(portal.Work, "mail"))
@@ -151,7 +151,7 @@ public class CrmTests
 
         var deleted = Click(map, "Beta" + tag, "lnkDeleteClient");
         Assert.Equal("Client Deleted Successfully!", deleted.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select ClientID from rs_tblClient where LastName = 'Beta{tag}'"));
+        Assert.Empty(portal.Query("select ClientID from rs_tblClient where LastName = @lastName", ("@lastName", "Beta" + tag)));
         Assert.DoesNotContain("Beta" + tag, admin.Get("/RS/CRM/RSMyClients.aspx").Html);
     }
 
@@ -162,7 +162,7 @@ public class CrmTests
         string tag = Tag();
         Assert.NotEqual("Client Successfully Created!", AddClient(admin, "", "Nameless" + tag).Text("lblCreateClientHeader"));
         Assert.NotEqual("Client Successfully Created!", AddClient(admin, "First" + tag, "").Text("lblCreateClientHeader"));
-        Assert.Empty(portal.Query($"select ClientID from rs_tblClient where LastName = 'Nameless{tag}' or FirstName = 'First{tag}'"));
+        Assert.Empty(portal.Query("select ClientID from rs_tblClient where LastName = @lastName or FirstName = @firstName", ("@lastName", "Nameless" + tag), ("@firstName", "First" + tag)));
     }
 
     [Fact]
@@ -213,7 +213,7 @@ public class CrmTests
         Assert.Contains("Long-time client</textarea>", page.Html);
         Assert.Contains("Call in spring</textarea>", page.Html);
         page.Submit("btnSaveNotes");   // saved again as shown: the text area adds nothing to the note
-        Assert.Equal("Call in spring", portal.Query($"select Note from rs_tblClient where ClientID = {ClientId("Detail" + tag)}").Single()["Note"]);
+        Assert.Equal("Call in spring", portal.Query("select Note from rs_tblClient where ClientID = @clientId", ("@clientId", ClientId("Detail" + tag))).Single()["Note"]);
     }
 
     [Fact]
@@ -240,7 +240,7 @@ public class CrmTests
         page = Click(page, "Term Life 20", "lnkDelete");
         Assert.DoesNotContain("Term Life 20", page.Text("gvAccountOrder"));
         Assert.EndsWith("selindex=1", page.Submit(F(page, "ucModalAccountOrderControl$btnReturn")).Redirects.Single());
-        Assert.Equal("Whole Life", (string)portal.Query($"select p.ProductName from rs_tblAccountOrder o join rs_tblProduct p on p.ProductID = o.ProductID where o.AccountID = '{clientId}'").Single()["ProductName"]);
+        Assert.Equal("Whole Life", (string)portal.Query("select p.ProductName from rs_tblAccountOrder o join rs_tblProduct p on p.ProductID = o.ProductID where o.AccountID = @clientId", ("@clientId", clientId.ToString())).Single()["ProductName"]);
 
         // An attachment is uploaded into the company's attachment folder, listed and deleted.
         page = admin.Get(url);
@@ -252,7 +252,7 @@ public class CrmTests
 
         page = admin.Get(url).Submit("btnDeleteClient");
         Assert.Equal("Client Deleted Successfully!", page.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select ClientID from rs_tblClient where ClientID = {clientId}"));
+        Assert.Empty(portal.Query("select ClientID from rs_tblClient where ClientID = @clientId", ("@clientId", clientId)));
     }
 
     [Fact]
@@ -265,7 +265,7 @@ public class CrmTests
         var png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
         page = page.Upload("btnSaveAgent", "FileUpload1", "me.png", png, ("txtFirstName", name), ("txtLastName", "Photo"), ("txtHireDate", "3/4/2021"));
         Assert.Equal("Agent Successfully Saved!", page.Text("lblActionMessage"));
-        var row = portal.Query($"select EmployeeID, ReportsTo, PhotoPath from rs_tblEmployee where FirstName = '{name}'").Single();
+        var row = portal.Query("select EmployeeID, ReportsTo, PhotoPath from rs_tblEmployee where FirstName = @name", ("@name", name)).Single();
         Assert.Equal(1, row["ReportsTo"]);
         Assert.Equal($"~/Photos/{row["EmployeeID"]}_me.png", row["PhotoPath"]);
         Assert.True(File.Exists(Path.Combine(portal.Work, "site/Photos", row["EmployeeID"] + "_me.png")));
@@ -274,7 +274,7 @@ public class CrmTests
         Assert.Equal("Edit Agent", page.Text("lblNordaVioPageHeader"));
         page = page.Submit("btnEditAgent").Submit("btnSaveAgent", ("txtCity", "Capital City"));
         Assert.Equal("Agent Successfully Saved!", page.Text("lblActionMessage"));
-        Assert.Equal("Capital City", portal.Query($"select City from rs_tblEmployee where FirstName = '{name}'").Single()["City"]);
+        Assert.Equal("Capital City", portal.Query("select City from rs_tblEmployee where FirstName = @name", ("@name", name)).Single()["City"]);
     }
 
     [Fact]
@@ -285,13 +285,13 @@ public class CrmTests
         int id = AddAgent(admin, "Del" + tag);
         var page = admin.Get($"/RS/CRM/RSAgentDetail.aspx?EmployeeID={id}").Submit("btnDeleteAgent");
         Assert.Equal("Agent Deleted Successfully!", page.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select EmployeeID from rs_tblEmployee where EmployeeID = {id}"));
+        Assert.Empty(portal.Query("select EmployeeID from rs_tblEmployee where EmployeeID = @id", ("@id", id)));
 
         // An agent who reports to another employee stays.
-        portal.Query($"insert into rs_tblEmployee (CompanyID, ReportsTo, FirstName, LastName) values (1, 2, 'Oth{tag}', 'Agent')");
+        portal.Query("insert into rs_tblEmployee (CompanyID, ReportsTo, FirstName, LastName) values (1, 2, @firstName, 'Agent')", ("@firstName", "Oth" + tag));
         page = admin.Get($"/RS/CRM/RSAgentDetail.aspx?EmployeeID={EmployeeId("Oth" + tag)}").Submit("btnDeleteAgent");
         Assert.Equal("You Do Not Have Permission To Perform This Action!", page.Text("lblActionMessage"));
-        Assert.Single(portal.Query($"select EmployeeID from rs_tblEmployee where FirstName = 'Oth{tag}'"));
+        Assert.Single(portal.Query("select EmployeeID from rs_tblEmployee where FirstName = @firstName", ("@firstName", "Oth" + tag)));
     }
 
     [Fact]
@@ -311,7 +311,7 @@ public class CrmTests
         AddClient(admin, "Lu", "Kept" + tag);
         page = reader.Get($"/RS/CRM/RSClientDetail.aspx?Clientid={ClientId("Kept" + tag)}").Submit("btnDeleteClient");
         Assert.Equal("You Do Not Have Permission To Perform This Action!", page.Text("lblActionMessage"));
-        Assert.Single(portal.Query($"select ClientID from rs_tblClient where LastName = 'Kept{tag}'"));
+        Assert.Single(portal.Query("select ClientID from rs_tblClient where LastName = @lastName", ("@lastName", "Kept" + tag)));
     }
 
     [Fact]
@@ -330,7 +330,7 @@ public class CrmTests
         string pin = (8000 + id).ToString();
         Assert.Equal("Permission Successfully Saved!", modal.Submit("btnSavePermission", ("txtPIN", pin), ("rdlEmployeeGroup", "2"),
             ("chkEnableLogin", "on"), ("chkCanRead", "on"), ("chkCanWrite", "on"), ("chkCanDelete", "on")).Text("lblManagePermissionHeader"));
-        var row = portal.Query($"select PIN, GroupId, EnableLogin, CanRead, CanWrite, CanDelete from rs_tblEmployee where EmployeeID = {id}").Single();
+        var row = portal.Query("select PIN, GroupId, EnableLogin, CanRead, CanWrite, CanDelete from rs_tblEmployee where EmployeeID = @id", ("@id", id)).Single();
         Assert.Equal(pin, row["PIN"]);
         Assert.Equal(2, row["GroupId"]);
         Assert.True((bool)row["EnableLogin"] && (bool)row["CanRead"] && (bool)row["CanWrite"] && (bool)row["CanDelete"]);
@@ -384,14 +384,14 @@ public class CrmTests
 
         page = page.Submit("btnSave", ("txtNewsLetterTitle", title), ("RadEditor1", "<p>First issue " + title + "</p>"));
         Assert.Equal("News Letter Successfully Saved!", page.Text("lblActionMessage"));
-        int id = (int)portal.Query($"select NewsLetterId from rs_tblNewsLetter where Title = '{title}'").Single()["NewsLetterId"];
-        Assert.Contains("Monthly News", (string)portal.Query($"select Description from rs_tblNewsLetter where NewsLetterId = {template}").Single()["Description"]);
+        int id = (int)portal.Query("select NewsLetterId from rs_tblNewsLetter where Title = @title", ("@title", title)).Single()["NewsLetterId"];
+        Assert.Contains("Monthly News", (string)portal.Query("select Description from rs_tblNewsLetter where NewsLetterId = @template", ("@template", template)).Single()["Description"]);
 
         page = admin.Get("/RS/CRM/NewsLetter/RSManageNewsLetter.aspx");
         page = page.Submit("none", ("__EVENTTARGET", "ctl00$MainContent$ddlNewsLetters"), ("ddlNewsLetters", id.ToString()));
         page = page.Submit("btnSave", ("RadEditor1", "<p>Second draft " + title + "</p>"));
         Assert.Equal("News Letter Successfully Saved!", page.Text("lblActionMessage"));
-        Assert.Single(portal.Query($"select NewsLetterId from rs_tblNewsLetter where Title = '{title}'"));
+        Assert.Single(portal.Query("select NewsLetterId from rs_tblNewsLetter where Title = @title", ("@title", title)));
 
         Assert.Contains("<p>Second draft " + title + "</p>", admin.Get($"/RS/CRM/NewsLetter/PreviewNewsLetter.aspx?newsletterid={id}").Html);
 

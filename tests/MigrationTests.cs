@@ -35,12 +35,12 @@ CREATE TABLE mp_ModuleSettings (ModuleID INTEGER, SettingName TEXT, SettingValue
 INSERT INTO mp_Sites VALUES (5);
 INSERT INTO mp_SiteSettings VALUES (5, 'Skin', 'blue'), (5, 'Title', 'Old site');
 INSERT INTO mp_Pages (PageID, ParentID, SiteID, PageName, PageOrder) VALUES (10, 0, 5, 'Home', 1), (20, 0, 5, 'About', 2), (30, 10, 5, 'News', 1);
-INSERT INTO mp_ModuleDefinitions VALUES (7, '" + Feature + @"', 'Html');
+INSERT INTO mp_ModuleDefinitions VALUES (7, @feature, 'Html');
 INSERT INTO mp_Modules (ModuleID, PageID, SiteID, ModuleDefID, ModuleTitle) VALUES (100, 30, 5, 7, 'News text'), (101, 20, 5, 7, 'About text'), (102, 99, 5, 7, 'Orphan');
-INSERT INTO mp_ModuleSettings (ModuleID, SettingName, SettingValue, SortOrder) VALUES (100, 'Rows', '5', 1), (100, 'Style', 'plain', 2);");
+INSERT INTO mp_ModuleSettings (ModuleID, SettingName, SettingValue, SortOrder) VALUES (100, 'Rows', '5', 1), (100, 'Style', 'plain', 2);", ("@feature", Feature));
         // The current database: the portal store's own schema, with the feature installed.
         Execute(current, File.ReadAllText(Path.Combine(root, "002_priraLioData/db/portal.sql"))
-            + "INSERT INTO mp_ModuleDefinitions (FeatureGuid, FeatureName) VALUES ('" + Feature + "', 'Html');");
+            + "INSERT INTO mp_ModuleDefinitions (FeatureGuid, FeatureName) VALUES (@feature, 'Html');", ("@feature", Feature));
 
         string output = Migrate(root, legacy, current);
         Assert.StartsWith("Pages: 3, modules: 2, site settings: 2", output);
@@ -66,11 +66,13 @@ INSERT INTO mp_ModuleSettings (ModuleID, SettingName, SettingValue, SortOrder) V
         return output;
     }
 
-    private static void Execute(string file, string sql)
+    private static void Execute(string file, string sql, params (string Name, object Value)[] parameters)
     {
         using var connection = new SqliteConnection("Data Source=" + file + ";Pooling=false");
         connection.Open();
-        new SqliteCommand(sql, connection).ExecuteNonQuery();
+        var command = new SqliteCommand(sql, connection);
+        foreach (var (name, value) in parameters) command.Parameters.AddWithValue(name, value);
+        command.ExecuteNonQuery();
     }
 
     private static object Scalar(string file, string sql)

@@ -63,13 +63,15 @@ public sealed class PortalFixture : IDisposable
         return (browser, page);
     }
 
-    /// <summary>The rows of a query on the SQL Server stand-in's database, each as column name to value.</summary>
-    public List<Dictionary<string, object>> Query(string sql)
+    /// <summary>The rows of a query on the SQL Server stand-in's database, each as column name to value; values go as parameters.</summary>
+    public List<Dictionary<string, object>> Query(string sql, params (string Name, object Value)[] parameters)
     {
         using var connection = new Microsoft.Data.SqlClient.SqlConnection(
             $"Data Source=127.0.0.1,{SqlPort};Initial Catalog=NordaVioMain;User ID=sa;Password=sa;Encrypt=false;TrustServerCertificate=true");
         connection.Open();
-        using var reader = new Microsoft.Data.SqlClient.SqlCommand(sql, connection).ExecuteReader();
+        using var command = new Microsoft.Data.SqlClient.SqlCommand(sql, connection);
+        foreach (var (name, value) in parameters) command.Parameters.AddWithValue(name, value);
+        using var reader = command.ExecuteReader();
         var rows = new List<Dictionary<string, object>>();
         while (reader.Read())
             rows.Add(Enumerable.Range(0, reader.FieldCount).ToDictionary(reader.GetName, reader.GetValue));

@@ -58,7 +58,7 @@ public class PrmTests
         {
             string pin = "9" + Random.Shared.Next(100000, 999999);
             var employee = portal.Query("insert into rs_tblEmployee (CompanyID, PIN, EnableLogin, IsActive, CanRead, CanWrite, CanDelete, GroupId, ReportsTo, FirstName, LastName) "
-                + $"select 1, '{pin}', 1, 1, 1, 1, 0, GroupId, 1, 'Dina', 'Director' from rs_tblGroup where GroupName = 'DIRECTOR'; select EmployeeID from rs_tblEmployee where PIN = '{pin}'").Single();
+                + "select 1, @pin, 1, 1, 1, 1, 0, GroupId, 1, 'Dina', 'Director' from rs_tblGroup where GroupName = 'DIRECTOR'; select EmployeeID from rs_tblEmployee where PIN = @pin", ("@pin", pin)).Single();
             var director = portal.Register("prmdir" + pin, pin, employee["EmployeeID"].ToString()).Browser;
             Assert.Contains("10 Director Drive", director.Get("/RS/PRM/RSViewPropertyList.aspx").Html);
         }
@@ -74,7 +74,7 @@ public class PrmTests
         int prop = NewProperty("5 Detail Drive");
         var owner = portal.Query("insert into rs_tblOwner (FirstName, MiddleName, LastName, CompanyID) values ('Dora', '', 'Detail', 1); "
             + "select OwnerID from rs_tblOwner where LastName = 'Detail'").Single();
-        portal.Query($"update rs_tblProperty set OwnerID = {owner["OwnerID"]}, SqFt = 1500 where PropertyID = {prop}");
+        portal.Query("update rs_tblProperty set OwnerID = @OwnerID, SqFt = 1500 where PropertyID = @prop", ("@OwnerID", owner["OwnerID"]), ("@prop", prop));
 
         var browser = portal.SignIn("admin", "admin");
         string url = "/RS/PRM/RSPropertyDetail.aspx?propid=" + prop;
@@ -95,7 +95,7 @@ public class PrmTests
         Assert.Contains("Two-car garage", page.Html);
         page = page.Submit(Button(page, "btnRemoveFeature", "Dishwasher"));
         Assert.DoesNotContain("Dishwasher", page.Html);
-        Assert.Single(portal.Query($"select FeatureID from rs_tblPropertyFeature where PropertyID = {prop}"));
+        Assert.Single(portal.Query("select FeatureID from rs_tblPropertyFeature where PropertyID = @prop", ("@prop", prop)));
 
         Assert.Equal($"/RS/PRM/RSLeaseInfo.aspx?propid={prop}", browser.Get(url).Submit("ctl00$MainContent$tcPropertyDetail$tab1").Redirects.Single());
         Assert.Equal($"/RS/PRM/RSActivityHistory.aspx?propid={prop}", browser.Get(url).Submit("ctl00$MainContent$tcPropertyDetail$tab2").Redirects.Single());
@@ -125,7 +125,7 @@ public class PrmTests
 
         var reader = Reader().Get(url);
         Assert.Contains(NoPermission, reader.Submit(Button(reader, "btnRemoveActivity", "Yearly check")).Html);
-        Assert.Single(portal.Query($"select ActivityHistoryID from rs_tblActivityHistory where PropertyID = {prop}"));
+        Assert.Single(portal.Query("select ActivityHistoryID from rs_tblActivityHistory where PropertyID = @prop", ("@prop", prop)));
     }
 
     [Fact]
@@ -146,11 +146,11 @@ public class PrmTests
         page = page.Submit(Button(page, "lnkEditLease", "Tina Tenant"));
         Assert.Equal("1200", Value(page, "txtLeaseAmount"));
         page.Submit("btnSave", ("txtLeaseAmount", "1300"));
-        Assert.Equal(1300.0, portal.Query($"select LeaseAmount from rs_tblLease where PropertyID = {prop}").Single()["LeaseAmount"]);
+        Assert.Equal(1300.0, portal.Query("select LeaseAmount from rs_tblLease where PropertyID = @prop", ("@prop", prop)).Single()["LeaseAmount"]);
 
-        var lease = portal.Query($"select LeaseID from rs_tblLease where PropertyID = {prop}").Single()["LeaseID"];
+        var lease = portal.Query("select LeaseID from rs_tblLease where PropertyID = @prop", ("@prop", prop)).Single()["LeaseID"];
         portal.Query("insert into rs_tblActivityHistory (ActivityCodeID, PropertyID, LeaseID, History, CompanyID) "
-            + $"select CodeId, {prop}, {lease}, 'Keys handed over', 1 from rs_tblCode where CodeName = 'Inspection'");
+            + "select CodeId, @prop, @lease, 'Keys handed over', 1 from rs_tblCode where CodeName = 'Inspection'", ("@prop", prop), ("@lease", lease));
         Assert.Contains("Keys handed over", SelectLease(browser, url).Html);
         Assert.DoesNotContain("Keys handed over", browser.Get("/RS/PRM/RSActivityHistory.aspx?propid=" + prop).Html);
 
@@ -177,7 +177,7 @@ public class PrmTests
 
         var reader = SelectLease(Reader(), url);
         Assert.Contains(NoPermission, reader.Submit(Button(reader, "btnRemoveCharge", "January rent")).Html);
-        Assert.Single(portal.Query($"select ChargeID from rs_tblCharge where PropertyID = {prop}"));
+        Assert.Single(portal.Query("select ChargeID from rs_tblCharge where PropertyID = @prop", ("@prop", prop)));
     }
 
     [Fact]
@@ -190,11 +190,11 @@ public class PrmTests
         Assert.Equal("You have not specified a file.", page.Text("lblMessage"));
         page = page.Upload("btnSubmit", "FileUpload1", "signed lease.pdf", new byte[] { 37, 80, 68, 70 }, ("txtDescription", "Signed lease"));
         Assert.Contains("Signed lease", page.Html);
-        Assert.Equal("signed lease.pdf", portal.Query($"select FileName from rs_tblAttachment where PropertyID = {prop}").Single()["FileName"]);
+        Assert.Equal("signed lease.pdf", portal.Query("select FileName from rs_tblAttachment where PropertyID = @prop", ("@prop", prop)).Single()["FileName"]);
         page = browser.Get(url);
         page = page.Submit(Button(page, "lnkDeleteAttachment", "Signed lease"));
         Assert.DoesNotContain("Signed lease", page.Html);
-        Assert.Empty(portal.Query($"select AttachmentId from rs_tblAttachment where PropertyID = {prop}"));
+        Assert.Empty(portal.Query("select AttachmentId from rs_tblAttachment where PropertyID = @prop", ("@prop", prop)));
     }
 
     [Fact]
@@ -221,7 +221,7 @@ public class PrmTests
 
         page = page.Submit(Button(page, "btnRemoveProperty", "9 Owner Orchard"));
         Assert.DoesNotContain("9 Owner Orchard", page.Html);
-        Assert.Equal(DBNull.Value, portal.Query($"select OwnerID from rs_tblProperty where PropertyID = {prop}").Single()["OwnerID"]);
+        Assert.Equal(DBNull.Value, portal.Query("select OwnerID from rs_tblProperty where PropertyID = @prop", ("@prop", prop)).Single()["OwnerID"]);
 
         page = page.Submit(Button(page, "btnEditOwner", "Oscar"));
         Assert.Equal("Otherby", Value(page, "txtLastName"));
@@ -250,7 +250,7 @@ public class PrmTests
         Assert.Contains("disabled", Regex.Match(page.Html, "<input[^>]*txtCity[^>]*>").Value);
         page = page.Submit("btnEditEmployee").Submit("btnSaveEmployee", ("txtCity", "Capital City"));
         Assert.Contains("Employee Successfully Saved!", page.Html);
-        Assert.Equal("Capital City", portal.Query($"select City from rs_tblEmployee where EmployeeID = {row["EmployeeID"]}").Single()["City"]);
+        Assert.Equal("Capital City", portal.Query("select City from rs_tblEmployee where EmployeeID = @EmployeeID", ("@EmployeeID", row["EmployeeID"])).Single()["City"]);
 
         page = browser.Get("/RS/PRM/RSEmployeeManagePermission.aspx");
         Assert.Equal("Propmanager", page.Submit(Button(page, "lnkManagePermission", "Propmanager")).Text("lblLastName"));
@@ -303,7 +303,7 @@ public class PrmTests
     /// <summary>A property of company 1 managed by the administrator, inserted directly; returns its id.</summary>
     private int NewProperty(string street) =>
         (int)portal.Query("insert into rs_tblProperty (CompanyID, ManagerID, PropertyTypeID, Street, City, State, Zip, Country, IsOccupied) "
-            + $"values (1, 1, 1, '{street}', 'Springfield', 'IL', '62701', 'USA', 0); select PropertyID from rs_tblProperty where Street = '{street}'").Single()["PropertyID"];
+            + "values (1, 1, 1, @street, 'Springfield', 'IL', '62701', 'USA', 0); select PropertyID from rs_tblProperty where Street = @street", ("@street", street)).Single()["PropertyID"];
 
     /// <summary>The lease tab with the property's first lease selected.</summary>
     private static Page SelectLease(Browser browser, string url)
@@ -317,7 +317,7 @@ public class PrmTests
     {
         string pin = "8" + Random.Shared.Next(100000, 999999);
         var employee = portal.Query("insert into rs_tblEmployee (CompanyID, PIN, EnableLogin, IsActive, CanRead, CanWrite, CanDelete, GroupId, ReportsTo, FirstName, LastName) "
-            + $"values (1, '{pin}', 1, 1, 1, 0, 0, 4, 1, 'Rob', 'Reader'); select EmployeeID from rs_tblEmployee where PIN = '{pin}'").Single();
+            + "values (1, @pin, 1, 1, 1, 0, 0, 4, 1, 'Rob', 'Reader'); select EmployeeID from rs_tblEmployee where PIN = @pin", ("@pin", pin)).Single();
         return portal.Register("prm" + pin, pin, employee["EmployeeID"].ToString()).Browser;
     }
 

@@ -23,11 +23,11 @@ public class Sybevan2Tests
         Assert.Equal("Boiler swap", Value(detail, "txtWorkOrderName"));
         var saved = detail.Submit("btnEditEstimate").Submit("btnSaveEstimate", ("txtWorkOrderName", "Boiler replacement"));
         Assert.Equal("Estimate Successfully Saved!", saved.Text("lblActionMessage"));
-        Assert.Equal("Boiler replacement", portal.Query($"select WorkOrderName from rs_tblEstimate where EstimateId = {estimate}").Single()["WorkOrderName"]);
+        Assert.Equal("Boiler replacement", portal.Query("select WorkOrderName from rs_tblEstimate where EstimateId = @estimate", ("@estimate", estimate)).Single()["WorkOrderName"]);
 
         var removed = browser.Get($"/RS/SYBEVAN/RSEstimateDetail.aspx?estimateid={estimate}").Submit("btnEditEstimate").Submit("btnRemoveEstimate");
         Assert.Equal("Estimate and Associations Deleted Successfully!", removed.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select EstimateId from rs_tblEstimate where EstimateId = {estimate}"));
+        Assert.Empty(portal.Query("select EstimateId from rs_tblEstimate where EstimateId = @estimate", ("@estimate", estimate)));
     }
 
     [Fact]
@@ -47,7 +47,7 @@ public class Sybevan2Tests
         var edit = PostBack(tasks, Target(tasks, "lnkEdit")).Submit("btnEditTask");
         saved = edit.Submit("btnSaveTask", ("txtTaskName", "Strip shingles"));
         Assert.Equal("Task successfully saved!", saved.Text("lblMessage"));
-        Assert.Equal("Strip shingles", portal.Query($"select TaskName from rs_tblEstimateTask where EstimateId = {estimate}").Single()["TaskName"]);
+        Assert.Equal("Strip shingles", portal.Query("select TaskName from rs_tblEstimateTask where EstimateId = @estimate", ("@estimate", estimate)).Single()["TaskName"]);
 
         var page = tasks.Submit("btnAddTask");
         Assert.Equal($"/RS/SYBEVAN/RSManageEstimateTask.aspx?action=add&Estimateid={estimate}", page.Redirects[0]);
@@ -55,12 +55,12 @@ public class Sybevan2Tests
             ("ddlTaskStatus", Option(page, "ddlTaskStatus", "Open")));
         Assert.Equal("Task successfully saved!", added.Text("lblActionMessage"));
         Assert.Equal(new[] { new DateTime(2026, 12, 15, 7, 30, 0), new DateTime(2026, 12, 16, 7, 45, 0) },
-            portal.Query($"select StartDT from rs_tblEstimateTask where EstimateId = {estimate} order by TaskId").Select(r => (DateTime)r["StartDT"]));
+            portal.Query("select StartDT from rs_tblEstimateTask where EstimateId = @estimate order by TaskId", ("@estimate", estimate)).Select(r => (DateTime)r["StartDT"]));
 
         tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
         var deleted = PostBack(tasks, Target(tasks, "lnkDelete"));
         Assert.Equal("Task deleted successfully!", deleted.Text("lblActionMessage"));
-        Assert.Single(portal.Query($"select TaskId from rs_tblEstimateTask where EstimateId = {estimate}"));
+        Assert.Single(portal.Query("select TaskId from rs_tblEstimateTask where EstimateId = @estimate", ("@estimate", estimate)));
     }
 
     [Fact]
@@ -78,7 +78,7 @@ public class Sybevan2Tests
         Assert.Contains("Ball valve", shop.Text("gvShoppingPartList"));
         var added = shop.Submit("btnSubmit");
         Assert.Equal("Parts Added Successfully!", added.Text("lblActionMessage"));
-        var row = portal.Query($"select ProductId, Quantity, UnitPrice from rs_tblEstimatePart where EstimateId = {estimate}").Single();
+        var row = portal.Query("select ProductId, Quantity, UnitPrice from rs_tblEstimatePart where EstimateId = @estimate", ("@estimate", estimate)).Single();
         Assert.Equal((valve, 3, 12.50m), ((int)row["ProductId"], (int)row["Quantity"], (decimal)row["UnitPrice"]));
 
         Assert.DoesNotContain("Ball valve", browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}").Text("gvInventoryList"));
@@ -86,7 +86,7 @@ public class Sybevan2Tests
         parts = added.Submit("btnModalOK");
         Assert.Contains("Ball valve", parts.Text("gvEstimatePartList"));
         PostBack(parts, Target(parts, "lnkRemove"));
-        Assert.Empty(portal.Query($"select ProductId from rs_tblEstimatePart where EstimateId = {estimate}"));
+        Assert.Empty(portal.Query("select ProductId from rs_tblEstimatePart where EstimateId = @estimate", ("@estimate", estimate)));
     }
 
     [Fact]
@@ -99,7 +99,7 @@ public class Sybevan2Tests
         var shop = browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}");
         foreach (var quantity in new[] { "", "two" })
             Assert.DoesNotContain("Brass elbow", PickPart(shop, "Brass elbow", quantity).Text("gvShoppingPartList") ?? "");
-        Assert.Empty(portal.Query($"select ProductId from rs_tblEstimatePart where EstimateId = {estimate}"));
+        Assert.Empty(portal.Query("select ProductId from rs_tblEstimatePart where EstimateId = @estimate", ("@estimate", estimate)));
     }
 
     [Fact]
@@ -122,16 +122,16 @@ public class Sybevan2Tests
 
         var rolled = browser.Get($"/RS/SYBEVAN/RSEstimateDetail.aspx?estimateid={estimate}").Submit("btnRollEstimateIntoWorkOrder");
         Assert.Equal("Estimate Converted Into WorkOrder Successfully!", rolled.Text("lblActionMessage"));
-        int workOrder = (int)portal.Query($"select WorkOrderId from rs_tblWorkOrder where EstimateId = {estimate}").Single()["WorkOrderId"];
-        Assert.Equal("Mount pump", portal.Query($"select TaskName from rs_tblWorkOrderTask where WorkOrderId = {workOrder}").Single()["TaskName"]);
-        Assert.Equal(900m, portal.Query($"select UnitPrice from rs_tblWorkOrderPart where WorkOrderId = {workOrder} and ProductId = {part}").Single()["UnitPrice"]);
-        Assert.Single(portal.Query($"select AppointmentID from rs_tblAppointment where Subject = 'Pump install' and LocationID = {location}"));
-        Assert.Equal(true, portal.Query($"select IsRolledIntoWorkOrder from rs_tblEstimate where EstimateId = {estimate}").Single()["IsRolledIntoWorkOrder"]);
+        int workOrder = (int)portal.Query("select WorkOrderId from rs_tblWorkOrder where EstimateId = @estimate", ("@estimate", estimate)).Single()["WorkOrderId"];
+        Assert.Equal("Mount pump", portal.Query("select TaskName from rs_tblWorkOrderTask where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["TaskName"]);
+        Assert.Equal(900m, portal.Query("select UnitPrice from rs_tblWorkOrderPart where WorkOrderId = @workOrder and ProductId = @part", ("@workOrder", workOrder), ("@part", part)).Single()["UnitPrice"]);
+        Assert.Single(portal.Query("select AppointmentID from rs_tblAppointment where Subject = 'Pump install' and LocationID = @location", ("@location", location)));
+        Assert.Equal(true, portal.Query("select IsRolledIntoWorkOrder from rs_tblEstimate where EstimateId = @estimate", ("@estimate", estimate)).Single()["IsRolledIntoWorkOrder"]);
 
         var rolledBack = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}").Submit("btnRollbackWorkOrderIntoEstimate");
         Assert.Equal("WorkOrder Successfully Rollback Into Estimate!", rolledBack.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select WorkOrderId from rs_tblWorkOrder where WorkOrderId = {workOrder}"));
-        Assert.Equal(false, portal.Query($"select IsRolledIntoWorkOrder from rs_tblEstimate where EstimateId = {estimate}").Single()["IsRolledIntoWorkOrder"]);
+        Assert.Empty(portal.Query("select WorkOrderId from rs_tblWorkOrder where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
+        Assert.Equal(false, portal.Query("select IsRolledIntoWorkOrder from rs_tblEstimate where EstimateId = @estimate", ("@estimate", estimate)).Single()["IsRolledIntoWorkOrder"]);
     }
 
     [Fact]
@@ -177,7 +177,7 @@ public class Sybevan2Tests
             browser = portal.SignIn("admin", "admin");
             var tasks2 = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
             Assert.Equal(Denied, PostBack(tasks2, Target(tasks2, "lnkDelete")).Text("lblActionMessage"));
-            Assert.Single(portal.Query($"select TaskId from rs_tblWorkOrderTask where WorkOrderId = {workOrder}"));
+            Assert.Single(portal.Query("select TaskId from rs_tblWorkOrderTask where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
         }
         finally
         {
@@ -191,25 +191,25 @@ public class Sybevan2Tests
         var browser = portal.SignIn("admin", "admin");
         int location = AddLocation(browser, "Work Site");
         int workOrder = AddWorkOrder(browser, location, "Furnace service");
-        Assert.Single(portal.Query($"select AppointmentID from rs_tblAppointment where Subject = 'Furnace service' and LocationID = {location}"));
+        Assert.Single(portal.Query("select AppointmentID from rs_tblAppointment where Subject = 'Furnace service' and LocationID = @location", ("@location", location)));
 
         var detail = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}");
         Assert.Equal("Furnace service", Value(detail, "txtWorkOrderName"));
         var edit = detail.Submit("btnEditWorkOrder");
         var saved = edit.Submit("btnSaveWorkOrder", ("txtWorkOrderName", "Furnace overhaul"), ("ddlWorkOrderStatus", Option(edit, "ddlWorkOrderStatus", "Completed")));
         Assert.Equal("WorkOrder Successfully Saved!", saved.Text("lblActionMessage"));
-        Assert.Equal("Furnace overhaul", portal.Query($"select WorkOrderName from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["WorkOrderName"]);
+        Assert.Equal("Furnace overhaul", portal.Query("select WorkOrderName from rs_tblWorkOrder where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["WorkOrderName"]);
 
         var invoiced = saved.Submit("btnModalOK").Submit("btnGenerateInvoice");
         Assert.Equal("Invoice Generated Successfully!", invoiced.Text("lblActionMessage"));
-        var invoice = portal.Query($"select WorkOrderTotalLaborCost_CF, BalanceDue_CF from rs_tblInvoice where WorkOrderId = {workOrder}").Single();
+        var invoice = portal.Query("select WorkOrderTotalLaborCost_CF, BalanceDue_CF from rs_tblInvoice where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single();
         Assert.Equal(120m, invoice["WorkOrderTotalLaborCost_CF"]);
-        Assert.Equal(true, portal.Query($"select IsInvoiced from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["IsInvoiced"]);
+        Assert.Equal(true, portal.Query("select IsInvoiced from rs_tblWorkOrder where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["IsInvoiced"]);
         Assert.Contains(workOrder.ToString(), browser.Get($"/RS/SYBEVAN/RSWorkOrderInvoices.aspx?workorderid={workOrder}").Text("gvInvoiceList"));
 
         var removed = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}").Submit("btnEditWorkOrder").Submit("btnRemoveWorkOrder");
         Assert.Equal("WorkOrder and Associated Tasks Deleted Successfully!", removed.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select WorkOrderId from rs_tblWorkOrder where WorkOrderId = {workOrder}"));
+        Assert.Empty(portal.Query("select WorkOrderId from rs_tblWorkOrder where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
     }
 
     [Fact]
@@ -229,7 +229,7 @@ public class Sybevan2Tests
         var taskPage = browser.Get($"/RS/SYBEVAN/RSManageWorkOrderTask.aspx?action=add&workorderid={workOrder}");
         Assert.Equal("Task successfully saved!", taskPage.Submit("btnSaveTask", ("txtTaskName", "Clean ducts"), ("txtStartDate", "12/18/2026"),
             ("txtStartTime", "10:00"), ("ddlTaskStatus", Option(taskPage, "ddlTaskStatus", "Open"))).Text("lblActionMessage"));
-        Assert.Equal(2, portal.Query($"select TaskId from rs_tblWorkOrderTask where WorkOrderId = {workOrder}").Count);
+        Assert.Equal(2, portal.Query("select TaskId from rs_tblWorkOrderTask where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Count);
 
         var issues = browser.Get($"/RS/SYBEVAN/RSWorkOrderIssues.aspx?workorderid={workOrder}");
         modal = issues.Submit(Name(issues, "ucWorkOrderIssueListControl$btnAddIssues"));
@@ -243,13 +243,13 @@ public class Sybevan2Tests
         Assert.Equal("Issue Successfully Saved!", issuePage.Submit("btnSaveIssue", ("txtIssueName", "Loose panel"), ("txtIssueDate", "12/19/2026"),
             ("txtIssueTime", "08:15"), ("ddlIssueStatus", Option(issuePage, "ddlIssueStatus", "Open"))).Text("lblActionMessage"));
         Assert.Equal(new[] { new DateTime(2026, 12, 18, 9, 30, 0), new DateTime(2026, 12, 19, 8, 15, 0) },
-            portal.Query($"select IssueDT from rs_tblIssue where WorkOrderId = {workOrder} order by IssueId").Select(r => (DateTime)r["IssueDT"]));
+            portal.Query("select IssueDT from rs_tblIssue where WorkOrderId = @workOrder order by IssueId", ("@workOrder", workOrder)).Select(r => (DateTime)r["IssueDT"]));
 
         var shop = browser.Get($"/RS/SYBEVAN/RSWorkOrderParts.aspx?workorderid={workOrder}").Submit("btnAddParts");
         Assert.Equal($"/RS/SYBEVAN/RSShoppingPart.aspx?action=add&workorderid={workOrder}", shop.Redirects[0]);
         var parts = PickPart(shop, "Air filter", "2").Submit("btnSubmit").Submit("btnModalOK");
         Assert.Contains("Air filter", parts.Text("gvWorkOrderPartList"));
-        Assert.Equal(15m, portal.Query($"select UnitPrice from rs_tblWorkOrderPart where WorkOrderId = {workOrder}").Single()["UnitPrice"]);
+        Assert.Equal(15m, portal.Query("select UnitPrice from rs_tblWorkOrderPart where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["UnitPrice"]);
 
         Assert.Contains("Check burner", browser.Get("/RS/SYBEVAN/ViewTasks.RS.aspx").Text("gvWorkOrderTasks"));
         var issueList = browser.Get("/RS/SYBEVAN/RSViewIssues.aspx");
@@ -276,11 +276,11 @@ public class Sybevan2Tests
         Assert.Contains("Core drill", basket.Text("gvEquipmentList"));
         var added = basket.Submit("btnSubmit");
         Assert.Equal("Equipment Added Successfully!", added.Text("lblActionMessage"));
-        Assert.Equal(2, portal.Query($"select Quantity from rs_tblWorkOrderEquip where WorkOrderId = {workOrder} and ProductId = {drill}").Single()["Quantity"]);
+        Assert.Equal(2, portal.Query("select Quantity from rs_tblWorkOrderEquip where WorkOrderId = @workOrder and ProductId = @drill", ("@workOrder", workOrder), ("@drill", drill)).Single()["Quantity"]);
 
         var equips = browser.Get($"/RS/SYBEVAN/RSWorkOrderEquips.aspx?workorderid={workOrder}");
         var returned = PickRow(equips, "gvWorkOrderEquipList", "Core drill", "btnReturnEquip", "txtReturnQty", "1");
-        Assert.Equal(1, portal.Query($"select ReturnQty from rs_tblWorkOrderEquip where WorkOrderId = {workOrder}").Single()["ReturnQty"]);
+        Assert.Equal(1, portal.Query("select ReturnQty from rs_tblWorkOrderEquip where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["ReturnQty"]);
         Assert.Contains("Core drill", returned.Text("gvWorkOrderEquipList"));
 
         var inventory = browser.Get("/RS/SYBEVAN/RSViewInventoryEquip.aspx");
@@ -328,11 +328,11 @@ public class Sybevan2Tests
         Assert.Equal("Pressure gauge", Value(modal, "txtProductName"));
         var saved = modal.Submit("btnEditProduct").Submit("btnSaveProduct", ("txtUnitPrice", "32"));
         Assert.Equal("Item Successfully Saved!", saved.Text("lblMessage"));
-        Assert.Equal(32m, portal.Query($"select UnitPrice from rs_tblInventory where ProductId = {gauge}").Single()["UnitPrice"]);
+        Assert.Equal(32m, portal.Query("select UnitPrice from rs_tblInventory where ProductId = @gauge", ("@gauge", gauge)).Single()["UnitPrice"]);
 
         var deleted = browser.Get($"/RS/SYBEVAN/RSManageProduct.aspx?action=inventory&productid={gauge}").Submit("btnDeleteProduct");
         Assert.Equal("Item deleted successfully!", deleted.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select ProductId from rs_tblInventory where ProductId = {gauge}"));
+        Assert.Empty(portal.Query("select ProductId from rs_tblInventory where ProductId = @gauge", ("@gauge", gauge)));
     }
 
     [Fact]
@@ -356,7 +356,7 @@ public class Sybevan2Tests
         Assert.Contains("Step ladder", picked.Text("gvSelectedPartList"));
         var saved = picked.Submit("btnSaveSelectedParts");
         Assert.Equal("Parts Added Successfully!", saved.Text("lblActionMessage"));
-        var row = portal.Query($"select Quantity, UnitPrice from rs_tblWorkOrderPart where WorkOrderId = {workOrder} and ProductId = {ladder}").Single();
+        var row = portal.Query("select Quantity, UnitPrice from rs_tblWorkOrderPart where WorkOrderId = @workOrder and ProductId = @ladder", ("@workOrder", workOrder), ("@ladder", ladder)).Single();
         Assert.Equal((2, 60m), ((int)row["Quantity"], (decimal)row["UnitPrice"]));
     }
 
@@ -377,7 +377,7 @@ public class Sybevan2Tests
             ("ddlEstimateStatus", Option(page, "ddlEstimateStatus", "Accepted")), ("ddlWorkOrderType", Option(page, "ddlWorkOrderType", "Repair")),
             ("ddlScheduleType", Option(page, "ddlScheduleType", "Service Visit")));
         Assert.Equal("Estimate Successfully Saved!", saved.Text("lblActionMessage"));
-        return (int)portal.Query($"select max(EstimateId) as Id from rs_tblEstimate where LocationId = {location}").Single()["Id"];
+        return (int)portal.Query("select max(EstimateId) as Id from rs_tblEstimate where LocationId = @location", ("@location", location)).Single()["Id"];
     }
 
     /// <summary>Adds an inventory item through RSManageProduct (cat part or equip) and returns its id.</summary>
@@ -386,7 +386,7 @@ public class Sybevan2Tests
         var saved = browser.Get($"/RS/SYBEVAN/RSManageProduct.aspx?action=add&cat={cat}").Submit("btnSaveProduct", ("txtProductName", name),
             ("txtParentId", parent.ToString()), ("txtUnitPrice", price), ("txtUnitsInStock", "10"), ("txtModelNo", "M-" + name.Length));
         Assert.Equal("Item Successfully Saved!", saved.Text("lblActionMessage"));
-        return (int)portal.Query($"select max(ProductId) as Id from rs_tblInventory where ProductName = '{name}'").Single()["Id"];
+        return (int)portal.Query("select max(ProductId) as Id from rs_tblInventory where ProductName = @name", ("@name", name)).Single()["Id"];
     }
 
     /// <summary>Creates an open work order at the location through RSManageWorkOrder and returns its id.</summary>
@@ -398,7 +398,7 @@ public class Sybevan2Tests
             ("ddlWorkOrderStatus", Option(page, "ddlWorkOrderStatus", "Open")), ("ddlWorkOrderType", Option(page, "ddlWorkOrderType", "Repair")),
             ("ddlScheduleType", Option(page, "ddlScheduleType", "Service Visit")));
         Assert.Equal("WorkOrder Successfully Saved!", saved.Text("lblActionMessage"));
-        return (int)portal.Query($"select max(WorkOrderId) as Id from rs_tblWorkOrder where LocationId = {location}").Single()["Id"];
+        return (int)portal.Query("select max(WorkOrderId) as Id from rs_tblWorkOrder where LocationId = @location", ("@location", location)).Single()["Id"];
     }
 
     /// <summary>The row of the tree list that shows the text given.</summary>

@@ -28,7 +28,7 @@ public class Sybevan3Tests
         var saved = detail.Submit("btnEditInvoice").Submit("btnSaveInvoice", ("txtTaxPercent", "10"), ("txtAdditionalFeeAmount", "30"),
             ("ddlInvoiceStatus", Option(detail, "ddlInvoiceStatus", "Open")));
         Assert.Equal("Invoice Successfully Saved!", saved.Text("lblActionMessage"));
-        Assert.Equal(162m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
+        Assert.Equal(162m, portal.Query("select BalanceDue_CF from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)).Single()["BalanceDue_CF"]);
 
         var report = browser.Get($"/RS/SYBEVAN/RSInvoiceReport.aspx?invoiceid={invoice}");
         Assert.Contains("Boiler repair", Report(report, "vwWorkOrderInvoice"));
@@ -40,8 +40,8 @@ public class Sybevan3Tests
         var list = browser.Get($"/RS/SYBEVAN/RSWorkOrderInvoices.aspx?workorderid={workOrder}");
         Assert.Equal($"/RS/SYBEVAN/RSAdHocInvoice.aspx?locationid={location}", list.Submit("btnAddAdHocInvoice").Redirects[0]);
         Assert.Equal("Invoice deleted successfully!", PostBack(list, Target(list, "lnkDeleteInvoice")).Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select InvoiceId from rs_tblInvoice where InvoiceId = {invoice}"));
-        Assert.Equal(false, portal.Query($"select IsInvoiced from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["IsInvoiced"]);
+        Assert.Empty(portal.Query("select InvoiceId from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)));
+        Assert.Equal(false, portal.Query("select IsInvoiced from rs_tblWorkOrder where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["IsInvoiced"]);
     }
 
     [Fact]
@@ -72,7 +72,7 @@ public class Sybevan3Tests
         var saved = modal.Submit("btnSavePayment", ("ddlPaymentType", Option(modal, "ddlPaymentType", "Credit Card")), ("txtPaymentAmount", "50"),
             ("txtPaymentDT", "12/20/2026"), ("txtCCName", "Ann Payer"), ("txtCCNumber", "4111111111111111"), ("txtCCExpireDT", "12/31/2028"), ("txtCVV", "123"));
         Assert.Equal("Payment Successfully Saved.", saved.Text("lblMessage"));
-        Assert.Equal(70m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
+        Assert.Equal(70m, portal.Query("select BalanceDue_CF from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)).Single()["BalanceDue_CF"]);
 
         payments = saved.Submit("btnReturn");
         Assert.Contains("Credit Card", payments.Text("gvPayment"));
@@ -82,28 +82,28 @@ public class Sybevan3Tests
         Assert.Equal("Ann Payer", Value(opened, "txtCCName"));
         saved = opened.Submit("btnEditPayment").Submit("btnSavePayment", ("txtPaymentAmount", "120"));
         Assert.Equal("Payment Successfully Saved.", saved.Text("lblMessage"));
-        Assert.Equal(0m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
+        Assert.Equal(0m, portal.Query("select BalanceDue_CF from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)).Single()["BalanceDue_CF"]);
         Assert.Contains("<li>isPaid: 1</li>", browser.Get($"/RS/SYBEVAN/RSInvoiceReport.aspx?invoiceid={invoice}").Html);
         Assert.Equal("Invoice Successfully Saved!", browser.Get($"/RS/SYBEVAN/RSInvoiceDetail.aspx?invoiceid={invoice}").Submit("btnEditInvoice")
             .Submit("btnSaveInvoice", ("txtAdditionalFeeAmount", "10")).Text("lblActionMessage"));
-        Assert.Equal(10m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
+        Assert.Equal(10m, portal.Query("select BalanceDue_CF from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)).Single()["BalanceDue_CF"]);
 
         var add = browser.Get($"/RS/SYBEVAN/RSManagePayment.aspx?action=add&locationid={location}&invoiceid={invoice}");
         saved = add.Submit("btnSavePayment", ("ddlPaymentType", Option(add, "ddlPaymentType", "Cash")), ("txtPaymentAmount", "5"), ("txtPaymentDT", "12/21/2026"));
         Assert.Equal("Payment Successfully Saved!", saved.Text("lblActionMessage"));
-        int cash = (int)portal.Query($"select PaymentId from rs_tblPayment where InvoiceId = {invoice} and PaymentAmount = 5").Single()["PaymentId"];
+        int cash = (int)portal.Query("select PaymentId from rs_tblPayment where InvoiceId = @invoice and PaymentAmount = 5", ("@invoice", invoice)).Single()["PaymentId"];
         var view = browser.Get($"/RS/SYBEVAN/RSManagePayment.aspx?locationid={location}&invoiceid={invoice}&paymentid={cash}");
         Assert.Matches("<input[^>]*name=\"[^\"]*txtPaymentAmount\"[^>]*disabled", view.Html);
         var deleted = browser.Get($"/RS/SYBEVAN/RSManagePayment.aspx?action=edit&locationid={location}&invoiceid={invoice}&paymentid={cash}").Submit("btnDeletePayment");
         Assert.Equal("Payment deleted successfully!", deleted.Text("lblActionMessage"));
-        Assert.Single(portal.Query($"select PaymentId from rs_tblPayment where InvoiceId = {invoice}"));
-        Assert.Equal(10m, portal.Query($"select BalanceDue_CF from rs_tblInvoice where InvoiceId = {invoice}").Single()["BalanceDue_CF"]);
+        Assert.Single(portal.Query("select PaymentId from rs_tblPayment where InvoiceId = @invoice", ("@invoice", invoice)));
+        Assert.Equal(10m, portal.Query("select BalanceDue_CF from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)).Single()["BalanceDue_CF"]);
 
         var removed = browser.Get($"/RS/SYBEVAN/RSInvoiceDetail.aspx?invoiceid={invoice}").Submit("btnEditInvoice").Submit("btnRemoveInvoice");
         Assert.Equal("Invoice Successfully Deleted!", removed.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select InvoiceId from rs_tblInvoice where InvoiceId = {invoice}"));
-        Assert.Empty(portal.Query($"select PaymentId from rs_tblPayment where InvoiceId = {invoice}"));
-        Assert.Equal(false, portal.Query($"select IsInvoiced from rs_tblWorkOrder where WorkOrderId = {workOrder}").Single()["IsInvoiced"]);
+        Assert.Empty(portal.Query("select InvoiceId from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)));
+        Assert.Empty(portal.Query("select PaymentId from rs_tblPayment where InvoiceId = @invoice", ("@invoice", invoice)));
+        Assert.Equal(false, portal.Query("select IsInvoiced from rs_tblWorkOrder where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["IsInvoiced"]);
     }
 
     [Fact]
@@ -147,9 +147,9 @@ public class Sybevan3Tests
 
         var created = page.Submit("btnCreateInvoice", ("txtInvoiceNum", "AH-1"), ("txtPONum", "PO-7"), ("txtBillingAddress", "2 Part St"));
         Assert.Equal("Invoice Created Successfully!", created.Text("lblActionMessage"));
-        var invoice = portal.Query($"select WorkOrderId, WorkOrderTotalMaterialCost_CF, WorkOrderTotalLaborCost_CF, IsAdHoc from rs_tblInvoice where LocationId = {location}").Single();
+        var invoice = portal.Query("select WorkOrderId, WorkOrderTotalMaterialCost_CF, WorkOrderTotalLaborCost_CF, IsAdHoc from rs_tblInvoice where LocationId = @location", ("@location", location)).Single();
         Assert.Equal((20m, 100m, true), ((decimal)invoice["WorkOrderTotalMaterialCost_CF"], (decimal)invoice["WorkOrderTotalLaborCost_CF"], (bool)invoice["IsAdHoc"]));
-        Assert.Equal(5, portal.Query($"select Quantity from rs_tblWorkOrderPart where WorkOrderId = {invoice["WorkOrderId"]} and ProductId = {product}").Single()["Quantity"]);
+        Assert.Equal(5, portal.Query("select Quantity from rs_tblWorkOrderPart where WorkOrderId = @WorkOrderId and ProductId = @product", ("@WorkOrderId", invoice["WorkOrderId"]), ("@product", product)).Single()["Quantity"]);
         Assert.Equal($"/RS/SYBEVAN/RSLocationHistoryInvoices.aspx?locationid={location}", created.Submit("btnModalOK").Redirects[0]);
     }
 
@@ -171,7 +171,7 @@ public class Sybevan3Tests
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSInvoicePayments.aspx?invoiceid={invoice}").Submit("btnAddPayment").Text("lblActionMessage"));
             var adhoc = browser.Get($"/RS/SYBEVAN/RSAdHocInvoice.aspx?locationid={location}");
             Assert.Equal(Denied, adhoc.Submit("btnAddInvoiceItem", ("ddlItemType", "WorkOrder"), ("txtItemName", "Refused"), ("txtAmount", "1")).Text("lblActionMessage"));
-            Assert.Single(portal.Query($"select InvoiceId from rs_tblInvoice where WorkOrderId = {workOrder}"));
+            Assert.Single(portal.Query("select InvoiceId from rs_tblInvoice where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
         }
         finally
         {
@@ -194,7 +194,7 @@ public class Sybevan3Tests
         page = page.Submit("none", ("__EVENTTARGET", Name(page, "ddlTemplates")), ("ddlTemplates", template));
         page = page.Submit("btnSave", ("txtNewsLetterTitle", "SB" + tag), ("RadEditor1", "<p>Service news " + tag + "</p>"));
         Assert.Equal("News Letter Successfully Saved!", page.Text("lblActionMessage"));
-        int id = (int)portal.Query($"select NewsLetterId from rs_tblNewsLetter where Title = 'SB{tag}'").Single()["NewsLetterId"];
+        int id = (int)portal.Query("select NewsLetterId from rs_tblNewsLetter where Title = @title", ("@title", "SB" + tag)).Single()["NewsLetterId"];
         Assert.Contains("<p>Service news " + tag + "</p>", browser.Get($"/RS/SYBEVAN/NewsLetter/PreviewNewsLetter.aspx?newsletterid={id}").Html);
 
         page = browser.Get("/RS/SYBEVAN/NewsLetter/RSManageNewsLetter.aspx");
@@ -236,10 +236,10 @@ public class Sybevan3Tests
             ("txtEndDate", "12/17/2026"), ("txtEndTime", "11:00"), ("txtLaborCost", "120"),
             ("ddlWorkOrderStatus", Option(page, "ddlWorkOrderStatus", "Completed")), ("ddlWorkOrderType", Option(page, "ddlWorkOrderType", "Repair")),
             ("ddlScheduleType", Option(page, "ddlScheduleType", "Service Visit")));
-        int workOrder = (int)portal.Query($"select max(WorkOrderId) as Id from rs_tblWorkOrder where LocationId = {location}").Single()["Id"];
+        int workOrder = (int)portal.Query("select max(WorkOrderId) as Id from rs_tblWorkOrder where LocationId = @location", ("@location", location)).Single()["Id"];
         var invoiced = browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={workOrder}").Submit("btnGenerateInvoice");
         Assert.Equal("Invoice Generated Successfully!", invoiced.Text("lblActionMessage"));
-        return (location, workOrder, (int)portal.Query($"select InvoiceId from rs_tblInvoice where WorkOrderId = {workOrder}").Single()["InvoiceId"]);
+        return (location, workOrder, (int)portal.Query("select InvoiceId from rs_tblInvoice where WorkOrderId = @workOrder", ("@workOrder", workOrder)).Single()["InvoiceId"]);
     }
 
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
@@ -258,7 +258,7 @@ public class Sybevan3Tests
         {
             browser.Get("/RS/SYBEVAN/RSManageProduct.aspx?action=add&cat=part").Submit("btnSaveProduct", ("txtProductName", item),
                 ("txtParentId", parent.ToString()), ("txtUnitPrice", cost), ("txtUnitsInStock", "10"));
-            parent = (int)portal.Query($"select max(ProductId) as Id from rs_tblInventory where ProductName = '{item}'").Single()["Id"];
+            parent = (int)portal.Query("select max(ProductId) as Id from rs_tblInventory where ProductName = @item", ("@item", item)).Single()["Id"];
         }
         return parent;
     }

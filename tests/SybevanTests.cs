@@ -50,7 +50,7 @@ public class SybevanTests
         modal = modal.Submit("btnSaveCall", ("txtDate", "12/01/2026"), ("txtTime", "09:30"), ("txtSubject", "No heat"),
             ("ddlCallType", Option(modal, "ddlCallType", "Service Request")), ("ddlCallStatus", Option(modal, "ddlCallStatus", "Open")));
         Assert.Equal("Service Call Successfully Saved!", modal.Text("lblMessage"));
-        int call = (int)portal.Query($"select CallId from rs_tblCallLocation where LocationId = {location}").Single()["CallId"];
+        int call = (int)portal.Query("select CallId from rs_tblCallLocation where LocationId = @location", ("@location", location)).Single()["CallId"];
 
         var list = browser.Get("/RS/SYBEVAN/RSViewCalls.aspx").Submit("btnSearchCalls", ("ddlLocation", "Call Site"));
         Assert.Equal("1", list.Text("lblCallCount"));
@@ -68,16 +68,16 @@ public class SybevanTests
         Assert.Contains("Second Site", detail.Text("gvLocationCallList"));
 
         detail = PostBack(detail, Target(detail, "lnkRemove", 1));
-        Assert.Equal(1, portal.Query($"select LocationId from rs_tblCallLocation where CallId = {call}").Count);
+        Assert.Equal(1, portal.Query("select LocationId from rs_tblCallLocation where CallId = @call", ("@call", call)).Count);
 
         var edited = detail.Submit("btnEditCall").Submit("btnSaveCall", ("txtSubject", "No heat at all"));
         Assert.Equal("Service Call Successfully Saved!", edited.Text("lblActionMessage"));
-        Assert.Equal("No heat at all", portal.Query($"select Subject from rs_tblCall where CallId = {call}").Single()["Subject"]);
+        Assert.Equal("No heat at all", portal.Query("select Subject from rs_tblCall where CallId = @call", ("@call", call)).Single()["Subject"]);
 
         var deleted = browser.Get($"/RS/SYBEVAN/RSCallDetail.aspx?callid={call}").Submit("btnEditCall").Submit("btnDeleteCall");
         Assert.Equal("Service Call Successfully Deleted!", deleted.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select CallId from rs_tblCall where CallId = {call}"));
-        Assert.Empty(portal.Query($"select CallId from rs_tblCallLocation where CallId = {call}"));
+        Assert.Empty(portal.Query("select CallId from rs_tblCall where CallId = @call", ("@call", call)));
+        Assert.Empty(portal.Query("select CallId from rs_tblCallLocation where CallId = @call", ("@call", call)));
     }
 
     /// <summary>The call time is checked where the date is, by the browser's script (the save handler itself checks
@@ -102,7 +102,7 @@ public class SybevanTests
         int picked = AddLocation(browser, "Lookup Site", "Juneau", "AK", "Juneau");
         int location = AddLocation(browser, "Lookup Call Site", "Peoria", "IL", "Peoria");
         AddCall(browser, location, "Lookup call", "Service Request", "Open");
-        int call = (int)portal.Query($"select CallId from rs_tblCallLocation where LocationId = {location}").Single()["CallId"];
+        int call = (int)portal.Query("select CallId from rs_tblCallLocation where LocationId = @location", ("@location", location)).Single()["CallId"];
 
         var manage = browser.Get($"/RS/SYBEVAN/RSManageLocation.aspx?action=add&callid={call}");
         var table = Regex.Match(manage.Html, "<table[^>]*id=\"[^\"]*gvLookupLocation\".*?</table>", RegexOptions.Singleline).Value;
@@ -110,7 +110,7 @@ public class SybevanTests
         var selected = PostBack(manage, "ctl00$MainContent$gvLookupLocation", $"Select${row}");
         Assert.Equal("Juneau", Value(selected, "txtCity"));
         Assert.Equal("Location Successfully Saved!", selected.Submit("btnSaveLocation").Text("lblActionMessage"));
-        Assert.Single(portal.Query($"select CallId from rs_tblCallLocation where CallId = {call} and LocationId = {picked}"));
+        Assert.Single(portal.Query("select CallId from rs_tblCallLocation where CallId = @call and LocationId = @picked", ("@call", call), ("@picked", picked)));
     }
 
     [Fact]
@@ -180,7 +180,7 @@ public class SybevanTests
         var opened = PostBack(list, Target(list, "lnkEdit"));
         modal = opened.Submit(Name(opened, "ucModalManageLocationControl$btnEditLocation"));
         modal.Submit(Name(modal, "ucModalManageLocationControl$btnSaveLocation"), (Name(modal, "ucModalManageLocationControl$txtLocationNote"), "gate 12"));
-        Assert.Equal("gate 12", portal.Query($"select Note from rs_tblLocation where LocationId = {row["LocationId"]}").Single()["Note"]);
+        Assert.Equal("gate 12", portal.Query("select Note from rs_tblLocation where LocationId = @LocationId", ("@LocationId", row["LocationId"])).Single()["Note"]);
 
         var map = PostBack(list, Target(list, "lnkViewMap"));
         Assert.Contains("3 Fox Ln, Aurora, IL 60505", map.Text("map-markers"));
@@ -192,8 +192,8 @@ public class SybevanTests
         AddCall(browser, kept, "Linked call", "Service Request", "Open");
         list = browser.Get("/RS/SYBEVAN/RSViewLocations.aspx").Submit("btnSearchLocations", ("txtLocationID", kept.ToString()));
         PostBack(list, Target(list, "lnkDelete"));
-        Assert.Empty(portal.Query($"select LocationId from rs_tblLocation where LocationId = {kept}"));
-        Assert.Empty(portal.Query($"select LocationId from rs_tblCallLocation where LocationId = {kept}"));
+        Assert.Empty(portal.Query("select LocationId from rs_tblLocation where LocationId = @kept", ("@kept", kept)));
+        Assert.Empty(portal.Query("select LocationId from rs_tblCallLocation where LocationId = @kept", ("@kept", kept)));
     }
 
     [Fact]
@@ -205,12 +205,12 @@ public class SybevanTests
         Assert.Equal("1 Test St", Value(detail, "txtStreet"));
         var saved = detail.Submit("btnEditLocation").Submit("btnSaveLocation", ("txtStreet", "2 Test St"));
         Assert.Equal("Location Successfully Saved!", saved.Text("lblActionMessage"));
-        Assert.Equal("2 Test St", portal.Query($"select Street from rs_tblLocation where LocationId = {location}").Single()["Street"]);
+        Assert.Equal("2 Test St", portal.Query("select Street from rs_tblLocation where LocationId = @location", ("@location", location)).Single()["Street"]);
         Assert.Equal($"/RS/SYBEVAN/RSLocationHistoryCalls.aspx?locationid={location}", saved.Submit("btnViewLocationHistory").Redirects[0]);
 
         var deleted = browser.Get($"/RS/SYBEVAN/RSLocationDetail.aspx?locationid={location}").Submit("btnEditLocation").Submit("btnDeleteLocation");
         Assert.Equal("Location deleted successfully!", deleted.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select LocationId from rs_tblLocation where LocationId = {location}"));
+        Assert.Empty(portal.Query("select LocationId from rs_tblLocation where LocationId = @location", ("@location", location)));
     }
 
     [Fact]
@@ -273,7 +273,7 @@ public class SybevanTests
         var created = browser.Get($"/RS/SYBEVAN/RSManageContact.aspx?action=add&locationid={location}").Submit("btnAddNewContact")
             .Submit("btnSaveContact", ("txtFirstName", "Dan"), ("txtLastName", "Newcontact"));
         Assert.Equal($"/RS/SYBEVAN/RSLocationHistoryContacts.aspx?locationid={location}", created.Submit("btnModalOK").Redirects[0]);
-        Assert.Equal(2, portal.Query($"select ContactId from rs_tblContactLocation where LocationId = {location}").Count);
+        Assert.Equal(2, portal.Query("select ContactId from rs_tblContactLocation where LocationId = @location", ("@location", location)).Count);
 
         // The location's contact list (by last name: Newcontact, Searchable) opens a contact in the modal form and unlinks one.
         var tab = browser.Get($"/RS/SYBEVAN/RSLocationHistoryContacts.aspx?locationid={location}");
@@ -281,22 +281,22 @@ public class SybevanTests
         var opened = PostBack(tab, grid, "Select$1").Submit("btnEditContact");
         Assert.Equal("Carla", Value(opened, "txtFirstName"));
         Assert.Equal("Contact Successfully Saved!", opened.Submit("btnSaveContact", ("txtTitle", "Owner")).Text("lblMessage"));
-        Assert.Equal("Owner", portal.Query($"select Title from rs_tblContact where ContactId = {contact}").Single()["Title"]);
+        Assert.Equal("Owner", portal.Query("select Title from rs_tblContact where ContactId = @contact", ("@contact", contact)).Single()["Title"]);
         PostBack(tab, grid, "Delete$0");
-        Assert.Equal(1, portal.Query($"select ContactId from rs_tblContactLocation where LocationId = {location}").Count);
+        Assert.Equal(1, portal.Query("select ContactId from rs_tblContactLocation where LocationId = @location", ("@location", location)).Count);
 
         // The contact detail page edits with a billing location, unlinks the location and deletes the contact.
         var detail = browser.Get($"/RS/SYBEVAN/RSContactDetail.aspx?contactid={contact}").Submit("btnEditContact");
         var saved = detail.Submit("btnSaveContact", ("ddlBillingLocationId", location.ToString()), ("txtMobile", "555-0199"));
         Assert.Equal("Contact Successfully Saved!", saved.Text("lblActionMessage"));
-        var stored = portal.Query($"select BillingLocationId, Mobile from rs_tblContact where ContactId = {contact}").Single();
+        var stored = portal.Query("select BillingLocationId, Mobile from rs_tblContact where ContactId = @contact", ("@contact", contact)).Single();
         Assert.Equal(location, stored["BillingLocationId"]);
         Assert.Equal("555-0199", stored["Mobile"]);
         detail = browser.Get($"/RS/SYBEVAN/RSContactDetail.aspx?contactid={contact}");
         Assert.Equal("Location removed from contact successfully!", PostBack(detail, Target(detail, "lnkRemove")).Text("lblActionMessage"));
         var gone = browser.Get($"/RS/SYBEVAN/RSContactDetail.aspx?contactid={contact}").Submit("btnEditContact").Submit("btnDeleteContact");
         Assert.Equal("Contact Deleted Successfully!", gone.Text("lblActionMessage"));
-        Assert.Empty(portal.Query($"select ContactId from rs_tblContact where ContactId = {contact}"));
+        Assert.Empty(portal.Query("select ContactId from rs_tblContact where ContactId = @contact", ("@contact", contact)));
     }
 
     [Fact]
@@ -310,7 +310,7 @@ public class SybevanTests
             ("txtStartDate", "12/20/2026"), ("txtStartTime", "09:00"), ("txtEndDate", "12/20/2026"), ("txtEndTime", "11:00"),
             ("txtSubject", "Galena boiler check"), (bob, "2"));
         Assert.Equal("Appointment Successfully Saved!", saved.Text("lblMessage"));
-        var visit = portal.Query($"select AppointmentID, AssignTo, Location from rs_tblAppointment where LocationID = {location}").Single();
+        var visit = portal.Query("select AppointmentID, AssignTo, Location from rs_tblAppointment where LocationID = @location", ("@location", location)).Single();
         Assert.Equal("Bob Tech", visit["AssignTo"]);
         Assert.Equal("1 Test St, Galena, IL 00000", visit["Location"]);
         Assert.Contains("Galena boiler check", browser.Get("/RS/SYBEVAN/RSViewVisits.aspx").Text("gvLocationAppointment"));
@@ -323,9 +323,9 @@ public class SybevanTests
         var edit = browser.Get($"/RS/SYBEVAN/RSManageAppointment.aspx?appointmentid={added}&locationid={location}");
         Assert.Equal("Galena inspection", Value(edit, "txtSubject"));
         edit.Submit("btnEditAppointment").Submit("btnSaveAppointment", ("txtDescription", "Annual"));
-        Assert.Equal("Annual", portal.Query($"select Description from rs_tblAppointment where AppointmentID = {added}").Single()["Description"]);
+        Assert.Equal("Annual", portal.Query("select Description from rs_tblAppointment where AppointmentID = @added", ("@added", added)).Single()["Description"]);
 
-        portal.Query($"update rs_tblAppointment set AppointmentColor = '-65536' where AppointmentID = {added}");
+        portal.Query("update rs_tblAppointment set AppointmentColor = '-65536' where AppointmentID = @added", ("@added", added));
         var scheduler = browser.Get("/RS/SYBEVAN/Telerik/Scheduler.aspx");
         Assert.Matches("<div (?=[^>]*title=\"Galena inspection: Annual\")[^>]*background-color:(Red|#FF0000)", scheduler.Html);
         Assert.Contains("Galena boiler check", scheduler.Html);
@@ -333,7 +333,7 @@ public class SybevanTests
 
         var deleted = browser.Get($"/RS/SYBEVAN/RSManageAppointment.aspx?appointmentid={added}&locationid={location}")
             .Submit("btnEditAppointment").Submit("btnDeleteAppointment");
-        Assert.Empty(portal.Query($"select AppointmentID from rs_tblAppointment where AppointmentID = {added}"));
+        Assert.Empty(portal.Query("select AppointmentID from rs_tblAppointment where AppointmentID = @added", ("@added", added)));
         Assert.Equal(200, deleted.Status);
     }
 
@@ -350,13 +350,13 @@ public class SybevanTests
         var saved = add.Submit("btnSaveEmployee", ("txtFirstName", "Mia"), ("txtLastName", "Boss"), ("txtHireDate", "01/05/2026"), ("txtEmail", "mia@example.com"));
         Assert.Equal("Employee Successfully Saved!", saved.Text("lblActionMessage"));
         int manager = (int)portal.Query("select EmployeeID from rs_tblEmployee where LastName = 'Boss'").Single()["EmployeeID"];
-        portal.Query($"update rs_tblEmployee set GroupId = 2 where EmployeeID = {manager}");
+        portal.Query("update rs_tblEmployee set GroupId = 2 where EmployeeID = @manager", ("@manager", manager));
 
         browser.Get("/RS/SYBEVAN/RSManageEmployee.aspx?action=add").Submit("btnSaveEmployee", ("txtFirstName", "Nat"), ("txtLastName", "Worker"), ("txtHireDate", "02/01/2026"));
         int worker = (int)portal.Query("select EmployeeID from rs_tblEmployee where LastName = 'Worker'").Single()["EmployeeID"];
         var edit = browser.Get($"/RS/SYBEVAN/RSManageEmployee.aspx?employeeid={worker}").Submit("btnEditEmployee");
         Assert.Equal("Employee Successfully Saved!", edit.Submit("btnSaveEmployee", ("ddlReportsTo", manager.ToString())).Text("lblActionMessage"));
-        Assert.Equal(manager, portal.Query($"select ReportsTo from rs_tblEmployee where EmployeeID = {worker}").Single()["ReportsTo"]);
+        Assert.Equal(manager, portal.Query("select ReportsTo from rs_tblEmployee where EmployeeID = @worker", ("@worker", worker)).Single()["ReportsTo"]);
     }
 
     [Fact]
@@ -370,7 +370,7 @@ public class SybevanTests
             var browser = portal.SignIn("admin", "admin");
             var list = browser.Get("/RS/SYBEVAN/RSViewLocations.aspx").Submit("btnSearchLocations", ("txtLocationID", location.ToString()));
             Assert.Equal(Denied, PostBack(list, Target(list, "lnkDelete")).Text("lblActionMessage"));
-            Assert.Single(portal.Query($"select LocationId from rs_tblLocation where LocationId = {location}"));
+            Assert.Single(portal.Query("select LocationId from rs_tblLocation where LocationId = @location", ("@location", location)));
 
             portal.Query("update rs_tblEmployee set CanWrite = 0 where EmployeeID = 1");
             browser = portal.SignIn("admin", "admin");
