@@ -118,7 +118,7 @@ public class PrmTests
         page = browser.Get(url);
         Assert.Contains("Fixed the roof", page.Html);
         Assert.Contains("Yearly check", page.Html);
-        Assert.Equal(250.0, portal.Query($"select ActivityCost from rs_tblActivityHistory where History = 'Fixed the roof'").Single()["ActivityCost"]);
+        Assert.Equal(250.0, portal.Query("select ActivityCost from rs_tblActivityHistory where History = 'Fixed the roof'").Single()["ActivityCost"]);
         page = page.Submit(Button(page, "btnRemoveActivity", "Fixed the roof"));
         Assert.DoesNotContain("Fixed the roof", page.Html);
         Assert.Contains("Yearly check", page.Html);
@@ -170,7 +170,7 @@ public class PrmTests
         page = PostBack(page, "ddlChargeType", Option(page, "Charge"));
         page = page.Submit("btnAddCharge", ("ddlChargeCode", Option(page, "Rent")), ("txtChargeAmount", "1200"), ("txtChargeDescription", "January rent"), ("txtChargeDate", "1/1/2026"));
         page = page.Submit("btnAddCharge", ("ddlChargeCode", Option(page, "Late Fee")), ("txtChargeAmount", "50"), ("txtChargeDescription", "Late in January"), ("txtChargeDate", "1/6/2026"));
-        Assert.Equal(1250.0, portal.Query($"select Balance from rs_tblCharge where ChargeDescription = 'Late in January'").Single()["Balance"]);
+        Assert.Equal(1250.0, portal.Query("select Balance from rs_tblCharge where ChargeDescription = 'Late in January'").Single()["Balance"]);
         page = page.Submit(Button(page, "btnRemoveCharge", "Late in January"));
         Assert.DoesNotContain(">Late in January<", page.Html);
         Assert.Contains(">January rent<", page.Html);
