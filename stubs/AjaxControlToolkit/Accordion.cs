@@ -7,8 +7,8 @@ using System.Web.UI.WebControls;
 
 namespace AjaxControlToolkit
 {
-    /// <summary>Renders every pane, header then content; the pane at SelectedIndex (kept in view state) gets
-    /// the selected header class. Panes are declared in markup inside &lt;Panes&gt;.</summary>
+    /// <summary>Renders every pane, header then content; SelectedIndex is kept in view state. Panes are declared in
+    /// markup inside &lt;Panes&gt;.</summary>
     [ParseChildren(true), PersistChildren(false)]
     public class Accordion : WebControl
     {
@@ -25,15 +25,7 @@ namespace AjaxControlToolkit
             set { ViewState["SelectedIndex"] = value; }
         }
 
-        public string HeaderCssClass { get; set; }
-        public string HeaderSelectedCssClass { get; set; }
-        public string ContentCssClass { get; set; }
-        public bool FadeTransitions { get; set; }
-        public int TransitionDuration { get; set; }
-        public int FramesPerSecond { get; set; }
         public bool RequireOpenedPane { get; set; }
-        public bool SuppressHeaderPostbacks { get; set; }
-        public string AutoSize { get; set; }
     }
 
     /// <summary>The panes of an Accordion; adding one makes it a child control of the Accordion.</summary>
@@ -83,9 +75,6 @@ namespace AjaxControlToolkit
         [Browsable(false), PersistenceMode(PersistenceMode.InnerProperty), TemplateInstance(TemplateInstance.Single)]
         public ITemplate Content { get; set; }
 
-        public string HeaderCssClass { get; set; }
-        public string ContentCssClass { get; set; }
-
         protected override void OnInit(EventArgs e)
         {
             base.OnInit(e);
@@ -93,16 +82,6 @@ namespace AjaxControlToolkit
             Controls.Add(content);
             if (Header != null) Header.InstantiateIn(header);
             if (Content != null) Content.InstantiateIn(content);
-        }
-
-        protected override void RenderContents(HtmlTextWriter writer)
-        {
-            var owner = Parent as Accordion;
-            bool selected = owner != null && owner.Panes.IndexOf(this) == owner.SelectedIndex;
-            header.CssClass = HeaderCssClass ?? (owner == null ? null : selected && owner.HeaderSelectedCssClass != null ? owner.HeaderSelectedCssClass : owner.HeaderCssClass);
-            content.CssClass = ContentCssClass ?? (owner == null ? null : owner.ContentCssClass);
-            header.RenderControl(writer);
-            content.RenderControl(writer);
         }
     }
 }

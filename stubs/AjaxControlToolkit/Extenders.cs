@@ -1,6 +1,5 @@
 // Stand-in for AjaxControlToolkit, written for this project: the extenders, with server-side behaviour only.
 using System;
-using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
@@ -10,17 +9,10 @@ namespace AjaxControlToolkit
 {
     /// <summary>Base of the extenders. A plain Control rather than System.Web.UI.ExtenderControl: Mono's
     /// ExtenderControl demands a ScriptManager and registers client script at PreRender, and its Visible
-    /// setter throws. Attributes markup sets that have no property here are accepted and ignored.</summary>
-    public abstract class ToolkitExtenderBase : Control, IAttributeAccessor
+    /// setter throws.</summary>
+    public abstract class ToolkitExtenderBase : Control
     {
-        readonly Dictionary<string, string> extra = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-
         [IDReferenceProperty] public string TargetControlID { get; set; }
-        public string BehaviorID { get; set; }
-        public bool Enabled { get; set; } = true;
-
-        string IAttributeAccessor.GetAttribute(string key) { string v; return extra.TryGetValue(key, out v) ? v : null; }
-        void IAttributeAccessor.SetAttribute(string key, string value) { extra[key] = value; }
 
         /// <summary>An extender renders nothing of its own and leaves its target unchanged.</summary>
         protected override void Render(HtmlTextWriter writer) { }
@@ -28,23 +20,14 @@ namespace AjaxControlToolkit
 
     /// <summary>Shows and hides the panel named by PopupControlID on the server. The shown state is kept in
     /// control state; at PreRender the panel's Visible follows it, so a hidden popup is not rendered at all.
-    /// Posting the OkControlID or CancelControlID button hides it, as clicking them does in a browser.</summary>
+    /// Posting the CancelControlID button hides it, as clicking it does in a browser.</summary>
     public class ModalPopupExtender : ToolkitExtenderBase
     {
         bool shown;
 
         [IDReferenceProperty] public string PopupControlID { get; set; }
-        [IDReferenceProperty] public string OkControlID { get; set; }
         [IDReferenceProperty] public string CancelControlID { get; set; }
-        [IDReferenceProperty] public string PopupDragHandleControlID { get; set; }
         public string BackgroundCssClass { get; set; }
-        public string OnOkScript { get; set; }
-        public string OnCancelScript { get; set; }
-        public string RepositionMode { get; set; }
-        public bool DropShadow { get; set; }
-        public bool Drag { get; set; }
-        public int X { get; set; } = -1;
-        public int Y { get; set; } = -1;
 
         public void Show() { shown = true; Apply(); }
         public void Hide() { shown = false; Apply(); }
@@ -60,7 +43,7 @@ namespace AjaxControlToolkit
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            if (Page.IsPostBack && (Posted(OkControlID) || Posted(CancelControlID))) Hide();
+            if (Page.IsPostBack && Posted(CancelControlID)) Hide();
         }
 
         bool Posted(string id)
@@ -84,26 +67,12 @@ namespace AjaxControlToolkit
     }
 
     /// <summary>Declared only: the date picker is client script in the real toolkit.</summary>
-    public class CalendarExtender : ToolkitExtenderBase
-    {
-        public string Format { get; set; }
-        [IDReferenceProperty] public string PopupButtonID { get; set; }
-        public string CssClass { get; set; }
-        public string PopupPosition { get; set; }
-        public string FirstDayOfWeek { get; set; }
-        public string TodaysDateFormat { get; set; }
-        public string DaysModeTitleFormat { get; set; }
-        public bool Animated { get; set; }
-        public DateTime? SelectedDate { get; set; }
-    }
+    public class CalendarExtender : ToolkitExtenderBase { }
 
     /// <summary>Declared only: no confirm() dialog without script, so the button posts back unconfirmed.</summary>
     public class ConfirmButtonExtender : ToolkitExtenderBase
     {
         public string ConfirmText { get; set; }
-        public bool ConfirmOnFormSubmit { get; set; }
-        [IDReferenceProperty] public string DisplayModalPopupID { get; set; }
-        public string OnClientCancel { get; set; }
     }
 
     /// <summary>Declared only: the input mask is client script in the real toolkit.</summary>
@@ -112,37 +81,13 @@ namespace AjaxControlToolkit
         public string Mask { get; set; }
         public string MaskType { get; set; }
         public string AcceptAMPM { get; set; }
-        public string AcceptNegative { get; set; }
-        public string DisplayMoney { get; set; }
-        public string MessageValidatorTip { get; set; }
-        public string ErrorTooltipEnabled { get; set; }
-        public string UserTimeFormat { get; set; }
-        public string UserDateFormat { get; set; }
-        public string CultureName { get; set; }
-        public string OnFocusCssClass { get; set; }
-        public string OnInvalidCssClass { get; set; }
-        public string ClearMaskOnLostFocus { get; set; }
     }
 
     /// <summary>Declared only (cosmetic).</summary>
-    public class RoundedCornersExtender : ToolkitExtenderBase
-    {
-        public int Radius { get; set; }
-        public string Corners { get; set; }
-        public string Color { get; set; }
-        public string BorderColor { get; set; }
-    }
+    public class RoundedCornersExtender : ToolkitExtenderBase { }
 
     /// <summary>Declared only (cosmetic).</summary>
-    public class AlwaysVisibleControlExtender : ToolkitExtenderBase
-    {
-        public string HorizontalSide { get; set; }
-        public string VerticalSide { get; set; }
-        public int HorizontalOffset { get; set; }
-        public int VerticalOffset { get; set; }
-        public float ScrollEffectDuration { get; set; }
-        public bool UseAnimation { get; set; }
-    }
+    public class AlwaysVisibleControlExtender : ToolkitExtenderBase { }
 
     /// <summary>Checks the text of ControlToValidate by the MaskType of its ControlExtender: a time (h:mm, or h:mm AM/PM
     /// where AcceptAMPM), a date (M/d/yyyy) or a number. In the browser it runs as ASP.NET's own regular-expression check

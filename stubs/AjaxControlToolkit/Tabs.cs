@@ -34,8 +34,6 @@ namespace AjaxControlToolkit
 
         /// <summary>Accepted for markup; the tab buttons always post back.</summary>
         public bool AutoPostBack { get; set; }
-        public string OnClientActiveTabChanged { get; set; }
-        public string ScrollBars { get; set; }
 
         IList<TabPanel> Panels { get { return Controls.OfType<TabPanel>().ToList(); } }
 
@@ -113,8 +111,6 @@ namespace AjaxControlToolkit
             get { return (string)ViewState["HeaderText"] ?? ""; }
             set { ViewState["HeaderText"] = value; }
         }
-
-        public string OnClientClick { get; set; }
 
         [Browsable(false), PersistenceMode(PersistenceMode.InnerProperty), TemplateInstance(TemplateInstance.Single)]
         public ITemplate ContentTemplate { get; set; }

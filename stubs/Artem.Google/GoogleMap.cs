@@ -8,7 +8,7 @@ using System.Web.UI.WebControls;
 namespace Artem.Google.UI
 {
     /// <summary>Renders the map's address and, per marker, its title, address and info (HTML, as in an info
-    /// window) as a plain list; no outside calls. Address, Zoom and the other settings are kept in view state;
+    /// window) as a plain list; no outside calls. Address and Zoom are kept in view state;
     /// Markers holds what this request added (or the markup declared).</summary>
     [ParseChildren(true), PersistChildren(false)]
     public class GoogleMap : WebControl
@@ -22,12 +22,6 @@ namespace Artem.Google.UI
 
         public string Address { get { return (string)ViewState["Address"]; } set { ViewState["Address"] = value; } }
         public int Zoom { get { return (int?)ViewState["Zoom"] ?? 8; } set { ViewState["Zoom"] = value; } }
-        public double Latitude { get; set; }
-        public double Longitude { get; set; }
-        public string MapType { get; set; }
-        public string Key { get; set; }
-        public bool EnableScrollWheelZoom { get; set; }
-        public bool DisableDefaultUI { get; set; }
 
         protected override void AddAttributesToRender(HtmlTextWriter writer)
         {
@@ -64,13 +58,11 @@ namespace Artem.Google.UI
         }
     }
 
-    /// <summary>A point on the map, placed by Address (or Latitude/Longitude); Info is the HTML of its info window.</summary>
+    /// <summary>A point on the map, placed by Address; Info is the HTML of its info window.</summary>
     public class Marker
     {
         public string Address { get; set; }
         public string Title { get; set; }
         public string Info { get; set; }
-        public double Latitude { get; set; }
-        public double Longitude { get; set; }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Microsoft.ReportViewer.WebForms, written for this project: a local report rendered as HTML tables.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -79,11 +78,6 @@ namespace Microsoft.Reporting.WebForms
             else Parameters[index] = parameter;
         }
 
-        public void SetParameters(IEnumerable<ReportParameter> parameters)
-        {
-            foreach (var parameter in parameters) SetParameters(parameter);
-        }
-
         internal void Render(HtmlTextWriter writer, Page page)
         {
             var fields = ReadFields();
@@ -96,16 +90,10 @@ namespace Microsoft.Reporting.WebForms
             }
             foreach (var source in dataSources)
             {
-                object value = source.Value ?? (source.SourceId != null && page != null ? page.FindControl(source.SourceId) : null);
-                var rows = (Select(value) ?? new object[0]).Cast<object>().ToList();
+                var value = (source.Value ?? (source.SourceId != null && page != null ? page.FindControl(source.SourceId) : null)) as ObjectDataSource;
+                var rows = (value == null ? new object[0] : value.Select()).Cast<object>().ToList();
                 List<string[]> columns;
-                if (fields == null || !fields.TryGetValue(source.Name ?? "", out columns))
-                {
-                    var props = rows.Count > 0 ? TypeDescriptor.GetProperties(rows[0])
-                        : value is ITypedList ? ((ITypedList)value).GetItemProperties(null) : null;
-                    columns = props == null ? new List<string[]>()
-                        : props.Cast<PropertyDescriptor>().Select(p => new[] { p.Name, p.Name }).ToList();
-                }
+                if (fields == null || !fields.TryGetValue(source.Name ?? "", out columns)) columns = new List<string[]>();
                 writer.Write("<table class=\"reportTable\" border=\"1\"><caption>" + HttpUtility.HtmlEncode(source.Name) + "</caption><thead><tr>");
                 foreach (var column in columns) writer.Write("<th>" + HttpUtility.HtmlEncode(column[0]) + "</th>");
                 writer.Write("</tr></thead><tbody>");
@@ -123,21 +111,6 @@ namespace Microsoft.Reporting.WebForms
                 }
                 writer.Write("</tbody></table>");
             }
-        }
-
-        static IEnumerable Select(object value)
-        {
-            var objectSource = value as ObjectDataSource;
-            if (objectSource != null) return objectSource.Select();
-            var dataSource = value as IDataSource;
-            if (dataSource != null)
-            {
-                IEnumerable result = null;
-                dataSource.GetView("").Select(DataSourceSelectArguments.Empty, data => result = data);
-                return result;
-            }
-            var listSource = value as IListSource;
-            return listSource != null ? listSource.GetList() : value as IEnumerable;
         }
 
         /// <summary>The columns of each DataSet of the .rdlc file: (field name, data field); null without a file.</summary>
@@ -161,8 +134,7 @@ namespace Microsoft.Reporting.WebForms
         }
     }
 
-    /// <summary>Names a report data set and gives its data: an IDataSource control (ObjectDataSource: its Select()),
-    /// a DataTable or any IEnumerable.</summary>
+    /// <summary>Names a report data set and gives its data: an ObjectDataSource control, whose Select() gives the rows.</summary>
     public class ReportDataSource
     {
         internal readonly string Name;

@@ -37,24 +37,15 @@ void Serve(TcpClient client)
             {
                 case "EHLO":
                     writer.WriteLine("250-localhost");
-                    writer.WriteLine("250-AUTH PLAIN LOGIN");
+                    writer.WriteLine("250-AUTH LOGIN");
                     writer.WriteLine("250 OK");
                     break;
                 case "AUTH":
-                    // Any credentials are accepted: PLAIN with or without its initial response, or LOGIN's two prompts.
-                    string[] parts = line.Split(' ');
-                    if (parts.Length > 1 && parts[1].ToUpperInvariant() == "LOGIN")
-                    {
-                        writer.WriteLine("334 VXNlcm5hbWU6");
-                        reader.ReadLine();
-                        writer.WriteLine("334 UGFzc3dvcmQ6");
-                        reader.ReadLine();
-                    }
-                    else if (parts.Length < 3)
-                    {
-                        writer.WriteLine("334 ");
-                        reader.ReadLine();
-                    }
+                    // Any credentials are accepted: LOGIN's two prompts, as Mono's SmtpClient sends them.
+                    writer.WriteLine("334 VXNlcm5hbWU6");
+                    reader.ReadLine();
+                    writer.WriteLine("334 UGFzc3dvcmQ6");
+                    reader.ReadLine();
                     writer.WriteLine("235 Authenticated");
                     break;
                 case "DATA":

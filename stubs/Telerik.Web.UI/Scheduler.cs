@@ -35,13 +35,6 @@ namespace Telerik.Web.UI
         [System.ComponentModel.TypeConverter(typeof(StringArrayConverter))]
         public string[] CustomAttributeNames { get; set; }
 
-        [System.ComponentModel.TypeConverter(typeof(MarkupDateConverter))]
-        public DateTime SelectedDate
-        {
-            get { return (DateTime?)ViewState["SelectedDate"] ?? DateTime.Today; }
-            set { ViewState["SelectedDate"] = value; }
-        }
-
         public event EventHandler<SchedulerEventArgs> AppointmentDataBound;
         public event EventHandler<SchedulerFormCreatedEventArgs> FormCreated;
 
@@ -151,7 +144,7 @@ namespace Telerik.Web.UI
         protected override void RenderContents(HtmlTextWriter writer)
         {
             string prefix = UniqueID + "$";
-            writer.Write("<p class=\"rsSelectedDate\">" + SelectedDate.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "</p>");
+            writer.Write("<p class=\"rsSelectedDate\">" + DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + "</p>");
             if (canInsert && Form == null) Submit(writer, prefix + "add", "Add appointment");
             if (Form != null) RenderForm(writer, prefix);
             if (appointments.Count == 0) writer.Write("<p class=\"rsEmpty\">No appointments.</p>");
@@ -177,7 +170,7 @@ namespace Telerik.Web.UI
         void RenderForm(HtmlTextWriter writer, string prefix)
         {
             var a = appointments.FirstOrDefault(x => x.Key == Form);
-            DateTime start = a != null ? a.Start : SelectedDate.Date.AddHours(9);
+            DateTime start = a != null ? a.Start : DateTime.Today.AddHours(9);
             writer.Write("<fieldset class=\"rsAdvancedForm\"><legend>" + (Form == "insert" ? "New appointment" : "Edit appointment") + "</legend>");
             Field(writer, prefix + "subject", "Subject", a != null ? a.Subject : "");
             Field(writer, prefix + "start", "Start", start.ToString(DateFormat, CultureInfo.InvariantCulture));
@@ -200,19 +193,6 @@ namespace Telerik.Web.UI
         }
     }
 
-    /// <summary>Lets SelectedDate be written in markup under Mono, whose page compiler turns the value into code
-    /// through an InstanceDescriptor that its own DateTimeConverter cannot make.</summary>
-    sealed class MarkupDateConverter : System.ComponentModel.DateTimeConverter
-    {
-        public override object ConvertTo(System.ComponentModel.ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
-        {
-            if (destinationType == typeof(System.ComponentModel.Design.Serialization.InstanceDescriptor) && value is DateTime)
-                return new System.ComponentModel.Design.Serialization.InstanceDescriptor(
-                    typeof(DateTime).GetConstructor(new[] { typeof(long) }), new object[] { ((DateTime)value).Ticks });
-            return base.ConvertTo(context, culture, value, destinationType);
-        }
-    }
-
     /// <summary>One appointment as bound; AppointmentDataBound handlers style it.</summary>
     public class Appointment
     {
@@ -232,7 +212,7 @@ namespace Telerik.Web.UI
         public string ToolTip { get; set; }
     }
 
-    public enum SchedulerFormMode { Hidden, Insert, Edit, AdvancedInsert, AdvancedEdit }
+    public enum SchedulerFormMode { AdvancedInsert, AdvancedEdit }
 
     /// <summary>The insert/edit form that was opened.</summary>
     public class SchedulerFormContainer

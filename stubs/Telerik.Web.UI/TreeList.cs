@@ -256,8 +256,6 @@ namespace Telerik.Web.UI
         internal Button SelectButton;
         internal object DataItem;
 
-        public TreeListDataItem() { }
-
         internal TreeListDataItem(RadTreeList owner, string key, int level, int levelIndex)
         {
             this.owner = owner;

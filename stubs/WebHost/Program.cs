@@ -35,9 +35,6 @@ namespace WebHost
         static Host host;
         static readonly object gate = new object();
 
-        [System.Runtime.InteropServices.DllImport("libc", SetLastError = true)]
-        static extern int rename(string from, string to);
-
         public static int Main(string[] args)
         {
             if (args.Length != 2) { Console.Error.WriteLine("usage: mono WebHost.exe <siteFolder> <port>"); return 2; }
@@ -45,32 +42,17 @@ namespace WebHost
             int port = int.Parse(args[1]);
             // The site's domain loads the host type from <site>/bin.
             string me = typeof(Program).Assembly.Location, bin = System.IO.Path.Combine(site, "bin");
-            string copy = System.IO.Path.Combine(bin, System.IO.Path.GetFileName(me));
             Directory.CreateDirectory(bin);
-            if (!File.Exists(copy) || File.GetLastWriteTimeUtc(copy) < File.GetLastWriteTimeUtc(me))
-            {
-                // a fresh file renamed over the old one: a host already running keeps the copy it loaded
-                string part = copy + "." + port + ".tmp";
-                File.Copy(me, part, true);
-                if (rename(part, copy) != 0) File.Delete(part);
-            }
+            File.Copy(me, System.IO.Path.Combine(bin, System.IO.Path.GetFileName(me)), true);
             ThreadPool.SetMinThreads(32, 32);
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
             // Mono's ApplicationHost.CreateApplicationHost compiles into /tmp/<user>-temp-aspnet-0 and empties it at
-            // start, so hosts running side by side would delete each other's pages: one folder per port instead,
-            // marked with the process id; the folders of hosts that have ended are removed.
-            string root = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "webhost");
-            dynamicBase = System.IO.Path.Combine(root, port.ToString());
-            foreach (string d in Directory.Exists(root) ? Directory.GetDirectories(root) : new string[0])
-            {
-                string pid = System.IO.Path.Combine(d, "pid");
-                if (d == dynamicBase || File.Exists(pid) && !Directory.Exists("/proc/" + File.ReadAllText(pid).Trim()))
-                    try { Directory.Delete(d, true); } catch (IOException) { } catch (UnauthorizedAccessException) { }
-            }
-            Directory.CreateDirectory(dynamicBase);
-            File.WriteAllText(System.IO.Path.Combine(dynamicBase, "pid"), System.Diagnostics.Process.GetCurrentProcess().Id.ToString());
+            // start, so hosts running side by side (the tests' beside start.sh's) would delete each other's pages: each
+            // site compiles into its own App_Data/aspnet instead, emptied at start.
+            dynamicBase = System.IO.Path.Combine(site, "App_Data", "aspnet");
+            if (Directory.Exists(dynamicBase)) Directory.Delete(dynamicBase, true);
             GetHost(null);
             Console.WriteLine("WebHost listening on http://127.0.0.1:" + port + "/");
             Console.Out.Flush();
@@ -93,10 +75,9 @@ namespace WebHost
         // What ApplicationHost.CreateApplicationHost does in Mono, with the site's own compilation folder.
         static Host CreateHost()
         {
-            string config = new[] { "web.config", "Web.config", "Web.Config" }.Select(n => System.IO.Path.Combine(site, n)).FirstOrDefault(File.Exists);
             var setup = new AppDomainSetup
             {
-                ApplicationBase = site, ConfigurationFile = config ?? System.IO.Path.Combine(site, "web.config"),
+                ApplicationBase = site, ConfigurationFile = System.IO.Path.Combine(site, "web.config"),
                 DisallowCodeDownload = true, PrivateBinPath = System.IO.Path.Combine(site, "bin"), PrivateBinPathProbe = "*",
                 ApplicationName = "site", DynamicBase = dynamicBase, CachePath = dynamicBase,
             };
@@ -106,7 +87,7 @@ namespace WebHost
             {
                 { ".appDomain", "*" }, { ".appPath", site + "/" }, { ".appVPath", "/" }, { ".appId", "site" }, { ".domainId", "site" },
                 { ".hostingVirtualPath", "/" }, { ".hostingInstallDir", System.IO.Path.GetDirectoryName(typeof(object).Assembly.Location) },
-                { "DataDirectory", System.IO.Path.Combine(site, "App_Data") }, { ".:!MonoAspNetHostedApp!:.", "yes" },
+                { ".:!MonoAspNetHostedApp!:.", "yes" },
             };
             foreach (var kv in data) domain.SetData(kv.Key, kv.Value);
             domain.DoCallBack(Host.Init);
@@ -189,7 +170,6 @@ namespace WebHost
         public Resp Process(Req q)
         {
             var w = new Worker(q);
-            if (w.Result.Body != null) return w.Result; // answered without ASP.NET (directory redirect)
             try { HttpRuntime.ProcessRequest(w); }
             catch (Exception e) { return new Resp { Status = 500, Reason = "Internal Server Error", Body = Encoding.UTF8.GetBytes(e.ToString()) }; }
             w.Done.WaitOne();
@@ -200,14 +180,13 @@ namespace WebHost
 
     public class Worker : HttpWorkerRequest
     {
-        static readonly string[] DefaultDocs = { "Default.aspx", "default.aspx", "index.aspx", "Default.htm", "index.html", "index.htm" };
         readonly Req q;
         readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         readonly string appPath = HttpRuntime.AppDomainAppPath.TrimEnd('/') + "/";
-        string file, info = "";
+        readonly string file;
         EndOfSendNotification endSend;
         object endSendData;
-        public Resp Result;
+        public readonly Resp Result = new Resp();
         public readonly MemoryStream Output = new MemoryStream();
         public readonly ManualResetEvent Done = new ManualResetEvent(false);
 
@@ -215,26 +194,8 @@ namespace WebHost
         {
             this.q = q;
             for (int i = 0; i < q.Names.Length; i++) headers[q.Names[i]] = q.Values[i];
-            // IIS ignores case in URLs: take the casing on disk.
-            file = "/" + MapPath(q.Path).Substring(appPath.Length);
-            // path info: /a/b.aspx/more -> file /a/b.aspx, path info /more
-            for (int i = 0; (i = file.IndexOf('/', i + 1)) > 0;)
-            {
-                string p = file.Substring(0, i);
-                if (p.LastIndexOf('.') > p.LastIndexOf('/') && File.Exists(MapPath(p))) { info = file.Substring(i); file = p; break; }
-            }
-            if (Directory.Exists(MapPath(file)))
-            {
-                if (!file.EndsWith("/"))
-                {
-                    Result = new Resp { Status = 301, Reason = "Moved Permanently", Body = new byte[0] };
-                    Result.Headers.Add(new[] { "Location", file + "/" + (q.Query.Length > 0 ? "?" + q.Query : "") });
-                    return;
-                }
-                string doc = DefaultDocs.FirstOrDefault(d => File.Exists(MapPath(file + d)));
-                if (doc != null) file += doc;
-            }
-            Result = new Resp();
+            // A folder's address serves its default document.
+            file = q.Path.EndsWith("/") ? q.Path + "Default.aspx" : q.Path;
         }
 
         public override string MapPath(string virtualPath)
@@ -242,27 +203,13 @@ namespace WebHost
             string p = virtualPath ?? "";
             if (p.StartsWith("~")) p = p.Substring(1);
             // As IIS does, a folder's virtual path that ends with '/' maps to a physical path that ends with a separator.
-            string mapped = Canonical(appPath, p.Trim('/'));
+            string mapped = System.IO.Path.Combine(appPath, p.Trim('/'));
             return p.Trim('/').Length > 0 && p.EndsWith("/") ? mapped + "/" : mapped;
         }
 
-        // The path under dir whose names match rel's, ignoring case where the exact name is missing.
-        static string Canonical(string dir, string rel)
-        {
-            foreach (string name in rel.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string next = System.IO.Path.Combine(dir, name);
-                if (!File.Exists(next) && !Directory.Exists(next) && Directory.Exists(dir))
-                    next = Directory.EnumerateFileSystemEntries(dir).FirstOrDefault(e => string.Equals(System.IO.Path.GetFileName(e), name, StringComparison.OrdinalIgnoreCase)) ?? next;
-                dir = next;
-            }
-            return dir;
-        }
-
         string Header(string name) { string v; return headers.TryGetValue(name, out v) ? v : null; }
-        public override string GetUriPath() { return file + info; }
+        public override string GetUriPath() { return file; }
         public override string GetFilePath() { return file; }
-        public override string GetPathInfo() { return info; }
         public override string GetFilePathTranslated() { return MapPath(file); }
         public override string GetAppPath() { return "/"; }
         public override string GetAppPathTranslated() { return appPath; }

@@ -23,8 +23,6 @@ namespace com.Bliss
     /// <summary>A user's membership of a group; Status is one of the Invitaion names.</summary>
     public interface IUserGroup
     {
-        int GroupId { get; }
-        int UserId { get; }
         string Status { get; }
     }
 
@@ -63,8 +61,6 @@ namespace com.Bliss
 
     internal class UserGroup : IUserGroup
     {
-        public int GroupId { get; set; }
-        public int UserId { get; set; }
         public string Status { get; set; }
     }
 
@@ -76,7 +72,6 @@ namespace com.Bliss
         public int FromId { get; set; }
         public int ToID { get; set; }
         public int? GroupId { get; set; }
-        public int? ParentId { get; set; }
         public IUser PostedBy { get; set; }
         public IUser PostedTo { get; set; }
         public IPost Parent { get; set; }

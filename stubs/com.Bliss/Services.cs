@@ -75,8 +75,8 @@ namespace com.Bliss.Services
 
         /// <summary>The user's membership of the group; Data is null when the user never joined or was invited.</summary>
         public TypedResponse<IUserGroup> GetGroupStatus(GetGroupStatusRequest request) =>
-            One(Store.Query("SELECT GroupID, UserID, Status FROM GroupMembers WHERE GroupID = @group AND UserID = @user",
-                r => (IUserGroup)new UserGroup { GroupId = Convert.ToInt32(r["GroupID"]), UserId = Convert.ToInt32(r["UserID"]), Status = r["Status"].ToString() },
+            One(Store.Query("SELECT Status FROM GroupMembers WHERE GroupID = @group AND UserID = @user",
+                r => (IUserGroup)new UserGroup { Status = r["Status"].ToString() },
                 "@group", request.GroupId, "@user", request.UserId));
     }
 
@@ -173,11 +173,11 @@ namespace com.Bliss.Services
         {
             var users = new Dictionary<int, IUser>();
             Func<int, IUser> user = id => users.TryGetValue(id, out var u) ? u : (users[id] = User(id));
-            var posts = Store.Query("SELECT ID, FromID, ToID, ParentID, GroupID, Message, SendDate FROM Posts WHERE " + where + " ORDER BY ID",
+            var posts = Store.Query("SELECT ID, FromID, ToID, GroupID, Message, SendDate FROM Posts WHERE " + where + " ORDER BY ID",
                 r => new Post
                 {
                     ID = Convert.ToInt32(r["ID"]), FromId = Convert.ToInt32(r["FromID"]), ToID = Store.NullableInt(r, "ToID") ?? 0,
-                    ParentId = Store.NullableInt(r, "ParentID"), GroupId = Store.NullableInt(r, "GroupID"), Message = r["Message"].ToString(),
+                    GroupId = Store.NullableInt(r, "GroupID"), Message = r["Message"].ToString(),
                     SendDate = DateTime.ParseExact(r["SendDate"].ToString(), DateFormat, CultureInfo.InvariantCulture)
                 }, args);
             foreach (var post in posts)
