@@ -1,3 +1,4 @@
+<%-- Stand-in for the host portal, in its plainest working form: its home page, with links to the public MLS and RFQ pages and, for signed-in users, to the modules' entry pages. --%>
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Title="Home" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
     <asp:LoginView ID="LoginView1" runat="server">

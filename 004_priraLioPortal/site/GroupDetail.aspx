@@ -1,5 +1,5 @@
+<%-- Stand-in for the host portal, in its plainest working form: its group page (?Id=), linked from the Bliss group list: the wall of one group. Its class is in 001_priraLioWebRS/src/Bliss. --%>
 <%@ Page Language="C#" Inherits="priraLio.Web.RS.Bliss.GroupDetail" Title="Group" %>
-<%-- Group page (?Id=), linked from the Bliss group list: the wall of one group. Its class is in 001_priraLioWebRS/src/Bliss. --%>
 <%@ Register Src="~/RS/Bliss/Controls/GroupWall.ascx" TagName="GroupWall" TagPrefix="uc" %>
 <!DOCTYPE html>
 <html>

@@ -1,4 +1,4 @@
-// The portal's user (priraLio.Business.SiteUser), kept in the portal's SQLite store through priraLio.Data.SqliteHelper.
+// Stand-in for the host portal, in its plainest working form: its user (priraLio.Business.SiteUser), kept in the portal's SQLite store through priraLio.Data.SqliteHelper.
 using System;
 using System.Data;
 using Mono.Data.Sqlite;

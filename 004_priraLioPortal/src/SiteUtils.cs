@@ -1,4 +1,4 @@
-// The portal's helpers that the RS pages call (priraLio.Web.SiteUtils).
+// Stand-in for the host portal, in its plainest working form: its helpers that the RS pages call (priraLio.Web.SiteUtils).
 using System.Web;
 using priraLio.Business;
 

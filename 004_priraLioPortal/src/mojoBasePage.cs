@@ -1,4 +1,4 @@
-// The portal's base page (priraLio.Web.mojoBasePage) that the RS pages derive from.
+// Stand-in for the host portal, in its plainest working form: its base page (priraLio.Web.mojoBasePage) that the RS pages derive from.
 using System.IO;
 using System.Web.UI;
 

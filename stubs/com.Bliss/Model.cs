@@ -1,4 +1,4 @@
-// The community service's data types as its callers see them: users, groups, memberships, posts and the response wrappers.
+// Stand-in for com.Bliss, written for this project: the community service's data types as its callers see them (users, groups, memberships, posts) and the response wrappers.
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// The request classes of the community service's user and post facades.
+// Stand-in for com.Bliss, written for this project: the request classes of the community service's user and post facades.
 using System.Collections.Generic;
 
 namespace com.Bliss.ServiceFacade.User.Request

@@ -1,4 +1,4 @@
-// The community service's user and post services, working on the stand-in's own store.
+// Stand-in for com.Bliss, written for this project: the community service's user and post services, working on its own store.
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -1,5 +1,5 @@
-// The community service's own store: a SQLite file (bliss.db) in the folder that the BlissStore setting names. Single
-// sign-on reads the portal's users from the portal's store (the PortalStore setting).
+// Stand-in for com.Bliss, written for this project: the community service's own store, a SQLite file (bliss.db) in the
+// folder that the BlissStore setting names. Single sign-on reads the portal's users from the portal's store (the PortalStore setting).
 using System;
 using System.Collections.Generic;
 using System.Configuration;
@@ -33,7 +33,7 @@ INSERT OR IGNORE INTO Users (ID, CompanyID, Name, Email, SsoToken) VALUES (1, 1,
             {
                 if (connectionString == null)
                 {
-                    string folder = ConfigurationManager.AppSettings["BlissStore"] ?? "/tmp/priraLio/bliss";
+                    string folder = ConfigurationManager.AppSettings["BlissStore"];
                     if (folder.StartsWith("~")) folder = HostingEnvironment.MapPath(folder);
                     Directory.CreateDirectory(folder);
                     connectionString = "Data Source=" + Path.Combine(folder, "bliss.db") + ";Version=3";

@@ -1,4 +1,4 @@
-// The base of the community service's user controls: messages shown in the control's error element, and line breaks for posted text.
+// Stand-in for com.Bliss, written for this project: the base of the community service's user controls, with messages shown in the control's error element and line breaks for posted text.
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;

@@ -1,3 +1,4 @@
+<%-- Stand-in for the host portal, in its plainest working form: its sign-in page. --%>
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="priraLio.Web.Secure.LoginPage" Title="Sign In" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
     <h2>Sign In</h2>

@@ -1,3 +1,4 @@
+<%-- Stand-in for the host portal, in its plainest working form: its registration page. --%>
 <%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="priraLio.Web.Secure.RegisterPage" Title="Register" %>
 <asp:Content ContentPlaceHolderID="MainContent" runat="server">
     <h2>Register</h2>

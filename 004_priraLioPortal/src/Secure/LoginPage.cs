@@ -1,4 +1,4 @@
-// Code of the portal's sign-in page, ~/Secure/Login.aspx.
+// Stand-in for the host portal, in its plainest working form: code of its sign-in page, ~/Secure/Login.aspx.
 using System;
 using System.Configuration;
 using System.Web.Security;

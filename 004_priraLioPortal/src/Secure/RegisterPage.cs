@@ -1,4 +1,4 @@
-// Code of the portal's registration page, ~/Secure/Register.aspx.
+// Stand-in for the host portal, in its plainest working form: code of its registration page, ~/Secure/Register.aspx.
 using System;
 using System.Configuration;
 using System.Web.Security;

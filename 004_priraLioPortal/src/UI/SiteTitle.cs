@@ -1,4 +1,4 @@
-// The portal's site-title control of the master page (priraLio.Web.UI.SiteTitle).
+// Stand-in for the host portal, in its plainest working form: its site-title control of the master page (priraLio.Web.UI.SiteTitle).
 using System.Configuration;
 using System.Web;
 using System.Web.UI;

@@ -1,4 +1,4 @@
-// The portal's welcome-message control of the master page (priraLio.Web.UI.WelcomeMessage).
+// Stand-in for the host portal, in its plainest working form: its welcome-message control of the master page (priraLio.Web.UI.WelcomeMessage).
 using System.Web;
 using System.Web.UI;
 using priraLio.Business;
