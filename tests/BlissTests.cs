@@ -1,4 +1,4 @@
-// Tests of the Bliss pages (J8.1 private messages, J8.2 group wall, J8.3 company wall, J8.4 header links) on the com.Bliss stand-in's store.
+// Tests of the Bliss pages (private messages, group wall, company wall, header links) on the com.Bliss stand-in's store.
 using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 using Xunit;

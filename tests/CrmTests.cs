@@ -1,4 +1,4 @@
-// Tests of the CRM module (issue 5): landing, agent hierarchy, clients, client detail, agents and permissions, reports, newsletters.
+// Tests of the CRM module: landing, agent hierarchy, clients, client detail, agents and permissions, reports, newsletters.
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;

@@ -1,4 +1,4 @@
-// Test of J9.1: the legacy data migration, run through its example program on two portal database files.
+// Test of the legacy data migration, run through its example program on two portal database files.
 using System.Diagnostics;
 using Microsoft.Data.Sqlite;
 using Xunit;

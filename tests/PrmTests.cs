@@ -1,4 +1,4 @@
-// Tests of PRM: properties (J4.1), property detail and activity (J4.2), leases (J4.3), documents (J4.4), owners (J4.5), employees (J4.6), newsletters (J4.7).
+// Tests of PRM: properties, property detail and activity, leases, documents, owners, employees, newsletters.
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;

@@ -1,4 +1,4 @@
-// Tests of the shell after sign-in: the company menu (J1.4), the announcement (J1.5) and SYBEVAN/RSAddNew.aspx.
+// Tests of the shell after sign-in: the company menu, the announcement and SYBEVAN/RSAddNew.aspx.
 using Xunit;
 
 namespace priraLio.Tests;

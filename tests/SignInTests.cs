@@ -1,4 +1,4 @@
-// Tests of J1.1 (route a signed-in user), J1.2 (registration) and the RSBasePage gate, against the SQL Server stand-in.
+// Tests of routing a signed-in user, registration and the RSBasePage gate, against the SQL Server stand-in.
 using Xunit;
 
 namespace priraLio.Tests;

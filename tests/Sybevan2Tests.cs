@@ -1,4 +1,4 @@
-// Tests of SYBEVAN part 2 (J5.7-J5.10): estimates, work orders with tasks, parts, equipment and issues, the inventory.
+// Tests of SYBEVAN part 2: estimates, work orders with tasks, parts, equipment and issues, the inventory.
 using System.Text.RegularExpressions;
 using Xunit;
 using static priraLio.Tests.SybevanTests;

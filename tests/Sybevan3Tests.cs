@@ -1,4 +1,4 @@
-// Tests of SYBEVAN part 3 (J5.11, J5.13-J5.15): invoices and payments, ad-hoc and printable invoices, the invoice report, billing, the newsletter, announcements and the map.
+// Tests of SYBEVAN part 3: invoices and payments, ad-hoc and printable invoices, the invoice report, billing, the newsletter, announcements and the map.
 using System.Text.RegularExpressions;
 using Xunit;
 using static priraLio.Tests.SybevanTests;

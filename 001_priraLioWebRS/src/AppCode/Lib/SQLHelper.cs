@@ -1,4 +1,4 @@
-// SQL helpers the RS code sends its procedure calls and INSERT/UPDATE/DELETE texts through (database.md §1.3).
+// SQL helpers the RS code sends its procedure calls and INSERT/UPDATE/DELETE texts through: parameters, command type, and scalar calls on the company's or the main database.
 using System;
 using System.Configuration;
 using System.Data;
