@@ -315,7 +315,7 @@ public class CrmTests
     }
 
     [Fact]
-    public void ManagePermissionRefusesATakenPinAndSavesGroupAndRights()
+    public void ManagePermissionRefusesATakenPinSavesGroupAndRightsAndMailsTheRegistrationNotice()
     {
         var admin = portal.SignIn("admin", "admin");
         string name = "Max" + Tag();
@@ -371,7 +371,7 @@ public class CrmTests
     }
 
     [Fact]
-    public void NewsLetterIsLoadedFromATemplateSavedAsSavedAndPreviewed()
+    public void NewsLetterIsLoadedFromATemplateSavedAsSavedPreviewedAndSent()
     {
         var admin = portal.SignIn("admin", "admin");
         string title = "News" + Tag();

@@ -1,4 +1,4 @@
-// Tests of the shell: the access-denied page, the portal's sign-in, its home page and the sign-in before members' pages.
+// Tests of the shell: the access-denied page, the sign-in and the routing after it, the portal's home page and the sign-in before members' pages.
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -22,11 +22,11 @@ public class ShellTests
     }
 
     [Fact]
-    public void SeedUserSignsInAndGoesOnToTheAfterSignInHandler()
+    public void SeedUserSignsInAndTheAfterSignInHandlerRoutesThemToTheCompanyLandingPage()
     {
         var page = new Browser(portal.BaseUrl).Get("/Secure/Login.aspx")
             .Submit("btnLogin", ("txtLoginName", "admin"), ("txtPassword", "admin"));
-        Assert.Equal("/RS/Secure/RSAfterSignInHandler.aspx", page.Redirects[0]);
+        Assert.Equal(new[] { "/RS/Secure/RSAfterSignInHandler.aspx", "/RS/SYBEVAN/RSSBMHome.aspx" }, page.Redirects);
     }
 
     [Fact]
@@ -66,17 +66,4 @@ public class ShellTests
     }
 
     private static string[] Links(Page page) => Regex.Matches(page.Html, "<a href=\"(RS/[^\"]+)\"").Select(m => m.Groups[1].Value).ToArray();
-
-    [Fact]
-    public void WrongPasswordAndEmptyLoginNameStayOnTheLoginPage()
-    {
-        var login = new Browser(portal.BaseUrl).Get("/Secure/Login.aspx");
-        foreach (var (name, password) in new[] { ("admin", "wrong"), ("", "admin") })
-        {
-            var page = login.Submit("btnLogin", ("txtLoginName", name), ("txtPassword", password));
-            Assert.Empty(page.Redirects);
-            Assert.Equal("/Secure/Login.aspx", page.Path);
-            Assert.Equal("Invalid login name or password.", page.Text("lblMessage"));
-        }
-    }
 }

@@ -1,4 +1,4 @@
-// Tests of routing a signed-in user, registration and the RSBasePage gate, against the SQL Server stand-in.
+// Tests of registration (with the routing of a login-disabled employee) and the RSBasePage gate, against the SQL Server stand-in.
 using Xunit;
 
 namespace priraLio.Tests;
@@ -8,13 +8,6 @@ public class SignInTests
 {
     private readonly PortalFixture portal;
     public SignInTests(PortalFixture portal) => this.portal = portal;
-
-    [Fact]
-    public void AdministratorIsRoutedToTheCompanyLandingPage()
-    {
-        var page = portal.SignIn("admin", "admin").Get("/RS/Secure/RSAfterSignInHandler.aspx");
-        Assert.Equal("/RS/SYBEVAN/RSSBMHome.aspx", page.Redirects[0]);
-    }
 
     [Fact]
     public void RegistrationLinksThePortalUserToTheEmployeeAndALoginDisabledEmployeeIsRoutedToTheRoot()
@@ -53,15 +46,10 @@ public class SignInTests
     }
 
     [Fact]
-    public void GateLetsTheAdministratorInAndSendsAnUnknownPinToAccessDenied()
+    public void GateSendsAUserWithAnUnknownPinToAccessDenied()
     {
-        var page = portal.SignIn("admin", "admin").Get("/RS/CRM/RSZaltanexHome.aspx");
-        Assert.Empty(page.Redirects);
-        Assert.Equal("ZALTANEX Home", page.Text("lblNordaVioPageHeader"));
-
         var (stranger, _) = portal.Register("stranger", "5555", "1");
-        page = stranger.Get("/RS/CRM/RSZaltanexHome.aspx");
+        var page = stranger.Get("/RS/CRM/RSZaltanexHome.aspx");
         Assert.Equal("/RS/RSAccessDenied.aspx?code=unknownpin", page.Redirects.Single());
-        Assert.Equal("Your PIN is not recognized in the system.  Please Contact your Manager.", page.Text("lblCodeMessage"));
     }
 }

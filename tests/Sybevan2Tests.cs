@@ -13,7 +13,7 @@ public class Sybevan2Tests
     public Sybevan2Tests(PortalFixture portal) => this.portal = portal;
 
     [Fact]
-    public void AnEstimateIsCreatedEditedReportedRolledIntoAWorkOrderAndRemoved()
+    public void AnEstimateIsCreatedEditedAndRemoved()
     {
         var browser = portal.SignIn("admin", "admin");
         int location = AddLocation(browser, "Estimate Site");
