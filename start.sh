@@ -4,7 +4,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
-dotnet build priraLio.slnx -v q -nologo >/dev/null
+# Quiet when the build succeeds; when it fails, its output with the errors is shown.
+out=$(dotnet build priraLio.slnx -v q -nologo 2>&1) || { printf '%s\n' "$out" >&2; exit 1; }
 mkdir -p /tmp/priraLio/mail .data
 dotnet stubs/SqlServer/bin/SqlServer.dll 14330 .data/sql 001_priraLioWebRS/db &
 sql=$!
