@@ -1,4 +1,4 @@
-// Tests of the CRM module (issue 5): landing, agent hierarchy, clients, client detail, agents and permissions, reports, newsletters.
+// Tests of the CRM module: landing, agent hierarchy, clients, client detail, agents and permissions, reports, newsletters.
 using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -315,7 +315,7 @@ public class CrmTests
     }
 
     [Fact]
-    public void ManagePermissionRefusesATakenPinAndSavesGroupAndRights()
+    public void ManagePermissionRefusesATakenPinSavesGroupAndRightsAndMailsTheRegistrationNotice()
     {
         var admin = portal.SignIn("admin", "admin");
         string name = "Max" + Tag();
@@ -372,7 +372,7 @@ public class CrmTests
     }
 
     [Fact]
-    public void NewsLetterIsLoadedFromATemplateSavedAsSavedAndPreviewed()
+    public void NewsLetterIsLoadedFromATemplateSavedAsSavedPreviewedAndSent()
     {
         var admin = portal.SignIn("admin", "admin");
         string title = "News" + Tag();

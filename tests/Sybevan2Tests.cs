@@ -1,4 +1,4 @@
-// Tests of SYBEVAN part 2 (J5.7-J5.10): estimates, work orders with tasks, parts, equipment and issues, the inventory.
+// Tests of SYBEVAN part 2: estimates, work orders with tasks, parts, equipment and issues, the inventory.
 using System.Text.RegularExpressions;
 using Xunit;
 using static priraLio.Tests.SybevanTests;
@@ -13,7 +13,7 @@ public class Sybevan2Tests
     public Sybevan2Tests(PortalFixture portal) => this.portal = portal;
 
     [Fact]
-    public void AnEstimateIsCreatedEditedReportedRolledIntoAWorkOrderAndRemoved()
+    public void AnEstimateIsCreatedEditedAndRemoved()
     {
         var browser = portal.SignIn("admin", "admin");
         int location = AddLocation(browser, "Estimate Site");
