@@ -9,7 +9,6 @@ class Table
 {
     public string Name, Identity;
     public List<(string Name, SqlType Type)> Cols = [];
-    public Dictionary<string, string> Defaults = new(StringComparer.OrdinalIgnoreCase);   // from __defaults: column -> SQLite expression
     public SqlType Type(string col) => Cols.FirstOrDefault(c => c.Name.Equals(col, StringComparison.OrdinalIgnoreCase)).Type;
 }
 
@@ -24,8 +23,6 @@ class Session
 {
     public object Identity;
     public long RowCount;
-    public int Spid, TranCount;
-    public string Database = "master";
 }
 
 /// <summary>The one SQLite database every connection reaches. All access happens under Lock.</summary>
@@ -52,12 +49,7 @@ static class Db
             foreach (var r in Query("SELECT type, name FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%'", null))
                 Exec($"DROP {r[0]} IF EXISTS {Translator.Q((string)r[1])}");
             Exec("CREATE TABLE \"__stub\" (k TEXT PRIMARY KEY, v TEXT); CREATE TABLE \"__procs\" (name TEXT PRIMARY KEY COLLATE CI, body TEXT);" +
-                 "CREATE TABLE \"__viewcols\" (view TEXT COLLATE CI, col TEXT COLLATE CI, type TEXT);" +
-                 "CREATE TABLE \"__defaults\" (tbl TEXT COLLATE CI, col TEXT COLLATE CI, expr TEXT);" +
-                 "CREATE VIEW \"__sys_objects\" AS SELECT name, rowid AS object_id, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS type, 1 AS schema_id," +
-                 " name AS TABLE_NAME, 'dbo' AS TABLE_SCHEMA, CASE type WHEN 'table' THEN 'BASE TABLE' ELSE 'VIEW' END AS TABLE_TYPE, NULL AS ROUTINE_NAME" +
-                 " FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE '\\_\\_%' ESCAPE '\\' AND name NOT LIKE 'sqlite%'" +
-                 " UNION ALL SELECT name, 1000000 + rowid, 'P', 1, NULL, 'dbo', NULL, name FROM \"__procs\"");
+                 "CREATE TABLE \"__viewcols\" (view TEXT COLLATE CI, col TEXT COLLATE CI, type TEXT)");
         }
         LoadCatalog();
         return !ready;
@@ -67,14 +59,12 @@ static class Db
 
     static object SessionValue(string what) => what switch
     {
-        "identity" => Current?.Identity, "rowcount" => Current?.RowCount, "trancount" => (long)(Current?.TranCount ?? 0),
-        "spid" => (long)(Current?.Spid ?? 0), "db" => Current?.Database, _ => null,
+        "identity" => Current?.Identity, "rowcount" => Current?.RowCount, _ => null,
     };
 
     public static void LoadCatalog()
     {
         var c = new Dictionary<string, Table>(StringComparer.OrdinalIgnoreCase);
-        var defaults = Query("SELECT tbl, col, expr FROM `__defaults`", null);
         var vcols = Query("SELECT view, col, type FROM \"__viewcols\"", null).ToLookup(r => (string)r[0], r => ((string)r[1], (string)r[2]), StringComparer.OrdinalIgnoreCase);
         foreach (var r in Query("SELECT name, sql FROM sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%'", null))
         {
@@ -86,7 +76,6 @@ static class Db
                 t.Cols.Add((name, SqlType.Parse(decl)));
                 if ((long)col[5] == 1 && ((string)r[1] ?? "").Contains("AUTOINCREMENT")) t.Identity = name;
             }
-            foreach (var d in defaults.Where(d => t.Name.Equals((string)d[0], StringComparison.OrdinalIgnoreCase))) t.Defaults[(string)d[1]] = (string)d[2];
             c[t.Name] = t;
         }
         cat = c;
@@ -116,7 +105,6 @@ static class Db
     /// <summary>Runs one SQLite statement with @variables bound from vars; returns its rows (names and declared types of its columns in the out parameters).</summary>
     public static List<object[]> Query(string sql, Dictionary<string, Var> vars, out string[] names, out string[] decls)
     {
-        if (Environment.GetEnvironmentVariable("SQLSTUB_TRACE") == "1") Console.Error.WriteLine("sqlite> " + sql);
         if (raw.sqlite3_prepare_v2(H, sql, out sqlite3_stmt st) != 0) throw Error();
         try
         {
@@ -129,7 +117,6 @@ static class Db
                     null => raw.sqlite3_bind_null(st, i),
                     long l => raw.sqlite3_bind_int64(st, i, l),
                     double d => raw.sqlite3_bind_double(st, i, d),
-                    byte[] b => raw.sqlite3_bind_blob(st, i, b),
                     var o => raw.sqlite3_bind_text(st, i, Conv.Str(o)),
                 };
             }
@@ -152,7 +139,6 @@ static class Db
                         raw.SQLITE_INTEGER => raw.sqlite3_column_int64(st, i),
                         raw.SQLITE_FLOAT => raw.sqlite3_column_double(st, i),
                         raw.SQLITE_TEXT => raw.sqlite3_column_text(st, i).utf8_to_string(),
-                        raw.SQLITE_BLOB => raw.sqlite3_column_blob(st, i).ToArray(),
                         _ => null,
                     };
                 rows.Add(row);
@@ -165,12 +151,6 @@ static class Db
 
     public static List<object[]> Query(string sql, Dictionary<string, Var> vars) => Query(sql, vars, out _, out _);
 
-    /// <summary>Compiles a statement without running it (procedure checks).</summary>
-    public static void Prepare(string sql)
-    {
-        if (raw.sqlite3_prepare_v2(H, sql, out sqlite3_stmt st) != 0) throw Error();
-        raw.sqlite3_finalize(st);
-    }
     public static long Changes => raw.sqlite3_changes(H);
     public static long LastRowId => raw.sqlite3_last_insert_rowid(H);
 
@@ -188,12 +168,6 @@ static class Db
         procs.Remove(name);
         Query("INSERT OR REPLACE INTO \"__procs\" (name, body) VALUES (@n, @b)", new() { ["n"] = new Var(null, name), ["b"] = new Var(null, body) });
     }
-
-    public static void DropProc(string name)
-    {
-        procs.Remove(name);
-        Query("DELETE FROM \"__procs\" WHERE name = @n", new() { ["n"] = new Var(null, name) });
-    }
 }
 
 /// <summary>A parameter passed to a procedure: by name (Name set) or by position, Default = use the declared default.</summary>
@@ -203,10 +177,9 @@ class Frame
 {
     public Dictionary<string, Var> Vars = [];
     public object Ret;
-    public string Proc;
 }
 
-enum Flow { Next, Return, Break, Continue }
+enum Flow { Next, Return }
 
 /// <summary>Runs T-SQL for one client request, writing results into a TDS token stream.</summary>
 class Engine(TdsOut o, Session s, bool rpc)
@@ -220,7 +193,7 @@ class Engine(TdsOut o, Session s, bool rpc)
         return (TSqlScript)frag;
     }
 
-    /// <summary>Set while loading the schema: failing statements and procedure problems are reported (with their line) and loading goes on.</summary>
+    /// <summary>Set while loading the schema: failing statements are reported (with their line) and loading goes on.</summary>
     public Action<SqlErr, int> Report;
 
     public void RunBatch(string text, Frame f)
@@ -235,12 +208,6 @@ class Engine(TdsOut o, Session s, bool rpc)
                 catch (Exception e) when (Report != null && depth == 0) { Report(e as SqlErr ?? new SqlErr(e.Message), st.StartLine); }
     }
 
-    /// <summary>Ends the request: an open transaction is committed.</summary>
-    public void Finish()
-    {
-        if (s.TranCount > 0) { s.TranCount = 0; Db.Exec("RELEASE tran0"); }
-    }
-
     Translator Tr(Frame f) => new(n => f.Vars.TryGetValue(Translator.VarKey(n), out var v) ? v.Type : null);
 
     object Eval(ScalarExpression e, Frame f) => Db.Query("SELECT " + Tr(f).E(e), f.Vars)[0][0];
@@ -253,7 +220,7 @@ class Engine(TdsOut o, Session s, bool rpc)
         v.Value = Conv.Cv(value, v.Type, -1, 4);
     }
 
-    void Done(long count, ushort cmd, bool hasCount = true) => o.Done(rpc || depth > 0 ? TdsOut.DONEINPROC : TdsOut.DONE, (ushort)(TdsOut.MORE | (hasCount ? TdsOut.COUNT : 0)), cmd, count);
+    void Done(long count, ushort cmd) => o.Done(rpc || depth > 0 ? TdsOut.DONEINPROC : TdsOut.DONE, TdsOut.MORE | TdsOut.COUNT, cmd, count);
 
     Flow RunList(StatementList l, Frame f, string text)
     {
@@ -292,61 +259,20 @@ class Engine(TdsOut o, Session s, bool rpc)
                 break;
             case SetVariableStatement sv:
                 {
-                    if (sv.Expression == null) throw new SqlErr("SET of this kind is not supported by the SQL Server stand-in.", 50001);
-                    var tr = Tr(f);
-                    var e = tr.E(sv.Expression);
-                    if (sv.AssignmentKind != AssignmentKind.Equals)
-                        e = sv.AssignmentKind == AssignmentKind.AddEquals ? $"plus({tr.E(sv.Variable)}, {e})" : $"({tr.E(sv.Variable)} {sv.AssignmentKind switch { AssignmentKind.SubtractEquals => "-", AssignmentKind.MultiplyEquals => "*", AssignmentKind.DivideEquals => "/", _ => "%" }} {e})";
-                    Set(f, sv.Variable.Name, Db.Query("SELECT " + e, f.Vars)[0][0]);
+                    if (sv.Expression == null || sv.AssignmentKind != AssignmentKind.Equals) throw new SqlErr("SET of this kind is not supported by the SQL Server stand-in.", 50001);
+                    Set(f, sv.Variable.Name, Eval(sv.Expression, f));
                     break;
                 }
             case IfStatement i:
                 if (Cond(i.Predicate, f)) return Run(i.ThenStatement, f, text);
                 if (i.ElseStatement != null) return Run(i.ElseStatement, f, text);
                 break;
-            case WhileStatement w:
-                for (int guard = 0; Cond(w.Predicate, f); guard++)
-                {
-                    if (guard > 1_000_000) throw new SqlErr("WHILE loop ran more than 1,000,000 times.", 50000);
-                    var r = Run(w.Statement, f, text);
-                    if (r == Flow.Break) break;
-                    if (r == Flow.Return) return r;
-                }
-                break;
-            case BreakStatement: return Flow.Break;
-            case ContinueStatement: return Flow.Continue;
             case BeginEndBlockStatement b: return RunList(b.StatementList, f, text);
             case ReturnStatement r:
                 f.Ret = r.Expression == null ? 0 : ToInt(Eval(r.Expression, f));
                 return Flow.Return;
             case ExecuteStatement e: Execute(e.ExecuteSpecification, f); break;
-            case TryCatchStatement tc:
-                try { return RunList(tc.TryStatements, f, text); }
-                catch (SqlErr) { return RunList(tc.CatchStatements, f, text); }
-            case RaiseErrorStatement re:
-                {
-                    var sev = ToInt(Eval(re.SecondParameter, f));
-                    if (sev > 10) throw new SqlErr(Conv.Str(Eval(re.FirstParameter, f)), 50000, Math.Min(sev, 16));
-                    break;
-                }
-            case ThrowStatement th:
-                throw th.Message == null ? new SqlErr("Rethrown error.") : new SqlErr(Conv.Str(Eval(th.Message, f)), ToInt(Eval(th.ErrorNumber, f)));
-            case BeginTransactionStatement:
-                if (s.TranCount++ == 0) Db.Exec("SAVEPOINT tran0");
-                break;
-            case CommitTransactionStatement:
-                if (s.TranCount > 0 && --s.TranCount == 0) Db.Exec("RELEASE tran0");
-                break;
-            case RollbackTransactionStatement:
-                if (s.TranCount > 0) { s.TranCount = 0; Db.Exec("ROLLBACK TO tran0; RELEASE tran0"); }
-                break;
-            case UseStatement u:
-                s.Database = u.DatabaseName.Value;
-                o.EnvChange(1, s.Database, "master");
-                break;
-            case PrintStatement or SetOnOffStatement or TransactionStatement or SetTransactionIsolationLevelStatement or SetRowCountStatement
-                or SetCommandStatement or SetTextSizeStatement or CreateStatisticsStatement or UpdateStatisticsStatement:
-                break;
+            case SetOnOffStatement: break;
             default:
                 Ddl(st, f, text);
                 break;
@@ -400,23 +326,9 @@ class Engine(TdsOut o, Session s, bool rpc)
                 {
                     if (p.ProcedureReference.ProcedureVariable != null) throw new SqlErr("EXEC @procname is not supported by the SQL Server stand-in.", 50001);
                     var name = p.ProcedureReference.ProcedureReference.Name.BaseIdentifier.Value;
-                    if (name.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
-                    {
-                        var inner = new Frame { Proc = f.Proc };
-                        foreach (var par in p.Parameters.Skip(2)) inner.Vars[Translator.VarKey(par.Variable.Name)] = new Var(Tr(f).T(par.ParameterValue), Eval(par.ParameterValue, f));
-                        depth++;
-                        try { RunBatch(Conv.Str(Eval(p.Parameters[0].ParameterValue, f)), inner); } finally { depth--; }
-                        break;
-                    }
-                    var args = p.Parameters.Select(a => new Arg(a.Variable?.Name, a.ParameterValue is DefaultLiteral ? null : Eval(a.ParameterValue, f), a.ParameterValue is DefaultLiteral)).ToList();
-                    var ret = Call(name, args);
-                    if (spec.Variable != null) Set(f, spec.Variable.Name, (long)ret);
+                    Call(name, p.Parameters.Select(a => new Arg(a.Variable?.Name, Eval(a.ParameterValue, f))).ToList());
                     break;
                 }
-            case ExecutableStringList l:
-                depth++;
-                try { RunBatch(string.Concat(l.Strings.Select(x => Conv.Str(Eval(x, f)))), new Frame { Proc = f.Proc }); } finally { depth--; }
-                break;
             default: throw new SqlErr("This form of EXEC is not supported by the SQL Server stand-in.", 50001);
         }
     }
@@ -426,7 +338,7 @@ class Engine(TdsOut o, Session s, bool rpc)
     {
         var p = Db.Proc(name) ?? throw new SqlErr($"Could not find stored procedure '{name}'.", 2812);
         var pname = p.ProcedureReference.Name.BaseIdentifier.Value;
-        var f = new Frame { Proc = pname };
+        var f = new Frame();
         var set = new bool[p.Parameters.Count];
         int pos = 0;
         foreach (var a in args)
@@ -455,45 +367,7 @@ class Engine(TdsOut o, Session s, bool rpc)
         return f.Ret is int r ? r : 0;
     }
 
-    /// <summary>Translates and compiles every statement of a procedure body without running it; problems are reported on stderr.</summary>
-    void Check(IEnumerable<TSqlStatement> list, Frame f, string proc)
-    {
-        foreach (var st in list)
-            try
-            {
-                var tr = Tr(f);
-                switch (st)
-                {
-                    case SelectStatement q: Db.Prepare(tr.Select(q, out _)); break;
-                    case InsertStatement i: Db.Prepare(tr.Insert(i.InsertSpecification, out _)); break;
-                    case UpdateStatement u: Db.Prepare(tr.Update(u.UpdateSpecification, out _)); break;
-                    case DeleteStatement d: Db.Prepare(tr.Delete(d.DeleteSpecification, out _)); break;
-                    case DeclareVariableStatement d:
-                        foreach (var el in d.Declarations)
-                        {
-                            if (el.Value != null) Db.Prepare("SELECT " + tr.E(el.Value));
-                            f.Vars[Translator.VarKey(el.VariableName.Value)] = new Var(Translator.TypeOf(el.DataType), null);
-                        }
-                        break;
-                    case SetVariableStatement sv when sv.Expression != null: Db.Prepare("SELECT " + tr.E(sv.Expression)); break;
-                    case ReturnStatement r when r.Expression != null: Db.Prepare("SELECT " + tr.E(r.Expression)); break;
-                    case IfStatement i: Db.Prepare("SELECT " + tr.B(i.Predicate)); Check([i.ThenStatement, .. i.ElseStatement == null ? [] : new[] { i.ElseStatement }], f, proc); break;
-                    case WhileStatement w: Db.Prepare("SELECT " + tr.B(w.Predicate)); Check([w.Statement], f, proc); break;
-                    case BeginEndBlockStatement b: Check(b.StatementList.Statements, f, proc); break;
-                    case TryCatchStatement tc: Check(tc.TryStatements.Statements.Concat(tc.CatchStatements.Statements), f, proc); break;
-                    case ExecuteStatement or PrintStatement or SetOnOffStatement or TransactionStatement or RaiseErrorStatement or ThrowStatement
-                        or BreakStatement or ContinueStatement or ReturnStatement or SetVariableStatement: break;
-                    default: throw new SqlErr($"The SQL Server stand-in does not support {st.GetType().Name}.", 50001);
-                }
-            }
-            catch (SqlErr e) when (Report != null) { Report(new SqlErr($"warning: procedure {proc}: {e.Message}"), st.StartLine); }
-    }
-
     // ---------- DDL ----------
-
-    /// <summary>DEFAULT ... FOR col added after CREATE TABLE: SQLite cannot alter a column, so INSERT applies it (side table __defaults).</summary>
-    static void AddDefault(string table, DefaultConstraintDefinition dc, Translator tr) =>
-        Db.Exec($"INSERT INTO `__defaults` VALUES ({Translator.Lit(table)}, {Translator.Lit(dc.Column.Value)}, {Translator.Lit(tr.E(dc.Expression))})");
 
     void Ddl(TSqlStatement st, Frame f, string text)
     {
@@ -527,61 +401,22 @@ class Engine(TdsOut o, Session s, bool rpc)
                         defs.Add("UNIQUE (" + string.Join(", ", u.Columns.Select(x => Translator.Q(x.Column.MultiPartIdentifier.Identifiers.Last().Value))) + ")");
                     foreach (var ck in d.TableConstraints.OfType<CheckConstraintDefinition>()) defs.Add((ck.ConstraintIdentifier != null ? "CONSTRAINT " + Translator.Q(ck.ConstraintIdentifier.Value) + " " : "") + "CHECK (" + tr.B(ck.CheckCondition) + ")");
                     Db.Exec($"CREATE TABLE {Translator.Q(name)} ({string.Join(", ", defs)})");
-                    foreach (var dc in d.TableConstraints.OfType<DefaultConstraintDefinition>()) AddDefault(name, dc, tr);
-                    if (ident?.IdentityOptions.IdentitySeed != null && ToInt(Eval(ident.IdentityOptions.IdentitySeed, f)) is int seed && seed != 1)
-                        Db.Exec($"INSERT INTO sqlite_sequence (name, seq) VALUES ({Translator.Lit(name)}, {seed - 1})");
                     break;
                 }
-            case ViewStatementBody v when v is CreateViewStatement or CreateOrAlterViewStatement or AlterViewStatement:
+            case CreateViewStatement v:
                 {
                     var name = v.SchemaObjectName.BaseIdentifier.Value;
                     var sql = tr.Select(v.SelectStatement, out var info);
-                    var cols = v.Columns.Count > 0 ? v.Columns.Select(x => x.Value).ToList() : info.Names;
-                    Db.Exec($"DROP VIEW IF EXISTS {Translator.Q(name)}; DELETE FROM \"__viewcols\" WHERE view = {Translator.Lit(name)}");
-                    Db.Exec($"CREATE VIEW {Translator.Q(name)}{(v.Columns.Count > 0 ? "(" + string.Join(", ", cols.Select(Translator.Q)) + ")" : "")} AS {sql}");
+                    Db.Exec($"CREATE VIEW {Translator.Q(name)} AS {sql}");
                     if (info.Complete)
-                        for (int i = 0; i < cols.Count && i < info.Types.Count; i++)
-                            if (info.Types[i] != null) Db.Exec($"INSERT INTO \"__viewcols\" VALUES ({Translator.Lit(name)}, {Translator.Lit(cols[i])}, {Translator.Lit(info.Types[i].ToString())})");
+                        for (int i = 0; i < info.Names.Count && i < info.Types.Count; i++)
+                            if (info.Types[i] != null)
+                                Db.Query("INSERT INTO \"__viewcols\" VALUES (@view, @col, @type)", new() { ["view"] = new Var(null, name), ["col"] = new Var(null, info.Names[i]), ["type"] = new Var(null, info.Types[i].ToString()) });
                     break;
                 }
-            case ProcedureStatementBody p:
-                {
-                    var name = p.ProcedureReference.Name.BaseIdentifier.Value;
-                    if (p is AlterProcedureStatement && Db.Proc(name) == null) throw new SqlErr("Cannot alter a procedure that does not exist.", 208);
-                    Db.SaveProc(name, text.Substring(p.StartOffset, p.FragmentLength));
-                    var pf = new Frame();
-                    foreach (var par in p.Parameters) pf.Vars[Translator.VarKey(par.VariableName.Value)] = new Var(Translator.TypeOf(par.DataType), null);
-                    Check(p.StatementList?.Statements ?? [], pf, name);
-                    return;
-                }
-            case DropProcedureStatement dp:
-                foreach (var x in dp.Objects) Db.DropProc(x.BaseIdentifier.Value);
+            case CreateProcedureStatement p:
+                Db.SaveProc(p.ProcedureReference.Name.BaseIdentifier.Value, text.Substring(p.StartOffset, p.FragmentLength));
                 return;
-            case DropObjectsStatement dob when dob is DropTableStatement or DropViewStatement:
-                foreach (var x in dob.Objects)
-                    Db.Exec($"DROP {(dob is DropTableStatement ? "TABLE" : "VIEW")} {(dob.IsIfExists ? "IF EXISTS " : "")}{Translator.Q(x.BaseIdentifier.Value)}");
-                break;
-            case CreateIndexStatement ci:
-                Db.Exec($"CREATE {(ci.Unique ? "UNIQUE " : "")}INDEX IF NOT EXISTS {Translator.Q(ci.Name.Value)} ON {Translator.Q(ci.OnName.BaseIdentifier.Value)} ({string.Join(", ", ci.Columns.Select(x => Translator.Q(x.Column.MultiPartIdentifier.Identifiers.Last().Value)))})");
-                break;
-            case AlterTableAddTableElementStatement at:
-                {
-                    var table = at.SchemaObjectName.BaseIdentifier.Value;
-                    foreach (var col in at.Definition.ColumnDefinitions)
-                    {
-                        var t = Translator.TypeOf(col.DataType);
-                        Db.Exec($"ALTER TABLE {Translator.Q(table)} ADD COLUMN {Translator.Q(col.ColumnIdentifier.Value)} {t}{(t.IsStr ? " COLLATE CI" : "")}{(col.DefaultConstraint != null ? " DEFAULT (" + tr.E(col.DefaultConstraint.Expression) + ")" : "")}");
-                    }
-                    foreach (var c in at.Definition.TableConstraints)
-                        if (c is DefaultConstraintDefinition dc) AddDefault(table, dc, tr);
-                        else if (c is UniqueConstraintDefinition u)
-                        {
-                            var cols = u.Columns.Select(x => x.Column.MultiPartIdentifier.Identifiers.Last().Value).ToList();
-                            if (cols.Count != 1 || !cols[0].Equals(Db.Table(table)?.Identity, StringComparison.OrdinalIgnoreCase))
-                                Db.Exec($"CREATE UNIQUE INDEX IF NOT EXISTS {Translator.Q(u.ConstraintIdentifier?.Value ?? "UQ_" + table + "_" + string.Join("_", cols))} ON {Translator.Q(table)} ({string.Join(", ", cols.Select(Translator.Q))})");
-                        }
-                    break;
-                }
             case CreateTriggerStatement tg when tg.TriggerType != TriggerType.InsteadOf:
                 {
                     // An AFTER trigger becomes a SQLite row trigger per action: deleted and inserted are the row it fires for.
@@ -593,8 +428,6 @@ class Engine(TdsOut o, Session s, bool rpc)
                         Db.Exec($"CREATE TRIGGER {Translator.Q(tg.Name.BaseIdentifier.Value + "_" + a.TriggerActionType)} AFTER {a.TriggerActionType.ToString().ToUpperInvariant()} ON {Translator.Q(tr.Trigger.Name)} FOR EACH ROW BEGIN {body}END");
                     return;
                 }
-            case AlterTableStatement or CreateDatabaseStatement or CreateSchemaStatement or GrantStatement or DenyStatement or RevokeStatement:
-                return;   // constraint checks, grants, schemas: nothing to do here
             default:
                 throw new SqlErr($"The SQL Server stand-in does not support {st.GetType().Name} (line {st.StartLine}).", 50001);
         }

@@ -33,7 +33,7 @@ static class Program
     {
         lock (Db.Lock)
         {
-            var session = new Session { Database = "RSPRM" };
+            var session = new Session();
             Db.Current = session;
             foreach (var file in Directory.GetFiles(folder, "*.sql").OrderBy(Path.GetFileName, StringComparer.Ordinal))
             {
@@ -47,7 +47,6 @@ static class Program
                     var e = new Engine(new TdsOut(), session, false) { Report = (x, line) => Console.Error.WriteLine($"SqlServer: {Path.GetFileName(file)} line {line0 + line}: {x.Message}") };
                     try { e.RunBatch(batch, new Frame()); }
                     catch (Exception x) { Console.Error.WriteLine($"SqlServer: {Path.GetFileName(file)} line {line0 + 1}: {x.Message}"); }
-                    finally { e.Finish(); }
                 }
             }
             Db.MarkLoaded();

@@ -9,7 +9,7 @@ namespace SqlServerStub;
 class TdsOut
 {
     public const byte DONE = 0xFD, DONEPROC = 0xFE, DONEINPROC = 0xFF;
-    public const ushort MORE = 0x01, ERROR = 0x02, COUNT = 0x10, ATTN = 0x20;
+    public const ushort MORE = 0x01, ERROR = 0x02, COUNT = 0x10;
     public record Col(string Name, SqlType Type);
     static readonly byte[] Collation = [0x09, 0x04, 0xD0, 0x00, 0x34];
     readonly MemoryStream ms = new();
@@ -63,14 +63,13 @@ class TdsOut
         w.Write(e.Number); w.Write((byte)1); w.Write((byte)e.Class); USVar(msg); BVar(server); BVar(proc); w.Write(1);
     }
 
-    enum K { Int, Bit, Float, Real, Dec, Money, Date, Str, Bin }
+    enum K { Int, Bit, Float, Dec, Money, Date, Str }
 
     static (K kind, int size) Kind(SqlType t) => t.Name switch
     {
-        "int" => (K.Int, 4), "bigint" => (K.Int, 8), "smallint" => (K.Int, 2), "tinyint" => (K.Int, 1), "bit" => (K.Bit, 1),
-        "float" => (K.Float, 8), "real" => (K.Real, 4), "money" or "smallmoney" => (K.Money, 8), "decimal" or "numeric" => (K.Dec, 17),
+        "int" => (K.Int, 4), "bigint" => (K.Int, 8), "smallint" => (K.Int, 2), "bit" => (K.Bit, 1),
+        "float" => (K.Float, 8), "money" => (K.Money, 8), "decimal" or "numeric" => (K.Dec, 17),
         _ when t.IsDate => (K.Date, 8),
-        _ when t.IsBin => (K.Bin, t.IsMax ? -1 : Math.Max(1, t.Len)),
         _ => (K.Str, t.IsMax ? -1 : Math.Max(1, t.Len) * 2),
     };
 
@@ -86,12 +85,10 @@ class TdsOut
                 case K.Int: w.Write((byte)0x26); w.Write((byte)size); break;
                 case K.Bit: w.Write((byte)0x68); w.Write((byte)1); break;
                 case K.Float: w.Write((byte)0x6D); w.Write((byte)8); break;
-                case K.Real: w.Write((byte)0x6D); w.Write((byte)4); break;
                 case K.Money: w.Write((byte)0x6E); w.Write((byte)8); break;
                 case K.Dec: w.Write((byte)0x6A); w.Write((byte)17); w.Write((byte)Math.Clamp(c.Type.Prec, 1, 38)); w.Write((byte)c.Type.Scale); break;
                 case K.Date: w.Write((byte)0x6F); w.Write((byte)8); break;
                 case K.Str: w.Write((byte)0xE7); w.Write((ushort)(size < 0 ? 0xFFFF : Math.Min(size, 8000))); w.Write(Collation); break;
-                case K.Bin: w.Write((byte)0xA5); w.Write((ushort)(size < 0 ? 0xFFFF : Math.Min(size, 8000))); break;
             }
             BVar(c.Name ?? "");
         }
@@ -107,7 +104,7 @@ class TdsOut
         var (k, size) = Kind(t);
         if (v == null)
         {
-            if (k is K.Str or K.Bin) { if (size < 0) w.Write(ulong.MaxValue); else w.Write(ushort.MaxValue); }
+            if (k is K.Str) { if (size < 0) w.Write(ulong.MaxValue); else w.Write(ushort.MaxValue); }
             else w.Write((byte)0);
             return;
         }
@@ -116,11 +113,10 @@ class TdsOut
             case K.Int:
                 w.Write((byte)size);
                 long l = Convert.ToInt64(v);
-                if (size == 1) w.Write((byte)l); else if (size == 2) w.Write((short)l); else if (size == 4) w.Write((int)l); else w.Write(l);
+                if (size == 2) w.Write((short)l); else if (size == 4) w.Write((int)l); else w.Write(l);
                 break;
             case K.Bit: w.Write((byte)1); w.Write((bool)v ? (byte)1 : (byte)0); break;
             case K.Float: w.Write((byte)8); w.Write((double)v); break;
-            case K.Real: w.Write((byte)4); w.Write((float)v); break;
             case K.Money:
                 var m = (long)Math.Round((decimal)v * 10000m);
                 w.Write((byte)8); w.Write((int)(m >> 32)); w.Write((uint)m);
@@ -144,7 +140,7 @@ class TdsOut
                     break;
                 }
             default:
-                var data = v as byte[] ?? Encoding.Unicode.GetBytes((string)v);
+                var data = Encoding.Unicode.GetBytes((string)v);
                 if (size < 0)
                 {
                     w.Write((ulong)data.Length);
@@ -165,10 +161,9 @@ class TdsOut
 class TdsConnection(TcpClient client, int spid)
 {
     readonly NetworkStream net = client.GetStream();
-    readonly Session session = new() { Spid = spid };
+    readonly Session session = new();
     int packetSize = 4096;
     bool reset;   // RESETCONNECTION (a pooled connection taken again)
-    static readonly bool Log = Environment.GetEnvironmentVariable("SQLSTUB_LOG") == "1";
 
     public void Run()
     {
@@ -177,24 +172,18 @@ class TdsConnection(TcpClient client, int spid)
             client.NoDelay = true;
             while (Read() is var (type, data))
             {
-                if (reset) { session.Identity = null; session.RowCount = 0; session.TranCount = 0; }
-                if (Log) Console.Error.WriteLine($"[{spid}] <- type 0x{type:X2} {data.Length} bytes: {Convert.ToHexString(data.AsSpan(0, Math.Min(data.Length, 512)))}");
+                if (reset) { session.Identity = null; session.RowCount = 0; }
                 switch (type)
                 {
                     case 0x12: Send(PreLogin()); break;
                     case 0x10: Send(Login(data)); break;
                     case 0x01: Request(data, false); break;
                     case 0x03: Request(data, true); break;
-                    case 0x06: { var o = new TdsOut(); o.Done(TdsOut.DONE, TdsOut.ATTN, 0, 0); Send(o.ToArray()); break; }
-                    case 0x0E: { var o = new TdsOut(); o.Done(TdsOut.DONE, 0, 0, 0); Send(o.ToArray()); break; }
                     default: throw new IOException($"unexpected TDS packet type {type}");
                 }
             }
         }
-        catch (Exception e) when (e is IOException or SocketException or ObjectDisposedException or EndOfStreamException)
-        {
-            if (Log) Console.Error.WriteLine($"[{spid}] closed: {e.Message}");
-        }
+        catch (Exception e) when (e is IOException or SocketException or ObjectDisposedException or EndOfStreamException) { }
         finally { client.Close(); }
     }
 
@@ -241,7 +230,6 @@ class TdsConnection(TcpClient client, int spid)
             if (last) break;
         }
         net.Write(buf.GetBuffer(), 0, (int)buf.Length);
-        if (Log) Console.Error.WriteLine($"[{spid}] -> {data.Length} bytes: {Convert.ToHexString(data.AsSpan(0, Math.Min(data.Length, 512)))}");
     }
 
     static byte[] PreLogin()
@@ -261,7 +249,6 @@ class TdsConnection(TcpClient client, int spid)
         int requested = BitConverter.ToInt32(d, 8);
         int dbOff = BitConverter.ToUInt16(d, 68), dbLen = BitConverter.ToUInt16(d, 70);
         var db = dbLen > 0 ? Encoding.Unicode.GetString(d, dbOff, dbLen * 2) : "master";
-        session.Database = db;
         var o = new TdsOut();
         o.EnvChange(1, db, "master");
         o.EnvCollation();
@@ -307,11 +294,7 @@ class TdsConnection(TcpClient client, int spid)
                         if (r.Pos < d.Length && d[r.Pos] is 0xFF or 0x80) r.Pos++;
                     }
             }
-            finally
-            {
-                try { e.Finish(); } catch (SqlErr) { }
-                Db.Current = null;
-            }
+            finally { Db.Current = null; }
         }
         Send(o.ToArray());
     }
@@ -370,34 +353,22 @@ class TdsConnection(TcpClient client, int spid)
             byte type = U8();
             switch (type)
             {
-                case 0x30: return (new SqlType("tinyint"), (long)U8());
-                case 0x32: return (SqlType.Bit, U8() != 0 ? 1L : 0L);
-                case 0x34: return (new SqlType("smallint"), (long)(short)U16());
-                case 0x38: return (SqlType.Int, (long)I32());
-                case 0x7F: return (SqlType.BigInt, BitConverter.ToInt64(Bytes(8)));
-                case 0x3B: return (new SqlType("real"), (double)BitConverter.ToSingle(Bytes(4)));
-                case 0x3E: return (SqlType.Float, BitConverter.ToDouble(Bytes(8)));
-                case 0x3C: return (SqlType.Money, Money(Bytes(8)));
-                case 0x7A: return (SqlType.Money, I32() / 10000.0);
-                case 0x3D: return (SqlType.DateTime, DateTimeValue(Bytes(8)));
-                case 0x3A: return (SqlType.DateTime, SmallDate(Bytes(4)));
-                case 0x26 or 0x68 or 0x6D or 0x6E or 0x6F or 0x24:
+                case 0x26 or 0x68 or 0x6D or 0x6E or 0x6F:
                     {
                         U8();
                         int len = U8();
-                        if (len == 0) return (type switch { 0x26 => SqlType.Int, 0x68 => SqlType.Bit, 0x6D => SqlType.Float, 0x6E => SqlType.Money, 0x6F => SqlType.DateTime, _ => new SqlType("uniqueidentifier", 36) }, null);
+                        if (len == 0) return (type switch { 0x26 => SqlType.Int, 0x68 => SqlType.Bit, 0x6D => SqlType.Float, 0x6E => SqlType.Money, _ => SqlType.DateTime }, null);
                         var b = Bytes(len);
                         return type switch
                         {
-                            0x26 => (len == 8 ? SqlType.BigInt : SqlType.Int, len switch { 1 => (long)b[0], 2 => (long)BitConverter.ToInt16(b), 4 => (long)BitConverter.ToInt32(b), _ => BitConverter.ToInt64(b) }),
+                            0x26 => (len == 8 ? SqlType.BigInt : SqlType.Int, len switch { 2 => (long)BitConverter.ToInt16(b), 4 => (long)BitConverter.ToInt32(b), _ => BitConverter.ToInt64(b) }),
                             0x68 => (SqlType.Bit, b[0] != 0 ? 1L : 0L),
-                            0x6D => (SqlType.Float, len == 4 ? (double)BitConverter.ToSingle(b) : BitConverter.ToDouble(b)),
-                            0x6E => (SqlType.Money, len == 4 ? BitConverter.ToInt32(b) / 10000.0 : Money(b)),
-                            0x6F => (SqlType.DateTime, len == 4 ? SmallDate(b) : DateTimeValue(b)),
-                            _ => (new SqlType("uniqueidentifier", 36), new Guid(b).ToString().ToUpperInvariant()),
+                            0x6D => (SqlType.Float, BitConverter.ToDouble(b)),
+                            0x6E => (SqlType.Money, Money(b)),
+                            _ => (SqlType.DateTime, DateTimeValue(b)),
                         };
                     }
-                case 0x6A or 0x6C:
+                case 0x6C:
                     {
                         U8();
                         int prec = U8(), scale = U8(), len = U8();
@@ -407,32 +378,11 @@ class TdsConnection(TcpClient client, int spid)
                         var mag = new BigInteger(Bytes(len - 1), isUnsigned: true);
                         return (t, (pos ? 1 : -1) * (double)mag / Math.Pow(10, scale));
                     }
-                case 0x28:
-                    {
-                        int len = U8();
-                        if (len == 0) return (SqlType.DateTime, null);
-                        var b = Bytes(3);
-                        return (SqlType.DateTime, Conv.Date(new DateTime(1, 1, 1).AddDays(b[0] | b[1] << 8 | b[2] << 16)));
-                    }
-                case 0x29 or 0x2A or 0x2B:
-                    {
-                        int scale = U8(), len = U8();
-                        if (len == 0) return (SqlType.DateTime, null);
-                        var b = Bytes(len);
-                        int tl = scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
-                        long units = 0;
-                        for (int i = tl - 1; i >= 0; i--) units = units << 8 | b[i];
-                        var time = TimeSpan.FromTicks(units * (long)Math.Pow(10, 7 - scale));
-                        if (type == 0x29) return (new SqlType("nvarchar", 16), time.ToString(@"hh\:mm\:ss\.fffffff"));
-                        var date = new DateTime(1, 1, 1).AddDays(b[tl] | b[tl + 1] << 8 | b[tl + 2] << 16);
-                        return (SqlType.DateTime, Conv.Date(date + time));
-                    }
-                case 0xE7 or 0xEF or 0xA7 or 0xAF or 0xA5 or 0xAD:
+                case 0xE7:
                     {
                         int max = U16();
-                        bool bin = type is 0xA5 or 0xAD, uni = type is 0xE7 or 0xEF;
-                        if (!bin) Bytes(5);
-                        var t = new SqlType(bin ? "varbinary" : uni ? "nvarchar" : "varchar", max == 0xFFFF ? -1 : uni ? max / 2 : max);
+                        Bytes(5);
+                        var t = new SqlType("nvarchar", max == 0xFFFF ? -1 : max / 2);
                         byte[] data;
                         if (max == 0xFFFF)
                         {
@@ -448,25 +398,13 @@ class TdsConnection(TcpClient client, int spid)
                             if (len == 0xFFFF) return (t, null);
                             data = Bytes(len);
                         }
-                        return (t, bin ? data : uni ? Encoding.Unicode.GetString(data) : Encoding.Latin1.GetString(data));
-                    }
-                case 0x63 or 0x23 or 0x22:
-                    {
-                        I32();
-                        if (type != 0x22) Bytes(5);
-                        int len = I32();
-                        var t = type == 0x22 ? new SqlType("image", -1) : new SqlType(type == 0x63 ? "ntext" : "text", -1);
-                        if (len == -1) return (t, null);
-                        var data = Bytes(len);
-                        return (t, type == 0x22 ? data : type == 0x63 ? Encoding.Unicode.GetString(data) : Encoding.Latin1.GetString(data));
+                        return (t, Encoding.Unicode.GetString(data));
                     }
                 default: throw new SqlErr($"The SQL Server stand-in cannot read RPC parameters of TDS type 0x{type:X2}.", 8016);
             }
         }
 
         static double Money(byte[] b) => ((long)BitConverter.ToInt32(b, 0) << 32 | BitConverter.ToUInt32(b, 4)) / 10000.0;
-
-        static string SmallDate(byte[] b) => Conv.Date(new DateTime(1900, 1, 1).AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2)));
 
         static string DateTimeValue(byte[] b) =>
             Conv.Date(new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) / 0.3)));
