@@ -16,7 +16,7 @@ namespace priraLio.Web.RS.Modules.RFQ.Controls
         /// Confirms the public request with this id and token and names its subject; with another token no request
         /// matches and nothing is confirmed.
         /// </summary>
-        public bool ConfirmRFQ(int rfqid, string rfqtoken)
+        public void ConfirmRFQ(int rfqid, string rfqtoken)
         {
             SqlCommand cmd = new SqlCommand();
             SQLHelper.AddParamToSQLCmd(cmd, "@RFQID", SqlDbType.Int, 0, ParameterDirection.Input, rfqid);
@@ -30,10 +30,9 @@ namespace priraLio.Web.RS.Modules.RFQ.Controls
             {
                 lblMessage.Text = "Sorry.  Your RFQ entry could not be confirmed.";
                 lblMessage.ForeColor = System.Drawing.Color.DarkRed;
-                return false;
+                return;
             }
             lblMessage.Text = "Thank you.  Your Request For Quote \"" + HttpUtility.HtmlEncode(subject.ToString()) + "\" has been confirmed.";
-            return true;
         }
     }
 }
