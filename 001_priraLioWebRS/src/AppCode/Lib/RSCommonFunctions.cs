@@ -258,6 +258,7 @@ namespace priraLio.Web.RS.AppCode.Lib
                         }
                     }
                 }
+                myConnection.Close();
             }
         }
 
@@ -329,6 +330,7 @@ namespace priraLio.Web.RS.AppCode.Lib
                         }
                     }
                 }
+                myConnection.Close();
             }
         }
 
