@@ -33,11 +33,14 @@ namespace priraLio.Web.RS.Bliss.Controls
         {
             get
             {
-                int _value = 0;
-                int.TryParse(hdnOP_LoggedInUserId.Value, out _value);
-                return _value;
+                object _value = ViewState["OP_LoggedInUserId"];
+                return _value == null ? 0 : (int)_value;
             }
-            set { hdnOP_LoggedInUserId.Value = value.ToString(); }
+            set
+            {
+                ViewState["OP_LoggedInUserId"] = value;
+                hdnOP_LoggedInUserId.Value = value.ToString();
+            }
         }
         private int OP_CompanyID
         {
