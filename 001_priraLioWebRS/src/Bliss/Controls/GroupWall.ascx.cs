@@ -82,13 +82,13 @@ namespace priraLio.Web.RS.Bliss.Controls
         {
             get
             {
-                int result = 0;
-                int.TryParse(hdnOP_LoggedInUserId.Value, out result);
+                object result = ViewState["OP_LoggedInUserId"];
 
-                return result;
+                return result == null ? 0 : (int)result;
             }
             set
             {
+                ViewState["OP_LoggedInUserId"] = value;
                 hdnOP_LoggedInUserId.Value = value.ToString();
             }
         }
@@ -442,7 +442,7 @@ namespace priraLio.Web.RS.Bliss.Controls
                 hdnID = gvRow.FindControl("hdnID") as HiddenField;
                 if (hdnID != null)
                 {
-                    ParentID = Convert.ToInt32(hdnID.Value);
+                    ParentID = Convert.ToInt32(((ImageButton)e.CommandSource).CommandArgument);
                     var post = new PostService();
                     post.DeletePost(new DeletePostRequest { PostID = ParentID });
                     this.BindGrid();
@@ -459,6 +459,11 @@ namespace priraLio.Web.RS.Bliss.Controls
             {
                 imgDeleteMainPost.Attributes.Add("onclick", "javascript:return " + "confirm('Are you sure that you want to delete this Post ?')");
                 imgDeleteMainPost.Enabled = Enableuser;
+                HiddenField hdnPostID = item.FindControl("hdnID") as HiddenField;
+                if (hdnPostID != null)
+                {
+                    imgDeleteMainPost.CommandArgument = hdnPostID.Value;
+                }
                 if (iItemToShow.PostedBy.ID == this.OP_LoggedInUserId)
                 {
                     imgDeleteMainPost.Visible = true;
@@ -490,7 +495,7 @@ namespace priraLio.Web.RS.Bliss.Controls
                         if (postGroup != null)
                         {
                             imgForGroup.Visible = true;
-                            spnLnkGroup.InnerHtml = "<b>" + postGroup.GroupName + "</b>";
+                            spnLnkGroup.InnerHtml = "<b>" + Server.HtmlEncode(postGroup.GroupName) + "</b>";
                         }
                     }
                     else
