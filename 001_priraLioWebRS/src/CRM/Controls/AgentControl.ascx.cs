@@ -46,7 +46,7 @@ namespace priraLio.Web.RS.CRM.Controls
 
       protected void btnEditAgent_Click(object sender, EventArgs e)
       {
-         int repsto = (hfReportsTo.Value == "" ? 0 : int.Parse(hfReportsTo.Value));
+         int repsto = (ViewState["ReportsTo"] == null ? 0 : (int)ViewState["ReportsTo"]);
          RSUserIdentity ui = GetRSUserIdentity();
          if (ui.RSCanWrite && ui.RSEmployeeId == repsto )
          {
@@ -143,6 +143,7 @@ namespace priraLio.Web.RS.CRM.Controls
                int rptsto = System.Convert.ToInt32(dr["ReportsTo"].ToString());
                txtReportsTo.Text = RSCommonFunctions.GetEmployeeNameByID(companyid, rptsto);
                hfReportsTo.Value = rptsto.ToString();
+               ViewState["ReportsTo"] = rptsto;
             }
 
             if (!(dr["isLicensed"] == System.DBNull.Value))
@@ -191,6 +192,7 @@ namespace priraLio.Web.RS.CRM.Controls
             //Prepopulate with new default values
             txtReportsTo.Text = RSCommonFunctions.GetEmployeeNameByID(ui.RSCompanyId, ui.RSEmployeeId );
             hfReportsTo.Value = ui.RSEmployeeId.ToString();
+            ViewState["ReportsTo"] = ui.RSEmployeeId;
          }
 
          conn.Close();
