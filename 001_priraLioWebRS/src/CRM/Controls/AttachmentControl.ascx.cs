@@ -118,7 +118,7 @@ namespace priraLio.Web.RS.CRM.Controls
                     string filePath = mapPath + storedName;
                     FileUpload1.SaveAs(filePath);
 
-                    SaveAttachmentDescription(companyId, accountId, folder, FileUpload1.PostedFile.FileName, FileUpload1.PostedFile.ContentLength, FileUpload1.PostedFile.ContentType);
+                    SaveAttachmentDescription(companyId, accountId, folder, FileUpload1.FileName, FileUpload1.PostedFile.ContentLength, FileUpload1.PostedFile.ContentType);
 
                     LoadAttachmentsByAccountID(companyId, accountId);
                 }
