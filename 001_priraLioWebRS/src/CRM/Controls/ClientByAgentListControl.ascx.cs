@@ -114,9 +114,9 @@ namespace priraLio.Web.RS.CRM.Controls
                 if (addParams[i] == "@accountid")
                 {
                     param = new SqlParameter();
-                    param.SqlDbType = System.Data.SqlDbType.Int;
+                    param.SqlDbType = System.Data.SqlDbType.NVarChar;
                     param.ParameterName = "@accountid";
-                    param.Value = int.Parse(txtAccountID.Text);
+                    param.Value = txtAccountID.Text.Trim();
                     cmd.Parameters.Add(param);
                 }
 
@@ -202,6 +202,7 @@ namespace priraLio.Web.RS.CRM.Controls
         protected void gvClients_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvClients.PageIndex = e.NewPageIndex;
+            gvClients.DataSource = Session["DATATABLE"] as DataTable;
             gvClients.DataBind();
         }
 
