@@ -278,6 +278,7 @@ namespace priraLio.Web.RS.CRM.Controls
         protected void gvClients_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvClients.PageIndex = e.NewPageIndex;
+            gvClients.DataSource = Session["DATATABLE"] as DataTable;
             gvClients.DataBind();
         }
 
