@@ -120,6 +120,7 @@ namespace priraLio.Web.RS.CRM.Controls
         protected void gvAgentList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvAgentList.PageIndex = e.NewPageIndex;
+            gvAgentList.DataSource = Session["DATATABLE"] as DataTable;
             gvAgentList.DataBind();
         }
         protected void gvAgentList_Sorting(object sender, GridViewSortEventArgs e)
