@@ -25,7 +25,12 @@ namespace priraLio.Web.RS.CRM.Controls
         {
             RSUserIdentity ui = GetRSUserIdentity();
             int clientId = Convert.ToInt32(e.CommandArgument.ToString());
-            DeleteClient(clientId, ui.RSCompanyId);
+            if (ui.RSCanWrite)
+            {
+                DeleteClient(clientId, ui.RSCompanyId);
+            }
+            else
+            { ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false); }
         }
 
         private void DeleteClient(int Clientid, int companyid)
@@ -78,8 +83,14 @@ namespace priraLio.Web.RS.CRM.Controls
             _param.Add("@companyid");
             _param.Add("@agentid");
 
+            int iAccountId = 0;
             if (txtAccountID.Text != "")
             {
+                if (!int.TryParse(txtAccountID.Text, out iAccountId))
+                {
+                    ucModalActionMessageControl.ShowModal("Please Enter A Numeric Account ID!", "", false);
+                    return;
+                }
                 strFilter += " and accountid=@accountid";
                 _param.Add("@accountid");
             }
@@ -116,7 +127,7 @@ namespace priraLio.Web.RS.CRM.Controls
                         sqlParam = new SqlParameter();
                         sqlParam.SqlDbType = System.Data.SqlDbType.Int;
                         sqlParam.ParameterName = "@accountid";
-                        sqlParam.Value = int.Parse(txtAccountID.Text);
+                        sqlParam.Value = iAccountId;
                         SQLSelect.Parameters.Add(sqlParam);
                     
                 }
@@ -193,6 +204,7 @@ namespace priraLio.Web.RS.CRM.Controls
         protected void gvClients_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvClients.PageIndex = e.NewPageIndex;
+            gvClients.DataSource = Session["DATATABLE"] as DataTable;
             gvClients.DataBind();
         }
         protected void gvClients_Sorting(object sender, GridViewSortEventArgs e)
