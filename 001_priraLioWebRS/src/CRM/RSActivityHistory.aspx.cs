@@ -63,7 +63,14 @@ namespace priraLio.Web.RS.CRM
             cnn.Open();
 
             DataSet ds = new DataSet();
-            da.Fill(ds);
+            try
+            {
+                da.Fill(ds);
+            }
+            finally
+            {
+                cnn.Close();
+            }
             return ds;
         }
 
