@@ -41,7 +41,7 @@ namespace priraLio.Web.RS.CRM
                     
                     ucAgentHeaderControl.LoadAgentData(MyRSUserIdentity.RSCompanyId, selectedYourAgentID);
 
-                    if (MyRSUserIdentity.RSFirstName != ucAgentHeaderControl.AgentFirstName && 
+                    if (MyRSUserIdentity.RSFirstName != ucAgentHeaderControl.AgentFirstName ||
                         MyRSUserIdentity.RSLastName != ucAgentHeaderControl.AgentLastName)
                     {
                         tpMyAgent.HeaderText = ucAgentHeaderControl.AgentFirstName + " - Agents";
