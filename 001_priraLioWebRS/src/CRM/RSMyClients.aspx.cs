@@ -53,7 +53,7 @@ namespace priraLio.Web.RS.CRM
                     ucAgentHeaderControl.LoadAgentData(currentRSUser.RSCompanyId, ModifiedAssignedToID);
                     
                     //If the current user's name does not match the selected agent's name
-                    if (currentRSUser.RSFirstName != ucAgentHeaderControl.AgentFirstName && currentRSUser.RSLastName != ucAgentHeaderControl.AgentLastName)
+                    if (currentRSUser.RSFirstName != ucAgentHeaderControl.AgentFirstName || currentRSUser.RSLastName != ucAgentHeaderControl.AgentLastName)
                     {
                         tpMyAgent.HeaderText = ucAgentHeaderControl.AgentFirstName + " - Agents";
                         tpMyClient.HeaderText = ucAgentHeaderControl.AgentFirstName + " - Clients";
