@@ -144,6 +144,10 @@ namespace priraLio.Web.RS.Controls
                         if (Convert.ToInt32(reader["GroupId"].ToString()) > 0)
                             rdlEmployeeGroup.SelectedValue = reader["GroupId"].ToString();
                    
+                    chkCanRead.Checked = false;
+                    chkCanWrite.Checked = false;
+                    chkCanDelete.Checked = false;
+
                     if (reader["CanRead"] != DBNull.Value)
                         if (Convert.ToBoolean(reader["CanRead"].ToString()))
                             chkCanRead.Checked = true;
