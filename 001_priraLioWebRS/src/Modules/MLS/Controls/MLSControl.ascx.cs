@@ -335,6 +335,14 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
 
         protected void btnSave_Click(object sender, EventArgs e)
         {
+            RSUserIdentity MyRSUserIdentity = GetRSUserIdentity();
+
+            if (!MyRSUserIdentity.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
+
             int nMLSID = (txtMLSID.Text == "") ? 0 : int.Parse(txtMLSID.Text);
             float nBedNum = float.Parse(ddlBedNum.SelectedValue);
             float nBathNum = float.Parse(ddlBathNum.SelectedValue);
