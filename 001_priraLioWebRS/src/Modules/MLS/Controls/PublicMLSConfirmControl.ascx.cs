@@ -132,7 +132,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                myCommand.Parameters.Add(prmMLSID);
 
                myCommand.Connection.Open();
-               SqlDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+               using (SqlDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection))
                if (myReader.HasRows == true)
                {
                    myReader.Read();
@@ -194,6 +194,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                    if (myReader["IsApproved"] != DBNull.Value)
                    {
                        hfIsApproved.Value = myReader["IsApproved"].ToString();
+                       ViewState["IsApproved"] = myReader["IsApproved"].ToString();
                    }
 
                    btnEdit.Visible = true;
@@ -232,18 +233,18 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
            string strMiddleSchool = txtMiddleSchool.Text;
            string strHighSchool = txtHighSchool.Text;
 
-           int iTax = (txtTax.Text == "") ? 0 : int.Parse(txtTax.Text);
-           int iSalePrice = (txtSalePrice.Text == "") ? 0 : int.Parse(txtSalePrice.Text);
-           int iRentPrice = (txtRentPrice.Text == "") ? 0 : int.Parse(txtRentPrice.Text);
+           int iTax = (txtTax.Text == "") ? 0 : (int)decimal.Parse(txtTax.Text, System.Globalization.NumberStyles.Currency);
+           int iSalePrice = (txtSalePrice.Text == "") ? 0 : (int)decimal.Parse(txtSalePrice.Text, System.Globalization.NumberStyles.Currency);
+           int iRentPrice = (txtRentPrice.Text == "") ? 0 : (int)decimal.Parse(txtRentPrice.Text, System.Globalization.NumberStyles.Currency);
 
-           int iHOAFee = (txtHOAFee.Text == "") ? 0 : int.Parse(txtHOAFee.Text);
+           int iHOAFee = (txtHOAFee.Text == "") ? 0 : (int)decimal.Parse(txtHOAFee.Text, System.Globalization.NumberStyles.Currency);
            int iHOATerm = int.Parse(ddlHOATerm.SelectedValue);
 
            int iMLSType = int.Parse(ddlMLSType.SelectedValue);
            int iStatusType = int.Parse(ddlMLSStatus.SelectedValue);
            Boolean bIsOccupied = chkIsOccupied.Checked;
            Boolean bIsConfirmed = true;
-           Boolean bIsApproved = (hfIsApproved.Value == "") ? false : Boolean.Parse(hfIsApproved.Value);
+           Boolean bIsApproved = (ViewState["IsApproved"] == null) ? false : Boolean.Parse(ViewState["IsApproved"].ToString());
 
            //Save the MLS parts first
            SqlCommand cmd = new SqlCommand();
