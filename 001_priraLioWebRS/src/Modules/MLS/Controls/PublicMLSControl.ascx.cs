@@ -108,7 +108,10 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                 myCommand.Parameters.Add(startParm);
 
                 myCommand.Connection.Open();
-                SqlDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
+                SqlDataReader myReader = null;
+                try
+                {
+                myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection);
                 if (myReader.HasRows)
                 {
                     myReader.Read();
@@ -173,8 +176,12 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                     isFound = true;
                     this.SetPricingModel();
                 }
-
-                myCommand.Connection.Close();
+                }
+                finally
+                {
+                    if (myReader != null) myReader.Close();
+                    myCommand.Connection.Close();
+                }
             }
 
             return isFound;
