@@ -204,6 +204,7 @@ namespace priraLio.Web.RS.Modules.RFQ.Controls
         /// </summary>
         private void ResetFields()
         {
+            this.hfRFQID.Value = "";
             this.txtCloseDate.Text = "";
             this.txtContactName.Text = "";
             this.txtMobile.Text = "";
