@@ -63,7 +63,7 @@ namespace priraLio.Web.RS.Modules.RFQ.Controls
             SqlParameter param;
             SqlConnection conn;
 
-            string SQL = "select * from rs_tblRFQ where industrytype=@industrytypeid";
+            string SQL = "select * from rs_tblRFQ where industrytype=@industrytypeid and isconfirmed=1 and isclosed=0";
 
             conn = new SqlConnection(ConfigurationManager.ConnectionStrings["NordaVioConnectionStringMain"].ToString());
             cmd = new SqlCommand(SQL, conn);
