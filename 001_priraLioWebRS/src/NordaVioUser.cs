@@ -30,44 +30,43 @@ namespace priraLio.Web.RS
             // The constructor fills siteUser from the current request; if no user is signed in,
             // these getters depend on what that call returned.
             get { return siteUser.UserId; }
-            // These setters assign the property to itself and would recurse until the stack
-            // overflows; only the getters are usable.
-            set { UserId = value; }
+            // These setters write the value through to the wrapped site user.
+            set { siteUser.UserId = value; }
         }
         public string FirstName
         {
             get { return siteUser.FirstName; }
-            set { FirstName = value; }
+            set { siteUser.FirstName = value; }
         }
         public string LastName
         {
             get { return siteUser.LastName; }
-            set { LastName = value; }
+            set { siteUser.LastName = value; }
         }
         public string Email
         {
             get { return siteUser.Email; }
-            set { Email = value; }
+            set { siteUser.Email = value; }
         }        
         public string LoginName
         {
             get { return siteUser.LoginName; }
-            set { LoginName = value; }
+            set { siteUser.LoginName = value; }
         }
         public string Password
         {
             get { return siteUser.Password; }
-            set { Password = value; }
+            set { siteUser.Password = value; }
         }
         public string MobilePin
         {
             get { return siteUser.MobilePin; }
-            set { MobilePin = value; }
+            set { siteUser.MobilePin = value; }
         }
         public string SSOToken
         {
             get { return siteUser.SSOToken; }
-            set { SSOToken = value; }
+            set { siteUser.SSOToken = value; }
         }
        
         // EMPLOYEE 
