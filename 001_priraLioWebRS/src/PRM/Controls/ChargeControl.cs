@@ -154,7 +154,7 @@ namespace priraLio.Web.RS.PRM.Controls
                     // The amount and the date are parsed with the server's culture. For example,
                     // "1,5" or "03/04" can mean different values on different servers. Text that
                     // cannot be parsed throws before anything is saved.
-                    SQLHelper.AddParamToSQLCmd(DatasetCommand, "@ChargeAmount", SqlDbType.Float, 0, ParameterDirection.Input, float.Parse(chargeamount));
+                    SQLHelper.AddParamToSQLCmd(DatasetCommand, "@ChargeAmount", SqlDbType.Float, 0, ParameterDirection.Input, double.Parse(chargeamount));
                     SQLHelper.AddParamToSQLCmd(DatasetCommand, "@ChargeDate", SqlDbType.DateTime, 0, ParameterDirection.Input,  Convert.ToDateTime(chargedate));
                     SQLHelper.AddParamToSQLCmd(DatasetCommand, "@Companyid", SqlDbType.Int, 0, ParameterDirection.Input, companyid);
                     SQLHelper.AddParamToSQLCmd(DatasetCommand, "@CurrentUser", SqlDbType.NVarChar, 15, ParameterDirection.Input, UserIdentity.RSCurrentUser);
