@@ -91,6 +91,7 @@ namespace priraLio.Web.RS.PRM.Controls
             DataSet myDataSetSource = new DataSet();
             myadapter.Fill(myDataSetSource);
 
+            Session["DATATABLE"] = myDataSetSource.Tables[0];
 
             gvEmployeeList.DataSource = myDataSetSource;
             gvEmployeeList.DataBind();
