@@ -244,6 +244,7 @@ namespace priraLio.Web.RS.PRM.Controls {
             txtZip.Text = "";
             txtCountry.Text = "";
             txtNote.Text = "";
+            hfOwnerID.Value = "";
             btnSave.Visible = true;
             btnDelete.Visible = false;
         }
