@@ -27,7 +27,7 @@ namespace priraLio.Web.RS.PRM.Controls
 
             if ((companyid > 0) && (ownerid > 0))
             {
-                string cmdSQL = "select ownerid, firstname + ' ' + middlename + ' ' + lastname as ownername, email, mobile, photopath, audit_createdt from rs_tblowner where ownerid=@ownerid and companyid=@companyid";
+                string cmdSQL = "select ownerid, firstname + ' ' + isnull(middlename + ' ', '') + lastname as ownername, email, mobile, photopath, audit_createdt from rs_tblowner where ownerid=@ownerid and companyid=@companyid";
 
                 SqlCommand sqlcmd;
                 SqlParameter sqlparam;
