@@ -153,6 +153,8 @@ namespace priraLio.Web.RS.PRM.Controls
                 _cmd.Parameters.Add(_cmdparam);
 
                 _conn.Open();
+                try
+                {
 
                 // CloseConnection ties the connection to the reader, so closing either releases
                 // it.
@@ -220,7 +222,11 @@ namespace priraLio.Web.RS.PRM.Controls
                     _bIsLoaded = true;
                 }
 
-                _conn.Close();
+                }
+                finally
+                {
+                    _conn.Close();
+                }
             }
 
             return _bIsLoaded;
