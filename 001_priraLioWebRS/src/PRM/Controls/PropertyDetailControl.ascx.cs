@@ -119,6 +119,7 @@ namespace priraLio.Web.RS.PRM.Controls
                                 "ElementarySchool = @ElementarySchool, " +
                                 "MiddleSchool = @MiddleSchool, " +
                                 "HighSchool = @HighSchool, " +
+                                "Description = @Description, " +
                                 "Audit_UpdateBy = @CurrentUser, " +
                                 "Audit_UpdateDt = GETDATE() " +
                             "WHERE CompanyID=@CompanyId " +
@@ -158,8 +159,7 @@ namespace priraLio.Web.RS.PRM.Controls
             SQLHelper.AddParamToSQLCmd(cmd, "@ElementarySchool", SqlDbType.NVarChar, 250, ParameterDirection.Input, elementarySchool);
             SQLHelper.AddParamToSQLCmd(cmd, "@MiddleSchool", SqlDbType.NVarChar, 250, ParameterDirection.Input, middleSchool);
             SQLHelper.AddParamToSQLCmd(cmd, "@HighSchool", SqlDbType.NVarChar, 250, ParameterDirection.Input, highSchool);
-            // The update text has no @Description placeholder, so this value is sent but never
-            // stored by this statement.
+            // The update text stores this value through its @Description placeholder.
             SQLHelper.AddParamToSQLCmd(cmd, "@Description", SqlDbType.NVarChar, 250, ParameterDirection.Input, description);
             SQLHelper.AddParamToSQLCmd(cmd, "@CurrentUser", SqlDbType.NVarChar, 25, ParameterDirection.Input, currentRSUser.RSCurrentUser);
             SQLHelper.AddParamToSQLCmd(cmd, "@PropertyTypeID", SqlDbType.Int, 0, ParameterDirection.Input, propertyTypeID);
