@@ -132,8 +132,8 @@ namespace priraLio.Web.RS.PRM.Controls
             // COLLECT USER INPUT CONTROL VALUES
             int featureypeid = 0;
             string feature = "";
-            // Throws if the selected value is not an integer; a value of 0 is not rejected here,
-            // only the button state guards it.
+            // Throws if the selected value is not an integer; a value of 0 (the placeholder) is
+            // rejected by the insert check below.
             featureypeid = int.Parse(ddlFeatureType.SelectedValue);
             feature = txtFeature.Text;
 
@@ -149,7 +149,7 @@ namespace priraLio.Web.RS.PRM.Controls
 
                 // Nothing is inserted and no message is shown when any of these is missing, such
                 // as an empty feature text.
-                if (currentcompanyid > 0 && propertyid > 0 && feature.Length > 0)
+                if (currentcompanyid > 0 && propertyid > 0 && featureypeid > 0 && feature.Length > 0)
                 {
                     // INSERT TO THE DATABASE
                     string strQuery = "INSERT INTO dbo.rs_tblPropertyFeature " +
