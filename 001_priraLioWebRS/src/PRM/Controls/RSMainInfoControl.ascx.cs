@@ -273,7 +273,7 @@ namespace priraLio.Web.RS.PRM.Controls
                     SQLHelper.AddParamToSQLCmd(sqlObj, "@ActivityData", System.Data.SqlDbType.NVarChar, 250,
                         System.Data.ParameterDirection.Input, activitydata);
                     SQLHelper.AddParamToSQLCmd(sqlObj, "@ActivityCost", System.Data.SqlDbType.Float, 0,
-                        System.Data.ParameterDirection.Input, float.Parse(activitycost));
+                        System.Data.ParameterDirection.Input, string.IsNullOrEmpty(activitycost) ? 0f : float.Parse(activitycost));
                     SQLHelper.AddParamToSQLCmd(sqlObj, "@ActivityDate", System.Data.SqlDbType.DateTime, 0,
                         System.Data.ParameterDirection.Input, Convert.ToDateTime(activitydate));
 
