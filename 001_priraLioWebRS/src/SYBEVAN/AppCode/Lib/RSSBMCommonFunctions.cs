@@ -508,12 +508,18 @@ namespace priraLio.Web.RS.SYBEVAN.AppCode.Lib
 
                 cmd.Connection.Open();
                 SqlDataReader dr = cmd.ExecuteReader(System.Data.CommandBehavior.CloseConnection);
-                if (dr.HasRows)
+                try
                 {
-                    dr.Read();
-                    workOrderID = int.Parse(dr["workorderid"].ToString());
+                    if (dr.HasRows)
+                    {
+                        dr.Read();
+                        workOrderID = int.Parse(dr["workorderid"].ToString());
+                    }
                 }
-                dr.Close();
+                finally
+                {
+                    dr.Close();
+                }
             }
             return workOrderID;
         }
