@@ -73,6 +73,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnSaveAppointment_Click(object sender, EventArgs e)
         {
             RSUserIdentity TheUser = GetRSUserIdentity();
+            if (!TheUser.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
             int companyid = TheUser.RSCompanyId;
             int _locationid = ucLocationHeaderControl.LocationId;
             int _appointmentid = (txtAppointmentId.Text == "" ? 0 : Convert.ToInt32(txtAppointmentId.Text));
