@@ -85,8 +85,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                     cmdParam = new SqlParameter();
                     cmdParam.SqlDbType = System.Data.SqlDbType.Int;
                     cmdParam.ParameterName = "@contactid";
-                    // int.Parse throws on non-numeric text in the ID box.
-                    cmdParam.Value = int.Parse(txtContactID.Text);
+                    // Non-numeric text in the ID box matches no contact.
+                    int contactid;
+                    cmdParam.Value = int.TryParse(txtContactID.Text.Trim(), out contactid) ? (object)contactid : DBNull.Value;
                     cmd.Parameters.Add(cmdParam);
                 }
 
@@ -172,7 +173,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             {
                 //Sort the data.
                 DataView dv = new DataView(dt);
-                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvContacts.DataSource = dv;
                 gvContacts.DataBind();
             }
