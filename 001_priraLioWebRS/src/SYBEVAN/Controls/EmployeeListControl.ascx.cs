@@ -101,6 +101,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void gvEmployeeList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvEmployeeList.PageIndex = e.NewPageIndex;
+            gvEmployeeList.DataSource = Session["DATATABLE"] as DataTable;
             gvEmployeeList.DataBind();
         }
 
@@ -113,7 +114,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             {
                 //Sort the data.
                 DataView dv = new DataView(dt);
-                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvEmployeeList.DataSource = dv;
                 gvEmployeeList.DataBind();
             }
