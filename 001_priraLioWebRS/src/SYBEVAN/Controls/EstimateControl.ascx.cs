@@ -84,6 +84,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnSaveEstimate_Click(object sender, EventArgs e)
         {
             RSUserIdentity RSIdentity = GetRSUserIdentity();
+            if (!RSIdentity.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!");
+                return;
+            }
 
             int CompanyId = RSIdentity.RSCompanyId;
             int LocationId = hfLocationId.Value == "" ? 0 : Convert.ToInt32(hfLocationId.Value);
@@ -100,9 +105,20 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             string description = txtDescription.Text.Trim();
             string response = txtResponse.Text.Trim();
 
-            float LaborCost = txtLaborCost.Text == "" ? 0 : Convert.ToSingle(txtLaborCost.Text);
+            // Numeric text boxes must hold a number or be blank; otherwise nothing is saved and a
+            // message is shown.
+            decimal checkDecimal;
+            int checkInt;
+            if ((txtLaborCost.Text != "" && !decimal.TryParse(txtLaborCost.Text, out checkDecimal))
+                || (txtDiscountPercent.Text != "" && !int.TryParse(txtDiscountPercent.Text, out checkInt))
+                || (txtDiscountAmount.Text != "" && !decimal.TryParse(txtDiscountAmount.Text, out checkDecimal)))
+            {
+                ucModalActionMessageControl.ShowModal("Please Enter Valid Numbers For Labor Cost, Discount Percent And Discount Amount!");
+                return;
+            }
+            decimal LaborCost = txtLaborCost.Text == "" ? 0 : Convert.ToDecimal(txtLaborCost.Text);
             int DiscountPercent = txtDiscountPercent.Text == "" ? 0 : Convert.ToInt32(txtDiscountPercent.Text);
-            float DiscountAmount = txtDiscountAmount.Text == "" ? 0 : Convert.ToSingle(txtDiscountAmount.Text);
+            decimal DiscountAmount = txtDiscountAmount.Text == "" ? 0 : Convert.ToDecimal(txtDiscountAmount.Text);
 
             int WorkOrderType = Convert.ToInt32(ddlWorkOrderType.SelectedValue);
             int ScheduleType = Convert.ToInt32(ddlScheduleType.SelectedValue);
@@ -343,6 +359,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnRollEstimateIntoWorkOrder_Click(object sender, EventArgs e)
         {
             RSUserIdentity RSIdentity = GetRSUserIdentity();
+            if (!RSIdentity.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!");
+                return;
+            }
 
             int companyId = RSIdentity.RSCompanyId;
             int estimateId = txtEstimateId.Text == "" ? 0 : Convert.ToInt32(txtEstimateId.Text);
