@@ -142,6 +142,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void gvEstimateTasks_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvEstimateTasks.PageIndex = e.NewPageIndex;
+            gvEstimateTasks.DataSource = Session["DATATABLE"] as DataTable;
             gvEstimateTasks.DataBind();
         }
 
@@ -154,7 +155,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             {
                 //Sort the data.
                 DataView dv = new DataView(dt);
-                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvEstimateTasks.DataSource = dv;
                 gvEstimateTasks.DataBind();
             }
