@@ -107,8 +107,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                     cmdParam = new SqlParameter();
                     cmdParam.SqlDbType = System.Data.SqlDbType.Int;
                     cmdParam.ParameterName = "@locationid";
-                    // int.Parse throws on non-numeric or out-of-range text in the ID box.
-                    cmdParam.Value = int.Parse(txtLocationID.Text);
+                    // Non-numeric or out-of-range text in the ID box is sent as NULL, which matches no row.
+                    int locationIdValue;
+                    cmdParam.Value = int.TryParse(txtLocationID.Text, out locationIdValue) ? (object)locationIdValue : DBNull.Value;
                     cmd.Parameters.Add(cmdParam);
                 }
 
