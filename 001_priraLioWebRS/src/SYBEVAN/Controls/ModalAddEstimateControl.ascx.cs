@@ -109,10 +109,24 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             RSUserIdentity ru = GetRSUserIdentity();
             if (ru.RSCanWrite)
             {
+                // Numeric text boxes must hold a number or be blank; otherwise the form stays open
+                // with a message.
+                int _checkInt;
+                decimal _checkDecimal;
+                if ((txtLaborCost.Text != "" && !decimal.TryParse(txtLaborCost.Text, out _checkDecimal))
+                    || (txtDiscountPercent.Text != "" && !int.TryParse(txtDiscountPercent.Text, out _checkInt))
+                    || (txtDiscountAmount.Text != "" && !decimal.TryParse(txtDiscountAmount.Text, out _checkDecimal)))
+                {
+                    lblMessage.Text = "Please Enter Valid Numbers For Labor Cost, Discount Percent And Discount Amount!";
+                    lblMessage.ForeColor = System.Drawing.Color.DarkRed;
+                    mpeModalManageEstimate.Show();
+                    return;
+                }
+
                 //Declarations
                 int _companyid = ru.RSCompanyId;
-                // Blank hidden fields and text boxes become 0; non-numeric text throws a
-                // FormatException, which is not caught here.
+                // Blank hidden fields and text boxes become 0; non-numeric text in a hidden field
+                // throws a FormatException, which is not caught here.
                 int _locationid = (hfLocationId.Value == "") ? 0 : Convert.ToInt32(hfLocationId.Value);
                 int _estimateid = (txtEstimateId.Text == "") ? 0 : Convert.ToInt32(txtEstimateId.Text);
                 int _projectid = (hfProjectId.Value == "") ? 0 : Convert.ToInt32(hfProjectId.Value);
@@ -128,11 +142,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 string _endDT = txtEndDate.Text + " " + txtEndTime.Text.Trim();
                 string _description = txtDescription.Text.Trim();
                 string _response = txtResponse.Text.Trim();
-                // Convert.ToSingle and Convert.ToInt32 parse with the server's current culture, so
+                // Convert.ToDecimal and Convert.ToInt32 parse with the server's current culture, so
                 // "12,50" and "12.50" may read differently between servers.
-                float _laborCost = (txtLaborCost.Text == "") ? 0F : Convert.ToSingle(txtLaborCost.Text);
+                decimal _laborCost = (txtLaborCost.Text == "") ? 0M : Convert.ToDecimal(txtLaborCost.Text);
                 int _discountPercent = (txtDiscountPercent.Text == "") ? 0 : Convert.ToInt32(txtDiscountPercent.Text);
-                float _discountAmount = (txtDiscountAmount.Text == "") ? 0F : Convert.ToSingle(txtDiscountAmount.Text); ;
+                decimal _discountAmount = (txtDiscountAmount.Text == "") ? 0M : Convert.ToDecimal(txtDiscountAmount.Text); ;
                 // The drop-downs default to "0" for "< Please select >", so an unselected type or
                 // status is sent as 0, not null.
                 int _woTypeID = Convert.ToInt32(ddlWorkOrderType.SelectedValue);
