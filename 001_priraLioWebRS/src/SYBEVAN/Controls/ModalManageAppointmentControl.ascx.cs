@@ -211,6 +211,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 btnSaveAppointment.Visible = true;
                 btnDeleteAppointment.Visible = false;
                 lblMessage.Text = "Add New Visit";
+                txtAppointmentId.Text = "";
                 //Enable modal panel field controls
                 RSCommonFunctions.SetControlsEnabledState(UpdatePanelManageAppointment.ContentTemplateContainer, true);
 
