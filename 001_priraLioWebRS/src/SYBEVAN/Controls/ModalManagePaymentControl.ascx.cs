@@ -119,6 +119,12 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnSavePayment_Click(object sender, EventArgs e)
         {
             RSUserIdentity rsuser = GetRSUserIdentity();
+            if (!rsuser.RSCanWrite)
+            {
+                lblMessage.Text = "You Do Not Have Permission To Perform This Action!";
+                hfRedirectURL.Value = "";
+                return;
+            }
             int companyid = rsuser.RSCompanyId;
             int invoiceid = txtInvoiceId.Text == "" ? 0 : Convert.ToInt32(txtInvoiceId.Text);
             int locationid = RSSBMCommonFunctions.GetLocationIDByInvoiceID(companyid, invoiceid);
@@ -129,7 +135,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 string sPaymentDT = txtPaymentDT.Text.Trim();
                 string sPaymentNote = txtPaymentNote.Text.Trim();
                 int paymenttypeid = Convert.ToInt32(ddlPaymentType.SelectedValue);
-                float fPaymentAmount = txtPaymentAmount.Text == "" ? 0.0f : Convert.ToSingle(txtPaymentAmount.Text);
+                decimal fPaymentAmount = txtPaymentAmount.Text == "" ? 0.0m : Convert.ToDecimal(txtPaymentAmount.Text);
                 string sCCName = txtCCName.Text.Trim();
                 string sCCNumber = txtCCNumber.Text.Trim();
                 string sCCExpireDT = txtCCExpireDT.Text.Trim();
