@@ -220,11 +220,23 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
                 enddt = enddt.Trim();
                 string des = txtDescription.Text.Trim();
                 string response = txtResponse.Text.Trim();
-                float laborcost = txtLaborCost.Text == "" ? 0 : Convert.ToSingle(txtLaborCost.Text);
+                // Numeric text boxes must hold a number or be blank; otherwise nothing is saved and a
+                // message is shown.
+                decimal checkDecimal;
+                int checkInt;
+                if ((txtLaborCost.Text != "" && !decimal.TryParse(txtLaborCost.Text, out checkDecimal))
+                    || (txtDiscountPercent.Text != "" && !int.TryParse(txtDiscountPercent.Text, out checkInt))
+                    || (txtDiscountAmount.Text != "" && !decimal.TryParse(txtDiscountAmount.Text, out checkDecimal)))
+                {
+                    lblMessage.Text = "Please Enter Valid Numbers For Labor Cost, Discount Percent And Discount Amount!";
+                    lblMessage.ForeColor = System.Drawing.Color.DarkRed;
+                    return;
+                }
+                decimal laborcost = txtLaborCost.Text == "" ? 0 : Convert.ToDecimal(txtLaborCost.Text);
                 // Discount percent is parsed as a whole number to match the SmallInt parameter.
                 // For example, "15" is sent as 15.
                 int discountpercent = txtDiscountPercent.Text == "" ? 0 : Convert.ToInt32(txtDiscountPercent.Text);
-                float discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToSingle(txtDiscountAmount.Text);
+                decimal discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToDecimal(txtDiscountAmount.Text);
                 string assignto = RSCommonFunctions.GetMultiSelectValue(chkAssignTo);
                 int statusid = Convert.ToInt32(ddlTaskStatus.SelectedValue);
 
