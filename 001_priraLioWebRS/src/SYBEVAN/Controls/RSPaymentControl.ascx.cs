@@ -137,6 +137,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnSavePayment_Click(object sender, EventArgs e)
         {
             RSUserIdentity lRSUserIdentity = GetRSUserIdentity();
+            if (!lRSUserIdentity.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
             int lcompanyid = lRSUserIdentity.RSCompanyId;
 
             int locationid = hfLocationId.Value == "" ? 0 : Convert.ToInt32(hfLocationId.Value);
@@ -146,7 +151,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             string paymentdt = txtPaymentDT.Text.Trim();
             string paymentnote = txtPaymentNote.Text.Trim();
             int paymenttypeid = Convert.ToInt32(ddlPaymentType.SelectedValue);
-            float paymentamount = txtPaymentAmount.Text == "" ? 0 : Convert.ToSingle(txtPaymentAmount.Text);
+            decimal paymentamount = txtPaymentAmount.Text == "" ? 0 : Convert.ToDecimal(txtPaymentAmount.Text);
             string ccname = txtCCName.Text.Trim();
             string ccnumber = txtCCNumber.Text.Trim();
             string ccexpiredt = txtCCExpireDT.Text.Trim();
