@@ -33,7 +33,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             // matching status, including a null id, are grouped as Undefined. For example, 4 calls
             // with status 2 and 1 with no status give two rows: 4 with that status's name and 1
             // with Undefined.
-            string cmdtext = "select COUNT(c.StatusId) as cnt, coalesce((select s.statusname from rs_tblStatus s where s.statusid=c.statusid), 'Undefined') as callstatus from rs_tblCall c where c.companyid=@companyid group by c.StatusId";
+            string cmdtext = "select COUNT(c.CallId) as cnt, coalesce((select s.statusname from rs_tblStatus s where s.statusid=c.statusid), 'Undefined') as callstatus from rs_tblCall c where c.companyid=@companyid group by c.StatusId";
             SqlConnection connection = new SqlConnection(ConfigurationManager.ConnectionStrings[GetRSCompanyConnectionString()].ToString());
             SqlCommand cmd = new SqlCommand(cmdtext, connection);
             SqlParameter sqlparam = new SqlParameter();
