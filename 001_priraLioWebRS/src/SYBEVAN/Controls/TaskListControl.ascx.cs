@@ -113,12 +113,13 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             return newSortDirection;
         }
         /// <summary>
-        /// Rebinds without setting a DataSource. This depends on the grid still holding its data
-        /// source in this request.
+        /// Rebinds from the session copy of the table, since the grid does not keep its data
+        /// source across postbacks.
         /// </summary>
         protected void gvTaskList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvTaskList.PageIndex = e.NewPageIndex;
+            gvTaskList.DataSource = Session["DATATABLE"] as DataTable;
             gvTaskList.DataBind();
         }
         /// <summary>
@@ -134,7 +135,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 DataView dataView = new DataView(dataTable);
                 // Builds a sort such as "StartDT DESC". The sort expression must be a column of
                 // the stored table.
-                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvTaskList.DataSource = dataView;
                 gvTaskList.DataBind();
