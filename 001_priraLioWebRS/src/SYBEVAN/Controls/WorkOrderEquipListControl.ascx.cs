@@ -27,6 +27,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             if ((txtQty != null) && (txtQty.Text.Length > 0) && (RSCommonFunctions.IsNumeric(txtQty.Text)))
             {
                 RSUserIdentity uidentity = GetRSUserIdentity();
+                if (!uidentity.RSCanWrite)
+                {
+                    ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                    return;
+                }
                 int companyid = uidentity.RSCompanyId;
                 int qty = Convert.ToInt32(txtQty.Text);
                 int WorkOrderproductid = Convert.ToInt32(gvWorkOrderEquipList.SelectedValue.ToString());
