@@ -241,6 +241,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             gvWorkOrderListGrid.PageIndex = e.NewPageIndex;
 
             // Reload Data to the Datagrid.
+            gvWorkOrderListGrid.DataSource = Session["DATATABLE"] as DataTable;
             gvWorkOrderListGrid.DataBind();
         }
         protected void gvWorkOrderListGrid_Sorting(Object sender, GridViewSortEventArgs e)
@@ -252,7 +253,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 DataView dataView = new DataView(dt);
                 // SortExpression must name a column of the cached table, for example "StartDT
                 // DESC"; an unknown column throws.
-                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvWorkOrderListGrid.DataSource = dataView;
                 gvWorkOrderListGrid.DataBind();
