@@ -162,12 +162,12 @@ namespace priraLio.Web.RS.SYBEVAN.NewsLetter
                 mailMessage.Body = emailcontent;
                 // Throws FormatException if the company email is empty or malformed.
                 mailMessage.From = new MailAddress(companyemail);
-                // Every contact goes on the To line of one message, so each recipient sees all the
+                // Every contact goes on the Bcc line of one message, so no recipient sees the
                 // other addresses.
                 while (sqlreader.Read())
                 {
                     if (sqlreader["Email"].ToString().Length > 0)
-                        mailMessage.To.Add(new MailAddress(sqlreader["Email"].ToString()));  
+                        mailMessage.Bcc.Add(new MailAddress(sqlreader["Email"].ToString()));  
                 }
                 mailMessage.Subject = emailsubject;
 
@@ -207,6 +207,11 @@ namespace priraLio.Web.RS.SYBEVAN.NewsLetter
                 // loaded.
                 SQLHelper.ExecuteScalarCmd(cmd);
                 int intReturnValue = Convert.ToInt32(cmd.Parameters["@ReturnValue"].Value);
+                if (newsletterid == 0 && intReturnValue > 0)
+                {
+                    this.hfNewsLetterId.Value = intReturnValue.ToString();
+                    this.hfIsTemplate.Value = "0";
+                }
 
                 this.ucModalActionMessageControl.ShowModal("News Letter Successfully Saved!", "", true); 
             }
