@@ -191,18 +191,22 @@ namespace priraLio.Web.RS.SYBEVAN
             this.gvInvoiceItems.DataSource = itemList;
             this.gvInvoiceItems.DataBind();
 
-            //if work order is present then remove work order, service- cant create two services, with the ddl
+            //if work order is present then disable work order, service- cant create two services, with the ddl
+            bool hasWorkOrder = false;
             if (itemList.Count > 0)
             {
                 for(int i=0;i<itemList.Count;i++)
                 {
                     if (itemList[i].ItemType == "WorkOrder")
                     {
-                        this.ddlItemType.Items.Remove(this.ddlItemType.Items.FindByText("WorkOrder"));
+                        hasWorkOrder = true;
                         break;
                     }
                 }
             }
+            ListItem workOrderItem = this.ddlItemType.Items.FindByText("WorkOrder");
+            if (workOrderItem != null)
+                workOrderItem.Enabled = !hasWorkOrder;
         }
 
         protected void btnAddInvoiceItem_Click(object sender, EventArgs e)
@@ -393,7 +397,7 @@ namespace priraLio.Web.RS.SYBEVAN
                     {
                         // Only the first "WorkOrder" item in the list is saved; the loop breaks
                         // after it, so any later work order entries are ignored.
-                        // DisplayInvoiceItem removes the option from the type list once one
+                        // DisplayInvoiceItem disables the option in the type list once one
                         // exists, so normally there is just one.
                         if (itemList[i].ItemType == "WorkOrder")
                         {
@@ -429,7 +433,10 @@ namespace priraLio.Web.RS.SYBEVAN
 
                         //save the invoice
                         if (CreateAdHocInvoice(locationid, workorderid) > 0)
+                        {
+                            Session["INVOICE_ITEMLIST"] = null;
                             this.ucModalActionMessageControl.ShowModal("Invoice Created Successfully!", "~/RS/SYBEVAN/RSLocationHistoryInvoices.aspx?locationid=" + locationid, true);
+                        }
                         else
                             this.ucModalActionMessageControl.ShowModal("Invoice Could Not Be Created.  Please Check With System Administrator.", "", false);
 
