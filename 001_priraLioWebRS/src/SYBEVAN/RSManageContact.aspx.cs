@@ -201,6 +201,12 @@ namespace priraLio.Web.RS.SYBEVAN
         {
             RSUserIdentity rsui = GetRSUserIdentity();
 
+            if (!rsui.RSCanWrite)
+            {
+                lblMessage.Text = "You Do Not Have Permission To Perform This Action!";
+                return;
+            }
+
             int companyid = rsui.RSCompanyId;
             int locationid = ucLocationHeaderControl2.LocationId;
             int billingLocationId = (txtBillingLocationId.Text == "") ? 0 : Convert.ToInt32(txtBillingLocationId.Text);
