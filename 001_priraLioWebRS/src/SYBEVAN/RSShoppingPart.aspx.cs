@@ -383,6 +383,7 @@ namespace priraLio.Web.RS.SYBEVAN
         protected void gvInventoryList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvInventoryList.PageIndex = e.NewPageIndex;
+            gvInventoryList.DataSource = this.Session["DATATABLE"] as DataTable;
             gvInventoryList.DataBind();
         }
 
