@@ -319,7 +319,10 @@ namespace priraLio.Web.RS.SYBEVAN
                 DataView sortView = new DataView(sortTable);
                 // The sort string is the column's sort expression plus a direction, for example
                 // "CallDt DESC"; it only works on columns present in the cached table.
-                sortView.Sort = e.SortExpression + " " + this.ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                sortView.Sort = e.SortExpression + " " + this.ConvertSortDirectionToSql(direction);
 
                 gvCallList.DataSource = sortView;
                 gvCallList.DataBind();
