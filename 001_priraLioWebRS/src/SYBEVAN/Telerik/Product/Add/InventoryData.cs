@@ -59,9 +59,9 @@ namespace priraLio.Web.RS.SYBEVAN.Telerik.Product.Add
                     {
                         _ProductID = dr["productid"].ToString();
                         _ProductName = dr["productname"].ToString();
-                        // Convert.ToDecimal throws on an empty string, so a NULL UnitPrice breaks
-                        // the whole load.
-                        _UnitPrice = Convert.ToDecimal(dr["unitprice"].ToString());
+                        // Convert.ToDecimal throws on an empty string, so a NULL UnitPrice is
+                        // kept as null.
+                        _UnitPrice = dr["unitprice"] is DBNull ? (decimal?)null : Convert.ToDecimal(dr["unitprice"].ToString());
                         _UnitsInStock = dr["unitsinstock"].ToString();
                         _ParentID = dr["parentid"].ToString();
 
