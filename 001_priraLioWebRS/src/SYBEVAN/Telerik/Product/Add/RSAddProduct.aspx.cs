@@ -88,7 +88,7 @@ namespace priraLio.Web.RS.SYBEVAN.Telerik.Product.Add
                 for (int i = 0; i < items.Count; i++)
                 {
                     selectedProductID = Convert.ToInt32(items[i].ProductId);
-                    selectedProductQty = Convert.ToInt32(items[i].Quantity);
+                    int.TryParse(Convert.ToString(items[i].Quantity), out selectedProductQty);
                     if (_companyid > 0 && _workorderid > 0 && selectedProductID > 0 && selectedProductQty > 0)
                     {
                         SaveSelectedPartToWorkOrder(_companyid, _workorderid, selectedProductID, selectedProductQty);                        
