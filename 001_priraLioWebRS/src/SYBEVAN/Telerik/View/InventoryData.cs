@@ -47,7 +47,7 @@ namespace priraLio.Web.RS.SYBEVAN.Telerik.View
                     {
                         productid = reader["productid"].ToString();
                         name = reader["productname"].ToString();
-                        unitprice = Convert.ToDecimal(reader["unitprice"].ToString());
+                        unitprice = reader["unitprice"] == DBNull.Value ? (decimal?)null : Convert.ToDecimal(reader["unitprice"].ToString());
                         unitsinstock = reader["unitsinstock"].ToString();
                         parentid = reader["parentid"].ToString();
 
