@@ -66,6 +66,9 @@ namespace priraLio.Data.Migration
                 if (value == null || value is System.DBNull)
                     return defaultValue;
 
+                if (typeof(T) == typeof(Guid) && value is string)
+                    return (T)(object)new Guid((string)value);
+
                 // Convert.ChangeType handles the numeric, string and DateTime conversions. For
                 // example, a SQLite INTEGER read as long 3 becomes int 3.
                 return (T)Convert.ChangeType(value, typeof(T));
@@ -121,13 +124,13 @@ namespace priraLio.Data.Migration
 
                     // First pass: Root pages (no parent)
                     var rootPages = legacyPages.Rows.Cast<DataRow>()
-                        .Where(r => this.GetValue<int>(r, "ParentID", 0) == 0)
+                        .Where(r => this.GetValue<int>(r, "ParentID", 0) <= 0)
                         .OrderBy(r => this.GetValue<int>(r, "PageOrder", 0))
                         .ToList();
 
                     // A parent is inserted before its children, so newPageId exists when the
-                    // children are created beneath it. Only pages whose ParentID matches a root's
-                    // PageID are handled in this nested loop.
+                    // children are created beneath it. Pages whose ParentID matches a root's
+                    // PageID are handled in this nested loop, deeper ones by MigrateDescendantPages.
                     foreach (DataRow page in rootPages)
                     {
                         int newPageId = this.InsertPage(currentConnection, page, targetSiteId, null);
@@ -157,6 +160,7 @@ namespace priraLio.Data.Migration
                             {
                                 legacyPageMap[this.GetValue<int>(childPage, "PageID", 0)] = newChildPageId;
                                 migratedCount++;
+                                migratedCount += this.MigrateDescendantPages(currentConnection, legacyPages, this.GetValue<int>(childPage, "PageID", 0), newChildPageId, targetSiteId, legacyPageMap);
                             }
                         }
                     }
@@ -170,6 +174,31 @@ namespace priraLio.Data.Migration
                 this.LogMessage($"ERROR during page migration: {ex.Message}");
                 throw;
             }
+        }
+
+        /// <summary>
+        /// Migrates the descendants of a legacy page beneath its new page, depth first
+        /// </summary>
+        private int MigrateDescendantPages(SqliteConnection connection, DataTable legacyPages, int legacyParentId, int newParentId, int targetSiteId, Dictionary<int, int> legacyPageMap)
+        {
+            int count = 0;
+            var children = legacyPages.Rows.Cast<DataRow>()
+                .Where(r => this.GetValue<int>(r, "ParentID", 0) == legacyParentId)
+                .OrderBy(r => this.GetValue<int>(r, "PageOrder", 0))
+                .ToList();
+
+            foreach (DataRow child in children)
+            {
+                int newChildId = this.InsertPage(connection, child, targetSiteId, newParentId);
+                if (newChildId > 0)
+                {
+                    legacyPageMap[this.GetValue<int>(child, "PageID", 0)] = newChildId;
+                    count++;
+                    count += this.MigrateDescendantPages(connection, legacyPages, this.GetValue<int>(child, "PageID", 0), newChildId, targetSiteId, legacyPageMap);
+                }
+            }
+
+            return count;
         }
 
         /// <summary>
