@@ -115,7 +115,7 @@ namespace priraLio.Web.RS.CRM.Controls
             paraNameList.Add("@reportsto");
 
             // A blank account id falls through to the name filters; only an exact empty string
-            // counts as blank, so spaces reach int.Parse below and throw.
+            // counts as blank, so spaces match no account below.
             if (txtAccountID.Text != "")
             {
                 filtersql = filtersql + " and c.accountid=@accountid";
@@ -164,11 +164,10 @@ namespace priraLio.Web.RS.CRM.Controls
                 if (paraNameList[i] == "@accountid")
                 {
                     p = new SqlParameter();
-                    p.SqlDbType = SqlDbType.Int;
+                    p.SqlDbType = SqlDbType.NVarChar;
                     p.ParameterName = "@accountid";
-                    // Parsed again from the textbox rather than from the filter step; non-numeric
-                    // input throws here.
-                    p.Value = int.Parse(txtAccountID.Text);
+                    // Account ids are text, so any input is matched as typed, without parsing.
+                    p.Value = txtAccountID.Text.Trim();
                     cmd.Parameters.Add(p);
 
                 }
