@@ -166,6 +166,16 @@ public class CrmTests
     }
 
     [Fact]
+    public void AnAccountIdWithLettersFindsNoClientInTheClientLists()
+    {
+        var admin = portal.SignIn("admin", "admin");
+        var page = admin.Get("/RS/CRM/RSMyClients.aspx").Submit("btnSearchClients", ("txtAccountID", "A-17"));
+        Assert.Equal("Please Enter A Numeric Account ID!", page.Text("lblActionMessage"));
+        foreach (var url in new[] { "/RS/CRM/RSMyAgentClients.aspx", "/RS/CRM/RSViewClientByAgent.aspx?EmployeeID=1" })
+            Assert.Equal("0", admin.Get(url).Submit("btnSearchClients", ("txtAccountID", "A-17")).Text("lblClientCount"));
+    }
+
+    [Fact]
     public void AgentClientListsShowTheClientsOfTheAgentsReportingToTheShownAgent()
     {
         var admin = portal.SignIn("admin", "admin");
