@@ -196,6 +196,22 @@ public class CrmTests
     }
 
     [Fact]
+    public void ClientListsShowTheirSecondPage()
+    {
+        // 21 clients of Bob Tech (employee 2, reporting to the administrator): one more than a page holds.
+        string tag = Tag();
+        for (int i = 0; i <= 20; i++)
+            portal.Query("insert into rs_tblClient (AgentID, CompanyID, FirstName, LastName) values (2, 1, 'Pg', @lastName)", ("@lastName", $"Zz{tag}{i:00}"));
+        var admin = portal.SignIn("admin", "admin");
+        foreach (var page in new[] { Click(admin.Get("/RS/CRM/RSMyAgents.aspx"), "Bob", "lnkViewClient"),
+            admin.Get("/RS/CRM/RSViewClientByAgent.aspx?EmployeeID=2"), admin.Get("/RS/CRM/RSMyAgentClients.aspx") })
+        {
+            string grid = Regex.Match(page.Html, @"__doPostBack\(&#39;([^&]*gvClients)&#39;,&#39;Page\$2&#39;\)").Groups[1].Value;
+            Assert.Contains($"Zz{tag}20", page.Submit("none", ("__EVENTTARGET", grid), ("__EVENTARGUMENT", "Page$2")).Html);
+        }
+    }
+
+    [Fact]
     public void ClientDetailPanesSaveAndShowTheSavedValues()
     {
         var admin = portal.SignIn("admin", "admin");
