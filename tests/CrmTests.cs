@@ -341,6 +341,23 @@ public class CrmTests
     }
 
     [Fact]
+    public void AReadOnlyAgentCannotDeleteAClientFromHisList()
+    {
+        string tag = Tag(), pin = "6" + Random.Shared.Next(100000, 999999);
+        int id = (int)portal.Query("insert into rs_tblEmployee (CompanyID, PIN, EnableLogin, IsActive, CanRead, CanWrite, CanDelete, GroupId, ReportsTo, FirstName, LastName) "
+            + "values (1, @pin, 1, 1, 1, 0, 0, 4, 2, @firstName, 'Reader'); select EmployeeID from rs_tblEmployee where PIN = @pin", ("@pin", pin), ("@firstName", "Ro" + tag)).Single()["EmployeeID"];
+        portal.Query("insert into rs_tblClient (AgentID, CompanyID, FirstName, LastName) values (@id, 1, 'Lu', @lastName)", ("@id", id), ("@lastName", "Kept" + tag));
+        try
+        {
+            var reader = portal.Register("ro" + pin, pin, id.ToString()).Browser;
+            var page = Click(reader.Get("/RS/CRM/RSMyClients.aspx"), "Kept" + tag, "lnkDeleteClient");
+            Assert.Equal("You Do Not Have Permission To Perform This Action!", page.Text("lblActionMessage"));
+            Assert.Single(portal.Query("select ClientID from rs_tblClient where LastName = @lastName", ("@lastName", "Kept" + tag)));
+        }
+        finally { portal.Query("delete from rs_tblEmployee where EmployeeID = @id", ("@id", id)); }   // the company's agent list shows one page
+    }
+
+    [Fact]
     public void ManagePermissionRefusesATakenPinSavesGroupAndRightsAndMailsTheRegistrationNotice()
     {
         var admin = portal.SignIn("admin", "admin");
