@@ -387,6 +387,18 @@ public class CrmTests
     }
 
     [Fact]
+    public void ManagePermissionShowsTheRightsOfEachEmployeeOpenedInTurn()
+    {
+        // Ann Admin has every right, Bob Tech (opened next on the same page) only read.
+        var page = OpenPermission(portal.SignIn("admin", "admin"), "Ann");
+        Assert.Matches("<input[^>]*\\$chkCanWrite\"[^>]*checked", page.Html);
+        page = Click(page, "Bob", "lnkManagePermission");
+        Assert.Equal("Bob", page.Text("lblFirstName"));
+        Assert.Matches("<input[^>]*\\$chkCanRead\"[^>]*checked", page.Html);
+        Assert.DoesNotMatch("<input[^>]*\\$chkCan(Write|Delete)\"[^>]*checked", page.Html);
+    }
+
+    [Fact]
     public void ClientReportAndDownlineActivityHistoryShowTheAgentsClients()
     {
         var admin = portal.SignIn("admin", "admin");
