@@ -123,6 +123,26 @@ public class CrmTests
     }
 
     [Fact]
+    public void ADownlineAgentWithTheUsersFirstNameKeepsHerOwnTabs()
+    {
+        // Ann Low, who reports to Bob Tech, shares the administrator's first name. She is removed again: the
+        // company's agent list, which other tests click through, shows one page.
+        string tag = Tag();
+        var id = portal.Query("insert into rs_tblEmployee (CompanyID, ReportsTo, FirstName, LastName) values (1, 2, 'Ann', @lastName); "
+            + "select EmployeeID from rs_tblEmployee where LastName = @lastName", ("@lastName", "Low" + tag)).Single()["EmployeeID"];
+        try
+        {
+            var admin = portal.SignIn("admin", "admin");
+            var page = Click(Click(admin.Get("/RS/CRM/RSMyAgents.aspx"), "Bob", "lnkViewAssociates"), "Low" + tag, "lnkViewAssociates");
+            Assert.Contains("value=\"Ann - Agents\"", page.Html);
+            page = page.Submit(F(page, "tcMyHome$tab1"));
+            Assert.Equal("Ann Low" + tag, page.Text("lblAgentName"));
+            Assert.Contains("value=\"Ann - Clients\"", page.Html);
+        }
+        finally { portal.Query("delete from rs_tblEmployee where EmployeeID = @id", ("@id", id)); }
+    }
+
+    [Fact]
     public void ClientsAreAddedSearchedMappedAndDeleted()
     {
         var admin = portal.SignIn("admin", "admin");
