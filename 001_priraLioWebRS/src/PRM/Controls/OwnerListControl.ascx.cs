@@ -58,7 +58,7 @@ namespace priraLio.Web.RS.PRM.Controls
             {
                 // Each filter is skipped when its parameter is an empty string, so calling with no
                 // names lists every owner of the company. Matching is by equality, not prefix.
-                string sSQL = "select ownerid, firstname + ' ' + middlename + ' ' + lastname as ownername from rs_tblowner where (firstname=@firstname or @firstname='') and (lastname=@lastname or @lastname='') and companyid=@companyid";
+                string sSQL = "select ownerid, firstname + ' ' + isnull(middlename + ' ', '') + lastname as ownername from rs_tblowner where (firstname=@firstname or @firstname='') and (lastname=@lastname or @lastname='') and companyid=@companyid";
 
                 // The connection string is looked up by the name GetRSCompanyConnectionString
                 // returns, so each company may point at its own database.
@@ -206,6 +206,11 @@ namespace priraLio.Web.RS.PRM.Controls
             RSUserIdentity rsuser = GetRSUserIdentity();
             int propID = Convert.ToInt32(e.CommandArgument.ToString());
 
+            if (!rsuser.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
             if (propID > 0)
             {
                 SqlCommand sqMyCmd = new SqlCommand();
