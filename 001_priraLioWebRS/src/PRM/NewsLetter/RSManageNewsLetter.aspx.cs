@@ -221,6 +221,11 @@ namespace priraLio.Web.RS.PRM.NewsLetter
                 SQLHelper.SetCommandType(cmd, CommandType.StoredProcedure, "rs_uspSaveNewsLetter");
                 SQLHelper.ExecuteScalarCmd(cmd);
                 int result = Convert.ToInt32(cmd.Parameters["@ReturnValue"].Value);
+                if (newsletterid == 0 && result > 0)
+                {
+                    hfNewsLetterId.Value = result.ToString();
+                    hfIsTemplate.Value = "0";
+                }
 
 
                 ucModalActionMessageControl.ShowModal("News Letter Successfully Saved!", "", true);
