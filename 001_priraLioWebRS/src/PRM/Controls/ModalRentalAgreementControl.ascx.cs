@@ -338,6 +338,7 @@ namespace priraLio.Web.RS.PRM.Controls
             btnReturn.Visible = true;
 
             ddlTenant.SelectedValue = "0";
+            hfTenantID.Value = "";
             txtRelationship.Text = "";
             txtEmail.Text = "";
             txtFirstName.Text = "";
