@@ -215,11 +215,11 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                 string middleschool = txtMiddleSchool.Text;
                 string highschool = txtHighSchool.Text;
                 
-                int tax = txtTax.Text == "" ? 0 : int.Parse(txtTax.Text);
-                int listprice = txtListPrice.Text == "" ? 0 : int.Parse(txtListPrice.Text);
-                int saleprice = txtSalePrice.Text == "" ? 0 : int.Parse(txtSalePrice.Text);
-                int rentprice = txtRentPrice.Text == "" ? 0 : int.Parse(txtRentPrice.Text);
-                int hoafee = txtHOAFee.Text == "" ? 0 : int.Parse(txtHOAFee.Text);
+                int tax = txtTax.Text == "" ? 0 : (int)decimal.Parse(txtTax.Text, System.Globalization.NumberStyles.Currency);
+                int listprice = txtListPrice.Text == "" ? 0 : (int)decimal.Parse(txtListPrice.Text, System.Globalization.NumberStyles.Currency);
+                int saleprice = txtSalePrice.Text == "" ? 0 : (int)decimal.Parse(txtSalePrice.Text, System.Globalization.NumberStyles.Currency);
+                int rentprice = txtRentPrice.Text == "" ? 0 : (int)decimal.Parse(txtRentPrice.Text, System.Globalization.NumberStyles.Currency);
+                int hoafee = txtHOAFee.Text == "" ? 0 : (int)decimal.Parse(txtHOAFee.Text, System.Globalization.NumberStyles.Currency);
                 int hoaterm = int.Parse(ddlHOATerm.SelectedValue);
 
                 int mlstype = int.Parse(ddlMLSType.SelectedValue);
