@@ -360,11 +360,11 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
             string sElementarySchool = txtElementarySchool.Text;
             string sMiddleSchool = txtMiddleSchool.Text;
             string sHighSchool = txtHighSchool.Text;
-            int nTax = (txtTax.Text == "") ? 0 : int.Parse(txtTax.Text);
-            int nListPrice = (txtListPrice.Text == "") ? 0 : int.Parse(txtListPrice.Text);
-            int nSalePrice = (txtSalePrice.Text == "") ? 0 : int.Parse(txtSalePrice.Text);
-            int nRentPrice = (txtRentPrice.Text == "") ? 0 : int.Parse(txtRentPrice.Text);
-            int nHOAFee = (txtHOAFee.Text == "") ? 0 : int.Parse(txtHOAFee.Text);
+            int nTax = (txtTax.Text == "") ? 0 : (int)decimal.Parse(txtTax.Text, System.Globalization.NumberStyles.Currency);
+            int nListPrice = (txtListPrice.Text == "") ? 0 : (int)decimal.Parse(txtListPrice.Text, System.Globalization.NumberStyles.Currency);
+            int nSalePrice = (txtSalePrice.Text == "") ? 0 : (int)decimal.Parse(txtSalePrice.Text, System.Globalization.NumberStyles.Currency);
+            int nRentPrice = (txtRentPrice.Text == "") ? 0 : (int)decimal.Parse(txtRentPrice.Text, System.Globalization.NumberStyles.Currency);
+            int nHOAFee = (txtHOAFee.Text == "") ? 0 : (int)decimal.Parse(txtHOAFee.Text, System.Globalization.NumberStyles.Currency);
             int nHOATerm = int.Parse(ddlHOATerm.SelectedValue);
             int nMLSType = int.Parse(ddlMLSType.SelectedValue);
             int nMLSStatus = int.Parse(ddlMLSStatus.SelectedValue);
