@@ -300,6 +300,17 @@ public class PrmTests
         Assert.Equal(mails + 1, Directory.GetFiles(Path.Combine(portal.Work, "mail")).Length);
     }
 
+    [Fact]
+    public void PropertyInfoSaveKeepsTheEditedDescription()
+    {
+        int prop = NewProperty("12 Description Drive");
+        var browser = portal.SignIn("admin", "admin");
+        var page = browser.Get("/RS/PRM/RSPropertyDetail.aspx?propid=" + prop);
+        page = page.Submit("btnSavePropertyInfo", ("txtYearBuilt", "1988"), ("txtBedNum", "3"), ("txtDescription", "Sunny corner lot"));
+        Assert.Contains("Property Information Successfully Saved!", page.Html);
+        Assert.Equal("Sunny corner lot", portal.Query("select Description from rs_tblProperty where PropertyID = @prop", ("@prop", prop)).Single()["Description"]);
+    }
+
     /// <summary>A property of company 1 managed by the administrator, inserted directly; returns its id.</summary>
     private int NewProperty(string street) =>
         (int)portal.Query("insert into rs_tblProperty (CompanyID, ManagerID, PropertyTypeID, Street, City, State, Zip, Country, IsOccupied) "
