@@ -311,6 +311,29 @@ public class PrmTests
         Assert.Equal("Sunny corner lot", portal.Query("select Description from rs_tblProperty where PropertyID = @prop", ("@prop", prop)).Single()["Description"]);
     }
 
+    [Fact]
+    public void AddingAnOwnerOrALeaseAfterOpeningAnotherAddsANewOneAndKeepsTheOther()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        browser.Get("/RS/PRM/RSViewOwnerList.aspx").Submit("btnAddOwner").Submit("btnSave", ("txtFirstName", "Ida"), ("txtLastName", "Firstowner"));
+        var page = browser.Get("/RS/PRM/RSViewOwnerList.aspx");
+        page = page.Submit(Button(page, "btnEditOwner", "Ida")).Submit("btnAddOwner");
+        Assert.Contains("Owner Saved Successfully!", page.Submit("btnSave", ("txtFirstName", "Ned"), ("txtLastName", "Secondowner")).Html);
+        Assert.Single(portal.Query("select OwnerID from rs_tblOwner where LastName = 'Firstowner'"));
+        Assert.Single(portal.Query("select OwnerID from rs_tblOwner where LastName = 'Secondowner'"));
+
+        string url = "/RS/PRM/RSLeaseInfo.aspx?propid=" + NewProperty("13 Two Leases Lane");
+        page = browser.Get(url).Submit("btnCreateRentalAgreement");
+        (string, string)[] lease = { ("txtBirthDay", "1/2/1980"), ("ddlLeaseStatus", Option(page, "Active")), ("ddlLeaseTerm", Option(page, "12 Months")),
+            ("txtDepositAmount", "900"), ("txtLeaseAmount", "900"), ("txtMoveInDate", "1/1/2026"), ("txtMoveOutDate", "12/31/2026"), ("txtResidentQty", "1"), ("txtHouseholdIncome", "40000") };
+        page.Submit("btnSave", lease.Append(("txtFirstName", "Fay")).Append(("txtLastName", "Firsttenant")).ToArray());
+        page = browser.Get(url);
+        page = page.Submit(Button(page, "lnkEditLease", "Fay Firsttenant")).Submit("btnReturn").Submit("btnCreateRentalAgreement");
+        Assert.Contains("Lease Saved Successfully", page.Submit("btnSave", lease.Append(("txtFirstName", "Sam")).Append(("txtLastName", "Secondtenant")).ToArray()).Html);
+        Assert.Single(portal.Query("select TenantID from rs_tblTenantInfo where LastName = 'Firsttenant'"));
+        Assert.Single(portal.Query("select TenantID from rs_tblTenantInfo where LastName = 'Secondtenant'"));
+    }
+
     /// <summary>A property of company 1 managed by the administrator, inserted directly; returns its id.</summary>
     private int NewProperty(string street) =>
         (int)portal.Query("insert into rs_tblProperty (CompanyID, ManagerID, PropertyTypeID, Street, City, State, Zip, Country, IsOccupied) "
