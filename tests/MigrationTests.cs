@@ -56,6 +56,37 @@ INSERT INTO mp_ModuleSettings (ModuleID, SettingName, SettingValue, SortOrder) V
         Directory.Delete(work, true);
     }
 
+    [Fact]
+    public void MigrationTakesRootsWithParentMinusOnePagesOfEveryDepthAndFeatureGuidsStoredAsText()
+    {
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "priraLio.slnx"))) root = Path.GetDirectoryName(root);
+        string work = Directory.CreateTempSubdirectory("priraLio-migration-").FullName;
+        string legacy = Path.Combine(work, "legacy.db"), current = Path.Combine(work, "current.db");
+        // Columns without a declared type, as a legacy store may hold them: the GUIDs read back as text.
+        Execute(legacy, @"
+CREATE TABLE mp_Sites (SiteID);
+CREATE TABLE mp_SiteSettings (SiteID, SettingName, SettingValue);
+CREATE TABLE mp_Pages (PageID, ParentID, SiteID, AuthorizedRoles, PageName, PageTitle, Skin, PageOrder, UseUrl, Url, OpenInNewWindow, ShowInNav,
+  ShowHomeCrumb, IncludeInSearch, IsClickable, RequireSSL, IsPending, ChangeFrequency, SiteMapPriority, PageGuid, SiteGuid, CreatedByUserID,
+  CreatedDate, LastModifiedByUserID, LastModifiedDate, MetaDescription, MetaKeywords, HideFromAuthenticated, HideFromUnauthenticated);
+CREATE TABLE mp_ModuleDefinitions (ModuleDefID, FeatureGuid, FeatureName);
+CREATE TABLE mp_Modules (ModuleID, PageID, SiteID, ModuleDefID, ModuleOrder, PaneName, ModuleTitle, ViewRoles, AuthorizedEditRoles, DraftEditRoles,
+  DraftApprovalRoles, CacheTime, ShowTitle, AvailableForMyPage, AllowMultipleInstancesOnMyPage, Icon, CreatedByUserID, CreatedDate,
+  CountOfUseOnMyPage, Guid, FeatureGuid, HideFromAuth, HideFromUnAuth, SiteGuid, HeadElement);
+CREATE TABLE mp_ModuleSettings (ModuleID, SettingName, SettingValue);
+INSERT INTO mp_Pages (PageID, ParentID, PageName) VALUES (1, -1, 'Home'), (2, 1, 'Docs'), (3, 2, 'Guides'), (4, 3, 'Setup');
+INSERT INTO mp_ModuleDefinitions VALUES (7, @feature, 'Html');
+INSERT INTO mp_Modules (ModuleID, PageID, ModuleDefID, ModuleTitle) VALUES (100, 4, 7, 'Setup text');", ("@feature", Feature));
+        Execute(current, File.ReadAllText(Path.Combine(root, "002_priraLioData/db/portal.sql"))
+            + "INSERT INTO mp_ModuleDefinitions (FeatureGuid, FeatureName) VALUES (@feature, 'Html');", ("@feature", Feature));
+
+        Assert.StartsWith("Pages: 4, modules: 1", Migrate(root, legacy, current));
+        Assert.Equal("Guides", Scalar(current, "SELECT p.PageName FROM mp_Pages c JOIN mp_Pages p ON p.PageID = c.ParentID WHERE c.PageName = 'Setup'"));
+        Assert.Equal("Setup", Scalar(current, "SELECT p.PageName FROM mp_Modules m JOIN mp_Pages p ON p.PageID = m.PageID WHERE m.ModuleTitle = 'Setup text'"));
+        Directory.Delete(work, true);
+    }
+
     private static string Migrate(string root, string legacy, string current)
     {
         var process = Process.Start(new ProcessStartInfo("mono", $"\"{root}/002_priraLioData/example/bin/MigrateExample.exe\" \"{legacy}\" \"{current}\"")
