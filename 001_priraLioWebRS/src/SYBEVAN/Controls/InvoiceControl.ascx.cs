@@ -94,8 +94,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
               string comment = txtComment.Text.Trim();
               // Empty amount fields are sent as 0. Non-numeric text throws here, before any
               // database call is made.
-              float discount = (txtAdditionalDiscountAmount.Text == "" ? 0 : Convert.ToSingle(txtAdditionalDiscountAmount.Text));
-              float additionalfee = (txtAdditionalFeeAmount.Text == "" ? 0 : Convert.ToSingle(txtAdditionalFeeAmount.Text));
+              decimal discount = (txtAdditionalDiscountAmount.Text == "" ? 0 : Convert.ToDecimal(txtAdditionalDiscountAmount.Text));
+              decimal additionalfee = (txtAdditionalFeeAmount.Text == "" ? 0 : Convert.ToDecimal(txtAdditionalFeeAmount.Text));
               int taxpercent = (txtTaxPercent.Text == "" ? 0 : Convert.ToInt32(txtTaxPercent.Text));
               // The "< Please select >" entry has value "0", so an unselected status is sent as 0.
               int statusid = Convert.ToInt32(ddlInvoiceStatus.SelectedValue);
