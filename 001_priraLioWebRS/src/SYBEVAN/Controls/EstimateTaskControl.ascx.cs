@@ -184,11 +184,20 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 enddatetime = enddatetime.Trim();
                 string desc = txtDescription.Text.Trim();
                 string resp = txtResponse.Text.Trim();
-                // Single precision is passed to a Money parameter, so large or fractional amounts
-                // may be rounded before they reach SQL Server.
-                float laborcost = txtLaborCost.Text == "" ? 0 : Convert.ToSingle(txtLaborCost.Text);
+                // Numeric text boxes must hold a number or be blank; otherwise nothing is saved and a
+                // message is shown.
+                decimal checkDecimal;
+                int checkInt;
+                if ((txtLaborCost.Text != "" && !decimal.TryParse(txtLaborCost.Text, out checkDecimal))
+                    || (txtDiscountPercent.Text != "" && !int.TryParse(txtDiscountPercent.Text, out checkInt))
+                    || (txtDiscountAmount.Text != "" && !decimal.TryParse(txtDiscountAmount.Text, out checkDecimal)))
+                {
+                    ucModalActionMessageControl.ShowModal("Please Enter Valid Numbers For Labor Cost, Discount Percent And Discount Amount!", "", false);
+                    return;
+                }
+                decimal laborcost = txtLaborCost.Text == "" ? 0 : Convert.ToDecimal(txtLaborCost.Text);
                 int discountpercent = txtDiscountPercent.Text == "" ? 0 : Convert.ToInt32(txtDiscountPercent.Text);
-                float discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToSingle(txtDiscountAmount.Text);
+                decimal discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToDecimal(txtDiscountAmount.Text);
                 //get Assign to
                 string assignto = RSCommonFunctions.GetMultiSelectValue(chkAssignTo);
                 // "0" from "< Please select >" converts to 0. The status list has a required
