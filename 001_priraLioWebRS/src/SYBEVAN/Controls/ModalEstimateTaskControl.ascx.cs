@@ -237,11 +237,22 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 dtend = dtend.Trim();
                 string taskDescription = txtDescription.Text.Trim();
                 string taskResponse = txtResponse.Text.Trim();
-                // Blank numeric boxes count as zero; any other text that is not a number throws
-                // here before anything is sent to the database.
-                float laborCost = txtLaborCost.Text == "" ? (float)0.0 : System.Convert.ToSingle(txtLaborCost.Text);
+                // Numeric text boxes must hold a number or be blank; otherwise nothing is saved and a
+                // message is shown.
+                decimal checkDecimal;
+                int checkInt;
+                if ((txtLaborCost.Text != "" && !decimal.TryParse(txtLaborCost.Text, out checkDecimal))
+                    || (txtDiscountPercent.Text != "" && !int.TryParse(txtDiscountPercent.Text, out checkInt))
+                    || (txtDiscountAmount.Text != "" && !decimal.TryParse(txtDiscountAmount.Text, out checkDecimal)))
+                {
+                    lblMessage.Text = "Please Enter Valid Numbers For Labor Cost, Discount Percent And Discount Amount!";
+                    lblMessage.ForeColor = Color.DarkRed;
+                    return;
+                }
+                // Blank numeric boxes count as zero.
+                decimal laborCost = txtLaborCost.Text == "" ? (decimal)0.0 : System.Convert.ToDecimal(txtLaborCost.Text);
                 int discountPercent = txtDiscountPercent.Text == "" ? 0 : System.Convert.ToInt32(txtDiscountPercent.Text);
-                float discountAmount = txtDiscountAmount.Text == "" ? (float)0.0 : System.Convert.ToSingle(txtDiscountAmount.Text);
+                decimal discountAmount = txtDiscountAmount.Text == "" ? (decimal)0.0 : System.Convert.ToDecimal(txtDiscountAmount.Text);
                 string strAssignTo = RSCommonFunctions.GetMultiSelectValue(this.chkAssignTo);
                 // The status list always carries the "Please select" item with value 0, so this
                 // parses even when no status was chosen.
