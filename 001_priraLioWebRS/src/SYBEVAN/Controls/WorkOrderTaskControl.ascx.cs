@@ -244,10 +244,21 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             enddate = enddate.Trim();    
             string description=txtDescription.Text.Trim();
             string response=txtResponse.Text.Trim();
-           // An empty box becomes 0. Any other non-numeric text throws a FormatException.
-           float laborcost=txtLaborCost.Text==""?0:Convert.ToSingle(txtLaborCost.Text);
+            // Numeric text boxes must hold a number or be blank; otherwise nothing is saved and a
+            // message is shown.
+            decimal checkDecimal;
+            int checkInt;
+            if ((txtLaborCost.Text != "" && !decimal.TryParse(txtLaborCost.Text, out checkDecimal))
+                || (txtDiscountPercent.Text != "" && !int.TryParse(txtDiscountPercent.Text, out checkInt))
+                || (txtDiscountAmount.Text != "" && !decimal.TryParse(txtDiscountAmount.Text, out checkDecimal)))
+            {
+                ucModalActionMessageControl.ShowModal("Please Enter Valid Numbers For Labor Cost, Discount Percent And Discount Amount!", "", false);
+                return;
+            }
+           // An empty box becomes 0.
+           decimal laborcost=txtLaborCost.Text==""?0:Convert.ToDecimal(txtLaborCost.Text);
             int discountpercent=txtDiscountPercent.Text==""?0:Convert.ToInt32(txtDiscountPercent.Text);
-            float discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToSingle(txtDiscountAmount.Text);
+            decimal discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToDecimal(txtDiscountAmount.Text);
             string assignto = RSCommonFunctions.GetMultiSelectValue(chkAssignTo);
             int StatusId = Convert.ToInt32(ddlTaskStatus.SelectedValue);
             
