@@ -99,6 +99,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnSaveWorkOrder_Click(object sender, EventArgs e)
         {
             RSUserIdentity rsuser = GetRSUserIdentity();
+            if (!rsuser.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!");
+                return;
+            }
             int companyid = rsuser.RSCompanyId;
             int workorderid = txtWorkOrderId.Text == "" ? 0 : Convert.ToInt32(txtWorkOrderId.Text);
             int locationid = hfLocationId.Value == "" ? 0 : Convert.ToInt32(hfLocationId.Value);
@@ -115,10 +120,22 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             string endtime = txtEndDate.Text + " " + txtEndTime.Text.Trim();            
             string description = txtDescription.Text.Trim();
             string response = txtResponse.Text.Trim();
-            float laborcost = txtLaborCost.Text == "" ? 0 : Convert.ToSingle(txtLaborCost.Text);
+            // Numeric text boxes must hold a number or be blank; otherwise nothing is saved and a
+            // message is shown.
+            decimal checkDecimal;
+            int checkInt;
+            if ((txtLaborCost.Text != "" && !decimal.TryParse(txtLaborCost.Text, out checkDecimal))
+                || (txtDiscountPercent.Text != "" && !int.TryParse(txtDiscountPercent.Text, out checkInt))
+                || (txtDiscountAmount.Text != "" && !decimal.TryParse(txtDiscountAmount.Text, out checkDecimal))
+                || (txtDepositAmount.Text != "" && !decimal.TryParse(txtDepositAmount.Text, out checkDecimal)))
+            {
+                ucModalActionMessageControl.ShowModal("Please Enter Valid Numbers For Labor Cost, Discount Percent, Discount Amount And Deposit Amount!");
+                return;
+            }
+            decimal laborcost = txtLaborCost.Text == "" ? 0 : Convert.ToDecimal(txtLaborCost.Text);
             int discountpercent = txtDiscountPercent.Text == "" ? 0 : Convert.ToInt32(txtDiscountPercent.Text);
-            float discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToSingle(txtDiscountAmount.Text);
-            float depositamount = txtDepositAmount.Text == "" ? 0 : Convert.ToSingle(txtDepositAmount.Text);
+            decimal discountamount = txtDiscountAmount.Text == "" ? 0 : Convert.ToDecimal(txtDiscountAmount.Text);
+            decimal depositamount = txtDepositAmount.Text == "" ? 0 : Convert.ToDecimal(txtDepositAmount.Text);
             string assigneds = RSCommonFunctions.GetMultiSelectValue(chkAssignTo);
             int worktype = Convert.ToInt32(ddlWorkOrderType.SelectedValue);
             int schedtype = Convert.ToInt32(ddlScheduleType.SelectedValue);
@@ -502,6 +519,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnRollbackWorkOrderIntoEstimate_Click(object sender, EventArgs e)
         {
             RSUserIdentity rsuser = GetRSUserIdentity();
+            if (!rsuser.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!");
+                return;
+            }
             int companyid = rsuser.RSCompanyId;
             int locationid = hfLocationId.Value == "" ? 0 : Convert.ToInt32(hfLocationId.Value);
             int workorderid = txtWorkOrderId.Text == "" ? 0 : Convert.ToInt32(txtWorkOrderId.Text);
