@@ -97,11 +97,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 //get comment
                 string comment = txtComment.Text.Trim();
 
-                //get float addDiscAmt
-                float addDiscAmt = (txtAdditionalDiscountAmount.Text == "") ? 0 : Convert.ToSingle(txtAdditionalDiscountAmount.Text);
+                //get decimal addDiscAmt
+                decimal addDiscAmt = (txtAdditionalDiscountAmount.Text == "") ? 0 : Convert.ToDecimal(txtAdditionalDiscountAmount.Text);
 
-                //get float addfeeAmt
-                float addfeeAmt = (txtAdditionalFeeAmount.Text == "") ? 0 : Convert.ToSingle(txtAdditionalFeeAmount.Text);
+                //get decimal addfeeAmt
+                decimal addfeeAmt = (txtAdditionalFeeAmount.Text == "") ? 0 : Convert.ToDecimal(txtAdditionalFeeAmount.Text);
 
                 //get taxPercent
                 int taxPercent = (txtTaxPercent.Text == "") ? 0 : Convert.ToInt32(txtTaxPercent.Text);
