@@ -127,9 +127,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 string prodname = txtProductName.Text;
                 string proddesc = txtProductDesc.Text;
                 int quantperunit = (txtQuantityPerUnit.Text == "") ? (0) : (Convert.ToInt32(txtQuantityPerUnit.Text));
-                // The price is read as float and sent as Money, so values with many digits can
-                // lose precision on the way.
-                float unitprice = (txtUnitPrice.Text == "") ? (0) : (Convert.ToSingle(txtUnitPrice.Text));
+                decimal unitprice = (txtUnitPrice.Text == "") ? (0) : (Convert.ToDecimal(txtUnitPrice.Text));
                 int unitsinstock = (txtUnitsInStock.Text == "") ? (0) : (Convert.ToInt32(txtUnitsInStock.Text));
                 int unitsonorder = (txtUnitsOnOrder.Text == "") ? (0) : (Convert.ToInt32(txtUnitsOnOrder.Text));
                 int reorderlv = (txtReorderLevel.Text == "") ? (0) : (Convert.ToInt32(txtReorderLevel.Text));
