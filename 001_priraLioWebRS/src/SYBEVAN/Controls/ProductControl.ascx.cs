@@ -140,9 +140,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 // makes Convert throw, so the save never reaches the database.
                 int quantperunit = txtQuantityPerUnit.Text == "" ? 0 : Convert.ToInt32(txtQuantityPerUnit.Text);
                 // The price is parsed with the current culture, so a comma decimal separator is
-                // only accepted where the culture uses one. It is passed as a float into a Money
-                // parameter, so values with many digits can lose precision.
-                float unitprice = txtUnitPrice.Text == "" ? 0 : Convert.ToSingle(txtUnitPrice.Text);
+                // only accepted where the culture uses one.
+                decimal unitprice = txtUnitPrice.Text == "" ? 0 : Convert.ToDecimal(txtUnitPrice.Text);
                 int unitsinstock = txtUnitsInStock.Text == "" ? 0 : Convert.ToInt32(txtUnitsInStock.Text);
                 int unitsonorder = txtUnitsOnOrder.Text == "" ? 0 : Convert.ToInt32(txtUnitsOnOrder.Text);
                 int reorderlevel = txtReorderLevel.Text == "" ? 0 : Convert.ToInt32(txtReorderLevel.Text);
