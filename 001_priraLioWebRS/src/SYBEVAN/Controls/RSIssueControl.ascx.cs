@@ -116,6 +116,11 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void btnSaveIssue_Click(object sender, EventArgs e)
         {
             RSUserIdentity occupuser = GetRSUserIdentity();
+            if (!occupuser.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
             int companyid = occupuser.RSCompanyId;
             int locationid = ucLocationHeaderControl.LocationId;
             int WorkOrderid = ((txtWorkOrderId.Text == "") ? 0 : System.Convert.ToInt32(txtWorkOrderId.Text));
