@@ -107,6 +107,16 @@ public class Sybevan3Tests
     }
 
     [Fact]
+    public void ALargePaymentIsStoredToTheCent()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        var (_, _, invoice) = AddInvoice(browser, "Large Payment Site", "Roof replacement");
+        var modal = browser.Get($"/RS/SYBEVAN/RSInvoicePayments.aspx?invoiceid={invoice}").Submit("btnAddPayment");
+        modal.Submit("btnSavePayment", ("ddlPaymentType", Option(modal, "ddlPaymentType", "Cash")), ("txtPaymentAmount", "123456.78"), ("txtPaymentDT", "12/20/2026"));
+        Assert.Equal(123456.78m, portal.Query("select PaymentAmount from rs_tblPayment where InvoiceId = @invoice", ("@invoice", invoice)).Single()["PaymentAmount"]);
+    }
+
+    [Fact]
     public void TheCardFieldsFollowThePaymentTypeAndACardWithoutExpiryDateIsCaught()
     {
         var browser = portal.SignIn("admin", "admin");
