@@ -264,6 +264,7 @@ public class SybevanTests
         var found = browser.Get("/RS/SYBEVAN/RSViewContacts.aspx").Submit("btnSearchContacts", ("txtLastName", "Searchab"));
         Assert.Equal("1", found.Text("lblContactCount"));
         Assert.Contains("Carla", found.Text("gvContacts"));
+        Assert.Equal("0", browser.Get("/RS/SYBEVAN/RSViewContacts.aspx").Submit("btnSearchContacts", ("txtContactID", "C-12")).Text("lblContactCount"));
 
         // An existing contact is linked to the location from the lookup grid, then a new one is added there.
         var manage = browser.Get($"/RS/SYBEVAN/RSManageContact.aspx?action=add&locationid={location}");
