@@ -167,6 +167,7 @@ public class SybevanTests
         var byCounty = list.Submit("btnSearchLocations", ("ddlState", "IL"), ("ddlCounty", "Kane"));
         Assert.Contains("Loc Keep", byCounty.Text("gvLocationList"));
         Assert.DoesNotContain("Loc Other", byCounty.Text("gvLocationList"));
+        Assert.Equal("0", list.Submit("btnSearchLocations", ("txtLocationID", "L-12")).Text("lblLocationCount"));
 
         var modal = list.Submit("btnAddLocation");
         var added = modal.Submit(Name(modal, "ucModalManageLocationControl$btnSaveLocation"),
