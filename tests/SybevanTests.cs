@@ -366,6 +366,10 @@ public class SybevanTests
     {
         var admin = portal.SignIn("admin", "admin");
         int location = AddLocation(admin, "Guarded Site", "Cairo", "IL", "Alexander");
+        var visit = admin.Get($"/RS/SYBEVAN/RSManageAppointment.aspx?action=add&locationid={location}").Submit("btnEditAppointment");
+        visit.Submit("btnSaveAppointment", ("ddlAppointmentType", Option(visit, "ddlAppointmentType", "Inspection")), ("txtStartDate", "12/22/2026"),
+            ("txtStartTime", "09:00"), ("txtEndDate", "12/22/2026"), ("txtEndTime", "10:00"), ("txtSubject", "Guarded visit"));
+        int appointment = (int)portal.Query("select AppointmentID from rs_tblAppointment where Subject = 'Guarded visit'").Single()["AppointmentID"];
         try
         {
             portal.Query("update rs_tblEmployee set CanDelete = 0 where EmployeeID = 1");
@@ -380,6 +384,9 @@ public class SybevanTests
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSLocationHistoryCalls.aspx?locationid={location}").Submit("lnkAddCall").Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get("/RS/SYBEVAN/RSViewContacts.aspx").Submit("btnAddNewContact").Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get("/RS/SYBEVAN/RSViewEmployees.aspx").Submit("btnAddNewEmployee").Text("lblActionMessage"));
+            var edited = browser.Get($"/RS/SYBEVAN/RSManageAppointment.aspx?appointmentid={appointment}&locationid={location}").Submit("btnEditAppointment");
+            Assert.Equal(Denied, edited.Submit("btnSaveAppointment", ("txtSubject", "Changed visit")).Text("lblActionMessage"));
+            Assert.Single(portal.Query("select AppointmentID from rs_tblAppointment where Subject = 'Guarded visit'"));
         }
         finally
         {
