@@ -29,6 +29,8 @@ void Serve(TcpClient client)
     using (var writer = new StreamWriter(stream, Encoding.ASCII) { NewLine = "\r\n", AutoFlush = true })
     {
         writer.WriteLine("220 localhost SMTP stand-in");
+        // The envelope goes first in the file as X-Sender and X-Receiver lines, as a pickup folder keeps it.
+        var envelope = new StringBuilder();
         string line;
         while ((line = reader.ReadLine()) != null)
         {
@@ -50,17 +52,24 @@ void Serve(TcpClient client)
                     break;
                 case "DATA":
                     writer.WriteLine("354 End data with <CR><LF>.<CR><LF>");
-                    var message = new StringBuilder();
+                    var message = new StringBuilder(envelope.ToString());
                     while ((line = reader.ReadLine()) != null && line != ".")
                         message.Append(line.StartsWith("..") ? line.Substring(1) : line).Append("\r\n");
                     File.WriteAllText(Path.Combine(folder, Guid.NewGuid() + ".eml"), message.ToString());
+                    writer.WriteLine("250 OK");
+                    break;
+                case "MAIL":
+                case "RCPT":
+                    if (verb == "MAIL") envelope.Clear();
+                    int colon = line.IndexOf(':');
+                    envelope.Append(verb == "MAIL" ? "X-Sender: " : "X-Receiver: ").Append(line.Substring(colon + 1).Trim().Trim('<', '>')).Append("\r\n");
                     writer.WriteLine("250 OK");
                     break;
                 case "QUIT":
                     writer.WriteLine("221 Bye");
                     return;
                 default:
-                    // HELO, MAIL FROM, RCPT TO, RSET, NOOP.
+                    // HELO, RSET, NOOP.
                     writer.WriteLine("250 OK");
                     break;
             }
