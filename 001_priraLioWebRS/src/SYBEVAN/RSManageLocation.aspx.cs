@@ -280,6 +280,11 @@ namespace priraLio.Web.RS.SYBEVAN
 
 
             RSUserIdentity identity = GetRSUserIdentity();
+            if (!identity.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
             int icompanyid = identity.RSCompanyId;
 
 
