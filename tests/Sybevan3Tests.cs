@@ -164,6 +164,22 @@ public class Sybevan3Tests
     }
 
     [Fact]
+    public void ASecondAdHocInvoiceTakesOnlyItsOwnItems()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int location = AddLocation(browser, "Second AdHoc Site");
+        foreach (var (job, amount) in new[] { ("First job", "40"), ("Second job", "60") })
+        {
+            var page = browser.Get($"/RS/SYBEVAN/RSAdHocInvoice.aspx?locationid={location}")
+                .Submit("btnAddInvoiceItem", ("ddlItemType", "WorkOrder"), ("txtItemName", job), ("txtAmount", amount));
+            Assert.Equal("Invoice Created Successfully!", page.Submit("btnCreateInvoice", ("txtInvoiceNum", "AH-2"), ("txtPONum", "PO-8"),
+                ("txtBillingAddress", "2 Part St")).Text("lblActionMessage"));
+        }
+        Assert.Equal(new[] { 40m, 60m }, portal.Query("select WorkOrderTotalLaborCost_CF from rs_tblInvoice where LocationId = @location order by InvoiceId",
+            ("@location", location)).Select(r => (decimal)r["WorkOrderTotalLaborCost_CF"]));
+    }
+
+    [Fact]
     public void AUserWithoutWriteOrDeleteRightsCannotChangeInvoicesOrPayments()
     {
         var admin = portal.SignIn("admin", "admin");
