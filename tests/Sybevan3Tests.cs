@@ -180,6 +180,17 @@ public class Sybevan3Tests
     }
 
     [Fact]
+    public void AWorkOrderItemCanBeAddedAgainAfterTheFirstIsRemoved()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        var page = browser.Get($"/RS/SYBEVAN/RSAdHocInvoice.aspx?locationid={AddLocation(browser, "Removed Item Site")}")
+            .Submit("btnAddInvoiceItem", ("ddlItemType", "WorkOrder"), ("txtItemName", "Wrong job"), ("txtAmount", "10"));
+        page = PostBack(page, Target(page, "lnkRemove"));
+        page = page.Submit("btnAddInvoiceItem", ("ddlItemType", "WorkOrder"), ("txtItemName", "Right job"), ("txtAmount", "20"));
+        Assert.Contains("Right job", page.Text("gvInvoiceItems"));
+    }
+
+    [Fact]
     public void AUserWithoutWriteOrDeleteRightsCannotChangeInvoicesOrPayments()
     {
         var admin = portal.SignIn("admin", "admin");
