@@ -243,6 +243,19 @@ public class Sybevan3Tests
     }
 
     [Fact]
+    public void ANewsLetterSavedTwiceFromATemplateIsStoredOnce()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        string title = "Twice" + Guid.NewGuid().ToString("N")[..6];
+        var page = browser.Get("/RS/SYBEVAN/NewsLetter/RSManageNewsLetter.aspx");
+        string template = Regex.Match(page.Html, "<option value=\"(\\d+)\">Monthly Template</option>").Groups[1].Value;
+        page = page.Submit("none", ("__EVENTTARGET", Name(page, "ddlTemplates")), ("ddlTemplates", template));
+        page = page.Submit("btnSave", ("txtNewsLetterTitle", title), ("RadEditor1", "<p>First</p>")).Submit("btnSave", ("RadEditor1", "<p>Second</p>"));
+        Assert.Equal("News Letter Successfully Saved!", page.Text("lblActionMessage"));
+        Assert.Equal("<p>Second</p>", portal.Query("select Description from rs_tblNewsLetter where Title = @title", ("@title", title)).Single()["Description"]);
+    }
+
+    [Fact]
     public void TheAnnouncementBoardShowsTheCompanysAnnouncementsInTheirColours()
     {
         var browser = portal.SignIn("admin", "admin");
