@@ -360,6 +360,19 @@ public class Sybevan2Tests
         Assert.Equal((2, 60m), ((int)row["Quantity"], (decimal)row["UnitPrice"]));
     }
 
+    [Fact]
+    public void APartPickedFromTheTreeWithoutAQuantityIsSkippedWhenThePartsAreSaved()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        AddProduct(browser, "part", "Spare fuse", AddProduct(browser, "part", "Fuses", 0, "0"), "3");
+        int workOrder = AddWorkOrder(browser, AddLocation(browser, "Fuse Site"), "Fuse job");
+        var add = browser.Get($"/RS/SYBEVAN/Telerik/Product/Add/RSAddProduct.aspx?workorderid={workOrder}");
+        var selected = add.Submit(TreeButton(add, "Spare fuse", "sel"));
+        var picked = selected.Submit(TreeButton(selected, "Spare fuse", "btnAddItem"));
+        Assert.Equal("Parts Added Successfully!", picked.Submit("btnSaveSelectedParts").Text("lblActionMessage"));
+        Assert.Empty(portal.Query("select ProductId from rs_tblWorkOrderPart where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
+    }
+
     /// <summary>Adds a location through RSLocationDetail and returns its id.</summary>
     private static int AddLocation(Browser browser, string name)
     {
