@@ -395,6 +395,28 @@ public class SybevanTests
     }
 
     [Fact]
+    public void AUserWithoutWriteRightsCannotSaveAContactOrALocation()
+    {
+        int location = AddLocation(portal.SignIn("admin", "admin"), "Read Only Site", "Cairo", "IL", "Alexander");
+        try
+        {
+            portal.Query("update rs_tblEmployee set CanWrite = 0 where EmployeeID = 1");
+            var browser = portal.SignIn("admin", "admin");
+            var contact = browser.Get($"/RS/SYBEVAN/RSManageContact.aspx?action=add&locationid={location}").Submit("btnAddNewContact")
+                .Submit("btnSaveContact", ("txtFirstName", "Ro"), ("txtLastName", "Nowrite"));
+            Assert.Equal(Denied, contact.Text("lblMessage"));
+            Assert.Empty(portal.Query("select ContactId from rs_tblContact where LastName = 'Nowrite'"));
+            var saved = browser.Get($"/RS/SYBEVAN/RSManageLocation.aspx?action=edit&locationid={location}").Submit("btnSaveLocation", ("txtLocationName", "Renamed Site"));
+            Assert.Equal(Denied, saved.Text("lblActionMessage"));
+            Assert.Equal("Read Only Site", portal.Query("select LocationName from rs_tblLocation where LocationId = @location", ("@location", location)).Single()["LocationName"]);
+        }
+        finally
+        {
+            portal.Query("update rs_tblEmployee set CanWrite = 1 where EmployeeID = 1");
+        }
+    }
+
+    [Fact]
     public void OnlyAdministratorsManagersAndSuperusersMayManageEmployees()
     {
         try
