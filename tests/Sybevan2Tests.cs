@@ -311,6 +311,24 @@ public class Sybevan2Tests
     }
 
     [Fact]
+    public void ThePartsToPickFromShowTheirSecondPage()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int category = AddProduct(browser, "part", "Paging bolts", 0, "0");
+        try
+        {
+            for (int i = 1; i <= 21; i++)
+                portal.Query("insert into rs_tblInventory (ProductName, ParentId, CompanyId) values (@name, @category, 1)", ("@name", $"Paging bolt {i}"), ("@category", category));
+            var shop = browser.Get("/RS/SYBEVAN/RSShoppingPart.aspx");
+            Assert.Contains("Select$0", PostBack(shop, Grid(shop, "gvInventoryList"), "Page$2").Html);
+        }
+        finally
+        {
+            portal.Query("delete from rs_tblInventory where ParentId = @category", ("@category", category));
+        }
+    }
+
+    [Fact]
     public void PartsInventoryListsCategoriesWithTheirItemsFiltersEditsAndDeletes()
     {
         var browser = portal.SignIn("admin", "admin");
