@@ -329,6 +329,23 @@ public class Sybevan2Tests
     }
 
     [Fact]
+    public void TheWorkOrderListShowsItsSecondPage()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        try
+        {
+            for (int i = 1; i <= 21; i++)
+                portal.Query("insert into rs_tblWorkOrder (WorkOrderName, CompanyId) values ('Paging job', 1)");
+            var list = browser.Get("/RS/SYBEVAN/RSViewWorkOrders.aspx");
+            Assert.Contains("lnkSelect", PostBack(list, Grid(list, "gvWorkOrderListGrid"), "Page$2").Html);
+        }
+        finally
+        {
+            portal.Query("delete from rs_tblWorkOrder where WorkOrderName = 'Paging job'");
+        }
+    }
+
+    [Fact]
     public void PartsInventoryListsCategoriesWithTheirItemsFiltersEditsAndDeletes()
     {
         var browser = portal.SignIn("admin", "admin");
