@@ -168,6 +168,7 @@ namespace priraLio.Web.RS.CRM.Controls
         protected void gvAgentList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvAgentList.PageIndex = e.NewPageIndex;
+            gvAgentList.DataSource = Session["DATATABLE"] as DataTable;
             gvAgentList.DataBind();
         }
 
@@ -179,7 +180,10 @@ namespace priraLio.Web.RS.CRM.Controls
             {
                 //Sort the data.
                 DataView dataView = new DataView(dt);
-                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvAgentList.DataSource = dataView;
                 gvAgentList.DataBind();
             }
