@@ -297,7 +297,10 @@ namespace priraLio.Web.RS.CRM.Controls
                 DataView dataView = new DataView(dt);
                 // The sort expression comes from the grid column and must name a column of the
                 // stored table, or the DataView throws.
-                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvClients.DataSource = dataView;
                 gvClients.DataBind();
             }
