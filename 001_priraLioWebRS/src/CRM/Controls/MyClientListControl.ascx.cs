@@ -213,7 +213,10 @@ namespace priraLio.Web.RS.CRM.Controls
             if (dataTable != null)
             {
                 DataView dataView = new DataView(dataTable);
-                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvClients.DataSource = dataView;
                 gvClients.DataBind();
             }
