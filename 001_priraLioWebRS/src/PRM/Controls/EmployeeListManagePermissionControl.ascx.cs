@@ -175,6 +175,7 @@ namespace priraLio.Web.RS.PRM.Controls
         protected void gvEmployeeList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvEmployeeList.PageIndex = e.NewPageIndex;
+            gvEmployeeList.DataSource = Session["DATATABLE"] as DataTable;
             gvEmployeeList.DataBind();
         }
         protected void gvEmployeeList_Sorting(object sender, GridViewSortEventArgs e)
@@ -184,7 +185,10 @@ namespace priraLio.Web.RS.PRM.Controls
             {
                 //Sort the data.
                 DataView dv = new DataView(dt);
-                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvEmployeeList.DataSource = dv;
                 gvEmployeeList.DataBind();
             }
