@@ -105,7 +105,7 @@ namespace priraLio.Web.RS.PRM.Controls
         protected void gvPropertyList_PageIndexChanging(Object sender, GridViewPageEventArgs e)
         {
             gvPropertyList.PageIndex = e.NewPageIndex;
-            gvPropertyList.DataBind();
+            LoadPropertyList(GetRSUserIdentity().RSCompanyId);
         }
     }
 }
