@@ -212,6 +212,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void gvEstimateList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
             gvEstimateList.PageIndex = e.NewPageIndex;
+            gvEstimateList.DataSource = Session["DATATABLE"] as DataTable;
             gvEstimateList.DataBind();
         }
 
@@ -226,7 +227,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 DataView dataView = new DataView(dataTable);
                 // The sort expression is used as a DataView column name, so it must match a column
                 // of the query's select list, e.g. "StartDT DESC".
-                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvEstimateList.DataSource = dataView;
                 gvEstimateList.DataBind();
