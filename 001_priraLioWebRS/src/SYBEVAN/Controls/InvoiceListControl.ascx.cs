@@ -89,9 +89,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
         #region Get Internal Data
 
         /// <summary>
-        /// Binds the grid to invoices of one work order within the company. This path does not
-        /// store the table in Session, so sorting afterwards uses whatever table
-        /// LoadInvoiceDataByAll last saved.
+        /// Binds the grid to invoices of one work order within the company. The table is stored in
+        /// Session for sorting and paging.
         /// </summary>
         public void LoadInvoiceDataByWorkOrderID(int companyid, int WorkOrderid)
         {
@@ -117,6 +116,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
             DataSet ds = new DataSet();
             sda.Fill(ds);
 
+            Session["DATATABLE"] = ds.Tables[0];
             // The connection is closed only after binding. An exception in Fill or DataBind skips
             // Close.
             gvInvoiceList.DataSource = ds;
@@ -124,8 +124,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
             myConnection.Close();
         }
         /// <summary>
-        /// Binds the grid to one location's invoices. As with the work-order list, the table is not
-        /// kept for sorting.
+        /// Binds the grid to one location's invoices. As with the work-order list, the table is
+        /// kept for sorting and paging.
         /// </summary>
         public void LoadInvoiceDataByLocationID(int companyid,int locationid)
         {
@@ -148,12 +148,13 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
             DataSet ds = new DataSet();
             sda.Fill(ds);
 
+            Session["DATATABLE"] = ds.Tables[0];
             gvInvoiceList.DataSource = ds;
             gvInvoiceList.DataBind();
             myConnection.Close();
         }
         /// <summary>
-        /// The full company list is the only load that saves its table in Session["DATATABLE"],
+        /// The full company list saves its table in Session["DATATABLE"], as the other loads do,
         /// which gvInvoiceList_Sorting reads.
         /// </summary>
         public void LoadInvoiceDataByAll(int companyid)
@@ -204,15 +205,14 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
         #endregion
         protected void gvInvoiceList_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
-            // DataBind is called without setting DataSource again. The grid therefore binds only
-            // what is still assigned in this request.
             gvInvoiceList.PageIndex = e.NewPageIndex;
+            gvInvoiceList.DataSource = Session["DATATABLE"] as DataTable;
             gvInvoiceList.DataBind();
         }
         protected void gvInvoiceList_Sorting(object sender, GridViewSortEventArgs e)
         {
-            // A missing session table, for example after session expiry or before
-            // LoadInvoiceDataByAll has run, leaves the grid unchanged.
+            // A missing session table, for example after session expiry, leaves the grid
+            // unchanged.
             DataTable dt = Session["DATATABLE"] as DataTable;
 
             if (dt != null)
@@ -221,7 +221,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
                 DataView dv = new DataView(dt);
                 // SortExpression goes straight into DataView.Sort, so it must name a column of the
                 // stored table. Example: "DueDT DESC".
-                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvInvoiceList.DataSource = dv;
                 gvInvoiceList.DataBind();
             }
