@@ -383,9 +383,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
 
         protected void gvWorkOrderTasks_PageIndexChanging(object sender, GridViewPageEventArgs e)
         {
-            // No data source is set here, so this relies on whatever the grid is bound to during
-            // this request.
             gvLocationList.PageIndex = e.NewPageIndex;
+            gvLocationList.DataSource = Session["DATATABLE"] as DataTable;
             gvLocationList.DataBind();
         }
 
@@ -400,7 +399,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 //Sort the data.
                 DataView dv = new DataView(dt);
                 // For example, sorting by City ascending gives "City ASC".
-                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvLocationList.DataSource = dv;
                 gvLocationList.DataBind();
             }
