@@ -201,8 +201,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         protected void gvWorkOrderTasks_PageIndexChanging(Object sender, GridViewPageEventArgs e)
         {
             gvWorkOrderTasks.PageIndex = e.NewPageIndex;
-            // No data source is set again before binding, so paging relies on whatever data the
-            // grid still holds.
+            gvWorkOrderTasks.DataSource = Session["DATATABLE"] as DataTable;
             gvWorkOrderTasks.DataBind();
         }
         protected void gvWorkOrderTasks_Sorting(Object sender, GridViewSortEventArgs e)
@@ -215,7 +214,10 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 //Sort the data.
                 DataView dv = new DataView(dt);
                 // A sort expression that is not a column of the cached table makes DataView throw.
-                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvWorkOrderTasks.DataSource = dv;
                 gvWorkOrderTasks.DataBind();
