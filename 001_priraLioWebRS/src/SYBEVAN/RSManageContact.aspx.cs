@@ -319,7 +319,10 @@ namespace priraLio.Web.RS.SYBEVAN
             if (dt != null)
             {
                 DataView dv = new DataView(dt);
-                dv.Sort = e.SortExpression + " " + this.ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                dv.Sort = e.SortExpression + " " + this.ConvertSortDirectionToSql(direction);
 
                 gvLookupContact.DataSource = dv;
                 gvLookupContact.DataBind();
