@@ -401,7 +401,10 @@ namespace priraLio.Web.RS.SYBEVAN
             if (_dataTable != null)
             {
                 var _dataView = new DataView(_dataTable);
-                _dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(e.SortDirection);
+                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+                ViewState["SortExpression"] = e.SortExpression;
+                ViewState["SortDirection"] = direction;
+                _dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvInventoryList.DataSource = _dataView;
                 gvInventoryList.DataBind();
