@@ -346,6 +346,21 @@ public class Sybevan2Tests
     }
 
     [Fact]
+    public void AWorkOrderTaskListSortsDescendingOnASecondHeaderClick()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int workOrder = AddWorkOrder(browser, AddLocation(browser, "Order Site"), "Ordered job");
+        foreach (string name in new[] { "Beta step", "Alpha step", "Gamma step" })
+            portal.Query("insert into rs_tblWorkOrderTask (WorkOrderId, TaskName, CompanyId) values (@workOrder, @name, 1)", ("@workOrder", workOrder), ("@name", name));
+
+        var tasks = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
+        var ascending = PostBack(tasks, Grid(tasks, "gvWorkOrderTasks"), "Sort$TaskName");
+        Assert.Matches("Alpha step.*Beta step.*Gamma step", ascending.Text("gvWorkOrderTasks").ReplaceLineEndings(" "));
+        var descending = PostBack(ascending, Grid(ascending, "gvWorkOrderTasks"), "Sort$TaskName");
+        Assert.Matches("Gamma step.*Beta step.*Alpha step", descending.Text("gvWorkOrderTasks").ReplaceLineEndings(" "));
+    }
+
+    [Fact]
     public void PartsInventoryListsCategoriesWithTheirItemsFiltersEditsAndDeletes()
     {
         var browser = portal.SignIn("admin", "admin");
