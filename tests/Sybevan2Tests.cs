@@ -361,6 +361,20 @@ public class Sybevan2Tests
     }
 
     [Fact]
+    public void AWorkOrderTaskListOfMoreThanAPageShowsItsSecondPage()
+    {
+        var browser = portal.SignIn("admin", "admin");
+        int workOrder = AddWorkOrder(browser, AddLocation(browser, "Paging Site"), "Long job");
+        for (int i = 1; i <= 21; i++)   // twenty a page, latest start first
+            portal.Query("insert into rs_tblWorkOrderTask (WorkOrderId, TaskName, StartDT, CompanyId) values (@workOrder, @name, @start, 1)",
+                ("@workOrder", workOrder), ("@name", $"Paged step {i}"), ("@start", new DateTime(2026, 12, i)));
+
+        var tasks = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
+        Assert.DoesNotContain("Paged step 1<", tasks.Html);
+        Assert.Contains("Paged step 1<", PostBack(tasks, Grid(tasks, "gvWorkOrderTasks"), "Page$2").Html);
+    }
+
+    [Fact]
     public void PartsInventoryListsCategoriesWithTheirItemsFiltersEditsAndDeletes()
     {
         var browser = portal.SignIn("admin", "admin");
