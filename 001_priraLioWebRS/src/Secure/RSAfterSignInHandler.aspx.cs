@@ -45,11 +45,11 @@ namespace priraLio.Web.RS.Secure
                 // A user with no PIN skips validation and goes straight to the site root.
                 if ((user != null) && (user.MobilePin.Length > 0))
                 {
-                    string returnMessage = "";
+                    string rsModule = "";
                     string returnURL = "";
                     // Redirect ends the response, so on success the redirect to the site root
                     // below is never reached; on failure the redirect to the root takes over.
-                    if (RSCommonFunctions.ValidateNordaVioUserPIN2(ref returnMessage, ref returnURL))
+                    if (RSCommonFunctions.ValidateNordaVioUserPIN(ref rsModule, ref returnURL))
                         Response.Redirect(returnURL);
                 }
 

@@ -158,11 +158,11 @@ namespace priraLio.Web.RS.AppCode.Lib
         }
 
         /// <summary>
-        /// Same check as ValidateNordaVioUserPIN. On a match it also fills rsModule and
+        /// Same check as ValidateNordaVioUserPIN(). On a match it also fills rsModule and
         /// rsLandingPageURL from the company row. Without a match both ref values are left as the
         /// caller passed them.
         /// </summary>
-        public static bool ValidateNordaVioUserPIN2(ref string rsModule, ref string rsLandingPageURL)
+        public static bool ValidateNordaVioUserPIN(ref string rsModule, ref string rsLandingPageURL)
         {
             bool retVal = false;
             SiteUser m_currentUser = SiteUtils.GetCurrentSiteUser();

@@ -142,15 +142,15 @@ namespace priraLio.Web.RS.Bliss.Controls
         /// </summary>
         public string getHREF(object sURL)
         {
-            com.Bliss.IGroup strURL = (com.Bliss.IGroup)sURL;
-            string strGroupId = strURL.Id.ToString();
+            com.Bliss.IGroup group = (com.Bliss.IGroup)sURL;
+            string strGroupId = group.Id.ToString();
             return base.ResolveUrl("~/GroupDetail.aspx?Id=" + strGroupId);
         }
 
         public string getSRC(object imgSRC)
         {
-            com.Bliss.IGroup imgg = (com.Bliss.IGroup)imgSRC;
-            string src = imgg.ImageName;
+            com.Bliss.IGroup group = (com.Bliss.IGroup)imgSRC;
+            string src = group.ImageName;
             // "NoImage" is the value that selects the placeholder picture; any other name is
             // appended to the ImageUrl setting as-is.
             if (src == "NoImage")

@@ -52,8 +52,8 @@ namespace priraLio.Web.RS.CRM.Controls
         {
             RSUserIdentity ui = GetRSUserIdentity();
             string sAccntID = lblAccountID.Text;
-            int iProductID = Convert.ToInt32(e.CommandArgument.ToString());
-            Delete(sAccntID, iProductID, ui.RSCompanyId);
+            int iAccountOrderID = Convert.ToInt32(e.CommandArgument.ToString());
+            Delete(sAccntID, iAccountOrderID, ui.RSCompanyId);
             LoadList(ui.RSCompanyId, sAccntID);
             hfIsDirty.Value = "1";
         }

@@ -144,7 +144,7 @@ namespace priraLio.Web.RS.CRM.Controls
 
 			SQLHelper.SetCommandType(objCommand, CommandType.Text, strSQL);
 			SQLHelper.ExecuteScalarCmd(objCommand);
-			Int32 strClientID = Convert.ToInt32(objCommand.Parameters["@ReturnValue"].Value);
+			Int32 clientID = Convert.ToInt32(objCommand.Parameters["@ReturnValue"].Value);
 
 			lblCreateClientHeader.Text = "Client Successfully Created!";
 			lblCreateClientHeader.ForeColor = System.Drawing.Color.DarkBlue;

@@ -52,11 +52,11 @@ namespace priraLio.Web.RS.CRM.Controls
 
             int _companyid = rsidentity.RSCompanyId;
 
-            int _billingContactid = Convert.ToInt32(e.CommandArgument.ToString());
+            int _clientid = Convert.ToInt32(e.CommandArgument.ToString());
 
             // Both ids must be positive before the map is shown; a zero or negative argument does
             // nothing.
-            if (_companyid > 0 && _billingContactid > 0) ucModalViewMapControl.ShowMapDataByBillingClientID(_companyid, _billingContactid);
+            if (_companyid > 0 && _clientid > 0) ucModalViewMapControl.ShowMapDataByBillingClientID(_companyid, _clientid);
         }
 
 

@@ -179,11 +179,11 @@ namespace priraLio.Web.RS.PRM.Controls
         protected void gvProperty_Add(object sender, CommandEventArgs e)
         {
             RSUserIdentity rsuser = GetRSUserIdentity();
-            int propID = Convert.ToInt32(e.CommandArgument.ToString());
+            int ownerid = Convert.ToInt32(e.CommandArgument.ToString());
 
-            if (propID > 0)
+            if (ownerid > 0)
             {
-                Response.Redirect("RSPropertyWithoutOwner.aspx?ownerid=" + propID);
+                Response.Redirect("RSPropertyWithoutOwner.aspx?ownerid=" + ownerid);
             }
         }
 

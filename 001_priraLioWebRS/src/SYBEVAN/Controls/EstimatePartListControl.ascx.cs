@@ -76,8 +76,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             if (rsui.RSCanWrite)
             {
                 int companyid = rsui.RSCompanyId;
-                int detailid = Convert.ToInt32(e.CommandArgument.ToString());
-                ucModalProductControl.ShowModal(companyid, detailid, false);
+                int productid = Convert.ToInt32(e.CommandArgument.ToString());
+                ucModalProductControl.ShowModal(companyid, productid, false);
             }
             else ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
         }

@@ -20,14 +20,14 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
 
 
         /// <summary>
-        /// The command argument is a location id even though it is stored in companyId; it goes to
-        /// the modal as the location to edit, scoped to the user's own company.
+        /// The command argument is the location id; it goes to the modal as the location to edit,
+        /// scoped to the user's own company.
         /// </summary>
         protected void gvLocation_Edit(object sender, CommandEventArgs e)
         {
             RSUserIdentity user = GetRSUserIdentity();
-            int companyId = Convert.ToInt32(e.CommandArgument.ToString());
-            ucModalManageLocationControl.ShowModal(user.RSCompanyId, companyId);
+            int locationId = Convert.ToInt32(e.CommandArgument.ToString());
+            ucModalManageLocationControl.ShowModal(user.RSCompanyId, locationId);
         }
 
         /// <summary>
