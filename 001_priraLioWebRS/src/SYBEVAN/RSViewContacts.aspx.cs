@@ -34,7 +34,7 @@ namespace priraLio.Web.RS.SYBEVAN
                 //Load Client List
                 if (_companyid > 0)
                 {
-                    ucContactListControl.LoadContactListData2(_companyid);
+                    ucContactListControl.LoadContactListData(_companyid);
                 }
             }
 

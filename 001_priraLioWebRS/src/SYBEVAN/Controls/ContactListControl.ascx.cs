@@ -20,7 +20,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
 
         protected void btnSearchContacts_Click(object sender, EventArgs e)
         {
-            LoadContactListData2(GetRSUserIdentity().RSCompanyId);
+            LoadContactListData(GetRSUserIdentity().RSCompanyId);
         }
 
         protected void btnResetSearch_Click(object sender, EventArgs e)
@@ -32,7 +32,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         /// Builds the contact query from the search boxes. Results are always limited to the given
         /// company and ordered by last name, then first name.
         /// </summary>
-        public void LoadContactListData2(int companyid)
+        public void LoadContactListData(int companyid)
         {
             SqlCommand cmd;
             string cmdText = @"SELECT * FROM [rs_tblContact]";
