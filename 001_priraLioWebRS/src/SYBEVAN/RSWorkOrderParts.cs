@@ -56,7 +56,7 @@ namespace priraLio.Web.RS.SYBEVAN
                     _workorderid = Convert.ToInt32(Request.QueryString["workorderid"].ToString());
                 if (_workorderid > 0)
                 {
-                    RSUserIdentity curRSUser = (RSUserIdentity)GetRSUserIdentity();
+                    RSUserIdentity curRSUser = GetRSUserIdentity();
                     _companyid = curRSUser.RSCompanyId;
                     _locationid = RSSBMCommonFunctions.GetLocationIDByWorkOrderID(_companyid, _workorderid);
                     ucLocationHeaderControl.LoadLocationHeader(_companyid, _locationid, true, true);
@@ -72,7 +72,7 @@ namespace priraLio.Web.RS.SYBEVAN
         /// </summary>
         protected void btnAddParts_Click(object sender, EventArgs e)
         {
-            RSUserIdentity curRSUser = (RSUserIdentity)GetRSUserIdentity();
+            RSUserIdentity curRSUser = GetRSUserIdentity();
             if (curRSUser.RSCanWrite)
             {
                 if (Request.QueryString["workorderid"] != null)

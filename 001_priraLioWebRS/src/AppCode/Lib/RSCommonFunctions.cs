@@ -506,11 +506,10 @@ namespace priraLio.Web.RS.AppCode.Lib
         /// </summary>
         public static void SetMultiSelectList(string AssignTo, CheckBoxList chkList)
         {
-            string conAssignTo = AssignTo;
-            string[] aAssignTo2 = conAssignTo.Split(new char[] { ';' });
+            string[] aAssignTo = AssignTo.Split(new char[] { ';' });
 
             bool found = false;
-            foreach (string s in aAssignTo2)
+            foreach (string s in aAssignTo)
             {
                 found = false;
                 for (int i = 0; i < chkList.Items.Count; i++)

@@ -193,32 +193,29 @@ namespace priraLio.Web.RS.PRM.Controls
                 txtCountry.Text = dr["Country"].ToString();
                 txtPostalCode.Text = dr["PostalCode"].ToString();
 
-                if (dr["ReportsTo"] != (object)DBNull.Value)
+                if (dr["ReportsTo"] != DBNull.Value)
                 {
-                    int xemID = Convert.ToInt32(dr["ReportsTo"].ToString());
-                    txtReportsTo.Text = RSCommonFunctions.GetEmployeeNameByID(companyid, xemID);
-                    hfReportsTo.Value = xemID.ToString();
+                    int reportsToId = Convert.ToInt32(dr["ReportsTo"].ToString());
+                    txtReportsTo.Text = RSCommonFunctions.GetEmployeeNameByID(companyid, reportsToId);
+                    hfReportsTo.Value = reportsToId.ToString();
                 }
-                if (dr["isLicensed"] != (object)DBNull.Value)
+                if (dr["isLicensed"] != DBNull.Value)
                 {
-                    bool xbIsLicensed = Convert.ToBoolean(dr["isLicensed"]);
-                    chkIsLicensed.Checked = xbIsLicensed;
+                    chkIsLicensed.Checked = Convert.ToBoolean(dr["isLicensed"]);
                 }
-                if (dr["HireDate"] != (object)DBNull.Value)
+                if (dr["HireDate"] != DBNull.Value)
                 {
-                    DateTime xdtHireDate = Convert.ToDateTime(dr["HireDate"]);
-                    txtHireDate.Text = xdtHireDate.ToShortDateString();
+                    txtHireDate.Text = Convert.ToDateTime(dr["HireDate"]).ToShortDateString();
                 }
-                if (dr["BirthDate"] != (object)DBNull.Value)
+                if (dr["BirthDate"] != DBNull.Value)
                 {
-                    DateTime xdtBirthDate = Convert.ToDateTime(dr["BirthDate"]);
-                    txtBirthDate.Text = xdtBirthDate.ToShortDateString();
+                    txtBirthDate.Text = Convert.ToDateTime(dr["BirthDate"]).ToShortDateString();
                 }                
                 txtNote.Text = dr["Note"].ToString();
                 txtTitle.Text = dr["Title"].ToString();
                 txtTitleOfCourtesy.Text = dr["TitleOfCourtesy"].ToString();
 
-                if (dr["PhotoPath"] != (object)DBNull.Value)
+                if (dr["PhotoPath"] != DBNull.Value)
                 {                    
                     imgEmployeePhoto.ImageUrl = dr["PhotoPath"].ToString();
                 }

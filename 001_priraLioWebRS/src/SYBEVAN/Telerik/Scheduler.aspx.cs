@@ -37,7 +37,7 @@ namespace priraLio.Web.RS.SYBEVAN.Telerik
         /// </summary>
         protected void RadScheduler1_SchedulerDataBound(object sender, SchedulerEventArgs e)
         {
-            string colorStr = (string)e.Appointment.Attributes["AppointmentColor"];
+            string colorStr = e.Appointment.Attributes["AppointmentColor"];
             if (!string.IsNullOrEmpty(colorStr))
             {
                 int colorInt = 0;
