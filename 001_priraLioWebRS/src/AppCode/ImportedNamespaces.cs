@@ -1,4 +1,4 @@
-// Namespaces that the code imports with `using` and takes no type from (com.Bliss ones until its stand-in holds types).
+// Namespaces that the code imports with `using` and takes no type from.
 namespace com.Bliss { }
 namespace com.Bliss.UI.Common { }
 namespace com.Bliss.Infrastructure.Data { }
