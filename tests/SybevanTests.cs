@@ -1,4 +1,4 @@
-// Tests of SYBEVAN part 1: dashboard, calls, locations and their history, contacts, visits and the scheduler, employees.
+// Tests of SYBEVAN: dashboard, calls, locations and their history, contacts, visits and the scheduler, employees.
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;

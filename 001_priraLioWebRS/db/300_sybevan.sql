@@ -1,4 +1,4 @@
--- SYBEVAN schema, part 1: calls, contacts, visits (AppointmentColor: the scheduler colour, a signed ARGB number) and the tables its dashboard and location history read (estimates, work orders, issues, invoices and their payments).
+-- SYBEVAN schema: calls, contacts, visits (AppointmentColor: the scheduler colour, a signed ARGB number) and the tables its dashboard and location history read (estimates, work orders, issues, invoices and their payments).
 CREATE TABLE rs_tblCall (
     CallId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     CallDT datetime NULL,

@@ -1,4 +1,4 @@
--- SYBEVAN part 2: estimate and work-order tasks and parts, equipment checkouts, inventory, projects; their views and procedures.
+-- SYBEVAN work orders: estimate and work-order tasks and parts, equipment checkouts, inventory, projects; their views and procedures.
 CREATE TABLE rs_tblEstimateTask (
     TaskId int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     EstimateId int NOT NULL,

@@ -1,4 +1,4 @@
--- SYBEVAN part 2 seed: the work-order types and the estimate, work-order, task and issue statuses that the drop-downs load (company 1).
+-- SYBEVAN work-order seed: the work-order types and the estimate, work-order, task and issue statuses that the drop-downs load (company 1).
 INSERT INTO rs_tblType (TypeName, IsSelected, Category, CompanyID) VALUES ('Installation', 0, 'WORKORDER_CAT', 1)
 INSERT INTO rs_tblType (TypeName, IsSelected, Category, CompanyID) VALUES ('Repair', 0, 'WORKORDER_CAT', 1)
 INSERT INTO rs_tblStatus (StatusName, IsSelected, Category, CompanyID) VALUES ('Draft', 0, 'ESTIMATE_CAT', 1)

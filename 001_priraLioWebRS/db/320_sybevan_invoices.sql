@@ -1,4 +1,4 @@
--- SYBEVAN part 3 schema: company announcements, the invoice views of the preview and the invoice report, invoice delete and payment save, the triggers that keep the balance and the invoiced flag when a payment or an invoice goes (the payment table stands in 300_sybevan.sql, beside the invoice table).
+-- SYBEVAN invoices schema: company announcements, the invoice views of the preview and the invoice report, invoice delete and payment save, the triggers that keep the balance and the invoiced flag when a payment or an invoice goes (the payment table stands in 300_sybevan.sql, beside the invoice table).
 -- A company announcement on the announcement board (SYBEVAN/Telerik/Announcement.aspx), with its colour as a packed ARGB integer.
 CREATE TABLE rs_tblAnnouncement (
     AnnouncementID int IDENTITY(1,1) NOT NULL PRIMARY KEY,

@@ -1,4 +1,4 @@
-// Tests of SYBEVAN part 3: invoices and payments, ad-hoc and printable invoices, the invoice report, billing, the newsletter, announcements and the map.
+// Tests of SYBEVAN invoices: invoices and payments, ad-hoc and printable invoices, the invoice report, billing, the newsletter, announcements and the map.
 using System.Text.RegularExpressions;
 using Xunit;
 using static priraLio.Tests.SybevanTests;
@@ -6,11 +6,11 @@ using static priraLio.Tests.SybevanTests;
 namespace priraLio.Tests;
 
 [Collection("Portal")]
-public class Sybevan3Tests
+public class SybevanInvoiceTests
 {
     private const string Denied = "You Do Not Have Permission To Perform This Action!";
     private readonly PortalFixture portal;
-    public Sybevan3Tests(PortalFixture portal) => this.portal = portal;
+    public SybevanInvoiceTests(PortalFixture portal) => this.portal = portal;
 
     [Fact]
     public void AnInvoiceGeneratedFromAWorkOrderIsListedEditedReportedAndDeleted()

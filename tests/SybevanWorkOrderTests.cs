@@ -1,4 +1,4 @@
-// Tests of SYBEVAN part 2: estimates, work orders with tasks, parts, equipment and issues, the inventory.
+// Tests of SYBEVAN work orders: estimates, work orders with tasks, parts, equipment and issues, the inventory.
 using System.Text.RegularExpressions;
 using Xunit;
 using static priraLio.Tests.SybevanTests;
@@ -6,11 +6,11 @@ using static priraLio.Tests.SybevanTests;
 namespace priraLio.Tests;
 
 [Collection("Portal")]
-public class Sybevan2Tests
+public class SybevanWorkOrderTests
 {
     private const string Denied = "You Do Not Have Permission To Perform This Action!";
     private readonly PortalFixture portal;
-    public Sybevan2Tests(PortalFixture portal) => this.portal = portal;
+    public SybevanWorkOrderTests(PortalFixture portal) => this.portal = portal;
 
     [Fact]
     public void AnEstimateIsCreatedEditedAndRemoved()
@@ -166,8 +166,8 @@ public class Sybevan2Tests
             portal.Query("update rs_tblEmployee set CanWrite = 0 where EmployeeID = 1");
             var browser = portal.SignIn("admin", "admin");
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSEstimateDetail.aspx?estimateid={estimate}").Submit("btnEditEstimate").Text("lblActionMessage"));
-            var tasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
-            Assert.Equal(Denied, tasks.Submit(Name(tasks, "ucEstimateTaskListControl$btnAddTask")).Text("lblActionMessage"));
+            var estimateTasks = browser.Get($"/RS/SYBEVAN/RSEstimateTasks.aspx?estimateid={estimate}");
+            Assert.Equal(Denied, estimateTasks.Submit(Name(estimateTasks, "ucEstimateTaskListControl$btnAddTask")).Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSEstimateParts.aspx?estimateid={estimate}").Submit("btnAddParts").Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?workorderid={workOrder}").Submit("btnEditWorkOrder").Text("lblActionMessage"));
             var shop = browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}");
@@ -175,8 +175,8 @@ public class Sybevan2Tests
 
             portal.Query("update rs_tblEmployee set CanWrite = 1, CanDelete = 0 where EmployeeID = 1");
             browser = portal.SignIn("admin", "admin");
-            var tasks2 = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
-            Assert.Equal(Denied, PostBack(tasks2, Target(tasks2, "lnkDelete")).Text("lblActionMessage"));
+            var workOrderTasks = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
+            Assert.Equal(Denied, PostBack(workOrderTasks, Target(workOrderTasks, "lnkDelete")).Text("lblActionMessage"));
             Assert.Single(portal.Query("select TaskId from rs_tblWorkOrderTask where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
         }
         finally
