@@ -39,7 +39,7 @@ INSERT INTO mp_ModuleDefinitions VALUES (7, @feature, 'Html');
 INSERT INTO mp_Modules (ModuleID, PageID, SiteID, ModuleDefID, ModuleTitle) VALUES (100, 30, 5, 7, 'News text'), (101, 20, 5, 7, 'About text'), (102, 99, 5, 7, 'Orphan');
 INSERT INTO mp_ModuleSettings (ModuleID, SettingName, SettingValue, SortOrder) VALUES (100, 'Rows', '5', 1), (100, 'Style', 'plain', 2);", ("@feature", Feature));
         // The current database: the portal store's own schema, with the feature installed.
-        Execute(current, File.ReadAllText(Path.Combine(root, "002_priraLioData/db/portal.sql"))
+        Execute(current, File.ReadAllText(Path.Combine(root, "priraLio.Data/db/portal.sql"))
             + "INSERT INTO mp_ModuleDefinitions (FeatureGuid, FeatureName) VALUES (@feature, 'Html');", ("@feature", Feature));
 
         string output = Migrate(root, legacy, current);
@@ -78,7 +78,7 @@ CREATE TABLE mp_ModuleSettings (ModuleID, SettingName, SettingValue);
 INSERT INTO mp_Pages (PageID, ParentID, PageName) VALUES (1, -1, 'Home'), (2, 1, 'Docs'), (3, 2, 'Guides'), (4, 3, 'Setup');
 INSERT INTO mp_ModuleDefinitions VALUES (7, @feature, 'Html');
 INSERT INTO mp_Modules (ModuleID, PageID, ModuleDefID, ModuleTitle) VALUES (100, 4, 7, 'Setup text');", ("@feature", Feature));
-        Execute(current, File.ReadAllText(Path.Combine(root, "002_priraLioData/db/portal.sql"))
+        Execute(current, File.ReadAllText(Path.Combine(root, "priraLio.Data/db/portal.sql"))
             + "INSERT INTO mp_ModuleDefinitions (FeatureGuid, FeatureName) VALUES (@feature, 'Html');", ("@feature", Feature));
 
         Assert.StartsWith("Pages: 4, modules: 1", Migrate(root, legacy, current));
@@ -89,7 +89,7 @@ INSERT INTO mp_Modules (ModuleID, PageID, ModuleDefID, ModuleTitle) VALUES (100,
 
     private static string Migrate(string root, string legacy, string current)
     {
-        var process = Process.Start(new ProcessStartInfo("mono", $"\"{root}/002_priraLioData/example/bin/MigrateExample.exe\" \"{legacy}\" \"{current}\"")
+        var process = Process.Start(new ProcessStartInfo("mono", $"\"{root}/priraLio.Data/example/bin/MigrateExample.exe\" \"{legacy}\" \"{current}\"")
         { RedirectStandardOutput = true, UseShellExecute = false });
         string output = process.StandardOutput.ReadToEnd();
         process.WaitForExit();

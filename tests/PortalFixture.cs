@@ -24,13 +24,13 @@ public sealed class PortalFixture : IDisposable
         Work = Directory.CreateTempSubdirectory("priraLio-tests-").FullName;
 
         SqlPort = FreePort();
-        Start("dotnet", $"\"{Root}/stubs/SqlServer/bin/SqlServer.dll\" {SqlPort} \"{Work}/data\" \"{Root}/001_priraLioWebRS/db\"", "SqlServer listening");
+        Start("dotnet", $"\"{Root}/stubs/SqlServer/bin/SqlServer.dll\" {SqlPort} \"{Work}/data\" \"{Root}/priraLio.Web.RS/db\"", "SqlServer listening");
 
         // A copy of the web root with its own portal store, pointed at this run's SQL port and mail folder.
         string site = Path.Combine(Work, "site");
         int smtpPort = FreePort();
-        CopyFolder(Path.Combine(Root, "004_priraLioPortal/site"), site);
-        File.CreateSymbolicLink(Path.Combine(site, "RS"), Path.Combine(Root, "001_priraLioWebRS/src"));
+        CopyFolder(Path.Combine(Root, "priraLio.Web/site"), site);
+        File.CreateSymbolicLink(Path.Combine(site, "RS"), Path.Combine(Root, "priraLio.Web.RS/src"));
         string config = File.ReadAllText(Path.Combine(site, "web.config"))
             .Replace("127.0.0.1,14330", "127.0.0.1," + SqlPort)
             .Replace("/tmp/priraLio/mail", Path.Combine(Work, "mail"))

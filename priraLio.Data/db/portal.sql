@@ -43,7 +43,7 @@ CREATE TABLE IF NOT EXISTS mp_UserProperties (
     PropertyValue TEXT,
     PRIMARY KEY (UserID, PropertyName)
 );
--- The seed administrator; MobilePin matches the PIN of the seed employee in 001_priraLioWebRS/db, SSOToken the seed user
+-- The seed administrator; MobilePin matches the PIN of the seed employee in priraLio.Web.RS/db, SSOToken the seed user
 -- of the com.Bliss stand-in's store.
 INSERT OR IGNORE INTO mp_Users (UserID, LoginName, Password, Email, FirstName, LastName, MobilePin, SSOToken)
 VALUES (1, 'admin', 'admin', 'admin@example.com', 'Ann', 'Admin', '1001', 'sso-admin-0001');

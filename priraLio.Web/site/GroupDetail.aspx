@@ -1,4 +1,4 @@
-<%-- Stand-in for the host portal, in its plainest working form: its group page (?Id=), linked from the Bliss group list: the wall of one group. Its class is in 001_priraLioWebRS/src/Bliss. --%>
+<%-- Stand-in for the host portal, in its plainest working form: its group page (?Id=), linked from the Bliss group list: the wall of one group. Its class is in priraLio.Web.RS/src/Bliss. --%>
 <%@ Page Language="C#" Inherits="priraLio.Web.RS.Bliss.GroupDetail" Title="Group" %>
 <%@ Register Src="~/RS/Bliss/Controls/GroupWall.ascx" TagName="GroupWall" TagPrefix="uc" %>
 <!DOCTYPE html>

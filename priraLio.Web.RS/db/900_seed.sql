@@ -7,7 +7,7 @@ INSERT INTO rs_tblGroup (GroupName, RSRoleName, CompanyId) VALUES ('MANAGER', 'M
 INSERT INTO rs_tblGroup (GroupName, RSRoleName, CompanyId) VALUES ('SUPERUSER', 'SUPERUSER', 1)
 INSERT INTO rs_tblGroup (GroupName, RSRoleName, CompanyId) VALUES ('technician', 'TECHNICIAN', 1)
 GO
--- The administrator matches the seed portal user (login admin, MobilePin 1001) of 002_priraLioData/db/portal.sql.
+-- The administrator matches the seed portal user (login admin, MobilePin 1001) of priraLio.Data/db/portal.sql.
 INSERT INTO rs_tblEmployee (CompanyID, PIN, UserName, EnableLogin, IsActive, CanRead, CanWrite, CanDelete, GroupId, ReportsTo, FirstName, LastName, Title, Email)
 VALUES (1, '1001', 'admin', 1, 1, 1, 1, 1, 1, 0, 'Ann', 'Admin', 'Owner', 'admin@example.com')
 INSERT INTO rs_tblEmployee (CompanyID, PIN, UserName, EnableLogin, IsActive, CanRead, CanWrite, CanDelete, GroupId, ReportsTo, FirstName, LastName, Title, Email)
