@@ -22,7 +22,9 @@ public class SybevanTests
         var home = browser.Get("/RS/SYBEVAN/RSSBMHome.aspx");
         Assert.Equal("Home", home.Text("lblNordaVioPageHeader"));
         Assert.Matches(@"Closed\s*[1-9]", home.Text("gvCallCount"));
-        Assert.Contains("No estimates", home.Text("gvEstimateCount"));
+        // Other tests may have added estimates before this one runs.
+        bool anyEstimate = portal.Query("select EstimateId from rs_tblEstimate where CompanyId = 1").Count > 0;
+        Assert.Equal(!anyEstimate, home.Text("gvEstimateCount").Contains("No estimates"));
         foreach (var (button, url) in new[] { ("btnServiceCall", "RSViewCalls.aspx"), ("btnLocation", "RSViewLocations.aspx"),
             ("btnContact", "RSViewContacts.aspx"), ("btnServiceVisit", "RSViewVisits.aspx"), ("btnSchedules", "Telerik/RSScheduler.aspx"),
             ("btnCommunicationBoards", "Telerik/RSAnnouncement.aspx") })
