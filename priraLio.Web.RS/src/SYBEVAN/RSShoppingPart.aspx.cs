@@ -401,9 +401,7 @@ namespace priraLio.Web.RS.SYBEVAN
             if (_dataTable != null)
             {
                 var _dataView = new DataView(_dataTable);
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 _dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvInventoryList.DataSource = _dataView;

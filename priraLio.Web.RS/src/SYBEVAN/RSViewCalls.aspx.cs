@@ -7,6 +7,7 @@ namespace priraLio.Web.RS.SYBEVAN
     using System.Linq;
     using System.Web.UI.WebControls;
     using System.Configuration;
+    using priraLio.Web.RS.AppCode.Lib;
 
     public partial class RSViewCalls : RSBasePage
     {
@@ -319,9 +320,7 @@ namespace priraLio.Web.RS.SYBEVAN
                 DataView sortView = new DataView(sortTable);
                 // The sort string is the column's sort expression plus a direction, for example
                 // "CallDt DESC"; it only works on columns present in the cached table.
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 sortView.Sort = e.SortExpression + " " + this.ConvertSortDirectionToSql(direction);
 
                 gvCallList.DataSource = sortView;

@@ -350,6 +350,19 @@ namespace priraLio.Web.RS.AppCode.Lib
         }
 
         /// <summary>
+        /// The direction for a sort of a code-bound GridView, which keeps no sort state of its own:
+        /// a second sort on the same expression turns ascending into descending. The expression and
+        /// the direction are kept in the caller's view state.
+        /// </summary>
+        public static SortDirection NextSortDirection(StateBag viewState, string sortExpression)
+        {
+            SortDirection direction = (sortExpression == viewState["SortExpression"] as string && (viewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
+            viewState["SortExpression"] = sortExpression;
+            viewState["SortDirection"] = direction;
+            return direction;
+        }
+
+        /// <summary>
         /// Builds a user from the company database by login name and PIN. Every RS field is reset
         /// first, so a failed lookup returns an unauthenticated user with only READ as its special
         /// permission.

@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using System.Web.UI.WebControls;
+using priraLio.Web.RS.AppCode.Lib;
 
 namespace priraLio.Web.RS.CRM.Controls
 {
@@ -180,9 +181,7 @@ namespace priraLio.Web.RS.CRM.Controls
             {
                 //Sort the data.
                 DataView dataView = new DataView(dt);
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvAgentList.DataSource = dataView;
                 gvAgentList.DataBind();

@@ -11,6 +11,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using priraLio.Web.RS.Controls;
 using priraLio.Web.RS.AppCode.BLL;
+using priraLio.Web.RS.AppCode.Lib;
 
 namespace priraLio.Web.RS.CRM.Controls
 {
@@ -213,9 +214,7 @@ namespace priraLio.Web.RS.CRM.Controls
             if (dataTable != null)
             {
                 DataView dataView = new DataView(dataTable);
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvClients.DataSource = dataView;

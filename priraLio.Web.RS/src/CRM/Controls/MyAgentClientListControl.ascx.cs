@@ -19,6 +19,7 @@ using priraLio.Business.DalraNix;
 using priraLio.Business.DalraNix.SRModel;
 
 using AjaxControlToolkit;
+using priraLio.Web.RS.AppCode.Lib;
 
 
 
@@ -297,9 +298,7 @@ namespace priraLio.Web.RS.CRM.Controls
                 DataView dataView = new DataView(dt);
                 // The sort expression comes from the grid column and must name a column of the
                 // stored table, or the DataView throws.
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvClients.DataSource = dataView;
                 gvClients.DataBind();

@@ -213,9 +213,7 @@ namespace priraLio.Web.RS.CRM.Controls
             if (dataTable != null)
             {
                 DataView dataView = new DataView(dataTable);
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvClients.DataSource = dataView;
                 gvClients.DataBind();

@@ -4,6 +4,7 @@ using System;
 using System.Configuration;
 using System.Web.UI.WebControls;
 using priraLio.Web.RS.Controls;
+using priraLio.Web.RS.AppCode.Lib;
 
 
 namespace priraLio.Web.RS.SYBEVAN.Controls
@@ -114,9 +115,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             {
                 //Sort the data.
                 DataView dv = new DataView(dt);
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvEmployeeList.DataSource = dv;
                 gvEmployeeList.DataBind();

@@ -227,9 +227,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 DataView dataView = new DataView(dataTable);
                 // The sort expression is used as a DataView column name, so it must match a column
                 // of the query's select list, e.g. "StartDT DESC".
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvEstimateList.DataSource = dataView;

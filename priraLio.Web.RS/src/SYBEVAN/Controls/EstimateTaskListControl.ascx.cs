@@ -155,9 +155,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             {
                 //Sort the data.
                 DataView dv = new DataView(dt);
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvEstimateTasks.DataSource = dv;
                 gvEstimateTasks.DataBind();

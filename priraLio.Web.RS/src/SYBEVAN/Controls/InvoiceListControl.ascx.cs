@@ -221,9 +221,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
                 DataView dv = new DataView(dt);
                 // SortExpression goes straight into DataView.Sort, so it must name a column of the
                 // stored table. Example: "DueDT DESC".
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvInvoiceList.DataSource = dv;
                 gvInvoiceList.DataBind();

@@ -399,9 +399,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 //Sort the data.
                 DataView dv = new DataView(dt);
                 // For example, sorting by City ascending gives "City ASC".
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
                 gvLocationList.DataSource = dv;
                 gvLocationList.DataBind();

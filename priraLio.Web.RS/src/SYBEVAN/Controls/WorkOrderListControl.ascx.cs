@@ -253,9 +253,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 DataView dataView = new DataView(dt);
                 // SortExpression must name a column of the cached table, for example "StartDT
                 // DESC"; an unknown column throws.
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dataView.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvWorkOrderListGrid.DataSource = dataView;

@@ -214,9 +214,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 //Sort the data.
                 DataView dv = new DataView(dt);
                 // A sort expression that is not a column of the cached table makes DataView throw.
-                SortDirection direction = (e.SortExpression == ViewState["SortExpression"] as string && (ViewState["SortDirection"] as SortDirection?) == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
-                ViewState["SortExpression"] = e.SortExpression;
-                ViewState["SortDirection"] = direction;
+                SortDirection direction = RSCommonFunctions.NextSortDirection(ViewState, e.SortExpression);
                 dv.Sort = e.SortExpression + " " + ConvertSortDirectionToSql(direction);
 
                 gvWorkOrderTasks.DataSource = dv;
