@@ -131,13 +131,13 @@ BEGIN
      ORDER BY m.MLSID DESC
 END
 GO
--- One public listing.
+-- One public listing; with @MLSToken (the confirmation link's) only when the listing holds that token.
 CREATE PROCEDURE rs_uspGetPublicMLSByID
-    @MLSID int
+    @MLSID int, @MLSToken nvarchar(250) = NULL
 AS
 BEGIN
     SET NOCOUNT ON
-    SELECT * FROM rs_tblMLS WHERE MLSID = @MLSID AND CompanyID IS NULL
+    SELECT * FROM rs_tblMLS WHERE MLSID = @MLSID AND CompanyID IS NULL AND (@MLSToken IS NULL OR MLSToken = @MLSToken)
 END
 GO
 -- Adds (@MLSID 0) a public listing with its token, or updates the public listing whose id and token match

@@ -122,7 +122,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                RSDataLookupLoader.LoadIntegerGenDDL(ddlBedNum, 0, 20);
                RSDataLookupLoader.LoadDigitGenDDL(ddlBathNum, 0, 10.0);
 
-               string selectSQL = "EXEC rs_uspGetPublicMLSByID @MLSID";
+               string selectSQL = "EXEC rs_uspGetPublicMLSByID @MLSID, @MLSToken";
                SqlCommand myCommand = new SqlCommand(selectSQL, new SqlConnection(ConfigurationManager.ConnectionStrings["NordaVioConnectionStringMain"].ToString()));
 
                SqlParameter prmMLSID = new SqlParameter();
@@ -130,6 +130,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
                prmMLSID.ParameterName = "@MLSID";
                prmMLSID.Value = mlsid;
                myCommand.Parameters.Add(prmMLSID);
+               myCommand.Parameters.AddWithValue("@MLSToken", mlstoken);
 
                myCommand.Connection.Open();
                using (SqlDataReader myReader = myCommand.ExecuteReader(CommandBehavior.CloseConnection))
