@@ -34,6 +34,12 @@ public class BlissTests
         Assert.Equal("Done this morning", page.Text("reply"));
         Assert.Contains("Done this morning", admin.Get("/RS/Bliss/PrivateMessage.aspx").Html);
 
+        // Another user's thread, named in the posted hidden id, stays.
+        long other = (long)Store("INSERT INTO Posts (FromID, ToID, CompanyID, Message, SendDate) VALUES (@a, @a, 1, 'Note to self', '2026-12-01 00:00:00.000'); SELECT last_insert_rowid()", ("@a", AdminId));
+        string main = Regex.Match(page.Html, "name=\"([^\"]*\\$imgDeleteMainPost)\"").Groups[1].Value;
+        page.Submit("none", (main + ".x", "1"), (main + ".y", "1"), ("hdnID", other.ToString()));
+        Assert.Equal(1L, Store("SELECT COUNT(*) FROM Posts WHERE ID = @id", ("@id", other)));
+
         page = Press(page, "imgDeletePost");
         Assert.DoesNotContain("Done this morning", page.Html);
         Assert.Contains("Can you check the boiler?", page.Html);

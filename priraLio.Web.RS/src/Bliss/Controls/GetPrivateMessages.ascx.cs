@@ -146,7 +146,9 @@ namespace priraLio.Web.RS.Bliss.Controls
                 int postid = Convert.ToInt32(e.CommandArgument);
 
                 IPostService _postService = new PostService();
-                _postService.DeletePost(new com.Bliss.ServiceFacade.Post.Request.DeletePostRequest { PostID = postid });
+                // Only a reply in a thread that the user sent or received is deleted.
+                if (_postService.GetPrivatePosts(new com.Bliss.ServiceFacade.Post.Request.GetPrivatePostRequest { UserID = OP_LoggedInUserId }).DataCollection.Any(p => p.Comments.Any(c => c.ID == postid)))
+                    _postService.DeletePost(new com.Bliss.ServiceFacade.Post.Request.DeletePostRequest { PostID = postid });
 
 
                 GridView childGridView = ((ImageButton)e.CommandSource).Parent.Parent.Parent.Parent.Parent.Parent as GridView;
@@ -232,7 +234,9 @@ namespace priraLio.Web.RS.Bliss.Controls
                     mainPostID = Convert.ToInt32(hdnID.Value);
 
                     IPostService _postService = new PostService();
-                    _postService.DeletePost(new com.Bliss.ServiceFacade.Post.Request.DeletePostRequest { PostID = mainPostID });
+                    // Only a thread that the user sent or received is deleted.
+                    if (_postService.GetPrivatePosts(new com.Bliss.ServiceFacade.Post.Request.GetPrivatePostRequest { UserID = OP_LoggedInUserId }).DataCollection.Any(p => p.ID == mainPostID))
+                        _postService.DeletePost(new com.Bliss.ServiceFacade.Post.Request.DeletePostRequest { PostID = mainPostID });
 
                     BindGrid();
                 }
