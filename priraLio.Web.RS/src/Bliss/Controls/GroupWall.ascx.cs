@@ -348,10 +348,12 @@ namespace priraLio.Web.RS.Bliss.Controls
             {
                 int PostId = Convert.ToInt32(e.CommandArgument);
                 var post = new PostService();
-                post.DeletePost(new DeletePostRequest { PostID = PostId });
                 GridView gv = ((((ImageButton)e.CommandSource).Parent).Parent).Parent.Parent.Parent.Parent as GridView;
                 GridViewRow gr = (((e.CommandSource as ImageButton).Parent).Parent).Parent.Parent.Parent.Parent.Parent.Parent as GridViewRow;
                 HiddenField hdnID = gr.FindControl("hdnID") as HiddenField;
+                // As the delete image is shown: only the reply's author or the author of the post it answers deletes it.
+                if (post.GetChildPosts(new GetChildPostRequest { ParentId = int.Parse(hdnID.Value) }).DataCollection.Any(p => p.ID == PostId && (p.PostedBy.ID == this.OP_LoggedInUserId || p.Parent.PostedBy.ID == this.OP_LoggedInUserId)))
+                    post.DeletePost(new DeletePostRequest { PostID = PostId });
                 this.BindGridToChild(gv, int.Parse(hdnID.Value));
             }
         }
