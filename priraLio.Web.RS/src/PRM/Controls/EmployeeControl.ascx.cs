@@ -76,7 +76,7 @@ namespace priraLio.Web.RS.PRM.Controls
 
         protected void btnEditEmployee_Click(object sender, EventArgs e)
         {            
-            int reportsToId = hfReportsTo.Value == "" ? 0 : int.Parse(hfReportsTo.Value);
+            int reportsToId = ViewState["ReportsTo"] == null ? 0 : (int)ViewState["ReportsTo"];
             RSUserIdentity rs = base.GetRSUserIdentity();
 
             if (rs.RSCanWrite && rs.RSEmployeeId == reportsToId)
@@ -93,7 +93,7 @@ namespace priraLio.Web.RS.PRM.Controls
 
         protected void btnDeleteEmployee_Click(object sender, EventArgs e)
         {            
-            int reportsToId = hfReportsTo.Value == "" ? 0 : int.Parse(hfReportsTo.Value);
+            int reportsToId = ViewState["ReportsTo"] == null ? 0 : (int)ViewState["ReportsTo"];
             RSUserIdentity rs = base.GetRSUserIdentity();
 
             if (reportsToId == rs.RSEmployeeId)
@@ -198,6 +198,7 @@ namespace priraLio.Web.RS.PRM.Controls
                     int reportsToId = Convert.ToInt32(dr["ReportsTo"].ToString());
                     txtReportsTo.Text = RSCommonFunctions.GetEmployeeNameByID(companyid, reportsToId);
                     hfReportsTo.Value = reportsToId.ToString();
+                    ViewState["ReportsTo"] = reportsToId;
                 }
                 if (dr["isLicensed"] != DBNull.Value)
                 {
@@ -239,6 +240,7 @@ namespace priraLio.Web.RS.PRM.Controls
                 RSUserIdentity rs = base.GetRSUserIdentity();
                 txtReportsTo.Text = RSCommonFunctions.GetEmployeeNameByID(rs.RSCompanyId, rs.RSEmployeeId);
                 hfReportsTo.Value = rs.RSEmployeeId.ToString();
+                ViewState["ReportsTo"] = rs.RSEmployeeId;
             }
             sqlcn.Close();
             return bResults;
@@ -289,7 +291,7 @@ namespace priraLio.Web.RS.PRM.Controls
                 note = txtNote.Text.Trim();
                 title = txtTitle.Text.Trim();
                 titleofcourtesy = txtTitleOfCourtesy.Text.Trim();
-                reportsto = Convert.ToInt32(hfReportsTo.Value);
+                reportsto = ViewState["ReportsTo"] == null ? 0 : (int)ViewState["ReportsTo"];
                 employeeid = txtEmployeeID.Text == "" ? 0 : Convert.ToInt32(txtEmployeeID.Text);
 
                 SqlCommand cmd = new SqlCommand();
