@@ -72,6 +72,8 @@ public class SybevanInvoiceTests
         var saved = modal.Submit("btnSavePayment", ("ddlPaymentType", Option(modal, "ddlPaymentType", "Credit Card")), ("txtPaymentAmount", "50"),
             ("txtPaymentDT", "12/20/2026"), ("txtCCName", "Ann Payer"), ("txtCCNumber", "4111111111111111"), ("txtCCExpireDT", "12/31/2028"), ("txtCVV", "123"));
         Assert.Equal("Payment Successfully Saved.", saved.Text("lblMessage"));
+        var card = portal.Query("select CCNumber, CVV from rs_tblPayment where InvoiceId = @invoice", ("@invoice", invoice)).Single();
+        Assert.Equal(("************1111", (object)DBNull.Value), (card["CCNumber"], card["CVV"]));
         Assert.Equal(70m, portal.Query("select BalanceDue_CF from rs_tblInvoice where InvoiceId = @invoice", ("@invoice", invoice)).Single()["BalanceDue_CF"]);
 
         payments = saved.Submit("btnReturn");

@@ -138,8 +138,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 decimal fPaymentAmount = txtPaymentAmount.Text == "" ? 0.0m : Convert.ToDecimal(txtPaymentAmount.Text);
                 string sCCName = txtCCName.Text.Trim();
                 string sCCNumber = txtCCNumber.Text.Trim();
+                // Of the card number only the last four digits are kept; the security code is not stored.
+                if (sCCNumber.Length > 4) sCCNumber = new string('*', sCCNumber.Length - 4) + sCCNumber.Substring(sCCNumber.Length - 4);
                 string sCCExpireDT = txtCCExpireDT.Text.Trim();
-                int iCVV = txtCVV.Text == "" ? 0 : Convert.ToInt32(txtCVV.Text);
 
                 SqlCommand cmd = new SqlCommand();
                 //return value
@@ -162,7 +163,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 SQLHelper.AddParamToSQLCmd(cmd, "@PaymentTypeId", SqlDbType.Int, 0, ParameterDirection.Input, paymenttypeid);
                 SQLHelper.AddParamToSQLCmd(cmd, "@CCName", SqlDbType.NVarChar, 50, ParameterDirection.Input, sCCName);
                 SQLHelper.AddParamToSQLCmd(cmd, "@CCNumber", SqlDbType.NVarChar, 50, ParameterDirection.Input, sCCNumber);
-                SQLHelper.AddParamToSQLCmd(cmd, "@CVV", SqlDbType.Int, 0, ParameterDirection.Input, iCVV);
+                SQLHelper.AddParamToSQLCmd(cmd, "@CVV", SqlDbType.Int, 0, ParameterDirection.Input, DBNull.Value);
                 SQLHelper.AddParamToSQLCmd(cmd, "@CurrentUser", SqlDbType.NVarChar, 25, ParameterDirection.Input, rsuser.RSCurrentUser);
 
                 SQLHelper.SetCommandType(cmd, CommandType.StoredProcedure, "rs_uspSavePayment");

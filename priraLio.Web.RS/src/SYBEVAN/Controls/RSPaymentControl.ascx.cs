@@ -154,8 +154,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             decimal paymentamount = txtPaymentAmount.Text == "" ? 0 : Convert.ToDecimal(txtPaymentAmount.Text);
             string ccname = txtCCName.Text.Trim();
             string ccnumber = txtCCNumber.Text.Trim();
+            // Of the card number only the last four digits are kept; the security code is not stored.
+            if (ccnumber.Length > 4) ccnumber = new string('*', ccnumber.Length - 4) + ccnumber.Substring(ccnumber.Length - 4);
             string ccexpiredt = txtCCExpireDT.Text.Trim();
-            int cvv = txtCVV.Text == "" ? 0 : Convert.ToInt32(txtCVV.Text);
 
             // prepare stored procedure call
             SqlCommand cmd = new SqlCommand();
@@ -172,7 +173,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
             SQLHelper.AddParamToSQLCmd(cmd, "@PaymentTypeId", SqlDbType.Int, 0, ParameterDirection.Input, paymenttypeid);
             SQLHelper.AddParamToSQLCmd(cmd, "@CCName", SqlDbType.NVarChar, 50, ParameterDirection.Input, ccname);
             SQLHelper.AddParamToSQLCmd(cmd, "@CCNumber", SqlDbType.NVarChar, 50, ParameterDirection.Input, ccnumber);
-            SQLHelper.AddParamToSQLCmd(cmd, "@CVV", SqlDbType.Int, 0, ParameterDirection.Input, cvv);
+            SQLHelper.AddParamToSQLCmd(cmd, "@CVV", SqlDbType.Int, 0, ParameterDirection.Input, DBNull.Value);
             SQLHelper.AddParamToSQLCmd(cmd, "@CurrentUser", SqlDbType.NVarChar, 25, ParameterDirection.Input, lRSUserIdentity.RSCurrentUser);
 
             SQLHelper.SetCommandType(cmd, CommandType.StoredProcedure, "rs_uspSavePayment");
