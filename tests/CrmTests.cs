@@ -293,6 +293,8 @@ public class CrmTests
         page = page.Upload("btnSubmit", "FileUpload1", "notes.txt", Encoding.UTF8.GetBytes("hello"), (F(page, "ucAttachmentControl$txtDescription"), "Signed form " + tag));
         Assert.Contains("Signed form " + tag, page.Text("gvAttachments"));
         Assert.True(File.Exists(Path.Combine(portal.Work, "site/Attachments", clientId + "_notes.txt")));
+        Assert.Equal("This file type is not allowed.", page.Upload("btnSubmit", "FileUpload1", "run.aspx", Encoding.UTF8.GetBytes("<%@ Page %>")).Text("ucAttachmentControl_Label1"));
+        Assert.False(File.Exists(Path.Combine(portal.Work, "site/Attachments", clientId + "_run.aspx")));
         page = Click(page, "Signed form " + tag, "lnkDeleteAttachment");
         Assert.DoesNotContain("Signed form " + tag, page.Text("gvAttachments"));
 

@@ -418,7 +418,7 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
             if (nMLSID_New > 0)
             {
                 //Set the image URL                    
-                if (FileUpload1.HasFile)
+                if (FileUpload1.HasFile && IsImageFileName(FileUpload1.FileName))
                 {
                     string strDestinationPath = MyIdentity.RSPhotoPath;
                     string strMapPath = Server.MapPath(strDestinationPath);
@@ -483,5 +483,25 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
             }
         }
         #endregion
+
+        /// <summary>
+        /// Accepts a name only when its extension, in any case, appears in some installed GDI+
+        /// decoder's extension list, as the other photo uploads do; the photo folder lies inside the web site.
+        /// </summary>
+        private static bool IsImageFileName(string fileName)
+        {
+            string ext = System.IO.Path.GetExtension(fileName);
+            if (string.IsNullOrEmpty(ext)) return false;
+
+            foreach (System.Drawing.Imaging.ImageCodecInfo codec in System.Drawing.Imaging.ImageCodecInfo.GetImageDecoders())
+            {
+                foreach (string pattern in codec.FilenameExtension.Split(';'))
+                {
+                    if (string.Equals(pattern.Trim().TrimStart('*'), ext, StringComparison.OrdinalIgnoreCase)) return true;
+                }
+            }
+
+            return false;
+        }
     }
 }
