@@ -187,10 +187,15 @@ public class SybevanTests
 
         var map = PostBack(list, Target(list, "lnkViewMap"));
         Assert.Contains("3 Fox Ln, Aurora, IL 60505", map.Text("map-markers"));
+        // An address that HTML would read otherwise shows in the marker's info as typed; no marker goes without an address.
+        browser.Get("/RS/SYBEVAN/RSLocationDetail.aspx?action=add").Submit("btnSaveLocation", ("txtLocationName", "Loc Mill"),
+            ("txtStreet", "5 Mill & Pond Rd"), ("txtCity", "Aurora"), ("txtState", "IL"), ("txtZip", "60505"));
         var all = PostBack(list, Target(list, "lnkViewAllOnMap"));
         var addresses = Regex.Matches(all.Html, "class=\"marker-address\">([^<]+)<").Select(m => m.Groups[1].Value.Trim()).ToList();
         foreach (var address in new[] { "1 Test St, Aurora, IL 00000", "1 Test St, Elgin, IL 00000", "3 Fox Ln, Aurora, IL 60505" })
             Assert.Single(addresses, address);
+        Assert.Matches("class=\"marker-info\">\\s*5 Mill &amp; Pond Rd, Aurora, IL 60505\\s*</div>", all.Html);
+        Assert.Equal(Regex.Matches(all.Html, "class=\"map-marker\"").Count, addresses.Count);
 
         AddCall(browser, kept, "Linked call", "Service Request", "Open");
         list = browser.Get("/RS/SYBEVAN/RSViewLocations.aspx").Submit("btnSearchLocations", ("txtLocationID", kept.ToString()));

@@ -109,7 +109,7 @@ namespace priraLio.Web.RS.Controls
                     // empty string here.
                     if (dreader["Location"] != System.DBNull.Value) { locations = dreader["Location"].ToString(); }
 
-                    strInfo = locations;
+                    strInfo = HttpUtility.HtmlEncode(locations);
 
                     // Rows whose Location is NULL (empty after the check above) are skipped.
                     if (locations != "")
@@ -118,8 +118,8 @@ namespace priraLio.Web.RS.Controls
                     }
                 }
             }
-            // Called with an empty address, this adds a blank marker and clears the map centre.
-            LoadMap("", "", "");
+            // The map is centred on the last location read.
+            GoogleMap1.Address = locations;
             conMain.Close();
 
             mpeModalViewMap.Show();
@@ -176,7 +176,7 @@ namespace priraLio.Web.RS.Controls
                     // Info is HTML: the title, a line break, then the address; for location 12 at
                     // "1 Main St, Town, ST 12345" it reads "LocationID: 12<br/>1 Main St, Town, ST
                     // 12345".
-                    strInfo = strTitle + "<br/>" + strAddress;
+                    strInfo = HttpUtility.HtmlEncode(strTitle) + "<br/>" + HttpUtility.HtmlEncode(strAddress);
 
                     // An empty address adds no marker, yet the pop-up is still opened.
                     if (strAddress != "") LoadMap(strAddress, strTitle, strInfo);
@@ -235,7 +235,7 @@ namespace priraLio.Web.RS.Controls
                     strInfo = "";
                     if (dreader["Location"] != System.DBNull.Value) { strAddress = dreader["Location"].ToString(); }
                     if (dreader["PropertyID"] != System.DBNull.Value) { strTitle = "PropertyID: " + dreader["PropertyID"].ToString(); }
-                    strInfo = strTitle + "<br/>" + strAddress;
+                    strInfo = HttpUtility.HtmlEncode(strTitle) + "<br/>" + HttpUtility.HtmlEncode(strAddress);
 
                     if (strAddress != "") LoadMap(strAddress, strTitle, strInfo);
                 }
@@ -286,7 +286,7 @@ namespace priraLio.Web.RS.Controls
                     strInfo = "";
                     if (dreader["Location"] != System.DBNull.Value) { strAddress = dreader["Location"].ToString(); }
                     if (dreader["MLSID"] != System.DBNull.Value) { strTitle = "MLSID: " + dreader["MLSID"].ToString(); }
-                    strInfo = strTitle + "<br/>" + strAddress;
+                    strInfo = HttpUtility.HtmlEncode(strTitle) + "<br/>" + HttpUtility.HtmlEncode(strAddress);
 
                     if (strAddress != "") LoadMap(strAddress, strTitle, strInfo);
                 }
@@ -351,14 +351,14 @@ namespace priraLio.Web.RS.Controls
                     // The trailing " - " stays in the title even when WorkOrderName is NULL, e.g.
                     // "WorkOrder ID: 7 - ".
                     strTitle = "WorkOrder ID: " + dreader["workorderid"].ToString() + " - ";
-                    if (dreader["AssignTo"] != System.DBNull.Value) { strAssignTo = "<br/>AssignTo:<br/>" + dreader["AssignTo"].ToString(); }
+                    if (dreader["AssignTo"] != System.DBNull.Value) { strAssignTo = "<br/>AssignTo:<br/>" + HttpUtility.HtmlEncode(dreader["AssignTo"].ToString()); }
                     if (dreader["WorkOrderName"] != System.DBNull.Value)
                     {
                         strTitle += dreader["WorkOrderName"].ToString();
                     }
-                    strInfo = strTitle ;
-                    if (dreader["TypeName"] != System.DBNull.Value) { strInfo = strInfo + "<br/>" + dreader["TypeName"].ToString(); }
-                    strInfo = strInfo + "<br/>" + strAddress;
+                    strInfo = HttpUtility.HtmlEncode(strTitle);
+                    if (dreader["TypeName"] != System.DBNull.Value) { strInfo = strInfo + "<br/>" + HttpUtility.HtmlEncode(dreader["TypeName"].ToString()); }
+                    strInfo = strInfo + "<br/>" + HttpUtility.HtmlEncode(strAddress);
                     // The order is title, type, address, then assignee, each separated by <br/>.
                     strInfo = strInfo + strAssignTo;
                     
@@ -421,9 +421,9 @@ namespace priraLio.Web.RS.Controls
                     {
                         strTitle += dreader["WorkOrderName"].ToString();
                     }
-                    strInfo = strTitle;
-                    if (dreader["TypeName"] != System.DBNull.Value) { strInfo = strInfo + "<br/>" + dreader["TypeName"].ToString(); }
-                    strInfo = strInfo + "<br/>" + strAddress;
+                    strInfo = HttpUtility.HtmlEncode(strTitle);
+                    if (dreader["TypeName"] != System.DBNull.Value) { strInfo = strInfo + "<br/>" + HttpUtility.HtmlEncode(dreader["TypeName"].ToString()); }
+                    strInfo = strInfo + "<br/>" + HttpUtility.HtmlEncode(strAddress);
 
                     if (strAddress != "") LoadMap(strAddress, strTitle, strInfo);
                 }
@@ -482,7 +482,7 @@ namespace priraLio.Web.RS.Controls
                     strTitle = "";
                     strInfo = "";
                     if (dreader["Location"] != System.DBNull.Value) { strAddress = dreader["Location"].ToString(); }
-                    strInfo = strTitle + "<br/>" + strAddress;
+                    strInfo = HttpUtility.HtmlEncode(strTitle) + "<br/>" + HttpUtility.HtmlEncode(strAddress);
 
                     if (strAddress != "") LoadMap(strAddress, strTitle, strInfo);
                 }
