@@ -81,8 +81,6 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
         {
             if (companyid > 0)
             {
-                // Reloading the dropdown here replaces its items on every call, so a selection
-                // made before the call is not kept by this method.
                 RSDataLookupLoader.LoadTypeDDL(companyid, "MLS_CAT", ddlMLSType, "< Please select >", "0");
             }
             else
@@ -90,6 +88,8 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
 
                 RSDataLookupLoader.LoadPublicTypeDDL("MLS_CAT", ddlMLSType, "< Please select >", "0");
             }
+            // The refilled dropdown keeps the category that the list is filtered by.
+            if (ddlMLSType.Items.FindByValue(msltype.ToString()) != null) ddlMLSType.SelectedValue = msltype.ToString();
 
             bool isOk = true;
 

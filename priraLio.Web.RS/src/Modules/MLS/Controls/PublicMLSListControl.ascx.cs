@@ -77,6 +77,8 @@ namespace priraLio.Web.RS.Modules.MLS.Controls
             { priraLio.Web.RS.AppCode.Lib.RSDataLookupLoader.LoadTypeDDL(companyid, "MLS_CAT", ddlMLSType, "< Please select >", "0"); }
             else
             { priraLio.Web.RS.AppCode.Lib.RSDataLookupLoader.LoadPublicTypeDDL("MLS_CAT", ddlMLSType, "< Please select >", "0"); }
+            // The refilled dropdown keeps the category that the list is filtered by.
+            if (ddlMLSType.Items.FindByValue(msltype.ToString()) != null) ddlMLSType.SelectedValue = msltype.ToString();
             bool retval = true;
             SqlCommand er;
             SqlParameter parameter;
