@@ -48,6 +48,10 @@ public class SybevanWorkOrderTests
         saved = edit.Submit("btnSaveTask", ("txtTaskName", "Strip shingles"));
         Assert.Equal("Task successfully saved!", saved.Text("lblMessage"));
         Assert.Equal("Strip shingles", portal.Query("select TaskName from rs_tblEstimateTask where EstimateId = @estimate", ("@estimate", estimate)).Single()["TaskName"]);
+        // A task opened and closed leaves nothing in the form that Add opens.
+        var closed = PostBack(tasks, Target(tasks, "lnkEdit")).Submit(Name(tasks, "ucModalEstimateTaskControl$btnReturn"));
+        var fresh = closed.Submit(Name(closed, "ucEstimateTaskListControl$btnAddTask"));
+        Assert.Equal(("", ""), (Value(fresh, "txtTaskId") ?? "", Value(fresh, "txtTaskName") ?? ""));
 
         var page = tasks.Submit("btnAddTask");
         Assert.Equal($"/RS/SYBEVAN/RSManageEstimateTask.aspx?action=add&Estimateid={estimate}", page.Redirects[0]);
@@ -236,7 +240,16 @@ public class SybevanWorkOrderTests
         saved = modal.Submit("btnSaveIssue", ("txtIssueName", "Cracked flue"), ("txtIssueDate", "12/18/2026"), ("txtIssueTime", "09:30"),
             ("ddlIssueStatus", Option(modal, "ddlIssueStatus", "Open")));
         Assert.Equal("Issue Successfully Saved!", saved.Text("lblMessage"));
-        Assert.Contains("Cracked flue", saved.Submit("btnReturn").Text("gvWorkOrderIssueList"));
+        issues = saved.Submit("btnReturn");
+        Assert.Contains("Cracked flue", issues.Text("gvWorkOrderIssueList"));
+        // An issue or task opened and closed leaves nothing in the form that Add opens.
+        var closed = PostBack(issues, Target(issues, "lnkEdit")).Submit(Name(issues, "ucModalWorkOrderIssueControl$btnReturn"));
+        var fresh = closed.Submit(Name(closed, "ucWorkOrderIssueListControl$btnAddIssues"));
+        Assert.Equal(("", ""), (Value(fresh, "txtIssueId") ?? "", Value(fresh, "txtIssueName") ?? ""));
+        tasks = browser.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}");
+        closed = PostBack(tasks, Target(tasks, "lnkEdit")).Submit(Name(tasks, "ucModalWorkOrderTaskControl$btnReturn"));
+        fresh = closed.Submit("btnAddTask");
+        Assert.Equal(("", ""), (Value(fresh, "txtTaskId") ?? "", Value(fresh, "txtTaskName") ?? ""));
 
         var issuePage = issues.Submit("btnAddIssues");
         Assert.Equal($"/RS/SYBEVAN/RSManageIssue.aspx?action=add&workorderid={workOrder}", issuePage.Redirects[0]);
@@ -388,13 +401,19 @@ public class SybevanWorkOrderTests
         Assert.Contains(">Pressure gauge<", gauges.Html);
         Assert.DoesNotContain(">Garden hose<", gauges.Html);
 
-        var modal = PostBack(gauges, Regex.Match(gauges.Html, $"id=\"[\\w]*lnkEdit(?:_\\d+)?\" href=\"javascript:__doPostBack\\(&#39;([^&]+)&#39;[^>]*>{gauge}<").Groups[1].Value);
+        string edit = Regex.Match(gauges.Html, $"id=\"[\\w]*lnkEdit(?:_\\d+)?\" href=\"javascript:__doPostBack\\(&#39;([^&]+)&#39;[^>]*>{gauge}<").Groups[1].Value;
+        var modal = PostBack(gauges, edit);
         Assert.Equal("Pressure gauge", Value(modal, "txtProductName"));
         var saved = modal.Submit("btnEditProduct").Submit("btnSaveProduct", ("txtUnitPrice", "32"));
         Assert.Equal("Item Successfully Saved!", saved.Text("lblMessage"));
         Assert.Equal(32m, portal.Query("select UnitPrice from rs_tblInventory where ProductId = @gauge", ("@gauge", gauge)).Single()["UnitPrice"]);
+        // A price with cents comes back into the form as it is stored.
+        modal.Submit("btnEditProduct").Submit("btnSaveProduct", ("txtUnitPrice", "123456.78"));
+        Assert.Equal("123456.78", Value(PostBack(gauges, edit), "txtUnitPrice"));
 
-        var deleted = browser.Get($"/RS/SYBEVAN/RSManageProduct.aspx?action=inventory&productid={gauge}").Submit("btnDeleteProduct");
+        var managed = browser.Get($"/RS/SYBEVAN/RSManageProduct.aspx?action=inventory&productid={gauge}");
+        Assert.Equal("123456.78", Value(managed, "txtUnitPrice"));
+        var deleted = managed.Submit("btnDeleteProduct");
         Assert.Equal("Item deleted successfully!", deleted.Text("lblActionMessage"));
         Assert.Empty(portal.Query("select ProductId from rs_tblInventory where ProductId = @gauge", ("@gauge", gauge)));
     }

@@ -113,6 +113,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         {
             Boolean bRetVal = false;
             int locationId = 0;
+            // What an earlier opening showed is cleared first, so a new task starts empty.
+            txtTaskId.Text = txtTaskName.Text = txtStartDate.Text = txtStartTime.Text = txtEndDate.Text = txtEndTime.Text = "";
+            txtDescription.Text = txtResponse.Text = txtLaborCost.Text = txtDiscountPercent.Text = txtDiscountAmount.Text = "";
 
             // Nothing is loaded and false is returned unless both ids are positive, so the lookup
             // lists and hidden ids are only refreshed for a real estimate.

@@ -334,9 +334,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
 
                 txtProductName.Text = reader["ProductName"].ToString();
                 txtQuantityPerUnit.Text = reader["QuantityPerUnit"].ToString();
-                // A null UnitPrice would make Convert.ToSingle throw, because DBNull cannot be
+                // A null UnitPrice would make Convert.ToDecimal throw, because DBNull cannot be
                 // converted to a number.
-                txtUnitPrice.Text = Convert.ToSingle(reader["UnitPrice"]).ToString();
+                txtUnitPrice.Text = Convert.ToDecimal(reader["UnitPrice"]).ToString("0.####");
                 txtUnitsInStock.Text = reader["UnitsInStock"].ToString();
                 txtUnitsOnOrder.Text = reader["UnitsOnOrder"].ToString();
                 txtReorderLevel.Text = reader["ReorderLevel"].ToString();

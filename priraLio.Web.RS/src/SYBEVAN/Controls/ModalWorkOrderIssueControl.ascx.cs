@@ -64,6 +64,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         private bool LoadIssueDataByID(int companyid, int WorkOrderid, int Issueid)
         {
             bool bResult = false;
+            // What an earlier opening showed is cleared first, so a new issue starts empty.
+            txtIssueId.Text = txtIssueName.Text = txtIssueDate.Text = txtIssueTime.Text = txtCloseDate.Text = txtCloseTime.Text = "";
+            txtDescription.Text = txtResponse.Text = "";
 
             // The lookup lists are filled before the row is read, because
             // ddlIssueStatus.SelectedValue and SetMultiSelectList can only pick items that are

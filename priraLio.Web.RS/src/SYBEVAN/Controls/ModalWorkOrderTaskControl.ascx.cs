@@ -73,6 +73,9 @@ namespace priraLio.Web.RS.SYBEVAN.Controls {
         private bool LoadWorkOrderTaskDataByID(int companyid, int WorkOrderid, int taskid) {
             bool result = false;
             int locationid = 0;
+            // What an earlier opening showed is cleared first, so a new task starts empty.
+            txtTaskId.Text = txtTaskName.Text = txtStartDate.Text = txtStartTime.Text = txtEndDate.Text = txtEndTime.Text = "";
+            txtDescription.Text = txtResponse.Text = txtLaborCost.Text = txtDiscountPercent.Text = txtDiscountAmount.Text = "";
 
             // Without both ids nothing is loaded, not even the assign-to and status lists, and the
             // method returns false.

@@ -294,7 +294,7 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
                 //----------------------------
                 txtQuantityPerUnit.Text = sqlReader["QuantityPerUnit"].ToString();
                 //----------------------------
-                txtUnitPrice.Text =  Convert.ToSingle(sqlReader["UnitPrice"]).ToString();
+                txtUnitPrice.Text =  Convert.ToDecimal(sqlReader["UnitPrice"]).ToString("0.####");
                 //----------------------------
                 txtUnitsInStock.Text = sqlReader["UnitsInStock"].ToString();
                 //----------------------------
