@@ -114,6 +114,11 @@ public class PrmTests
         Assert.Contains("Fixed the roof", page.Html);
         page = PostBack(page, "ddlActivityCode", Option(page, "Inspection"));
         page = page.Submit("btnAddActivityHistory", ("txtActivityData", "Yearly check"), ("txtActivityDate", "3/2/2026"));
+        // A blank date is the day of the entry; a date that is no date is refused.
+        page = PostBack(page, "ddlActivityCode", Option(page, "Inspection"));
+        Assert.Equal("Please Enter A Valid Date!", page.Submit("btnAddActivityHistory", ("txtActivityData", "Bad date"), ("txtActivityDate", "soon")).Text("lblActionMessage"));
+        page.Submit("btnAddActivityHistory", ("txtActivityData", "Undated note"));
+        Assert.Equal(DateTime.Today, ((DateTime)portal.Query("select ActivityDate from rs_tblActivityHistory where History = 'Undated note'").Single()["ActivityDate"]).Date);
 
         page = browser.Get(url);
         Assert.Contains("Fixed the roof", page.Html);
@@ -125,7 +130,7 @@ public class PrmTests
 
         var reader = Reader().Get(url);
         Assert.Contains(NoPermission, reader.Submit(Button(reader, "btnRemoveActivity", "Yearly check")).Html);
-        Assert.Single(portal.Query("select ActivityHistoryID from rs_tblActivityHistory where PropertyID = @prop", ("@prop", prop)));
+        Assert.Equal(2, portal.Query("select ActivityHistoryID from rs_tblActivityHistory where PropertyID = @prop", ("@prop", prop)).Count);
     }
 
     [Fact]
@@ -274,6 +279,9 @@ public class PrmTests
         var other = portal.Query("insert into rs_tblEmployee (CompanyID, ReportsTo, FirstName, LastName) values (1, 2, 'Oth', 'Kept'); "
             + "select EmployeeID from rs_tblEmployee where LastName = 'Kept'").Single();
         page = browser.Get($"/RS/PRM/RSEmployeeDetail.aspx?EmployeeID={other["EmployeeID"]}").Submit("btnDeleteEmployee");
+        Assert.Equal(NoPermission, page.Text("lblActionMessage"));
+        // Also when the posted reports-to field names the user.
+        page = browser.Get($"/RS/PRM/RSEmployeeDetail.aspx?EmployeeID={other["EmployeeID"]}").Submit("btnDeleteEmployee", ("hfReportsTo", "1"));
         Assert.Equal(NoPermission, page.Text("lblActionMessage"));
         Assert.Single(portal.Query("select EmployeeID from rs_tblEmployee where LastName = 'Kept'"));
     }

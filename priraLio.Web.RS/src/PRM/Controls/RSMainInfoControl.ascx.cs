@@ -262,6 +262,13 @@ namespace priraLio.Web.RS.PRM.Controls
 
                 if (activitydata.Length > 0)
                 {
+                    // A date left blank is the day of the entry; one that is no date is refused.
+                    DateTime parsedDate;
+                    if (activitydate.Length > 0 && !DateTime.TryParse(activitydate, out parsedDate))
+                    {
+                        this.ucModalActionMessageControl.ShowModal("Please Enter A Valid Date!", "", false);
+                        return;
+                    }
 
                     SqlCommand sqlObj = new SqlCommand();
                     SQLHelper.AddParamToSQLCmd(sqlObj, "@ReturnValue", System.Data.SqlDbType.Int, 0,
@@ -274,7 +281,7 @@ namespace priraLio.Web.RS.PRM.Controls
                         System.Data.ParameterDirection.Input, activitydata);
                     SQLHelper.AddParamToSQLCmd(sqlObj, "@ActivityCost", System.Data.SqlDbType.Float, 0,
                         System.Data.ParameterDirection.Input, string.IsNullOrEmpty(activitycost) ? 0f : float.Parse(activitycost));
-                    SQLHelper.AddParamToSQLCmd(sqlObj, "@ActivityDate", System.Data.SqlDbType.DateTime, 0,
+                    if (activitydate.Length > 0) SQLHelper.AddParamToSQLCmd(sqlObj, "@ActivityDate", System.Data.SqlDbType.DateTime, 0,
                         System.Data.ParameterDirection.Input, Convert.ToDateTime(activitydate));
 
                     SQLHelper.AddParamToSQLCmd(sqlObj, "@Companyid", System.Data.SqlDbType.Int, 0, 
