@@ -145,7 +145,8 @@ public class BlissTests
     public void CompanyWallPostsRepliesDeletesAndPages()
     {
         // A user of a company of its own, so that the wall holds only this test's posts.
-        var (login, userId) = NewUser("Wall Writer", companyId: 500 + new Random().Next(100000));
+        int company = 500 + new Random().Next(100000);
+        var (login, userId) = NewUser("Wall Writer", company);
         var browser = portal.SignIn(login, "secret");
         var page = browser.Get("/RS/Bliss/CompanyWall.aspx");
         Assert.Contains("No posts.", page.Html);
@@ -160,6 +161,12 @@ public class BlissTests
         Assert.Equal("A reply to six", page.Text("reply"));
         page = Press(page, "imgDeletePost");
         Assert.Null(page.Text("reply"));
+        // Another user's post, named in the posted hidden id, stays.
+        var (_, readerId) = NewUser("Wall Reader", company);
+        long other = (long)Store("INSERT INTO Posts (FromID, CompanyID, Message, SendDate) VALUES (@r, @c, 'Reader note', '2026-12-01 00:00:00.000'); SELECT last_insert_rowid()", ("@r", readerId), ("@c", company));
+        string main = Regex.Match(page.Html, "name=\"([^\"]*\\$imgDeleteMainPost)\"").Groups[1].Value;
+        page.Submit("none", (main + ".x", "1"), (main + ".y", "1"), ("hdnID", other.ToString()));
+        Assert.Equal(1L, Store("SELECT COUNT(*) FROM Posts WHERE ID = @id", ("@id", other)));
         page = Press(page, "imgDeleteMainPost");
         Assert.DoesNotContain("Scrap number 6", page.Html);
         Assert.Equal(5L, Store("SELECT COUNT(*) FROM Posts WHERE FromID = @u", ("@u", userId)));

@@ -188,11 +188,13 @@ namespace priraLio.Web.RS.Bliss.Controls
 			{
 				int iPostID = Convert.ToInt32(e.CommandArgument);
 				com.Bliss.Services.IPostService pobj = new com.Bliss.Services.PostService();
-				pobj.DeletePost(new DeletePostRequest() { PostID = iPostID });
 
 				GridView childGridView = ((ImageButton)e.CommandSource).Parent.Parent.Parent.Parent.Parent.Parent as GridView;
 				GridViewRow gridViewRow = ((ImageButton)e.CommandSource).Parent.Parent.Parent.Parent.Parent.Parent.Parent.Parent as GridViewRow;
 				HiddenField hiddenField = gridViewRow.FindControl("hdnID") as HiddenField;
+				// As the delete image is shown: only the reply's author or the author of the post it answers deletes it.
+				if (pobj.GetChildPosts(new GetChildPostRequest() { ParentId = Int32.Parse(hiddenField.Value) }).DataCollection.Any(p => p.ID == iPostID && (p.PostedBy.ID == this.OP_LoggedInUserId || p.Parent.PostedBy.ID == this.OP_LoggedInUserId)))
+					pobj.DeletePost(new DeletePostRequest() { PostID = iPostID });
 				BindGridToChild(childGridView, Int32.Parse(hiddenField.Value));
 			}
 		}
@@ -274,7 +276,9 @@ namespace priraLio.Web.RS.Bliss.Controls
 				{
 					iHdnID = Convert.ToInt32(hdnID.Value);
 					com.Bliss.Services.IPostService pobj = new com.Bliss.Services.PostService();
-					pobj.DeletePost(new DeletePostRequest() { PostID = iHdnID });
+					// As the delete image is shown: only the user's own post on the company wall is deleted.
+					if (pobj.GetPosts(new GetPostRequest() { CompanyId = OP_CompanyID }).DataCollection.Any(p => p.ID == iHdnID && p.PostedBy.ID == this.OP_LoggedInUserId))
+						pobj.DeletePost(new DeletePostRequest() { PostID = iHdnID });
 					BindGrid();
 				}
 			}
