@@ -339,6 +339,9 @@ public class CrmTests
         portal.Query("insert into rs_tblEmployee (CompanyID, ReportsTo, FirstName, LastName) values (1, 2, @firstName, 'Agent')", ("@firstName", "Oth" + tag));
         page = admin.Get($"/RS/CRM/RSAgentDetail.aspx?EmployeeID={EmployeeId("Oth" + tag)}").Submit("btnDeleteAgent");
         Assert.Equal("You Do Not Have Permission To Perform This Action!", page.Text("lblActionMessage"));
+        // Also when the posted reports-to field names the user.
+        page = admin.Get($"/RS/CRM/RSAgentDetail.aspx?EmployeeID={EmployeeId("Oth" + tag)}").Submit("btnDeleteAgent", ("hfReportsTo", "1"));
+        Assert.Equal("You Do Not Have Permission To Perform This Action!", page.Text("lblActionMessage"));
         Assert.Single(portal.Query("select EmployeeID from rs_tblEmployee where FirstName = @firstName", ("@firstName", "Oth" + tag)));
     }
 

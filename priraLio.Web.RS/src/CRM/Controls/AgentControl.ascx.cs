@@ -60,7 +60,7 @@ namespace priraLio.Web.RS.CRM.Controls
 
       protected void btnDeleteAgent_Click(object sender, EventArgs e)
       {
-         int repsto = (hfReportsTo.Value == "" ? 0 : int.Parse(hfReportsTo.Value));
+         int repsto = (ViewState["ReportsTo"] == null ? 0 : (int)ViewState["ReportsTo"]);
          RSUserIdentity ui = GetRSUserIdentity();
 
          if (repsto == ui.RSEmployeeId)
@@ -277,7 +277,7 @@ namespace priraLio.Web.RS.CRM.Controls
             nt = txtNote.Text.Trim();
             ttl = txtTitle.Text.Trim();
             ttlc = txtTitleOfCourtesy.Text.Trim();
-            reportsto = System.Convert.ToInt32(hfReportsTo.Value);
+            reportsto = (ViewState["ReportsTo"] == null ? 0 : (int)ViewState["ReportsTo"]);
 
             sEmplID = (txtEmployeeID.Text == "" ? 0 : System.Convert.ToInt32(txtEmployeeID.Text));
 
