@@ -181,6 +181,10 @@ public class SybevanTests
 
         list = browser.Get("/RS/SYBEVAN/RSViewLocations.aspx").Submit("btnSearchLocations", ("txtLocationID", row["LocationId"].ToString()));
         var opened = PostBack(list, Target(list, "lnkEdit"));
+        // A location opened and closed leaves nothing in the form that Add opens.
+        var closed = opened.Submit(Name(opened, "ucModalManageLocationControl$btnReturn"));
+        var fresh = closed.Submit("btnAddLocation");
+        Assert.Equal(("", ""), (Value(fresh, "txtLocationId") ?? "", Value(fresh, "txtStreet") ?? ""));
         modal = opened.Submit(Name(opened, "ucModalManageLocationControl$btnEditLocation"));
         modal.Submit(Name(modal, "ucModalManageLocationControl$btnSaveLocation"), (Name(modal, "ucModalManageLocationControl$txtLocationNote"), "gate 12"));
         Assert.Equal("gate 12", portal.Query("select Note from rs_tblLocation where LocationId = @LocationId", ("@LocationId", row["LocationId"])).Single()["Note"]);

@@ -209,6 +209,8 @@ namespace priraLio.Web.RS.SYBEVAN.Controls
         private bool LoadLocationDataByID(int companyid, int locationid)
         {
             bool bResults = false;
+            // What an earlier opening showed is cleared first, so a new location starts empty.
+            txtLocationId.Text = txtLocationName.Text = txtStreet.Text = txtCity.Text = txtState.Text = txtCounty.Text = txtZip.Text = txtLocationNote.Text = "";
 
             if (companyid > 0 && locationid > 0)
             {
