@@ -89,6 +89,12 @@ public class PrmTests
         Assert.Contains("Property Information Successfully Saved!", page.Html);
         page = browser.Get(url);
         Assert.Equal(("Shelbyville", "1977", "1500"), (Value(page, "txtCity"), Value(page, "txtYearBuilt"), Value(page, "txtSqFt")));
+        // A user without write rights saves neither part.
+        var reader = Reader().Get(url);
+        Assert.Equal(NoPermission, reader.Submit("btnSavePropertyAddress", ("txtCity", "Readerville")).Text("lblActionMessage"));
+        Assert.Equal(NoPermission, reader.Submit("btnSavePropertyInfo", ("txtYearBuilt", "1999")).Text("lblActionMessage"));
+        var stored = portal.Query("select City, YearBuilt from rs_tblProperty where PropertyID = @prop", ("@prop", prop)).Single();
+        Assert.Equal(("Shelbyville", (object)1977), ((string)stored["City"], stored["YearBuilt"]));
 
         page = PostBack(page, "ddlFeatureType", Option(page, "Appliance")).Submit("btnAddFeature", ("txtFeature", "Dishwasher"));
         page = PostBack(page, "ddlFeatureType", Option(page, "Parking")).Submit("btnAddFeature", ("txtFeature", "Two-car garage"));

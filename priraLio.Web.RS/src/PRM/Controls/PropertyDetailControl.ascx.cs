@@ -65,6 +65,11 @@ namespace priraLio.Web.RS.PRM.Controls
             int propertyID = 0;
 
             RSUserIdentity currentRSUser = GetRSUserIdentity();
+            if (!currentRSUser.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
 
             // An empty hidden field becomes 0, which matches no property, so the save then changes
             // nothing and still shows the success message.
@@ -128,6 +133,11 @@ namespace priraLio.Web.RS.PRM.Controls
             int propertyID = 0;
 
             RSUserIdentity currentRSUser = GetRSUserIdentity();
+            if (!currentRSUser.RSCanWrite)
+            {
+                ucModalActionMessageControl.ShowModal("You Do Not Have Permission To Perform This Action!", "", false);
+                return;
+            }
 
             propertyID = this.hfPropertyID.Value == "" ? 0 : Convert.ToInt32(this.hfPropertyID.Value);
             string description = txtDescription.Text;
