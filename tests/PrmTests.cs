@@ -35,6 +35,12 @@ public class PrmTests
         Assert.Contains(NoPermission, page.Html);
         page = reader.Get("/RS/PRM/RSViewPropertyList.aspx").Submit("btnAddNew");
         Assert.Contains(NoPermission, page.Html);
+        // Nor does the reader save a property's address or information.
+        int prop = NewProperty("2 Reader Row");
+        page = reader.Get("/RS/PRM/RSPropertyDetail.aspx?propid=" + prop);
+        Assert.Equal(NoPermission, page.Submit("btnSavePropertyAddress", ("txtCity", "Readerville")).Text("lblActionMessage"));
+        Assert.Equal(NoPermission, page.Submit("btnSavePropertyInfo", ("txtYearBuilt", "1999")).Text("lblActionMessage"));
+        Assert.Equal("Springfield", portal.Query("select City from rs_tblProperty where PropertyID = @prop", ("@prop", prop)).Single()["City"]);
 
         var admin = portal.SignIn("admin", "admin");
         page = admin.Get("/RS/PRM/RSAddProperty.aspx").Submit("btnSave", ("txtStreet", "3 Typo Terrace"), ("txtYearBuilt", "19x0"), ("txtBedNum", "2"));
@@ -89,12 +95,6 @@ public class PrmTests
         Assert.Contains("Property Information Successfully Saved!", page.Html);
         page = browser.Get(url);
         Assert.Equal(("Shelbyville", "1977", "1500"), (Value(page, "txtCity"), Value(page, "txtYearBuilt"), Value(page, "txtSqFt")));
-        // A user without write rights saves neither part.
-        var reader = Reader().Get(url);
-        Assert.Equal(NoPermission, reader.Submit("btnSavePropertyAddress", ("txtCity", "Readerville")).Text("lblActionMessage"));
-        Assert.Equal(NoPermission, reader.Submit("btnSavePropertyInfo", ("txtYearBuilt", "1999")).Text("lblActionMessage"));
-        var stored = portal.Query("select City, YearBuilt from rs_tblProperty where PropertyID = @prop", ("@prop", prop)).Single();
-        Assert.Equal(("Shelbyville", (object)1977), ((string)stored["City"], stored["YearBuilt"]));
 
         page = PostBack(page, "ddlFeatureType", Option(page, "Appliance")).Submit("btnAddFeature", ("txtFeature", "Dishwasher"));
         page = PostBack(page, "ddlFeatureType", Option(page, "Parking")).Submit("btnAddFeature", ("txtFeature", "Two-car garage"));

@@ -174,6 +174,10 @@ public class SybevanWorkOrderTests
             Assert.Equal(Denied, estimateTasks.Submit(Name(estimateTasks, "ucEstimateTaskListControl$btnAddTask")).Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSEstimateParts.aspx?estimateid={estimate}").Submit("btnAddParts").Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?workorderid={workOrder}").Submit("btnEditWorkOrder").Text("lblActionMessage"));
+            Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSManageWorkOrder.aspx?action=add&locationid={location}").Submit("btnSaveWorkOrder", ("txtWorkOrderName", "Unsaved")).Text("lblActionMessage"));
+            Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSManageIssue.aspx?action=add&workorderid={workOrder}").Submit("btnSaveIssue", ("txtIssueName", "Unsaved")).Text("lblActionMessage"));
+            Assert.Single(portal.Query("select WorkOrderId from rs_tblWorkOrder where LocationId = @location", ("@location", location)));
+            Assert.Empty(portal.Query("select IssueId from rs_tblIssue where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
             var shop = browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}");
             Assert.Equal(Denied, PickPart(shop, "Guard rail", "1").Text("lblActionMessage"));
 
