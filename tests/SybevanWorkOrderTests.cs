@@ -161,6 +161,9 @@ public class SybevanWorkOrderTests
         int location = AddLocation(admin, "Guarded Estimate Site");
         int estimate = AddEstimate(admin, location, "Guarded estimate");
         int workOrder = AddWorkOrder(admin, location, "Guarded work order");
+        int fromEstimate = AddEstimate(admin, location, "Guarded rollback");
+        admin.Get($"/RS/SYBEVAN/RSEstimateDetail.aspx?estimateid={fromEstimate}").Submit("btnRollEstimateIntoWorkOrder");
+        int rolled = (int)portal.Query("select WorkOrderId from rs_tblWorkOrder where EstimateId = @estimate", ("@estimate", fromEstimate)).Single()["WorkOrderId"];
         AddProduct(admin, "part", "Guard rail", AddProduct(admin, "part", "Rails", 0, "0"), "5");
         var modal = admin.Get($"/RS/SYBEVAN/RSWorkOrderTasks.aspx?workorderid={workOrder}").Submit("btnAddTask");
         modal.Submit("btnSaveTask", ("txtTaskName", "Guarded task"), ("txtStartDate", "12/18/2026"), ("txtStartTime", "9:00"),
@@ -176,7 +179,8 @@ public class SybevanWorkOrderTests
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?workorderid={workOrder}").Submit("btnEditWorkOrder").Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSManageWorkOrder.aspx?action=add&locationid={location}").Submit("btnSaveWorkOrder", ("txtWorkOrderName", "Unsaved")).Text("lblActionMessage"));
             Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSManageIssue.aspx?action=add&workorderid={workOrder}").Submit("btnSaveIssue", ("txtIssueName", "Unsaved")).Text("lblActionMessage"));
-            Assert.Single(portal.Query("select WorkOrderId from rs_tblWorkOrder where LocationId = @location", ("@location", location)));
+            Assert.Equal(Denied, browser.Get($"/RS/SYBEVAN/RSWorkOrderDetail.aspx?locationid={location}&workorderid={rolled}").Submit("btnRollbackWorkOrderIntoEstimate").Text("lblActionMessage"));
+            Assert.Equal(new[] { workOrder, rolled }, portal.Query("select WorkOrderId from rs_tblWorkOrder where LocationId = @location order by WorkOrderId", ("@location", location)).Select(r => (int)r["WorkOrderId"]));
             Assert.Empty(portal.Query("select IssueId from rs_tblIssue where WorkOrderId = @workOrder", ("@workOrder", workOrder)));
             var shop = browser.Get($"/RS/SYBEVAN/RSShoppingPart.aspx?isestimate=1&action=add&estimateid={estimate}");
             Assert.Equal(Denied, PickPart(shop, "Guard rail", "1").Text("lblActionMessage"));
