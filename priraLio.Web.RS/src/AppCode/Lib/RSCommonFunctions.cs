@@ -350,6 +350,22 @@ namespace priraLio.Web.RS.AppCode.Lib
         }
 
         /// <summary>
+        /// True for an uploaded file's name that the web server would run or that configures it (or that names a
+        /// stream): the attachment folders lie inside the web site.
+        /// </summary>
+        public static bool IsServerExecutableFile(string fileName)
+        {
+            string[] blocked = { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".cshtml", ".vbhtml", ".config", ".cer", ".shtml", ".shtm", ".stm", ".svc", ".soap", ".rem", ".master", ".php", ".exe", ".dll", ".bat", ".cmd", ".cs", ".vb" };
+            string name = fileName.Trim().TrimEnd('.', ' ');
+            if (name.IndexOf(':') >= 0)
+            {
+                return true;
+            }
+            string ext = System.IO.Path.GetExtension(name).ToLowerInvariant();
+            return Array.IndexOf(blocked, ext) >= 0;
+        }
+
+        /// <summary>
         /// The direction for a sort of a code-bound GridView, which keeps no sort state of its own:
         /// a second sort on the same expression turns ascending into descending. The expression and
         /// the direction are kept in the caller's view state.

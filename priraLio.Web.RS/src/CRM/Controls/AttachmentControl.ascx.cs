@@ -115,7 +115,7 @@ namespace priraLio.Web.RS.CRM.Controls
                         Label1.Text = "ERROR: Invalid file name.";
                         return;
                     }
-                    if (IsServerExecutableFile(FileUpload1.FileName))
+                    if (RSCommonFunctions.IsServerExecutableFile(FileUpload1.FileName))
                     {
                         Label1.Text = "This file type is not allowed.";
                         return;
@@ -136,19 +136,6 @@ namespace priraLio.Web.RS.CRM.Controls
             {
                 Label1.Text = "You have not specified a file.";
             }
-        }
-
-        // The attachments folder lies inside the web site: a file that the server would run or that configures it is refused.
-        private static bool IsServerExecutableFile(string fileName)
-        {
-            string[] blocked = { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".cshtml", ".vbhtml", ".config", ".cer", ".shtml", ".shtm", ".stm", ".svc", ".soap", ".rem", ".master", ".php", ".exe", ".dll", ".bat", ".cmd", ".cs", ".vb" };
-            string name = fileName.Trim().TrimEnd('.', ' ');
-            if (name.IndexOf(':') >= 0)
-            {
-                return true;
-            }
-            string ext = System.IO.Path.GetExtension(name).ToLowerInvariant();
-            return Array.IndexOf(blocked, ext) >= 0;
         }
 
         private void SaveAttachmentDescription(int companyid, string accountid, string folder, string filename, int contentlength, string contenttype)

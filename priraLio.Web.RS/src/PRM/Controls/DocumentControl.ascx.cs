@@ -115,7 +115,7 @@ namespace priraLio.Web.RS.PRM.Controls
                     int propertyid = int.Parse(hfPropertyId.Value);
                     string fileFolder = rsUserIdentity.RSAttachmentPath;
 
-                    if (IsServerExecutableFile(FileUpload1.FileName))
+                    if (RSCommonFunctions.IsServerExecutableFile(FileUpload1.FileName))
                     {
                         lblMessage.Text = "This file type is not allowed.";
                         return;
@@ -138,18 +138,6 @@ namespace priraLio.Web.RS.PRM.Controls
             {
                 lblMessage.Text = "You have not specified a file.";
             }
-        }
-
-        private static bool IsServerExecutableFile(string fileName)
-        {
-            string[] blocked = { ".aspx", ".asp", ".asa", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".cshtml", ".vbhtml", ".config", ".cer", ".shtml", ".shtm", ".stm", ".svc", ".soap", ".rem", ".master", ".php", ".exe", ".dll", ".bat", ".cmd", ".cs", ".vb" };
-            string name = fileName.Trim().TrimEnd('.', ' ');
-            if (name.IndexOf(':') >= 0)
-            {
-                return true;
-            }
-            string ext = System.IO.Path.GetExtension(name).ToLowerInvariant();
-            return Array.IndexOf(blocked, ext) >= 0;
         }
 
         private void SaveAttachmentDescription(int companyid, int propertyid, string folder, string filename, int contentlength, string contenttype)
